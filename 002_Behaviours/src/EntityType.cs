@@ -1,0 +1,15 @@
+public enum EntityType
+{
+	/// <summary>
+	/// Mixed-case names, so ToString gives them as written, such as "HeroSpawn".
+	/// </summary>
+	Hero,
+	Enemy,
+	Tower,
+	Debris,
+	Consumable,
+	HeroSpawn,
+	EnemySpawn,
+	TowerSpawn,
+	ConsumableSpawn
+}

@@ -1,0 +1,24 @@
+public enum FeatureType
+{
+    /// <summary>
+    /// NONE is 0; members are numbered in order, so MISSION_MULTIPLE_RAID is 17.
+    /// </summary>
+    NONE,
+    FIRSTWIN,
+    CHALLENGE,
+    ENERGY_SALE,
+    SOFT_CURRENCY_SALE,
+    HARD_CURRENCY_SALE,
+	EVENT_CURRENCY_SALE,
+    GACHA_SALE,
+    FB_UPSALE,
+    PROMO_CODE,
+    ARENA,
+    ARENA_EVENT_XP,
+    ARENA_EVENT_ACHIEVEMENTS,
+    ARENA_PANNING_ANIMATION,
+    ARENA_TOWER_CONFIRMATION,
+    ENERGY_REFILL_NOTIFICATION,
+    MISSION_RAID,
+    MISSION_MULTIPLE_RAID
+}

@@ -1,0 +1,10 @@
+public enum RewardType
+{
+    /// <summary>
+    /// CURRENCY is 0, the default reward type.
+    /// </summary>
+    CURRENCY,
+    RELICS,
+	EVENT_POINTS,
+	CHAMPION
+}
