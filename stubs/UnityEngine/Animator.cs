@@ -1,0 +1,118 @@
+// Stand-in for UnityEngine.Animator (Unity engine API): keeps its parameters and the state it was told to play, which plays
+// for one second of game time; with no controller there is no state machine, so triggers only set their parameter.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+		readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+		int stateHash;
+		float stateStart;
+
+		public const float StateLength = 1f;
+
+		public float speed = 1f;
+		public RuntimeAnimatorController runtimeAnimatorController;
+
+		/// <summary>
+		/// A stable hash of a name (FNV-1a), standing in for the engine's own.
+		/// </summary>
+		public static int StringToHash( string name )
+		{
+			unchecked
+			{
+				uint hash = 2166136261;
+				foreach( char c in name ?? "" )
+					hash = ( hash ^ c ) * 16777619;
+				return (int)hash;
+			}
+		}
+
+		public void Play( string stateName, int layer = -1, float normalizedTime = 0f )
+		{
+			Play( StringToHash( stateName ), layer, normalizedTime );
+		}
+
+		public void Play( int stateNameHash, int layer = -1, float normalizedTime = 0f )
+		{
+			stateHash = stateNameHash;
+			stateStart = Time.time - normalizedTime * StateLength / Mathf.Max( speed, 0.0001f );
+		}
+
+		public void CrossFade( string stateName, float transitionDuration, int layer = -1 )
+		{
+			Play( stateName, layer );
+		}
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo( int layerIndex )
+		{
+			return new AnimatorStateInfo { hash = stateHash, length = StateLength, normalizedTime = ( Time.time - stateStart ) * speed / StateLength };
+		}
+
+		public bool IsInTransition( int layerIndex )
+		{
+			return false;
+		}
+
+		public void SetTrigger( string name )
+		{
+			bools[StringToHash( name )] = true;
+		}
+
+		public void SetTrigger( int id )
+		{
+			bools[id] = true;
+		}
+
+		public void ResetTrigger( string name )
+		{
+			bools[StringToHash( name )] = false;
+		}
+
+		public void SetBool( string name, bool value )
+		{
+			bools[StringToHash( name )] = value;
+		}
+
+		public void SetBool( int id, bool value )
+		{
+			bools[id] = value;
+		}
+
+		public bool GetBool( string name )
+		{
+			bool value;
+			return bools.TryGetValue( StringToHash( name ), out value ) && value;
+		}
+
+		public void SetFloat( string name, float value )
+		{
+			floats[StringToHash( name )] = value;
+		}
+
+		public void SetFloat( int id, float value )
+		{
+			floats[id] = value;
+		}
+
+		public float GetFloat( string name )
+		{
+			float value;
+			return floats.TryGetValue( StringToHash( name ), out value ) ? value : 0f;
+		}
+
+		public void SetInteger( string name, int value )
+		{
+			ints[StringToHash( name )] = value;
+		}
+
+		public int GetInteger( string name )
+		{
+			int value;
+			return ints.TryGetValue( StringToHash( name ), out value ) ? value : 0;
+		}
+	}
+}

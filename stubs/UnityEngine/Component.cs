@@ -1,0 +1,88 @@
+// Stand-in for UnityEngine.Component (Unity engine API): a part of a GameObject.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject owner;
+
+		public GameObject gameObject
+		{
+			get { return owner; }
+		}
+
+		public Transform transform
+		{
+			get { return owner?.transform; }
+		}
+
+		public override string name
+		{
+			get { return owner != null ? owner.name : base.name; }
+			set
+			{
+				if( owner != null )
+					owner.name = value;
+				else
+					base.name = value;
+			}
+		}
+
+		public string tag
+		{
+			get { return owner.tag; }
+			set { owner.tag = value; }
+		}
+
+		public bool CompareTag( string other )
+		{
+			return owner.CompareTag( other );
+		}
+
+		public T GetComponent<T>()
+		{
+			return owner.GetComponent<T>();
+		}
+
+		public Component GetComponent( Type type )
+		{
+			return owner.GetComponent( type );
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return owner.GetComponents<T>();
+		}
+
+		public T GetComponentInChildren<T>( bool includeInactive = false )
+		{
+			return owner.GetComponentInChildren<T>( includeInactive );
+		}
+
+		public T[] GetComponentsInChildren<T>( bool includeInactive = false )
+		{
+			return owner.GetComponentsInChildren<T>( includeInactive );
+		}
+
+		public Component[] GetComponentsInChildren( Type type, bool includeInactive = false )
+		{
+			return owner.GetComponentsInChildren( type, includeInactive );
+		}
+
+		public T GetComponentInParent<T>()
+		{
+			return owner.GetComponentInParent<T>();
+		}
+
+		public T[] GetComponentsInParent<T>( bool includeInactive = false )
+		{
+			return owner.GetComponentsInParent<T>( includeInactive );
+		}
+
+		public void SendMessage( string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver )
+		{
+			owner.SendMessage( methodName, value, options );
+		}
+	}
+}

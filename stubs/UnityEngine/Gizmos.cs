@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.Gizmos (Unity engine API): editor drawing; nothing is drawn.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color { get; set; } = Color.white;
+
+		public static void DrawLine( Vector3 from, Vector3 to )
+		{
+		}
+
+		public static void DrawSphere( Vector3 center, float radius )
+		{
+		}
+
+		public static void DrawWireSphere( Vector3 center, float radius )
+		{
+		}
+
+		public static void DrawWireCube( Vector3 center, Vector3 size )
+		{
+		}
+
+		public static void DrawGUITexture( Rect screenRect, Texture texture )
+		{
+		}
+	}
+}

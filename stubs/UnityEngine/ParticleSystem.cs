@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.ParticleSystem (Unity engine API): keeps its playing state; nothing is simulated or drawn.
+namespace UnityEngine
+{
+	public class ParticleSystem : Component
+	{
+		public float playbackSpeed = 1f;
+
+		public bool isPlaying { get; private set; }
+		public bool isPaused { get; private set; }
+		public float time { get; private set; }
+
+		public void Play()
+		{
+			isPlaying = true;
+			isPaused = false;
+		}
+
+		public void Pause()
+		{
+			isPaused = true;
+			isPlaying = false;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+			isPaused = false;
+			time = 0f;
+		}
+
+		public void Simulate( float t, bool withChildren = true, bool restart = true )
+		{
+			time = restart ? t : time + t;
+		}
+	}
+}

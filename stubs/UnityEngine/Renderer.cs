@@ -1,0 +1,46 @@
+// Stand-in for UnityEngine.Renderer (Unity engine API): holds its materials; nothing is drawn.
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		Material[] materialList = { new Material( (Shader)null ) };
+
+		public bool enabled = true;
+		public int sortingOrder;
+		public string sortingLayerName = "Default";
+
+		public Material material
+		{
+			get { return materialList[0]; }
+			set { materialList[0] = value; }
+		}
+
+		public Material sharedMaterial
+		{
+			get { return material; }
+			set { material = value; }
+		}
+
+		public Material[] materials
+		{
+			get { return materialList; }
+			set { materialList = value; }
+		}
+
+		public Material[] sharedMaterials
+		{
+			get { return materialList; }
+			set { materialList = value; }
+		}
+
+		public Bounds bounds
+		{
+			get { return new Bounds( transform.position, transform.lossyScale ); }
+		}
+
+		public bool isVisible
+		{
+			get { return enabled && gameObject.activeInHierarchy; }
+		}
+	}
+}

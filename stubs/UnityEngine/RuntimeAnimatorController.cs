@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RuntimeAnimatorController (Unity engine API).
+namespace UnityEngine
+{
+	public class RuntimeAnimatorController : Object
+	{
+		public AnimationClip[] animationClips = new AnimationClip[0];
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.Screen (Unity engine API): a landscape phone screen of a fixed size.
+namespace UnityEngine
+{
+	public static class Screen
+	{
+		public static int width { get; set; } = 1280;
+		public static int height { get; set; } = 720;
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Serialization.FormerlySerializedAsAttribute (Unity engine API).
+using System;
+
+namespace UnityEngine.Serialization
+{
+	[AttributeUsage( AttributeTargets.Field, AllowMultiple = true )]
+	public sealed class FormerlySerializedAsAttribute : Attribute
+	{
+		public readonly string oldName;
+
+		public FormerlySerializedAsAttribute( string oldName )
+		{
+			this.oldName = oldName;
+		}
+	}
+}

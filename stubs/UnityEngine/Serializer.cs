@@ -1,0 +1,98 @@
+// Part of the stand-in engine (not a Unity API): what Unity's serializer does for a script's fields.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	internal static class Serializer
+	{
+		const int MaxFillDepth = 3;
+
+		internal static IEnumerable<FieldInfo> SerializedFields( Type type )
+		{
+			for( Type t = type; t != null && t != typeof( MonoBehaviour ) && t != typeof( object ); t = t.BaseType )
+			{
+				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
+				{
+					if( f.IsInitOnly || f.IsDefined( typeof( NonSerializedAttribute ), false ) || typeof( Delegate ).IsAssignableFrom( f.FieldType ) )
+						continue;
+					if( f.IsPublic || f.IsDefined( typeof( SerializeField ), false ) )
+						yield return f;
+				}
+			}
+		}
+
+		static bool IsSerializableClass( Type type )
+		{
+			return type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof( Object ).IsAssignableFrom( type )
+				&& type.GetConstructor( Type.EmptyTypes ) != null && !typeof( IDictionary ).IsAssignableFrom( type );
+		}
+
+		/// <summary>
+		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made.
+		/// </summary>
+		internal static void InitializeDefaults( object target, int depth = 0 )
+		{
+			foreach( FieldInfo f in SerializedFields( target.GetType() ) )
+			{
+				if( f.GetValue( target ) != null )
+					continue;
+				Type type = f.FieldType;
+				if( type == typeof( string ) )
+					f.SetValue( target, "" );
+				else if( type.IsArray && type.GetArrayRank() == 1 )
+					f.SetValue( target, Array.CreateInstance( type.GetElementType(), 0 ) );
+				else if( type.IsGenericType && type.GetGenericTypeDefinition() == typeof( List<> ) )
+					f.SetValue( target, Activator.CreateInstance( type ) );
+				else if( depth < 5 && IsSerializableClass( type ) && type != target.GetType() )
+				{
+					object value = Activator.CreateInstance( type );
+					InitializeDefaults( value, depth + 1 );
+					f.SetValue( target, value );
+				}
+			}
+		}
+
+		/// <summary>
+		/// Fills a new scene's null references to objects and components with blank objects, as the scene would have wired them.
+		/// </summary>
+		internal static void FillSceneReferences( GameObject root )
+		{
+			foreach( Component c in root.GetComponentsInChildren<Component>( true ) )
+			{
+				if( c is MonoBehaviour )
+					FillReferences( c, 0 );
+			}
+		}
+
+		static void FillReferences( Component component, int depth )
+		{
+			foreach( FieldInfo f in SerializedFields( component.GetType() ) )
+			{
+				Type type = f.FieldType;
+				if( (Object)( f.GetValue( component ) as Object ) != null )
+					continue;
+				GameObject blank;
+				if( type == typeof( GameObject ) || type == typeof( Transform ) )
+				{
+					blank = new GameObject( f.Name );
+					blank.transform.SetParent( component.transform, false );
+					f.SetValue( component, type == typeof( GameObject ) ? (object)blank : blank.transform );
+				}
+				else if( typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract && !type.ContainsGenericParameters
+					&& type != typeof( Component ) && type != typeof( Behaviour ) && type != typeof( MonoBehaviour ) && type != component.GetType() )
+				{
+					blank = new GameObject( f.Name );
+					blank.transform.SetParent( component.transform, false );
+					Component added = blank.AddComponent( type );
+					f.SetValue( component, added );
+					if( depth < MaxFillDepth && added is MonoBehaviour )
+						FillReferences( added, depth + 1 );
+				}
+			}
+		}
+	}
+}

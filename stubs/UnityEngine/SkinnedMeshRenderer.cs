@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.SkinnedMeshRenderer (Unity engine API).
+namespace UnityEngine
+{
+	public class SkinnedMeshRenderer : Renderer
+	{
+		public Mesh sharedMesh;
+	}
+}

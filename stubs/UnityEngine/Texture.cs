@@ -1,0 +1,9 @@
+// Stand-in for UnityEngine.Texture (Unity engine API): a blank image of a size.
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+	}
+}

@@ -1,0 +1,41 @@
+// Stand-in for UnityEngine.Time (Unity engine API): game time advanced by the stand-in engine a fixed 1/60 s each frame.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		static float scale = 1f;
+
+		public static float time { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad { get; private set; }
+		public static int frameCount { get; private set; }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+
+		public static float timeScale
+		{
+			get { return scale; }
+			set { scale = value < 0f ? 0f : value; }
+		}
+
+		internal static void Advance()
+		{
+			frameCount++;
+			unscaledDeltaTime = Engine.FrameTime;
+			deltaTime = Engine.FrameTime * scale;
+			time += deltaTime;
+			timeSinceLevelLoad += deltaTime;
+			unscaledTime += unscaledDeltaTime;
+			realtimeSinceStartup += unscaledDeltaTime;
+		}
+
+		internal static void Reset()
+		{
+			frameCount = 0;
+			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
+			scale = 1f;
+		}
+	}
+}

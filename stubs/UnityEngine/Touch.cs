@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Touch (Unity engine API): one finger on the screen, as a test sets it.
+namespace UnityEngine
+{
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public TouchPhase phase { get; set; }
+		public int tapCount { get; set; }
+	}
+}
