@@ -5,6 +5,9 @@ using System;
 [Serializable]
 public partial class Shield_ani : MonoBehaviour
 {
+	public float scrollX;
+	public float scrollY;
+
 	public Shield_ani ()
 	{
 		// Default of 5 texture units per second on each axis.

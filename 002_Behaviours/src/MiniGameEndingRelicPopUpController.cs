@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MiniGameEndingRelicPopUpcontroller : BaseAchievementPopUpController
+public class MiniGameEndingRelicPopUpController : BaseAchievementPopUpController
 {
 
 	public RelicPrefabSwitch relicProxy;
@@ -18,7 +18,7 @@ public class MiniGameEndingRelicPopUpcontroller : BaseAchievementPopUpController
 			relicProxy.Configure(currentData.relic);
 		}
 	
-		StartCoroutine(ShowContainerCoroutine());
+		ShowContainer();
 	}
 	
 	/// <summary>

@@ -1,11 +1,6 @@
 using System.Collections;
 using UnityEngine;
 
-public interface INetworkStatusProvider
-{
-	UnityEngine.NetworkReachability GetReachability();
-}
-
 public class NetworkStatus : Singleton<NetworkStatus>
 {
 	public delegate void NetworkStatusChangedCallback();

@@ -29,6 +29,16 @@ namespace UnityEngine
 			}
 		}
 
+		public Renderer renderer
+		{
+			get { return GetComponent<Renderer>(); }
+		}
+
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
 		public string tag
 		{
 			get { return owner.tag; }
