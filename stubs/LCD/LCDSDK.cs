@@ -1,0 +1,144 @@
+// Stand-in for the LCD platform SDK's LCD.LCDSDK (sign-in, session and event reporting): a guest session with an access token from Init on, and events held while there is no network.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+
+namespace LCD
+{
+	public static class LCDSDK
+	{
+		/// <summary>
+		/// What the SDK tells the game: session updates and errors, its web view's steps and remote messages.
+		/// </summary>
+		public interface EventHandler
+		{
+			void OnRemoteMessage( string message, string extra );
+			void OnSDKWebViewProcess( SDKWebViewProcess process );
+			void OnSessionError( LCDError error );
+			void OnSessionUpdate( string accessToken, User.User user );
+		}
+
+		public enum SDKWebViewProcess
+		{
+			START,
+			RENEW
+		}
+
+		/// <summary>
+		/// An event reported while no network is reachable: it waits here to be sent.
+		/// </summary>
+		public class PendingEvent
+		{
+			public string eventClass;
+			public string eventId;
+			public string label;
+			public string payload;
+			public string attributes;
+		}
+
+		/// <summary>
+		/// A guest token lasts this long; Resume hands a fresh one.
+		/// </summary>
+		const int TokenLifetimeSeconds = 24 * 60 * 60;
+
+		/// <summary>
+		/// The oldest pending events are dropped past this many.
+		/// </summary>
+		const int MaxPendingEvents = 1000;
+
+		static EventHandler handler;
+		static User.User currentUser;
+		static string accessToken;
+		static bool paused;
+		static readonly List<PendingEvent> pendingEvents = new List<PendingEvent>();
+
+		public static IList<PendingEvent> PendingEvents
+		{
+			get { return pendingEvents.AsReadOnly(); }
+		}
+
+		public static bool IsPaused
+		{
+			get { return paused; }
+		}
+
+		/// <summary>
+		/// Signs in the device's guest account: the access token is there when Init returns, and the handler gets
+		/// its session update.
+		/// </summary>
+		public static void Init( EventHandler eventHandler )
+		{
+			handler = eventHandler;
+			if( currentUser == null )
+				currentUser = new User.User( "guest-" + SystemInfo.deviceUniqueIdentifier );
+			paused = false;
+			RenewSession();
+		}
+
+		/// <summary>
+		/// The current access token; null before Init.
+		/// </summary>
+		public static string GetAccessToken()
+		{
+			return accessToken;
+		}
+
+		public static User.User GetCurrentUser()
+		{
+			return currentUser;
+		}
+
+		public static void Pause()
+		{
+			paused = true;
+		}
+
+		/// <summary>
+		/// Resumes the session with a fresh token, which the handler gets in a session update.
+		/// </summary>
+		public static void Resume()
+		{
+			paused = false;
+			if( currentUser != null )
+				RenewSession();
+		}
+
+		public static void ReportEvent( string eventClass, string eventId, string label, string payload, string attributes )
+		{
+			if( pendingEvents.Count >= MaxPendingEvents )
+				pendingEvents.RemoveAt( 0 );
+			pendingEvents.Add( new PendingEvent
+			{
+				eventClass = eventClass,
+				eventId = eventId,
+				label = label,
+				payload = payload,
+				attributes = attributes
+			} );
+		}
+
+		static void RenewSession()
+		{
+			accessToken = MakeGuestToken( currentUser.userId );
+			if( handler != null )
+				handler.OnSessionUpdate( accessToken, currentUser );
+		}
+
+		/// <summary>
+		/// An unsigned token in three dot-separated parts, whose payload holds the user and its expiry in seconds.
+		/// </summary>
+		static string MakeGuestToken( string userId )
+		{
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			string header = "{\"alg\":\"none\",\"typ\":\"JWT\"}";
+			string payload = string.Format( "{{\"sub\":\"{0}\",\"iat\":{1},\"exp\":{2}}}", userId, now, now + TokenLifetimeSeconds );
+			return Base64Url( header ) + "." + Base64Url( payload ) + ".";
+		}
+
+		static string Base64Url( string text )
+		{
+			return Convert.ToBase64String( Encoding.UTF8.GetBytes( text ) ).TrimEnd( '=' ).Replace( '+', '-' ).Replace( '/', '_' );
+		}
+	}
+}
