@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using FiveRocksUnity;
 using BridaFen.Common.Singleton;
 
 public class HowToGetItemPopupMissionController : MonoBehaviour

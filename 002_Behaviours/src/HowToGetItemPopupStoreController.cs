@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using FiveRocksUnity;
 
 public class HowToGetItemPopupStoreController : MonoBehaviour
 {

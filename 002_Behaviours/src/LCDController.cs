@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using BridaFen.Common.Singleton;
 using LCD;
 using LCD.User;
-using LCD.Utils;
 using UnityEngine;
 
 public class LCDController : Singleton<LCDController>, LCDSDK.EventHandler

@@ -8,7 +8,6 @@ using BridaFen.Common.Singleton;
 using BridaFen.MC.IO;
 using TaskResult = System.Collections.Generic.KeyValuePair<TaskSystem.Kind, TaskSystem.TaskInfo>;
 using UnityEngine.UI.Extensions;
-using LCDSDK;
 
 /// <summary>
 /// This controller manages all of the behaviour contained in the main menu.

@@ -7,7 +7,6 @@ using BridaFen.Common.Singleton;
 using BridaFen.Common;
 using BridaFen;
 using BridaFen.SocialManager;
-using IFacebook;
 
 public class PreBattlePopupController : PopupController
 {
