@@ -29,6 +29,22 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// The Camera on the same object, or null (Unity 4's shortcut).
+		/// </summary>
+		public Camera camera
+		{
+			get { return owner?.GetComponent<Camera>(); }
+		}
+
+		/// <summary>
+		/// The Collider on the same object, or null (Unity 4's shortcut).
+		/// </summary>
+		public Collider collider
+		{
+			get { return owner?.GetComponent<Collider>(); }
+		}
+
 		public string tag
 		{
 			get { return owner.tag; }

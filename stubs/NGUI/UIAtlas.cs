@@ -1,0 +1,24 @@
+// Stand-in for NGUI's UIAtlas (Tasharen NGUI): a texture atlas, its material and the sprites it holds by name.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIAtlas : MonoBehaviour
+{
+	public Material spriteMaterial;
+	public List<UISpriteData> spriteList = new List<UISpriteData>();
+
+	public Texture texture
+	{
+		get { return spriteMaterial != null ? spriteMaterial.mainTexture : null; }
+	}
+
+	/// <summary>
+	/// The sprite of that name, or null.
+	/// </summary>
+	public UISpriteData GetSprite( string name )
+	{
+		if( string.IsNullOrEmpty( name ) )
+			return null;
+		return spriteList.Find( s => s != null && s.name == name );
+	}
+}
