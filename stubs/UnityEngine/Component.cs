@@ -34,6 +34,11 @@ namespace UnityEngine
 			get { return GetComponent<Renderer>(); }
 		}
 
+		public Camera camera
+		{
+			get { return GetComponent<Camera>(); }
+		}
+
 		public Collider collider
 		{
 			get { return GetComponent<Collider>(); }

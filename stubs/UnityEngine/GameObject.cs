@@ -65,6 +65,21 @@ namespace UnityEngine
 			}
 		}
 
+		public Renderer renderer
+		{
+			get { return GetComponent<Renderer>(); }
+		}
+
+		public Camera camera
+		{
+			get { return GetComponent<Camera>(); }
+		}
+
+		public Collider collider
+		{
+			get { return GetComponent<Collider>(); }
+		}
+
 		public bool CompareTag( string other )
 		{
 			return tag == other;

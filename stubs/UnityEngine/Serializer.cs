@@ -57,15 +57,21 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Fills a new scene's null references to objects and components with blank objects, as the scene would have wired them.
+		/// Fills a new scene's null references of the game's scripts to objects and components with blank objects, as the
+		/// scene would have wired them. The libraries' own components keep theirs: there an empty reference means "this object".
 		/// </summary>
 		internal static void FillSceneReferences( GameObject root )
 		{
 			foreach( Component c in root.GetComponentsInChildren<Component>( true ) )
 			{
-				if( c is MonoBehaviour )
+				if( IsGameScript( c ) )
 					FillReferences( c, 0 );
 			}
+		}
+
+		static bool IsGameScript( Component c )
+		{
+			return c is MonoBehaviour && c.GetType().Assembly != typeof( Serializer ).Assembly;
 		}
 
 		static void FillReferences( Component component, int depth )
@@ -89,7 +95,7 @@ namespace UnityEngine
 					blank.transform.SetParent( component.transform, false );
 					Component added = blank.AddComponent( type );
 					f.SetValue( component, added );
-					if( depth < MaxFillDepth && added is MonoBehaviour )
+					if( depth < MaxFillDepth && IsGameScript( added ) )
 						FillReferences( added, depth + 1 );
 				}
 			}
