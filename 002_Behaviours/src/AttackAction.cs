@@ -2,7 +2,6 @@ using BridaFen.Common.Singleton;
 using Log = BridaFen.Common.Log;
 using UnityEngine;
 using System.Collections;
-using BridaFen.MiniGame;
 
 /// <summary>
 /// Plays the attack animation and fires at its "execute" event. It returns only after both the

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BridaFen.MiniGame;
 using UnityEngine;
 
 public class AudioFactory : BridaFen.Common.Singleton.Singleton<AudioFactory>

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BridaFen.Common.Singleton;
 using UnityEngine;
-using Trackers;
 using Holoville.HOTween;
 using BridaFen.ABM;
 

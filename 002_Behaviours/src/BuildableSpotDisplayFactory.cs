@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BridaFen.Common.Singleton;
-using BridaFen.Utils;
 using UnityEngine;
 
 public class BuildableSpotDisplayFactory : DisposableSingleton<BuildableSpotDisplayFactory>

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using BridaFen.MiniGame;
 
 public class CameraShaker : MonoBehaviour
 {

@@ -1,5 +1,3 @@
-using BridaFen.Anjin;
-using BridaFen.Anjin.GameServerAPI;
 using BridaFen.Common.Singleton;
 using System;
 using UnityEngine;

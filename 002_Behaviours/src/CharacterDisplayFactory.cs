@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BridaFen.Utils;
 using System;
 using BridaFen.Common.Singleton;
 

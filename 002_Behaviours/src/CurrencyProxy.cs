@@ -1,7 +1,6 @@
 using System.Collections;
 using BridaFen.Common.Singleton;
 using BridaFen.ABM;
-using SWT.Utils.Constants;
 using UnityEngine;
 
 public class CurrencyProxy : PrefabProxy

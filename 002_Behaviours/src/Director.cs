@@ -4,7 +4,6 @@ using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 using System.Collections.Generic;
 using System.Linq;
-using BridaFen.MiniGame;
 
 public class Director : DisposableSingleton<Director>
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Thrift.Protocol;
-using BridaFen.Plutus;
 
 /// <summary>
 /// Thrift error record; the Isset flags track which fields were assigned, so Write sends only

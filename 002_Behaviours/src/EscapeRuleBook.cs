@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using BridaFen.Common.Singleton;
-using BridaFen.Plutus;
 
 /// <summary>
 /// Rule set for escape maps: escaping enemies cost lives, the game is lost when lives reach zero

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using BridaFen.Anjin.UI;
-using BridaFen.Anjin.Utilities;
 using BridaFen.Common.Singleton;
-using BridaFen.Anjin.graphql;
 using System.Collections;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BridaFen.Anjin.UI;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 

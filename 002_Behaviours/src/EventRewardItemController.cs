@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaFen.SWGame;
 using BridaFen.Common.Singleton;
 
 /// <summary>

@@ -3,7 +3,6 @@ using UnityEngine.Serialization;
 using BridaFen.Common.Singleton;
 using BridaFen.ABM;
 using UnityEngine;
-using SWT.Event;
 
 public class GeneralAssetLoader : PrefabProxy
 {

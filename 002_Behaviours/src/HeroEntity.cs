@@ -1,5 +1,4 @@
 using System;
-using BridaFen.Common.Geometry;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Holoville.HOTween;
-using UI;
-using UI.Dialog;
 using UnityEngine;
 using BridaFen.Common;
 

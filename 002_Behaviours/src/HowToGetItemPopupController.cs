@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using BL.LCD.ClientModel;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 

@@ -1,9 +1,6 @@
 using System;
-using BridaFen.Anjin.UI;
-using BridaFen.Anjin.Utilities;
 using BridaFen.Common.Singleton;
 using UnityEngine;
-using BridaFen.Anjin.graphql;
 
 /// <summary>
 /// One topic row in the how-to-play list. It asks the owner whether its page is selected or new

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using BridaFen.MiniGame;
 using BridaFen.Common.Singleton;
 using System.Collections;
 

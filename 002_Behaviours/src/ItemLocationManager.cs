@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
-using BridaFen.Common.Logger;
 using BridaFen.Common.Singleton;
 
 /// <summary>

@@ -5,7 +5,6 @@ using System.Linq;
 using System;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
-using BridaFen.MC.IO;
 using TaskResult = System.Collections.Generic.KeyValuePair<TaskSystem.Kind, TaskSystem.TaskInfo>;
 using UnityEngine.UI.Extensions;
 using LCDSDK;

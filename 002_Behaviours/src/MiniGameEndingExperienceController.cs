@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Common;
 using Holoville.HOTween;
 using System.Collections.Generic;
 

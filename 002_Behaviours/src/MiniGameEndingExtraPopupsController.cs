@@ -1,7 +1,6 @@
 using System.Collections;
 
 using UnityEngine;
-using Common;
 
 public class MiniGameEndingExtraPopupsController : MiniGameEndingAnimationController {
 	bool skipped;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using BridaFen.Anjin.Events;
-using BridaFen.Anjin.Utilities;
 using BridaFen.Common.Singleton;
 using System.Linq;
 

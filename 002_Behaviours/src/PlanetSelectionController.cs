@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
-using BridaFen.MC;
 using System;
-using BridaFen.MC.IO;
 using UnityEngine.UI.Extensions;
 
 public class PlanetSelectionController : SceneController 

@@ -1,5 +1,4 @@
 using System.Collections;
-using BridaFen.MC;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using UnityEngine;
 using BridaFen.Common.Singleton;
 using BridaFen.Common;
 using BridaFen;
-using BridaFen.SocialManager;
 using IFacebook;
 
 public class PreBattlePopupController : PopupController

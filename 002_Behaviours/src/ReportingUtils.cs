@@ -1,18 +1,13 @@
 using System.Collections.Generic;
 using System;
 using System.Linq;
-using BridaFen.CommonEvent;
 using BridaFen.Common.Singleton;
 using System.Text;
 using SeganX;
 using UnityEngine;
-using BridaFen.Common.LocalMessages;
 using BridaFen.Common;
 using SeganX.DataModels;
-using BridaFen.MissionRoutine;
-using BridaFen.Common.Events;
 
-using Lib.Util;
 /// <summary>
 /// Utils class that has methods that creates commonly used dictionaries
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using BridaFen.Common.Singleton;
-using SWT.Utils.Constants;
 using UnityEngine;
 
 public class RewardIconProxy : PrefabProxy

@@ -1,10 +1,7 @@
 using System.Collections;
-using BridaFen.Anothy;
-using BridaFen.Common.Data.Model;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 using System.Collections.Generic;
-using BridaFen.Swag.Utility;
 
 public class SWTDEventManager : Singleton<SWTDEventManager>
 {

@@ -2,7 +2,6 @@ using BridaFen.Common.Singleton;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Dna;
 
 /// <summary>
 /// Root of a screen. It registers with SceneTransitionManager on Awake and plays the Animator

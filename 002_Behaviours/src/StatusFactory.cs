@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using BridaFen.Common.Storage;
 /// <summary>
 /// Creates and removes Status components on entities; every status added here is recorded in the
 /// target's statusList so other code can count and find it.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using BridaFen.Common.Singleton;
 using BridaFen.ABM;
 using System.Linq;
-using DataModel;
 
 public class StoreController : SceneController
 {

@@ -12,7 +12,6 @@ using BridaFen.Common.Singleton;
 
 #region 1.- Namespaces
 
-using BridaFen.Net;
 using System.Linq;
 
 #endregion

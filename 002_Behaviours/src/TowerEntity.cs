@@ -1,4 +1,3 @@
-using BridaFen.Anties.Tapps.Client;
 using BridaFen.Common.Singleton;
 using System;
 using System.Collections;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BridaFen.MC;
 using BridaFen.Common.Singleton;
 
 /// <summary>

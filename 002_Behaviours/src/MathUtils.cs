@@ -1,0 +1,4 @@
+public static class MathUtils
+{
+	public const float PI = (float)System.Math.PI;
+}

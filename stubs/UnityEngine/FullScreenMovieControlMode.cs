@@ -1,0 +1,11 @@
+// Stand-in for UnityEngine.FullScreenMovieControlMode (Unity engine API).
+namespace UnityEngine
+{
+	public enum FullScreenMovieControlMode
+	{
+		Full,
+		Minimal,
+		CancelOnInput,
+		Hidden
+	}
+}

@@ -1,0 +1,32 @@
+// Stand-in for UnityEngine.Handheld (Unity engine API): the device's vibrator and movie player; nothing shakes or plays, the calls are counted and logged.
+namespace UnityEngine
+{
+	public static class Handheld
+	{
+		/// <summary>
+		/// How many times the game asked the device to vibrate.
+		/// </summary>
+		public static int vibrationCount { get; private set; }
+
+		/// <summary>
+		/// The last movie the game asked to play; nothing is shown.
+		/// </summary>
+		public static string lastMoviePath { get; private set; }
+
+		public static void Vibrate()
+		{
+			vibrationCount++;
+			Debug.Log( "Handheld.Vibrate" );
+		}
+
+		/// <summary>
+		/// On a device the player stops until the movie ends; with no screen the movie ends at once.
+		/// </summary>
+		public static bool PlayFullScreenMovie( string path, Color bgColor, FullScreenMovieControlMode controlMode )
+		{
+			lastMoviePath = path;
+			Debug.Log( "Handheld.PlayFullScreenMovie: " + path );
+			return true;
+		}
+	}
+}
