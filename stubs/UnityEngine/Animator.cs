@@ -10,6 +10,7 @@ namespace UnityEngine
 		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
 		readonly Dictionary<int, int> ints = new Dictionary<int, int>();
 		int stateHash;
+		string stateName;
 		float stateStart;
 
 		public const float StateLength = 1f;
@@ -34,11 +35,13 @@ namespace UnityEngine
 		public void Play( string stateName, int layer = -1, float normalizedTime = 0f )
 		{
 			Play( StringToHash( stateName ), layer, normalizedTime );
+			this.stateName = stateName;
 		}
 
 		public void Play( int stateNameHash, int layer = -1, float normalizedTime = 0f )
 		{
 			stateHash = stateNameHash;
+			stateName = null;
 			stateStart = Time.time - normalizedTime * StateLength / Mathf.Max( speed, 0.0001f );
 		}
 
@@ -49,7 +52,7 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo( int layerIndex )
 		{
-			return new AnimatorStateInfo { hash = stateHash, length = StateLength, normalizedTime = ( Time.time - stateStart ) * speed / StateLength };
+			return new AnimatorStateInfo { hash = stateHash, name = stateName, length = StateLength, normalizedTime = ( Time.time - stateStart ) * speed / StateLength };
 		}
 
 		public bool IsInTransition( int layerIndex )

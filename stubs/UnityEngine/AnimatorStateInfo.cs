@@ -4,6 +4,7 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal int hash;
+		internal string name;
 
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
@@ -20,6 +21,9 @@ namespace UnityEngine
 
 		public bool IsName( string name )
 		{
+			// A state played by its path ("Layer.State") is also its short name ("State").
+			if( this.name != null && name != null && this.name.EndsWith( "." + name ) )
+				return true;
 			return Animator.StringToHash( name ) == hash || Animator.StringToHash( "Base Layer." + name ) == hash;
 		}
 	}
