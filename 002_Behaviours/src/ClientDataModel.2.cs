@@ -255,6 +255,15 @@ using Thrift.Transport;
 			this.creditsScrollObjectsDM = creditsScrollObjectsDM;
 		}
 		
+		partial void AchievementPostProcess();
+		partial void BaseTowersPostProcess();
+		partial void StorePostProcess();
+		partial void StepUpOffersPostProcess();
+		partial void GachaPostProcess();
+		partial void ChampionPostProcess();
+		partial void TaskPostProcess();
+		partial void ChampionLuckPostProcess();
+		
 		/// <summary>
 		/// Shared by every instance; changing it affects all star calculations that read it.
 		/// </summary>

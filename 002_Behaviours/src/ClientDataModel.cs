@@ -28,9 +28,9 @@ public partial class ClientDataModel : TAbstractBase, TBase
 	public Dictionary<string, ChallengeTypeDM> challengeTypesDM;
 
 	/// <summary>
-	/// Private and set nowhere in the code shown, so it stays null.
+	/// Private; AchievementPostProcess fills it with one entry per AchievementType.
 	/// </summary>
-	private Dictionary <Studio.Ixmetra.SWERPG.ClassLibrary.Enums.AchievementType, bool> availableAchievements;
+	private Dictionary <AchievementType, bool> availableAchievements;
 	/// <summary>
 	/// This is the only collection created up front, so code may add badge-to-champion entries
 	/// before or without a server load. A badge key can map to just one champion, and the Add
@@ -49,7 +49,7 @@ public partial class ClientDataModel : TAbstractBase, TBase
 	public float maxChampionHPStatMultiplier;
 	public List<ChampionLuckIncreaseDM> championLuckIncreaseList;
 	/// <summary>
-	/// Private and set nowhere in the code shown, so it stays null.
+	/// Private; FeaturesPostProcess fills it with the features this client may use.
 	/// </summary>
 	private List<FeatureType> enabledFeatures;
 
@@ -89,11 +89,11 @@ public partial class ClientDataModel : TAbstractBase, TBase
 	/// <summary>
 	/// Keyed by the Bracket enum, so each bracket has a single promotion rule.
 	/// </summary>
-	private Dictionary<Studio.Ixmetra.SWERPG.ClassLibrary.Enums.Bracket, BracketPromotionDM> _bracketPromotionsDM;
+	private Dictionary<Bracket, BracketPromotionDM> _bracketPromotionsDM;
 	/// <summary>
 	/// Keyed by Bracket as well, which allows one group-making setup per bracket.
 	/// </summary>
-	private Dictionary<Studio.Ixmetra.SWERPG.ClassLibrary.Enums.Bracket, EventGroupMakingDM> _eventGroupMakingDM;
+	private Dictionary<Bracket, EventGroupMakingDM> _eventGroupMakingDM;
 
 	private Dictionary<string, ArenaDM> _arenasDM;
 	private Dictionary<int, EliteEPMultiplierDM> _eliteEPMultiplierDM;
@@ -279,7 +279,7 @@ public partial class ClientDataModel : TAbstractBase, TBase
 	/// </summary>
 	public static ClientDataModel current;
 	/// <summary>
-	/// Process-wide flag that starts false and is never set by this class. Because it is static,
+	/// Process-wide flag that starts false and is set at the end of PostProcess. Because it is static,
 	/// replacing current leaves it unchanged, so code that swaps in a freshly loaded model must
 	/// reset it too, or readers will treat unprocessed data as ready.
 	/// </summary>
