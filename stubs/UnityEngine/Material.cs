@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Shader shader;
 		public Color color = Color.white;
@@ -47,6 +48,25 @@ namespace UnityEngine
 		{
 			Vector2 offset;
 			return offsets.TryGetValue( propertyName, out offset ) ? offset : Vector2.zero;
+		}
+
+		/// <summary>
+		/// A shader colour by name; "_Color" is the material's color.
+		/// </summary>
+		public Color GetColor( string propertyName )
+		{
+			if( propertyName == "_Color" )
+				return color;
+			Color value;
+			return colors.TryGetValue( propertyName, out value ) ? value : Color.clear;
+		}
+
+		public void SetColor( string propertyName, Color value )
+		{
+			if( propertyName == "_Color" )
+				color = value;
+			else
+				colors[propertyName] = value;
 		}
 	}
 }
