@@ -27,6 +27,11 @@ namespace Holoville.HOTween
 			return duration;
 		}
 
+		public override bool isEmpty
+		{
+			get { return destroyed || items.Count == 0; }
+		}
+
 		internal override float totalDuration
 		{
 			get { return duration; }

@@ -39,6 +39,11 @@ namespace Holoville.HOTween
 			}
 		}
 
+		public override bool isEmpty
+		{
+			get { return destroyed || plugins.Count == 0; }
+		}
+
 		internal override float totalDuration
 		{
 			get { return loops < 0 ? float.PositiveInfinity : delay + duration * loops; }

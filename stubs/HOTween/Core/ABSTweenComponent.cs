@@ -40,6 +40,11 @@ namespace Holoville.HOTween.Core
 		public bool autoKillOnComplete { get; set; } = true;
 
 		/// <summary>
+		/// True when the tween moves nothing: it was killed (as a completed tween is, unless kept) or has no properties or members.
+		/// </summary>
+		public abstract bool isEmpty { get; }
+
+		/// <summary>
 		/// Delay plus every loop; infinite for endless loops.
 		/// </summary>
 		internal abstract float totalDuration { get; }
