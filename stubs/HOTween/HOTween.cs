@@ -12,7 +12,7 @@ namespace Holoville.HOTween
 		/// <summary>
 		/// The ease of a tween whose TweenParms doesn't set one.
 		/// </summary>
-		public static EaseType defEaseType = EaseType.EaseOutQuad;
+		internal const EaseType defEaseType = EaseType.EaseOutQuad;
 
 		static readonly List<ABSTweenComponent> tweens = new List<ABSTweenComponent>();
 		static HOTween driver;
@@ -131,8 +131,6 @@ namespace Holoville.HOTween
 		{
 			foreach( ABSTweenComponent tween in tweens.ToArray() )
 			{
-				if( tween.destroyed || tween.isPaused || tween.isComplete || tween.updateType != updateType )
-					continue;
 				Tweener tweener = tween as Tweener;
 				UnityEngine.Object targetObject = tweener == null ? null : tweener.target as UnityEngine.Object;
 				if( !ReferenceEquals( targetObject, null ) && targetObject == null )
@@ -141,6 +139,8 @@ namespace Holoville.HOTween
 					tween.Kill();
 					continue;
 				}
+				if( tween.destroyed || tween.isPaused || tween.isComplete || tween.updateType != updateType )
+					continue;
 				try
 				{
 					tween.Update( deltaTime );

@@ -184,7 +184,8 @@ namespace PigeonCoopToolkit.Navmesh2D
 		NodeIndexQuadTree Ready()
 		{
 			NodeIndexQuadTree tree = NodeNodeIndexQuadTree;
-			if( !tree.generated )
+			// A copy (Instantiate) keeps the nodes but not the colliders it found, so it looks for its own again.
+			if( !tree.generated || walkable == null )
 				tree.GenerateQuadTree( GenerationInformation.ObstructionColliderLayer );
 			return tree;
 		}

@@ -91,7 +91,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>( T original, Transform parent ) where T : Object
 		{
-			return (T)Instantiate( (Object)original, parent );
+			return (T)Instantiate( (Object)original, parent, false );
 		}
 
 		public static T Instantiate<T>( T original, Vector3 position, Quaternion rotation ) where T : Object
@@ -101,12 +101,12 @@ namespace UnityEngine
 
 		public static Object Instantiate( Object original )
 		{
-			return Instantiate( original, null );
+			return Instantiate( original, null, false );
 		}
 
 		public static Object Instantiate( Object original, Vector3 position, Quaternion rotation )
 		{
-			Object clone = Instantiate( original, null );
+			Object clone = Instantiate( original, null, false );
 			Transform t = ( clone as GameObject )?.transform ?? ( clone as Component )?.transform;
 			if( t != null )
 			{
