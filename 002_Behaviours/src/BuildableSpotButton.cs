@@ -1,6 +1,5 @@
 using System.Collections;
 using BridaFen.Common.Singleton;
-using DG.Tweening;
 using UnityEngine;
 
 /// <summary>

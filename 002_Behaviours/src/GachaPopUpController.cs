@@ -5,7 +5,6 @@ using System.Linq;
 
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GachaPopUpController : PopupController
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GachaPrefabController : MonoBehaviour
 {	

@@ -6,7 +6,6 @@ using System;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using TaskResult = System.Collections.Generic.KeyValuePair<TaskSystem.Kind, TaskSystem.TaskInfo>;
-using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// This controller manages all of the behaviour contained in the main menu.

@@ -4,7 +4,6 @@ using UnityEngine;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
 using System;
-using UnityEngine.UI.Extensions;
 
 public class PlanetSelectionController : SceneController 
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using I2.Loc;
 public class SecondLoginPopUpController : MonoBehaviour
 {
     /// <summary>

@@ -91,7 +91,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>( T original, Transform parent ) where T : Object
 		{
-			return (T)Instantiate( (Object)original, parent );
+			return (T)Instantiate( (Object)original, parent, false );
 		}
 
 		public static T Instantiate<T>( T original, Vector3 position, Quaternion rotation ) where T : Object
