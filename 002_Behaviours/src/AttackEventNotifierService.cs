@@ -1,0 +1,4 @@
+public class AttackEventNotifierService : DisposableSingleton<AttackEventNotifierService>
+{
+	public enum EventType { Miss, Critic }
+}

@@ -1,0 +1,3 @@
+public class HeroIconSelector : UnityEngine.MonoBehaviour
+{
+}
