@@ -36,7 +36,11 @@ public class AudioManager : Singleton<AudioManager>
 			coroutine = manager.StartCoroutine(routine);
 		}
 
-		public void Stop()
+		/// <summary>
+		/// Stops the repeats; with a fade-out time the sound first fades to silence over that many
+		/// seconds.
+		/// </summary>
+		public void Stop(float fadeOutTime = 0f)
 		{
 			if (stopped)
 			{
@@ -47,6 +51,32 @@ public class AudioManager : Singleton<AudioManager>
 			if (manager != null && coroutine != null)
 			{
 				manager.StopCoroutine(coroutine);
+			}
+			if (source == null)
+			{
+				return;
+			}
+
+			if (fadeOutTime > 0 && manager != null)
+			{
+				manager.StartCoroutine(FadeOutCoroutine(fadeOutTime));
+			}
+			else
+			{
+				source.Stop();
+				Destroy(source);
+			}
+		}
+
+		private IEnumerator FadeOutCoroutine(float fadeOutTime)
+		{
+			float startVolume = source.volume;
+			float elapsed = 0f;
+			while (elapsed < fadeOutTime && source != null)
+			{
+				elapsed += Time.deltaTime;
+				source.volume = startVolume * (1f - Mathf.Clamp01(elapsed / fadeOutTime));
+				yield return null;
 			}
 			if (source != null)
 			{

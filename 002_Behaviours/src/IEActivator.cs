@@ -26,6 +26,9 @@ public class IEActivator : Entity {
 	public InteractiveElementDM interactiveElementData;
 	public InteractiveElementState state = InteractiveElementState.Idle;
 
+	protected override string assetName { get { return interactiveElementData.assetName; } }
+	protected override int bundleId { get { return interactiveElementData.bundleId; } }
+
 
 	short tapAmount;
 	int times;
