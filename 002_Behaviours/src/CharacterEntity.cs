@@ -315,7 +315,7 @@ public abstract class CharacterEntity : InteracterEntity
 		// Damage is ignored while the skill animation plays, except on bosses.
 		bool isDamageBlockedByAssetState = assetController.currentAnimationId == BaseAssetController.AnimationId.skill;
 		EnemyEntity enemy = this as EnemyEntity;
-		if (isDamageBlockedByAssetState && enemy != null && enemy.enemyType == EnemyTypeDM.EnemyDMRangeType.BOSS)
+		if (isDamageBlockedByAssetState && enemy != null && enemy.enemyType == EnemyType.BOSS)
 		{
 			isDamageBlockedByAssetState = false;
 		}

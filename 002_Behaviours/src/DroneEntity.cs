@@ -27,7 +27,7 @@ public class DroneEntity : SpawnEntity
 
 	public IEnumerator ConfigureCoroutine(SpawnEntityDM _spawnDM, Entity _owner, int _level, float lifeTime, float initialOffsetAngleRad)
 	{
-		yield return StartCoroutine(ConfigureCoroutine(_spawnDM, _level, lifeTime));
+		yield return StartCoroutine(ConfigureCoroutine(_spawnDM, _level, lifeTime, null));
 		// Marked busy during setup so Update does not attack before the status list is filled.
 		isBusy = true;
 

@@ -262,7 +262,7 @@ public class MultiTargetRangeTowerEntity : RangeTowerEntity {
       return;
     }    
     // Aims the skill at the target's position at this moment rather than following the target.
-    UseSkillsOnTarget(target.position2D, currentAttackAction, activeSkill);  
+    UseSkillsOnTarget(target.position2D, currentAttackAction, activeSkill, false);  
   }
 
 }

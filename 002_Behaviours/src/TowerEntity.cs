@@ -145,7 +145,7 @@ public class TowerEntity : InteracterEntity, IBuilding
                     }
                 case MissionType.ARENA:
                     {
-                        DifficultyLevelArenaDm arenaDm = DisposableSingleton<MiniGameManager>.instance.model.arenaDm;
+                        ArenaDM arenaDm = DisposableSingleton<MiniGameManager>.instance.model.arenaDm;
                         assetInfo = towerDM.GetAssetInfo(arenaDm.faction);
                         break;
                     }
