@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using Thrift.Protocol;
+
+/// <summary>
+/// Challenge rule: no consumables (power-ups) may be used.
+/// </summary>
+[Serializable]
+public class NoConsumablesChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBase
+{
+	private string _id;
+
+
+	public NoConsumablesChallengeTypeDM.Isset __isset;
+
+	public NoConsumablesChallengeTypeDM()
+	{
+	}
+
+	public string id
+	{
+		get
+		{
+			return _id;
+		}
+		set
+		{
+			__isset.id = true;
+			_id = value;
+		}
+	}
+
+	/// <summary>
+	/// Reads fields until the Stop marker. An unknown id, or a known id that arrives with another wire
+	/// type, is skipped and leaves the member as it was.
+	/// </summary>
+	public void Read(TProtocol iprot)
+	{
+		iprot.ReadStructBegin();
+		while (true)
+		{
+			TField field = iprot.ReadFieldBegin();
+			if (field.Type == TType.Stop)
+			{
+				break;
+			}
+			switch (field.ID)
+			{
+				case 1:
+					if (field.Type == TType.String)
+					{
+						id = iprot.ReadString();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					TProtocolUtil.Skip(iprot, field.Type);
+					break;
+			}
+			iprot.ReadFieldEnd();
+		}
+		iprot.ReadStructEnd();
+	}
+
+	/// <summary>
+	/// Plain fields are always written; a flagged member only when it holds a value and was set.
+	/// </summary>
+	public void Write(TProtocol oprot)
+	{
+		TStruct struc = new TStruct("NoConsumablesChallengeTypeDM");
+		oprot.WriteStructBegin(struc);
+		TField field = new TField();
+		if (id != null && __isset.id)
+		{
+			field.Name = "id";
+			field.Type = TType.String;
+			field.ID = 1;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteString(id);
+			oprot.WriteFieldEnd();
+		}
+		oprot.WriteFieldStop();
+		oprot.WriteStructEnd();
+	}
+
+	[Serializable]
+	public struct Isset
+	{
+		public bool id;
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// How a tower attacks.
+/// </summary>
+public enum TowerType
+{
+	RANGED,
+	MULTITARGETRANGE,
+	SPAWNER
+}

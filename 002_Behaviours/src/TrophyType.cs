@@ -1,0 +1,10 @@
+/// <summary>
+/// The trophy of an achievement, from the lowest to the highest.
+/// </summary>
+public enum TrophyType
+{
+	BRONZE,
+	SILVER,
+	GOLD,
+	PLATINUM
+}
