@@ -8,27 +8,10 @@ using Thrift.Protocol;
 [Serializable]
 public class InitialScrapsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBase
 {
-	private string _id;
-
 	public int initialScraps;
-
-	public InitialScrapsChallengeTypeDM.Isset __isset;
 
 	public InitialScrapsChallengeTypeDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	/// <summary>
@@ -76,15 +59,12 @@ public class InitialScrapsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBas
 		iprot.ReadStructEnd();
 	}
 
-	/// <summary>
-	/// Plain fields are always written; a flagged member only when it holds a value and was set.
-	/// </summary>
 	public void Write(TProtocol oprot)
 	{
 		TStruct struc = new TStruct("InitialScrapsChallengeTypeDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
+		if (id != null)
 		{
 			field.Name = "id";
 			field.Type = TType.String;
@@ -101,11 +81,5 @@ public class InitialScrapsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBas
 		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
-	}
-
-	[Serializable]
-	public struct Isset
-	{
-		public bool id;
 	}
 }

@@ -8,7 +8,6 @@ using Thrift.Protocol;
 [Serializable]
 public class LockedTowerSpotsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBase
 {
-	private string _id;
 	private string[] _towerSpotIds;
 
 
@@ -16,19 +15,6 @@ public class LockedTowerSpotsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, T
 
 	public LockedTowerSpotsChallengeTypeDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	public string[] towerSpotIds
@@ -110,7 +96,7 @@ public class LockedTowerSpotsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, T
 		TStruct struc = new TStruct("LockedTowerSpotsChallengeTypeDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
+		if (id != null)
 		{
 			field.Name = "id";
 			field.Type = TType.String;
@@ -140,7 +126,6 @@ public class LockedTowerSpotsChallengeTypeDM : ChallengeTypeDM, TAbstractBase, T
 	[Serializable]
 	public struct Isset
 	{
-		public bool id;
 		public bool towerSpotIds;
 	}
 }

@@ -8,26 +8,8 @@ using Thrift.Protocol;
 [Serializable]
 public class NoConsumablesChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBase
 {
-	private string _id;
-
-
-	public NoConsumablesChallengeTypeDM.Isset __isset;
-
 	public NoConsumablesChallengeTypeDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	/// <summary>
@@ -65,15 +47,12 @@ public class NoConsumablesChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBas
 		iprot.ReadStructEnd();
 	}
 
-	/// <summary>
-	/// Plain fields are always written; a flagged member only when it holds a value and was set.
-	/// </summary>
 	public void Write(TProtocol oprot)
 	{
 		TStruct struc = new TStruct("NoConsumablesChallengeTypeDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
+		if (id != null)
 		{
 			field.Name = "id";
 			field.Type = TType.String;
@@ -84,11 +63,5 @@ public class NoConsumablesChallengeTypeDM : ChallengeTypeDM, TAbstractBase, TBas
 		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
-	}
-
-	[Serializable]
-	public struct Isset
-	{
-		public bool id;
 	}
 }
