@@ -37,7 +37,7 @@ public class ArenaTimerBehaviour : MonoBehaviour {
 		}
 
 		// Sólo nos interesa el comportamiento de cronómetro
-		if ( boosterSpawnPoint.powerUpType != BoosterType.TIMER_BURST ) {
+		if ( boosterSpawnPoint.powerUpType != ArenaPowerUpType.TIME ) {
 
 			return;
 		}

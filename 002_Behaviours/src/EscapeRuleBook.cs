@@ -230,10 +230,10 @@ public class EscapeRuleBook : BaseRuleBook {
 				// Check if we won, we've got three stars and there is still some newer difficulty we haven't tried.
 				var unlockedNextDifficulty = mResult == MissionResult.WIN
 					&& missProg != null
-					&& missProg.starsAmount + 1 == ClientDataModel.maxStars
+					&& (int)missProg.starsAmount + 1 == ClientDataModel.maxStars
 					&& missProg.difficulty < ClientDataModel.current.missionsControlVarsDM.maxDifficultyLevel
 					&& (preProgress == null
-						|| preProgress.starsAmount + 1 < ClientDataModel.maxStars && preProgress.difficulty == missProg.difficulty
+						|| (int)preProgress.starsAmount + 1 < ClientDataModel.maxStars && preProgress.difficulty == missProg.difficulty
 						|| preProgress.difficulty < missProg.difficulty);
 
 				UserProfileManager.instance.SetUnlockedNextDifficulty(unlockedNextDifficulty);

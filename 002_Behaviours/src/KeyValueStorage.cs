@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Threading.Tasks;
 using UnityEngine;
 
 /// <summary>
@@ -118,7 +117,7 @@ public class KeyValueStorage
 	public void SetValueAsync<T>(string key, T value)
 	{
 		Store(key, value);
-		Task.Run(() => Save());
+		System.Threading.Tasks.Task.Run(() => Save());
 	}
 
 	public void Remove(string key)

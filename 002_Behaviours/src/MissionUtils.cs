@@ -197,6 +197,11 @@ public static class MissionUtils
 		return stars;
 	}
 
+	public static int TotalStarsAcquiredInWorld(string worldId)
+	{
+		return TotalStarsAcquiredInWorld(ClientDataModel.current.worldsDM[worldId]);
+	}
+
 	public static int TotalStarsInWorld(WorldDM world)
 	{
 		return world.missions.Count * ClientDataModel.maxStars * maxDifficulty;

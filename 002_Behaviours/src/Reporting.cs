@@ -204,7 +204,7 @@ public class Reporting
         string id = item.id;
         // Relic items report the relic definition id instead of the inventory id; the cast above
         // is only used on this path.
-        if (item.type == ItemType.RELIC)
+        if (item.type == InventoryController.InventoryItemType.RELIC)
         {
             id = itemRelic.relicDM.id;
         }
@@ -382,7 +382,7 @@ public class Reporting
         // The key is spelled "dupplicateheroreward" here but "duplicateheroreward" in the other
         // BuyOffer; the two payloads do not share this key.
         jsonData["dupplicateheroreward"] = ReportingUtils.DuplicateChampionReward(offerResponse.duplicatedChampions);
-        jsonData["offertype"] = ((int)StoreOfferType.DAILY_FREE_GACHA).ToString();
+        jsonData["offertype"] = ((int)ReportingUtils.OfferType.DAILY).ToString();
         Report(GAME, "BUYOFFER", jsonData);
     }
 

@@ -22,7 +22,7 @@ public class RewardIconHandler : MonoBehaviour
 		var rewardId = inventoryItem.id;
 		var rewardType = RewardType.CURRENCY;
 
-		if (inventoryItem.type == InventoryItemType.RELIC)	// It's a Relic or a Recruit
+		if (inventoryItem.type == InventoryController.InventoryItemType.RELIC)	// It's a Relic or a Recruit
 		{
 			rewardType = RewardType.RELICS;
 			// In this case (Relics and Recruits) the id must be a non abstracted RelicId
