@@ -43,7 +43,7 @@ public static class VectorUtils
 	/// Where an entity standing at that map point is placed: its depth follows its height on the
 	/// map.
 	/// </summary>
-	public static Vector3 GetEntityPosition3D(Vector2 position)
+	public static Vector3 GetEntityPosition3D(this Vector2 position)
 	{
 		float depth = mapHeight > 0f ? position.y / mapHeight * MAP_DEPTH : 0f;
 		return new Vector3(position.x, position.y, depth);

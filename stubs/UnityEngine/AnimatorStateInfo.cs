@@ -14,6 +14,11 @@ namespace UnityEngine
 			get { return hash; }
 		}
 
+		public int nameHash
+		{
+			get { return hash; }
+		}
+
 		public int shortNameHash
 		{
 			get { return hash; }
