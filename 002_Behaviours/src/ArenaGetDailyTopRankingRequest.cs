@@ -1,0 +1,85 @@
+using System;
+using Thrift.Protocol;
+
+/// <summary>
+/// Asks for the arena event's daily top ranking.
+/// </summary>
+[Serializable]
+public class ArenaGetDailyTopRankingRequest : TAbstractBase, TBase
+{
+	private string _eventId;
+
+	public Isset __isset;
+
+	public ArenaGetDailyTopRankingRequest()
+	{
+	}
+
+	public string eventId
+	{
+		get
+		{
+			return this._eventId;
+		}
+		set
+		{
+			this.__isset.eventId = true;
+			this._eventId = value;
+		}
+	}
+
+	public void Read(TProtocol iprot)
+	{
+		iprot.ReadStructBegin();
+		while (true)
+		{
+			TField field = iprot.ReadFieldBegin();
+			if (field.Type == TType.Stop)
+			{
+				break;
+			}
+			switch (field.ID)
+			{
+				case 1:
+					if (field.Type == TType.String)
+					{
+						this.eventId = iprot.ReadString();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					TProtocolUtil.Skip(iprot, field.Type);
+					break;
+			}
+			iprot.ReadFieldEnd();
+		}
+		iprot.ReadStructEnd();
+	}
+
+	public void Write(TProtocol oprot)
+	{
+		TStruct struc = new TStruct("ArenaGetDailyTopRankingRequest");
+		oprot.WriteStructBegin(struc);
+		TField field = new TField();
+		if (this.eventId != null && this.__isset.eventId)
+		{
+			field.Name = "eventId";
+			field.Type = TType.String;
+			field.ID = 1;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteString(this.eventId);
+			oprot.WriteFieldEnd();
+		}
+		oprot.WriteFieldStop();
+		oprot.WriteStructEnd();
+	}
+
+	[Serializable]
+	public struct Isset
+	{
+		public bool eventId;
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using Thrift.Protocol;
+
+/// <summary>
+/// The player's results on the past days of an arena event.
+/// </summary>
+[Serializable]
+public class ArenaGetHistoricalResultResponse : TAbstractBase, TBase
+{
+	private EventHistoricalResult[] _payload;
+	private UserProfile _user;
+
+	public Isset __isset;
+
+	public ArenaGetHistoricalResultResponse()
+	{
+	}
+
+	public EventHistoricalResult[] payload
+	{
+		get
+		{
+			return this._payload;
+		}
+		set
+		{
+			this.__isset.payload = true;
+			this._payload = value;
+		}
+	}
+
+	/// <summary>
+	/// The player's profile after the call; SWServer.ParseNetworkResponse merges it into the UserProfileManager.
+	/// </summary>
+	public UserProfile user
+	{
+		get
+		{
+			return this._user;
+		}
+		set
+		{
+			this.__isset.user = true;
+			this._user = value;
+		}
+	}
+
+	public void Read(TProtocol iprot)
+	{
+		iprot.ReadStructBegin();
+		while (true)
+		{
+			TField field = iprot.ReadFieldBegin();
+			if (field.Type == TType.Stop)
+			{
+				break;
+			}
+			switch (field.ID)
+			{
+				case 1:
+					if (field.Type == TType.List)
+					{
+						EventHistoricalResult[] value;
+						TList _list1 = iprot.ReadListBegin();
+						value = new EventHistoricalResult[_list1.Count];
+						for (int _i2 = 0; _i2 < _list1.Count; _i2++)
+						{
+							EventHistoricalResult _elem3;
+							_elem3 = new EventHistoricalResult();
+							_elem3.Read(iprot);
+							value[_i2] = _elem3;
+						}
+						iprot.ReadListEnd();
+						this.payload = value;
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == TType.Struct)
+					{
+						this.user = new UserProfile();
+						this.user.Read(iprot);
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					TProtocolUtil.Skip(iprot, field.Type);
+					break;
+			}
+			iprot.ReadFieldEnd();
+		}
+		iprot.ReadStructEnd();
+	}
+
+	public void Write(TProtocol oprot)
+	{
+		TStruct struc = new TStruct("ArenaGetHistoricalResultResponse");
+		oprot.WriteStructBegin(struc);
+		TField field = new TField();
+		if (this.payload != null && this.__isset.payload)
+		{
+			field.Name = "payload";
+			field.Type = TType.List;
+			field.ID = 1;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteListBegin(new TList(TType.Struct, this.payload.Length));
+			foreach (EventHistoricalResult _iter4 in this.payload)
+			{
+				_iter4.Write(oprot);
+			}
+			oprot.WriteListEnd();
+			oprot.WriteFieldEnd();
+		}
+		if (this.user != null && this.__isset.user)
+		{
+			field.Name = "user";
+			field.Type = TType.Struct;
+			field.ID = 2;
+			oprot.WriteFieldBegin(field);
+			this.user.Write(oprot);
+			oprot.WriteFieldEnd();
+		}
+		oprot.WriteFieldStop();
+		oprot.WriteStructEnd();
+	}
+
+	[Serializable]
+	public struct Isset
+	{
+		public bool payload;
+		public bool user;
+	}
+}

@@ -1,0 +1,153 @@
+using System;
+using Thrift.Protocol;
+
+/// <summary>
+/// Raids (sweeps) a mission already won with three stars, spending raid tickets.
+/// </summary>
+[Serializable]
+public class MissionRaidRequest : TAbstractBase, TBase
+{
+	private string _missionId;
+	private int _difficulty;
+	private int _tickets;
+
+	public Isset __isset;
+
+	public MissionRaidRequest()
+	{
+	}
+
+	public string missionId
+	{
+		get
+		{
+			return this._missionId;
+		}
+		set
+		{
+			this.__isset.missionId = true;
+			this._missionId = value;
+		}
+	}
+
+	public int difficulty
+	{
+		get
+		{
+			return this._difficulty;
+		}
+		set
+		{
+			this.__isset.difficulty = true;
+			this._difficulty = value;
+		}
+	}
+
+	public int tickets
+	{
+		get
+		{
+			return this._tickets;
+		}
+		set
+		{
+			this.__isset.tickets = true;
+			this._tickets = value;
+		}
+	}
+
+	public void Read(TProtocol iprot)
+	{
+		iprot.ReadStructBegin();
+		while (true)
+		{
+			TField field = iprot.ReadFieldBegin();
+			if (field.Type == TType.Stop)
+			{
+				break;
+			}
+			switch (field.ID)
+			{
+				case 1:
+					if (field.Type == TType.String)
+					{
+						this.missionId = iprot.ReadString();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 2:
+					if (field.Type == TType.I32)
+					{
+						this.difficulty = iprot.ReadI32();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				case 3:
+					if (field.Type == TType.I32)
+					{
+						this.tickets = iprot.ReadI32();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
+				default:
+					TProtocolUtil.Skip(iprot, field.Type);
+					break;
+			}
+			iprot.ReadFieldEnd();
+		}
+		iprot.ReadStructEnd();
+	}
+
+	public void Write(TProtocol oprot)
+	{
+		TStruct struc = new TStruct("MissionRaidRequest");
+		oprot.WriteStructBegin(struc);
+		TField field = new TField();
+		if (this.missionId != null && this.__isset.missionId)
+		{
+			field.Name = "missionId";
+			field.Type = TType.String;
+			field.ID = 1;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteString(this.missionId);
+			oprot.WriteFieldEnd();
+		}
+		if (this.__isset.difficulty)
+		{
+			field.Name = "difficulty";
+			field.Type = TType.I32;
+			field.ID = 2;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteI32(this.difficulty);
+			oprot.WriteFieldEnd();
+		}
+		if (this.__isset.tickets)
+		{
+			field.Name = "tickets";
+			field.Type = TType.I32;
+			field.ID = 3;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteI32(this.tickets);
+			oprot.WriteFieldEnd();
+		}
+		oprot.WriteFieldStop();
+		oprot.WriteStructEnd();
+	}
+
+	[Serializable]
+	public struct Isset
+	{
+		public bool missionId;
+		public bool difficulty;
+		public bool tickets;
+	}
+}
