@@ -19,6 +19,7 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 	private Dictionary<string, int> _spawnedEnemies;
 	private bool _didStopSpecialWave;
 	private int _livesTaken;
+	private Dictionary<string, ConsumableKills> _consumableKills;
 
 	public Isset __isset;
 
@@ -166,6 +167,19 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 		{
 			this.__isset.livesTaken = true;
 			this._livesTaken = value;
+		}
+	}
+
+	public Dictionary<string, ConsumableKills> consumableKills
+	{
+		get
+		{
+			return this._consumableKills;
+		}
+		set
+		{
+			this.__isset.consumableKills = true;
+			this._consumableKills = value;
 		}
 	}
 
@@ -361,6 +375,29 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
+				case 12:
+					if (field.Type == TType.Map)
+					{
+						Dictionary<string, ConsumableKills> value;
+						TMap _map22 = iprot.ReadMapBegin();
+						value = new Dictionary<string, ConsumableKills>(_map22.Count);
+						for (int _i23 = 0; _i23 < _map22.Count; _i23++)
+						{
+							string _key24;
+							_key24 = iprot.ReadString();
+							ConsumableKills _val25;
+							_val25 = new ConsumableKills();
+							_val25.Read(iprot);
+							value[_key24] = _val25;
+						}
+						iprot.ReadMapEnd();
+						this.consumableKills = value;
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -409,10 +446,10 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 4;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroKills.Count));
-			foreach (KeyValuePair<string, HeroKills> _iter22 in this.heroKills)
+			foreach (KeyValuePair<string, HeroKills> _iter26 in this.heroKills)
 			{
-				oprot.WriteString(_iter22.Key);
-				_iter22.Value.Write(oprot);
+				oprot.WriteString(_iter26.Key);
+				_iter26.Value.Write(oprot);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -424,10 +461,10 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 5;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.I32, TType.Struct, this.towerKills.Count));
-			foreach (KeyValuePair<TowerClass, TowerKills> _iter23 in this.towerKills)
+			foreach (KeyValuePair<TowerClass, TowerKills> _iter27 in this.towerKills)
 			{
-				oprot.WriteI32((int)_iter23.Key);
-				_iter23.Value.Write(oprot);
+				oprot.WriteI32((int)_iter27.Key);
+				_iter27.Value.Write(oprot);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -439,9 +476,9 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 6;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.String, this.seenEnemies.Length));
-			foreach (string _iter24 in this.seenEnemies)
+			foreach (string _iter28 in this.seenEnemies)
 			{
-				oprot.WriteString(_iter24);
+				oprot.WriteString(_iter28);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -453,9 +490,9 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 7;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.Struct, this.towerPlacements.Length));
-			foreach (TowerPlacement _iter25 in this.towerPlacements)
+			foreach (TowerPlacement _iter29 in this.towerPlacements)
 			{
-				_iter25.Write(oprot);
+				_iter29.Write(oprot);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -467,9 +504,9 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 8;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.Struct, this.towerSales.Length));
-			foreach (TowerPlacement _iter26 in this.towerSales)
+			foreach (TowerPlacement _iter30 in this.towerSales)
 			{
-				_iter26.Write(oprot);
+				_iter30.Write(oprot);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -481,10 +518,10 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			field.ID = 9;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.String, TType.I32, this.spawnedEnemies.Count));
-			foreach (KeyValuePair<string, int> _iter27 in this.spawnedEnemies)
+			foreach (KeyValuePair<string, int> _iter31 in this.spawnedEnemies)
 			{
-				oprot.WriteString(_iter27.Key);
-				oprot.WriteI32(_iter27.Value);
+				oprot.WriteString(_iter31.Key);
+				oprot.WriteI32(_iter31.Value);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -507,6 +544,21 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			oprot.WriteI32(this.livesTaken);
 			oprot.WriteFieldEnd();
 		}
+		if (this.consumableKills != null && this.__isset.consumableKills)
+		{
+			field.Name = "consumableKills";
+			field.Type = TType.Map;
+			field.ID = 12;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consumableKills.Count));
+			foreach (KeyValuePair<string, ConsumableKills> _iter32 in this.consumableKills)
+			{
+				oprot.WriteString(_iter32.Key);
+				_iter32.Value.Write(oprot);
+			}
+			oprot.WriteMapEnd();
+			oprot.WriteFieldEnd();
+		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -525,5 +577,6 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 		public bool spawnedEnemies;
 		public bool didStopSpecialWave;
 		public bool livesTaken;
+		public bool consumableKills;
 	}
 }

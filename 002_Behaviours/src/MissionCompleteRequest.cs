@@ -21,6 +21,7 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 	private Dictionary<string, UpgradedTowerSpots> _upgradedTowerSpots;
 	private int _coinsForEarlyWaves;
 	private List<KillerEnemies> _killerEnemies;
+	private Dictionary<string, ConsumableKills> _consumableKills;
 
 	public Isset __isset;
 
@@ -194,6 +195,19 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		{
 			this.__isset.killerEnemies = true;
 			this._killerEnemies = value;
+		}
+	}
+
+	public Dictionary<string, ConsumableKills> consumableKills
+	{
+		get
+		{
+			return this._consumableKills;
+		}
+		set
+		{
+			this.__isset.consumableKills = true;
+			this._consumableKills = value;
 		}
 	}
 
@@ -443,6 +457,29 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
+				case 14:
+					if (field.Type == TType.Map)
+					{
+						Dictionary<string, ConsumableKills> value;
+						TMap _map32 = iprot.ReadMapBegin();
+						value = new Dictionary<string, ConsumableKills>(_map32.Count);
+						for (int _i33 = 0; _i33 < _map32.Count; _i33++)
+						{
+							string _key34;
+							_key34 = iprot.ReadString();
+							ConsumableKills _val35;
+							_val35 = new ConsumableKills();
+							_val35.Read(iprot);
+							value[_key34] = _val35;
+						}
+						iprot.ReadMapEnd();
+						this.consumableKills = value;
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -482,10 +519,10 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 3;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.heroKills.Count));
-			foreach (KeyValuePair<string, HeroKills> _iter32 in this.heroKills)
+			foreach (KeyValuePair<string, HeroKills> _iter36 in this.heroKills)
 			{
-				oprot.WriteString(_iter32.Key);
-				_iter32.Value.Write(oprot);
+				oprot.WriteString(_iter36.Key);
+				_iter36.Value.Write(oprot);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -497,10 +534,10 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 4;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.I32, TType.Struct, this.towerKills.Count));
-			foreach (KeyValuePair<TowerClass, TowerKills> _iter33 in this.towerKills)
+			foreach (KeyValuePair<TowerClass, TowerKills> _iter37 in this.towerKills)
 			{
-				oprot.WriteI32((int)_iter33.Key);
-				_iter33.Value.Write(oprot);
+				oprot.WriteI32((int)_iter37.Key);
+				_iter37.Value.Write(oprot);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -512,9 +549,9 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 5;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.String, this.seenEnemies.Count));
-			foreach (string _iter34 in this.seenEnemies)
+			foreach (string _iter38 in this.seenEnemies)
 			{
-				oprot.WriteString(_iter34);
+				oprot.WriteString(_iter38);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -535,9 +572,9 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 7;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.Struct, this.towerPlacements.Count));
-			foreach (TowerPlacement _iter35 in this.towerPlacements)
+			foreach (TowerPlacement _iter39 in this.towerPlacements)
 			{
-				_iter35.Write(oprot);
+				_iter39.Write(oprot);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -549,9 +586,9 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 8;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.Struct, this.towerSales.Count));
-			foreach (TowerPlacement _iter36 in this.towerSales)
+			foreach (TowerPlacement _iter40 in this.towerSales)
 			{
-				_iter36.Write(oprot);
+				_iter40.Write(oprot);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -563,10 +600,10 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 9;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.String, TType.I32, this.spawnedEnemies.Count));
-			foreach (KeyValuePair<string, int> _iter37 in this.spawnedEnemies)
+			foreach (KeyValuePair<string, int> _iter41 in this.spawnedEnemies)
 			{
-				oprot.WriteString(_iter37.Key);
-				oprot.WriteI32(_iter37.Value);
+				oprot.WriteString(_iter41.Key);
+				oprot.WriteI32(_iter41.Value);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -578,9 +615,9 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 10;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.String, this.soldTowerSpots.Count));
-			foreach (string _iter38 in this.soldTowerSpots)
+			foreach (string _iter42 in this.soldTowerSpots)
 			{
-				oprot.WriteString(_iter38);
+				oprot.WriteString(_iter42);
 			}
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
@@ -592,10 +629,10 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 11;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.upgradedTowerSpots.Count));
-			foreach (KeyValuePair<string, UpgradedTowerSpots> _iter39 in this.upgradedTowerSpots)
+			foreach (KeyValuePair<string, UpgradedTowerSpots> _iter43 in this.upgradedTowerSpots)
 			{
-				oprot.WriteString(_iter39.Key);
-				_iter39.Value.Write(oprot);
+				oprot.WriteString(_iter43.Key);
+				_iter43.Value.Write(oprot);
 			}
 			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
@@ -616,11 +653,26 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			field.ID = 13;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteListBegin(new TList(TType.Struct, this.killerEnemies.Count));
-			foreach (KillerEnemies _iter40 in this.killerEnemies)
+			foreach (KillerEnemies _iter44 in this.killerEnemies)
 			{
-				_iter40.Write(oprot);
+				_iter44.Write(oprot);
 			}
 			oprot.WriteListEnd();
+			oprot.WriteFieldEnd();
+		}
+		if (this.consumableKills != null && this.__isset.consumableKills)
+		{
+			field.Name = "consumableKills";
+			field.Type = TType.Map;
+			field.ID = 14;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consumableKills.Count));
+			foreach (KeyValuePair<string, ConsumableKills> _iter45 in this.consumableKills)
+			{
+				oprot.WriteString(_iter45.Key);
+				_iter45.Value.Write(oprot);
+			}
+			oprot.WriteMapEnd();
 			oprot.WriteFieldEnd();
 		}
 		oprot.WriteFieldStop();
@@ -643,5 +695,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		public bool upgradedTowerSpots;
 		public bool coinsForEarlyWaves;
 		public bool killerEnemies;
+		public bool consumableKills;
 	}
 }

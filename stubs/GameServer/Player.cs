@@ -1,0 +1,113 @@
+// Stand-in for the game's server: the one player it keeps.
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The one player the server keeps in memory: the profile made at the first login, the inbox, and
+/// the session id of the last login.
+/// </summary>
+public class Player
+{
+	public const int StartingSoftCurrency = 1000;
+	public const int StartingHardCurrency = 100;
+	public const int StartingEnergy = 30;
+
+	public readonly DataModelSource dataModel;
+	public UserProfile profile;
+	public string sessionId;
+	public Inbox inbox;
+
+	public Player(DataModelSource dataModel)
+	{
+		this.dataModel = dataModel;
+	}
+
+	public static long Now
+	{
+		get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+	}
+
+	/// <summary>
+	/// Opens a new session; the profile is made the first time.
+	/// </summary>
+	public void LogIn()
+	{
+		sessionId = Guid.NewGuid().ToString("N");
+		if (profile != null)
+		{
+			return;
+		}
+
+		long now = Now;
+		BasicUserData basicUserData = new BasicUserData();
+		basicUserData._id = 1000000 + now % 1000000;
+		basicUserData.name = string.Empty;
+		basicUserData.isGuest = true;
+		basicUserData.isNewUser = true;
+		basicUserData.playerRankPoints = 0;
+		basicUserData.championSlots = 1;
+		basicUserData.tutorialEnded = false;
+		basicUserData.migrated = false;
+		basicUserData.registrationTs = now;
+		basicUserData.lastEnergyRefilledTs = now;
+
+		HeroDecks decks = new HeroDecks();
+		decks.lightSide = new string[0];
+		decks.darkSide = new string[0];
+
+		profile = new UserProfile();
+		profile.basicUserData = basicUserData;
+		profile.currencies = new Dictionary<string, int>
+		{
+			{ KnownCurrency.softCurrency.ToString(), StartingSoftCurrency },
+			{ KnownCurrency.asc.ToString(), StartingHardCurrency },
+			{ KnownCurrency.playingEnergy.ToString(), StartingEnergy }
+		};
+		profile.decks = decks;
+		profile.missions = new Dictionary<string, MissionProgress>();
+		profile.relics = new Dictionary<string, RelicInstance>();
+		profile.towers = new Dictionary<ForceSide, ForceSideTowers>();
+		profile.enemiesCollection = new string[0];
+		profile.achievements = new Dictionary<string, Achievement>();
+		profile.purchases = new Dictionary<string, Purchase>();
+		profile.tutorialsViewed = new string[0];
+		profile.champions = new Dictionary<string, ChampionInstance>();
+		profile.tasks = new Dictionary<string, Task>();
+		profile.stepUpPurchases = new Dictionary<string, StepUpPurchase>();
+
+		inbox = new Inbox();
+		inbox.lastUpdate = now;
+		inbox.messages = new InboxRecord[0];
+	}
+
+	public int Amount(string currencyId)
+	{
+		int amount;
+		profile.currencies.TryGetValue(currencyId, out amount);
+		return amount;
+	}
+
+	/// <summary>
+	/// Adds to (or, with a negative amount, takes from) a currency; it never goes below zero.
+	/// </summary>
+	public void Add(string currencyId, int amount)
+	{
+		profile.currencies[currencyId] = Math.Max(0, Amount(currencyId) + amount);
+	}
+
+	/// <summary>
+	/// Takes a price; a player who has less is refused.
+	/// </summary>
+	public void Spend(string currencyId, int price)
+	{
+		if (price <= 0)
+		{
+			return;
+		}
+		if (Amount(currencyId) < price)
+		{
+			throw new CallError(ErrorCode.API, string.Format("Not enough {0}: {1} < {2}", currencyId, Amount(currencyId), price));
+		}
+		Add(currencyId, -price);
+	}
+}
