@@ -398,7 +398,7 @@ public class FacebookManager : Singleton<FacebookManager>
 
 	private SocialData GetCurrentFacebookAccountInfo()
 	{
-		SocialData result = default(SocialData);
+		SocialData result = new SocialData();
 		result.facebookId = FB.UserId;
 		result.facebookAccessToken = FB.AccessToken;
 		return result;

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient client = new HttpClient();
+		static readonly HttpClient client = new HttpClient( new HttpClientHandler { UseCookies = false } );
 
 		readonly Task task;
 		byte[] body = new byte[0];
