@@ -45,6 +45,11 @@ public class ChallengeSlotController : MonoBehaviour
   }
 
   /// <summary>
+  /// The difficulty the slot was configured with; difficulty above is its display level.
+  /// </summary>
+  public ChallengeDifficulty challengeDifficulty { get; private set; }
+
+  /// <summary>
   /// Difficulty maps to levels 2, 3 and 4; anything other than EASY or HARD counts as 3. An unknown
   /// id hides the slot.
   /// </summary>
@@ -58,6 +63,7 @@ public class ChallengeSlotController : MonoBehaviour
       return;
     }
 
+    challengeDifficulty = diff;
     switch(diff)
     {
       case ChallengeDifficulty.EASY:

@@ -259,7 +259,7 @@ public class CurrencyPurchasePopupController : PopupController
 		}
 		string title2 = Singleton<AppLocalization>.instance.Get("PurchaseConfirmation_Title");
 		string message2 = Singleton<AppLocalization>.instance.Get("PurchaseConfirmation_Message");
-		float priceFromCurrency = offerDM.GetPriceFromCurrency(currencyId);
+		int priceFromCurrency = offerDM.GetPriceFromCurrency(currencyId);
 		PopupManager.ShowPopup(PopupDataModel.PurchaseConfirmation(title2, message2, currencyId, priceFromCurrency, action, SceneRegistry.PurchaseConfirmationPopupScene));
 	}
 

@@ -17,18 +17,18 @@ public class EffectSkillComponent : SkillComponent {
 	public System.Action<EffectSkillComponent> onExecuted = null;
 	
 	/// <summary>
-	/// LEAVE_DEFAULT defers to the default scope; any other combination returns false.
+	/// DEFAULT defers to the default scope; any other combination returns false.
 	/// </summary>
 	public static bool CanApplyEffectToTarget(SkillScopeTeam scopeTeam, Entity.TEAM applierTeam, Entity.TEAM targetTeam, SkillScopeTeam defaultScope) {
 		bool result = false;
-		if ((scopeTeam == SkillScopeTeam.LEAVE_DEFAULT && defaultScope == SkillScopeTeam.OPPOSITE_TEAM) || 
+		if ((scopeTeam == SkillScopeTeam.DEFAULT && defaultScope == SkillScopeTeam.OPPOSITE_TEAM) || 
 		    scopeTeam == SkillScopeTeam.OPPOSITE_TEAM) {
 			result = (applierTeam == Entity.TEAM.PLAYER && targetTeam == Entity.TEAM.ENEMY ||
 			          applierTeam == Entity.TEAM.ENEMY && targetTeam == Entity.TEAM.PLAYER);
-		} else if ((scopeTeam == SkillScopeTeam.LEAVE_DEFAULT && defaultScope == SkillScopeTeam.SELF_TEAM) || 
+		} else if ((scopeTeam == SkillScopeTeam.DEFAULT && defaultScope == SkillScopeTeam.SELF_TEAM) || 
 		           scopeTeam == SkillScopeTeam.SELF_TEAM) {
 			result = applierTeam == targetTeam;
-		} else if ((scopeTeam == SkillScopeTeam.LEAVE_DEFAULT && defaultScope == SkillScopeTeam.ALL) || 
+		} else if ((scopeTeam == SkillScopeTeam.DEFAULT && defaultScope == SkillScopeTeam.ALL) || 
 		           scopeTeam == SkillScopeTeam.ALL) {
 			result = true;
 		}

@@ -139,7 +139,7 @@ public class EventHowToPlayController : SceneController
             howToPlayContentTitle.text = AppLocalization.instance.Get(page.contentTitleLocalizationKey);
         }
 
-        if (page.howToPlayContentType == HowToPlayContentType.ONLY_CONTENT)
+        if (page.howToPlayContentType == HowToPlayContentType.CONTENT)
         {
             howToPlayHeaderContent.gameObject.SetActive(false);
 

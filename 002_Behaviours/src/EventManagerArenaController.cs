@@ -83,7 +83,7 @@ public class EventManagerArenaController : EventManagerController
 	}
 
 	/// <summary>
-	/// NONE finishes without error. ENDED drops the cached day data. ACTIVE asks the server only
+	/// COMING_SOON finishes without error. ENDED drops the cached day data. ACTIVE asks the server only
 	/// when there is no cached day, its dayId is not in GetEventDays, or it differs from the
 	/// manager's current day. Any other state ends with an error.
 	/// </summary>
@@ -101,7 +101,7 @@ public class EventManagerArenaController : EventManagerController
 		
 		bool shouldRefresh = false;
 		
-		if(currentEvent.state == SWTDEventState.NONE)
+		if(currentEvent.state == SWTDEventState.COMING_SOON)
 		{
 			asyncResult.isDone = true;
 			yield break;

@@ -84,7 +84,7 @@ public class EventManagerChallengeController : EventManagerController
 
 		bool shouldRefresh = false;
 
-		if(currentEvent.state == SWTDEventState.NONE)
+		if(currentEvent.state == SWTDEventState.COMING_SOON)
 		{
 			asyncResult.isDone = true;
 			yield break;

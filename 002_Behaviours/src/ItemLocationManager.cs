@@ -267,9 +267,9 @@ public class ItemLocationManager : Singleton<ItemLocationManager>
 
     bool IsOfferAvailable(StoreOfferDM offer, UserProfile profile)
     {
-        // Only GENERAL, HERO and ITEM offers count, and then only if the offer reports itself as
+        // Only SPECIAL, HERO and ITEM offers count, and then only if the offer reports itself as
         // available. Daily offers do not go through this check.
-        if(offer.offerCategory != OfferCategory.GENERAL && offer.offerCategory != OfferCategory.HERO && offer.offerCategory != OfferCategory.ITEM)
+        if(offer.offerCategory != OfferCategory.SPECIAL && offer.offerCategory != OfferCategory.HERO && offer.offerCategory != OfferCategory.ITEM)
             return false;
         return offer.IsAvailable;
     }

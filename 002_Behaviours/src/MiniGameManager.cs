@@ -993,7 +993,7 @@ public class MiniGameManager : DisposableSingleton<MiniGameManager>
 			targetWaveEnemiesDictionary[enemy.missionWaveId][enemy.enemyDM.id] = new Dictionary<ArenaEnemyTimerType, int>();
 		}
 
-		ArenaEnemyTimerType arenaTimerType = enemy.hasRetreatTimer ? ArenaEnemyTimerType.WITH_TIMER : ArenaEnemyTimerType.WITHOUT_TIMER;
+		ArenaEnemyTimerType arenaTimerType = enemy.hasRetreatTimer ? ArenaEnemyTimerType.WITH_TIMER : ArenaEnemyTimerType.NO_TIMER;
 
 		if (!targetWaveEnemiesDictionary[enemy.missionWaveId][enemy.enemyDM.id].ContainsKey(arenaTimerType))
 		{

@@ -25,7 +25,7 @@ public sealed class ModifyMinigameValueEffectSkillComponent : EffectSkillCompone
                 result = Wallet.instance.coins;
             break;
             case SkillScopeType.MINIGAME_VALUE_LIVES:
-                if (MiniGameManager.instance.missionDM.missionType == MissionDM.MissionType.ESCAPE) {
+                if (MiniGameManager.instance.missionDM.missionType == MissionType.ESCAPE) {
                     result = (MiniGameManager.instance.ruleBook as EscapeRuleBook).currentLives;
                 }
                 break;
@@ -49,7 +49,7 @@ public sealed class ModifyMinigameValueEffectSkillComponent : EffectSkillCompone
             case SkillScopeType.MINIGAME_VALUE_LIVES:
                 // Lives exist only on the escape rule book; other mission types leave lives
                 // untouched, and the getter returns 0 for them.
-                if (MiniGameManager.instance.missionDM.missionType == MissionDM.MissionType.ESCAPE) {
+                if (MiniGameManager.instance.missionDM.missionType == MissionType.ESCAPE) {
                     EscapeRuleBook e = MiniGameManager.instance.ruleBook as EscapeRuleBook;
                     e.SetLives(value);
                 }

@@ -100,7 +100,7 @@ protected override void Awake()
 		
 		if(mainPopUpSlider != null)
 		{
-			mainPopUpSlider.StartShowTransition(autoHideAfter:false);
+			mainPopUpSlider.StartShowTransition();
 		}
 	}
 	
@@ -170,7 +170,7 @@ protected override void Awake()
 			}
 		}
 		
-		perkPopupSlider.StartHideTransition(autoDestroyOnEnd:false);
+		perkPopupSlider.StartHideTransition();
 		perkDescriptionPanelController.OnHide();
 	}
 	
@@ -180,7 +180,7 @@ protected override void Awake()
 		// does not restart the slide.
 		if(perkPopupSlider.currentState == AnimatedSlideWithOffset.CurrentState.Start)
 		{
-			perkPopupSlider.StartShowTransition(autoHideAfter:false);
+			perkPopupSlider.StartShowTransition();
 		}
 		
 		if(IsInTutorial)

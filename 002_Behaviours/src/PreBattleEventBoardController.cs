@@ -151,7 +151,7 @@ public class PreBattleEventBoardController : SceneController
 		detailContainer.SetActive(validSlot);
 		nextButton.isEnabled = validSlot;
 		// Boost is allowed only from EASY upward in the enum order of ChallengeDifficulty.
-		boostButton.isEnabled = validSlot && slot.difficulty >= ChallengeDifficulty.EASY;
+		boostButton.isEnabled = validSlot && slot.challengeDifficulty >= ChallengeDifficulty.EASY;
 
 		nextButtonLabel.SetLocalizationParameters(validSlot ? slot.challenge.ticketCost : 0);
 		boostButtonLabel.SetLocalizationParameters(validSlot ? slot.challenge.boostCost : 0);
@@ -163,7 +163,7 @@ public class PreBattleEventBoardController : SceneController
 			// Only EASY and MEDIUM have their own bonus text; every other difficulty keeps the
 			// no-bonus text.
 			string str = "PreBattleEventBoard_NoBonus";
-			switch (slot.difficulty)
+			switch (slot.challengeDifficulty)
 			{
 			case ChallengeDifficulty.EASY: str = "PreBattleEventBoard_EasyBonus"; break;
 			case ChallengeDifficulty.MEDIUM: str = "PreBattleEventBoard_MediumBonus"; break;
@@ -259,7 +259,7 @@ public class PreBattleEventBoardController : SceneController
 		int towerLevel = currentSlot.level;
 		if (challengeBoost)
 		{
-			if (currentSlot.difficulty > ChallengeDifficulty.EASY)
+			if (currentSlot.challengeDifficulty > ChallengeDifficulty.EASY)
 				towerLevel = Mathf.Max(1, towerLevel - ClientDataModel.current.eventControlVarsDM.hardChallengeTowerLevelDiff);
 			else
 				towerLevel = Mathf.Max(1, towerLevel - ClientDataModel.current.eventControlVarsDM.easyChallengeTowerLevelDiff);

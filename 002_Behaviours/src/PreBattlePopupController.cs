@@ -415,7 +415,7 @@ public class PreBattlePopupController : PopupController
 			return 3;
 		}
 
-		if (item.itemType == MiniGameEndingRewardsListItemController.ListItemType.DEFAULT)
+		if (item.itemType == MiniGameEndingRewardsListItemController.ListItemType.NORMAL)
 		{
 			return 4;
 		}

@@ -1364,8 +1364,8 @@ public class ReportingUtils {
     /// <returns>reported string with format defined in prayer team</returns>
     public static string OfferRewardSet(RewardItem[] rewards)
     {
-        // The false flag is passed to GroupRewardAmounts. OfferGachaRewards uses that method's
-        // default instead.
+        // The false flag is passed to GroupRewardAmounts. OfferGachaRewards passes true instead, so
+        // drawn champions are reported with their rarity.
         return DictToString(RewardUtils.GroupRewardAmounts(rewards, false));
     }
 
@@ -1385,7 +1385,7 @@ public class ReportingUtils {
         //All random rewards
         if (fixedRewards == null)
         {
-            return DictToString(RewardUtils.GroupRewardAmounts(allRewards));
+            return DictToString(RewardUtils.GroupRewardAmounts(allRewards, true));
         }
 
         // Grouping sums amounts per rewardId, so subtracting each fixed amount leaves only the
@@ -1413,7 +1413,7 @@ public class ReportingUtils {
             random.Remove(key);
         }
 
-        return DictToString(RewardUtils.GroupRewardAmounts(random.Values.ToArray()));
+        return DictToString(RewardUtils.GroupRewardAmounts(random.Values.ToArray(), true));
     }
 
     /// <summary>
@@ -1524,10 +1524,10 @@ public class ReportingUtils {
                 }
             }
 
-            // -1 marks a source that is neither an achievement nor an energy request. An
-            // achievement is checked first, so achievement energy counts as ACHIEVEMENT.
+            // -1 marks a source that is neither a reward nor an energy request. A reward is
+            // checked first, so energy given as a reward counts as ACHIEVEMENT.
             int type = -1;
-            if (record.inboxType == InboxType.ACHIEVEMENT)
+            if (record.inboxType == InboxType.REWARD)
             {
                 type = (int)InboxSource.ACHIEVEMENT;
             }

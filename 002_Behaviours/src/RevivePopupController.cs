@@ -47,7 +47,7 @@ public class RevivePopupController : PopupController {
 
 		if(btn != null) {
 			// Enabled when the player can pay, or when a store exists to buy the shortfall.
-			btn.isEnabled = storeCategory != OfferCategory.None || currencyDiff <= 0;
+			btn.isEnabled = storeCategory != OfferCategory.SPECIAL || currencyDiff <= 0;
 		}
 
 		message.text = currentCurrency.ToString();
@@ -72,7 +72,7 @@ public class RevivePopupController : PopupController {
 
 		if (currencyDiff > 0) {
 			
-			if(storeCategory == OfferCategory.None) {
+			if(storeCategory == OfferCategory.SPECIAL) {
 				
 				Log.Error("No store defined for currencyId {0}", popupModel.reviveDM.currencyId);
 				

@@ -66,7 +66,7 @@ public class RewardIconHandler : MonoBehaviour
 				// Stops any earlier load still running on this proxy so an older reward cannot
 				// overwrite the one requested now.
 				heroIconProxy.StopAllCoroutines();
-				yield return StartCoroutine (heroIconProxy.ChangeAssetCoroutine(RewardType.CHAMPION, rewardId, loadHeroMetaGame, forceReload: true));
+				yield return StartCoroutine (heroIconProxy.ChangeAssetCoroutine(RewardType.CHAMPION, rewardId, loadHeroMetaGame));
 			}
 			else
 			{
@@ -80,7 +80,7 @@ public class RewardIconHandler : MonoBehaviour
 			{
 				currencyProxy.gameObject.SetActive(true);
 				currencyProxy.StopAllCoroutines();
-				yield return StartCoroutine (currencyProxy.ChangeAssetCoroutine(rewardType, rewardId, forceReload: true));
+				yield return StartCoroutine (currencyProxy.ChangeAssetCoroutine(rewardType, rewardId));
 			}
 			else
 			{

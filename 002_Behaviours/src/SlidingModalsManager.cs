@@ -22,7 +22,7 @@ public class SlidingModalsManager : MonoBehaviour
          
         // Only a fully hidden panel opens, so a repeat show cannot add the panel to the list
         // twice.
-        if (modal.currentState == AnimatedSlideWithOffset.CurrentState.Begin)
+        if (modal.currentState == AnimatedSlideWithOffset.CurrentState.Start)
         {
             modal.StartShowTransition(stopCurrentTransition);
             activeModals.Insert(0, modal);
@@ -101,7 +101,7 @@ public class SlidingModalsManager : MonoBehaviour
             yield return new WaitForSeconds(delay);
         }
         modal.StartHideTransition();
-        while (modal.currentState != AnimatedSlideWithOffset.CurrentState.Begin)
+        while (modal.currentState != AnimatedSlideWithOffset.CurrentState.Start)
         {
             yield return null;
         }

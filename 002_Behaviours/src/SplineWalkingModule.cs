@@ -83,7 +83,7 @@ public class SplineWalkingModule : MonoBehaviour
                 // stays at the end position.
                 if (DisposableSingleton<MiniGameManager>.instance.missionDM.missionType == MissionType.ESCAPE)
                 {
-                    target.Escape(isTravelInPath: true);
+                    target.Escape(destroy: true);
                 }
             }
             else
@@ -107,14 +107,15 @@ public class SplineWalkingModule : MonoBehaviour
                 Vector3 value = target.centerPosition2D;
                 Vector2 vector_ = mapSize;
                 // An enemy that spawns outside the map is ignored until it first enters the map;
-                // leaving the map after that counts as an escape, and this happens once.
+                // leaving the map after that counts as an escape, and this happens once. The enemy
+                // is not destroyed there: it walks on, off the map, along the spline.
                 if (travelState == TravelState.BeginOutsidePath && value.x >= 0f && value.x <= vector_.x && value.y >= 0f && value.y <= vector_.y)
                 {
                     travelState = TravelState.InPath;
                 }
                 else if (travelState == TravelState.InPath && (value.x < 0f || value.x > vector_.x || value.y < 0f || value.y > vector_.y))
                 {
-                    target.Escape(isTravelInPath: false);
+                    target.Escape(destroy: false);
                     travelState = TravelState.EndOutsidePath;
                 }
             }

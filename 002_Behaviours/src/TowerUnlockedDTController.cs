@@ -53,6 +53,6 @@ public class TowerUnlockedDTController : MonoBehaviour
         }
 
         AssetBundleInfo prefabAssetInfo = towerDM.GetAssetInfo(faction);
-        StartCoroutine(prefabProxy.ChangeAssetCoroutine(prefabAssetInfo.assetName, prefabAssetInfo.bundleId, forceAssetReload: true));
+        StartCoroutine(prefabProxy.ChangeAssetCoroutine(prefabAssetInfo.assetName, prefabAssetInfo.bundleId));
     }
 }

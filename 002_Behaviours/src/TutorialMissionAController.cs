@@ -141,7 +141,7 @@ public class TutorialMissionAController : MonoBehaviour
 			Director.instance.LookAtPosition(MissionController.instance.map.GetBuildableSpot("towerPoint1").transform.position);
 		}
 		
-		UIManager.instance.CreateTutorialArrowDisplay (MissionController.instance.map.GetBuildableSpot ("towerPoint1").transform, TutorialState.Step.MissionA_TapTowerSlot1);
+		UIManager.instance.CreateTutorialArrowDisplay (MissionController.instance.map.GetBuildableSpot ("towerPoint1").transform, TutorialState.Step.MissionA_TapTowerSlot1, Vector3.zero);
 	}
 
 	private void OnTapTowerSlot2()

@@ -185,7 +185,7 @@ public class TutorialMissionBController : MonoBehaviour
 			Director.instance.LookAtPosition(MissionController.instance.map.GetBuildableSpot("towerPoint0").transform.position);
 		}
 		
-		UIManager.instance.CreateTutorialArrowDisplay(MissionController.instance.map.GetBuildableSpot("towerPoint0").transform, TutorialState.Step.MissionB_TapTowerSlot1);
+		UIManager.instance.CreateTutorialArrowDisplay(MissionController.instance.map.GetBuildableSpot("towerPoint0").transform, TutorialState.Step.MissionB_TapTowerSlot1, Vector3.zero);
 	}
 	
 	private void OnTapAutoPlay()
@@ -206,7 +206,7 @@ public class TutorialMissionBController : MonoBehaviour
 		// after the move ends.
 		if(Director.instance.currentZoom > 1)
 		{
-			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[0].transform.position), lerpTime: 0.5f);
+			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[0].transform.position), timeToLookAt: 0.5f);
 			Director.instance.ZoomOut(true);
 			yield return StartCoroutine(MiniGameRealTime.instance.Wait(0.5f));
 		}
@@ -226,7 +226,7 @@ public class TutorialMissionBController : MonoBehaviour
 		// The 0.25 second wait matches the zoom and lerp time.
 		Director.instance.ZoomIn(true, 0.25f);
 		yield return StartCoroutine(MiniGameRealTime.instance.Wait(0.25f));
-		Director.instance.LookAtPosition(firstHero.position2D, lerpTime: 0.25f);
+		Director.instance.LookAtPosition(firstHero.position2D, timeToLookAt: 0.25f);
 	}
 	
 	private void OnSelectHero()
@@ -245,10 +245,10 @@ public class TutorialMissionBController : MonoBehaviour
 		tutorialSpot.transform.parent = MissionController.instance.map.transform;
 		tutorialSpot.transform.localPosition = VectorUtils.GetPosition3D (TutorialHardcodeManager.missionBTargetPos);
 		
-		Director.instance.ZoomOut();
+		Director.instance.ZoomOut(true);
 		Director.instance.LookAtPosition(TutorialHardcodeManager.missionBTargetPos);
 		
-		UIManager.instance.CreateTutorialArrowDisplay(tutorialSpot.transform, TutorialState.Step.MissionB_MoveHero);
+		UIManager.instance.CreateTutorialArrowDisplay(tutorialSpot.transform, TutorialState.Step.MissionB_MoveHero, Vector3.zero);
 	}
 	
 	private void OnSecondWave()
@@ -298,7 +298,7 @@ public class TutorialMissionBController : MonoBehaviour
 		HeroInitialSpot[] spots = MissionController.instance.map.heroInitialSpots;
 		if(Director.instance.currentZoom > 1)
 		{
-			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[2].transform.position), lerpTime: 0.5f);
+			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[2].transform.position), timeToLookAt: 0.5f);
 			// Each wait is 0.55 seconds, just over the 0.5 second camera move, so the pan ends
 			// before the zoom and the zoom before the pods.
 			yield return StartCoroutine(MiniGameRealTime.instance.Wait(0.55f));
@@ -307,7 +307,7 @@ public class TutorialMissionBController : MonoBehaviour
 		}
 		else
 		{
-			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[2].transform.position), lerpTime: 0.5f);
+			Director.instance.LookAtPosition(VectorUtils.GetPosition2D(spots[2].transform.position), timeToLookAt: 0.5f);
 		}
 		
 		// Not yielded, so the pods at spots 1 and 2 overlap, started 0.5 seconds apart; the

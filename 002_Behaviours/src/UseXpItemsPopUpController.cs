@@ -176,7 +176,7 @@ public class UseXpItemsPopUpController : PopupController
     }
 
     IEnumerator SetAvatarPicture(string userId, string fbId) {
-        yield return StartCoroutine(UserAvatarsManager.DownloadUserAvatar(userId, fbId));
+        yield return StartCoroutine(Singleton<UserProfileManager>.instance.DownloadSelfUserPicture());
         Texture picture = UserAvatarsManager.GetUserPicture(userId, fbId);
         if (picture != null) {
             playerAvatarTexture.mainTexture = picture;
@@ -225,7 +225,7 @@ public class UseXpItemsPopUpController : PopupController
 		RewardItem reward = new RewardItem();
 		reward.rewardId = item.id;
 		reward.rewardType = (item.type == InventoryController.InventoryItemType.CURRENCY)
-						        ? RewardType.CURRENCY : RewardType.ITEM;
+						        ? RewardType.CURRENCY : RewardType.RELICS;
 		modals.rewardHelpModal.Configure(reward, false);
 	}
 

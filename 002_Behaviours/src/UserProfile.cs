@@ -774,9 +774,9 @@ public class UserProfile : TAbstractBase, TBase
 	{
 		get
 		{
-			// Facebook login wins over the guest flag, and an account that is neither is ACE.
-			return ( IsLoggedWithFacebook ? AccountType.FACEBOOK 
-			             : ( basicUserData.isGuest ? AccountType.GUEST : AccountType.ACE ) );
+			// Facebook login wins over the guest flag, and an account that is neither is MOBAGE.
+			return ( IsLoggedWithFacebook ? AccountType.FB 
+			             : ( basicUserData.isGuest ? AccountType.GUEST : AccountType.MOBAGE ) );
 		}
 	}
 

@@ -123,7 +123,7 @@ public class UserProfilePopUpController : PopupController
     private System.Collections.IEnumerator SetAvatarPicture()
     {
         yield return StartCoroutine(LeaderBoards.UserAvatarsManager.DownloadUserAvatar(popupModel.userId, null, popupModel.user.photo));
-        var picture = LeaderBoards.UserAvatarsManager.GetUserPicture(popupModel.userId);
+        var picture = LeaderBoards.UserAvatarsManager.GetUserPicture(popupModel.userId, null);
         if (picture != null)
         {
             userPicture.mainTexture = picture;
