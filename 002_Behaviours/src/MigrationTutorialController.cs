@@ -94,7 +94,7 @@ public class MigrationTutorialController : SceneController
         loadingContainer.SetActive(true);
 
         AssetBundleDataDM assetInfo = dynamicTutorialDM.popups[assetIndex];
-        yield return StartCoroutine(prefabProxy.ChangeAssetCoroutine(assetInfo.assetName, assetInfo.bundleId, forceAssetReload: true));
+        yield return StartCoroutine(prefabProxy.ChangeAssetCoroutine(assetInfo.assetName, assetInfo.bundleId));
 
         leftButton.collider.enabled = true;
         rightButton.collider.enabled = true;

@@ -323,7 +323,7 @@ public class StageSelectionController : SceneController
 	{
 		// The world and this mission go along with the push, so Start on return can reopen the
 		// pre-battle popup in deck-editing mode.
-		var preBattleModel = PopupDataModel.PreBattle (model.worldDM, mission, difficulty, deckEdition: true);
+		var preBattleModel = PopupDataModel.PreBattle (model.worldDM, mission, difficulty, openSecond: true);
 
 		SceneTransitionManager.PushToScene (SceneRegistry.ChampionSelectorScene, new StageSelectionController.Model () {
 			worldDM = model.worldDM,

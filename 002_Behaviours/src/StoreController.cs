@@ -120,7 +120,7 @@ public class StoreController : SceneController
 						rewardId = "softCurrency",
 						rewardAmount = 100
 					}
-				});
+				}, null, false, false, null);
 			}
 		}
 		// if the server is outdated it needs a reset before calling any API that requires that variables
@@ -336,15 +336,6 @@ public class StoreController : SceneController
 		float uiWidth;
 		foreach (BaseOfferDM offer in offers)
 		{
-			// INVISIBLE is honoured only for StoreOfferDM; other offer types are always shown.
-			if (offer is StoreOfferDM)
-			{
-				if (offer.baseDisplayStyle == DisplayStyle.INVISIBLE)
-				{
-					continue;
-				}
-			}
-
 			// Instantiate List Item
 			prefabProxy = AssetBundleManager.Instantiate<PrefabProxy>(offer.baseBundleId, offer.baseAssetName);
 			
@@ -367,7 +358,7 @@ public class StoreController : SceneController
 			}
 			else
 			{
-				switch (offer.offerCategory)
+				switch (offer.baseCategory)
 				{
 				case OfferCategory.HERO:
 					prefab = new GameObject(prefabProxy.gameObjectReference.name);
@@ -376,29 +367,10 @@ public class StoreController : SceneController
 					prefab.AddComponent<TransformPositionManager>().scrollPosition = TransformPositionManager.ScrollPosition.STOP_LEFT_MARGIN;
 					break;
 				case OfferCategory.ITEM:
-					
-					// Masked User ID floats slightly left
-					TransformPositionManager manager;
-					if (offer.baseDisplayStyle == DisplayStyle.GIVE_REWARD_ID)
-					{
-						prefab = new GameObject(prefabProxy.gameObjectReference.name);
-						prefab.transform.parent = table.container.transform;
-						prefab.transform.localPosition = new Vector3(prefab.transform.localPosition.x, prefab.transform.localPosition.y, -1);
-						manager = prefab.AddComponent<TransformPositionManager>();
-						manager.scrollPosition = TransformPositionManager.ScrollPosition.STOP_RIGHT_MARGIN;
-						// Stops half an item width plus 0.1 short of the right margin; a 200-wide
-						// item gives -100.1.
-						manager.rightMargin = (-0.5f*uiWidth) - 0.1f;
-					}
-					// Everything else is on a single row
-					else
-					{
-						prefab = new GameObject(prefabProxy.gameObjectReference.name);
-						prefab.transform.parent = table.container.transform;
-						prefab.transform.localPosition = new Vector3(prefab.transform.localPosition.x, prefab.transform.localPosition.y, -1);
-						prefab.AddComponent<TransformPositionManager>().scrollPosition = TransformPositionManager.ScrollPosition.STOP_RIGHT_MARGIN;
-					}
-					
+					prefab = new GameObject(prefabProxy.gameObjectReference.name);
+					prefab.transform.parent = table.container.transform;
+					prefab.transform.localPosition = new Vector3(prefab.transform.localPosition.x, prefab.transform.localPosition.y, -1);
+					prefab.AddComponent<TransformPositionManager>().scrollPosition = TransformPositionManager.ScrollPosition.STOP_RIGHT_MARGIN;
 					break;
 				default:
 					prefab = new GameObject(prefabProxy.gameObjectReference.name);
@@ -410,7 +382,6 @@ public class StoreController : SceneController
 			}
 			prefabProxy.gameObjectReference.transform.parent = prefab.transform;
 			prefabProxy.gameObjectReference.transform.localPosition = new Vector3(0, 0, 0);
-			controller.UpdateSideTransform();
 			CenterPiboter pivot = prefab.AddComponent<CenterPiboter>();
 			pivot.Configure();
 			
@@ -479,8 +450,8 @@ public class StoreController : SceneController
 		IAPManager.instance.PurchaseItem (offer, currencyId, delegate(IAPManager.Result result)
 			{
 				// The achievement popup stays off while the purchase is open and comes back on for
-				// any result except a cancel.
-				if (result != IAPManager.Result.Cancelled)
+				// any result except Error, which is also what a cancel reports.
+				if (result != IAPManager.Result.Error)
 				{
 					AchievementUtils.instance.currentPopup = AchievementUtils.AchievementUtilsPopUp.NORMAL;
 				}
@@ -515,7 +486,7 @@ public class StoreController : SceneController
 						category = currentCategory,
 						previousScene = this.model.previousScene,
 						stageModel = this.model.stageModel,
-						gachaResultsModel = PopupDataModel.GachaResultsPopup(response == null ? null : response.rewardItems, offer as StoreOfferDM),
+						gachaResultsModel = PopupDataModel.GachaResultsPopup(response == null ? null : response.rewardItems, offer as StoreOfferDM, false, true, null),
 					};
 					animationModel.storeModel = model;
 					

@@ -411,7 +411,7 @@ public class Turret3DAssetController : BaseAssetController
 		*/
 		if(newAnimationInfo.playIdleAfter)
 		{
-			PlayAnimation(defaultAnimation, null, null);
+			PlayAnimation(defaultAnimation, null, null, float.MaxValue, false);
 		}
 	}
 

@@ -30,6 +30,6 @@ public class TutorialBeginController : SceneController
 
     void OnStoreResults()
     {
-        PopupManager.ShowPopup(PopupDataModel.GachaResultsPopup(TutorialHardcodeManager.tutorialOfferReward.rewardItems));
+        PopupManager.ShowPopup(PopupDataModel.GachaResultsPopup(TutorialHardcodeManager.tutorialOfferReward.rewardItems, null, false, false, null));
     }
 }
