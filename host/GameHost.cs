@@ -1,0 +1,135 @@
+// The host: what Unity does for the game's scripts here. It points the stand-in at its folders, registers a builder for
+// each scene (its root controller, as the scene would hold it), builds SplashScene and runs the frames.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+public static class GameHost
+{
+	/// <summary>
+	/// The components each scene's root holds, by SceneRegistry name; a popup scene's root is its PopupController.
+	/// </summary>
+	public static readonly Dictionary<SceneRegistry, Type[]> Scenes = new Dictionary<SceneRegistry, Type[]>
+	{
+		{ SceneRegistry.SplashScene, new[] { typeof(SplashSceneController) } },
+		{ SceneRegistry.LoadingPopupScene, new[] { typeof(LoadingPopupManager) } },
+		{ SceneRegistry.GenericPopUpScene, new[] { typeof(PopupController) } },
+		{ SceneRegistry.PausePopUpScene, new[] { typeof(PopupController) } },
+		{ SceneRegistry.PlayWithBoostHelpPopUp, new[] { typeof(PopupController) } },
+		{ SceneRegistry.PromotionScene, new[] { typeof(PromotionSceneController) } },
+		{ SceneRegistry.CrawlIntroScene, new[] { typeof(CrawlIntroSceneController) } },
+		{ SceneRegistry.PlanetSelectionScene, new[] { typeof(PlanetSelectionController), typeof(MainMenuController) } },
+		{ SceneRegistry.StageSelectionScene, new[] { typeof(StageSelectionController) } },
+		{ SceneRegistry.MiniGameScene, new[] { typeof(MiniGameSceneController) } },
+		{ SceneRegistry.TowersScene, new[] { typeof(TowersSceneController) } },
+		{ SceneRegistry.TowerDetailScene, new[] { typeof(TowerDetailController) } },
+		{ SceneRegistry.TrophyScene, new[] { typeof(TrophyController) } },
+		{ SceneRegistry.EnemyCollectionScene, new[] { typeof(EnemyCollectionController) } },
+		{ SceneRegistry.ChampionCollectionScene, new[] { typeof(ChampionCollectionSceneController) } },
+		{ SceneRegistry.TutorialBeginScene, new[] { typeof(TutorialBeginController) } },
+		{ SceneRegistry.TutorialEmptyTransitionScene, new[] { typeof(TutorialEmptyTransitionController) } },
+		{ SceneRegistry.InventoryScene, new[] { typeof(InventoryController) } },
+		{ SceneRegistry.StoreScene, new[] { typeof(StoreController) } },
+		{ SceneRegistry.AlvaLorScene, new[] { typeof(EndingCreditsRenderer) } },
+		{ SceneRegistry.GachaAnimationScene, new[] { typeof(GachaAnimationController) } },
+		{ SceneRegistry.GachaChampionResultsScene, new[] { typeof(GachaChampionResultsController) } },
+		{ SceneRegistry.GachaBadgeResultsScene, new[] { typeof(GachaBadgeResultsController) } },
+		{ SceneRegistry.GachaResultsPopupScene, new[] { typeof(GachaResultsPopupController) } },
+		{ SceneRegistry.GachaResultsInfoPopupScene, new[] { typeof(GachaResultsInfoPopupController) } },
+		{ SceneRegistry.DebugScene, new[] { typeof(DebugController) } },
+		{ SceneRegistry.SettingsPopUpScene, new[] { typeof(SettingsPopUpController) } },
+		{ SceneRegistry.MiniGameEndingPopUpScene, new[] { typeof(MiniGameEndingPopUpController) } },
+		{ SceneRegistry.MiniGameAchievedTrophyPopUpScene, new[] { typeof(AchievementPopUpController) } },
+		{ SceneRegistry.AchievementPopUpScene, new[] { typeof(AchievementPopUpController) } },
+		{ SceneRegistry.MiniGameDifficultyUnlockedPopUpScene, new[] { typeof(MiniGameDifficultyUnlockedPopUpController) } },
+		{ SceneRegistry.InboxPopUpScene, new[] { typeof(InboxPopUpController) } },
+		{ SceneRegistry.AskAndSendLivesPopUpScene, new[] { typeof(AskAndSendLivesPopUpController) } },
+		{ SceneRegistry.PlanetAchievementPopUpScene, new[] { typeof(PlanetAchievementPopUpController) } },
+		{ SceneRegistry.ChangeNamePopUpScene, new[] { typeof(ChangeNamePopUpController) } },
+		{ SceneRegistry.TutorialDialogPopUpScene, new[] { typeof(TutorialDialogPopupController) } },
+		{ SceneRegistry.DynamicTutorialPopupScene, new[] { typeof(DynamicTutorialPopupController) } },
+		{ SceneRegistry.UserProfilePopUpScene, new[] { typeof(UserProfilePopUpController) } },
+		{ SceneRegistry.ConnectWithFacebookPopupScene, new[] { typeof(ConnectWithFacebookPopUpController) } },
+		{ SceneRegistry.StorePopupScene, new[] { typeof(StorePopupController) } },
+		{ SceneRegistry.CurrencyPurchasePopupScene, new[] { typeof(CurrencyPurchasePopupController) } },
+		{ SceneRegistry.PurchaseConfirmationPopupScene, new[] { typeof(PurchaseConfirmationPopupController) } },
+		{ SceneRegistry.PurchaseConfirmationBigPopupScene, new[] { typeof(PurchaseConfirmationPopupController) } },
+		{ SceneRegistry.InventoryDetailPopUpScene, new[] { typeof(InventoryDetailPopUpController) } },
+		{ SceneRegistry.ChampionCollectionDetailsPopUpScene, new[] { typeof(ChampionCollectionDetailsPopUpController) } },
+		{ SceneRegistry.PreBattleEventBoardScene, new[] { typeof(PreBattleEventBoardController) } },
+		{ SceneRegistry.EventChampionPromotion, new[] { typeof(EventChampionPromotionController) } },
+		{ SceneRegistry.EventDailyLeaderboardScene, new[] { typeof(EventDailyLeaderboardController) } },
+		{ SceneRegistry.EventResultsScene, new[] { typeof(EventResultsController) } },
+		{ SceneRegistry.ArenaDailyLeaderboardScene, new[] { typeof(ArenaDailyLeaderboardController) } },
+		{ SceneRegistry.EventHowToPlayScene, new[] { typeof(EventHowToPlayController) } },
+		{ SceneRegistry.EventHowToPlayFirstTimeHelpPopUpScene, new[] { typeof(HowToPlayFirstTimeHelpPopUpController) } },
+		{ SceneRegistry.EventPreviousResult, new[] { typeof(EventPreviousResultController) } },
+		{ SceneRegistry.EventRewardScene, new[] { typeof(EventRewardSceneController) } },
+		{ SceneRegistry.EventRewardPopupScene, new[] { typeof(EventRewardPopupController) } },
+		{ SceneRegistry.EventCenterScene, new[] { typeof(EventCenterController) } },
+		{ SceneRegistry.PreBattleArenaBoardScene, new[] { typeof(PrebattleArenaBoardController) } },
+		{ SceneRegistry.ArenaPostBattleHelpScene, new[] { typeof(ArenaPostBattleHelpController) } },
+		{ SceneRegistry.TasksScene, new[] { typeof(TasksSceneController) } },
+		{ SceneRegistry.TaskDetailPopupScene, new[] { typeof(TaskDetailPopupController) } },
+		{ SceneRegistry.TaskAcceleratorPopupScene, new[] { typeof(TaskAcceleratorPopupController) } },
+		{ SceneRegistry.TaskAcceleratorPurchaseConfirmationPopupScene, new[] { typeof(TaskAcceleratorPurchaseConfirmationPopupController) } },
+		{ SceneRegistry.TaskChampionRequirementsPopupScene, new[] { typeof(TaskChampionRequirementsPopupController) } },
+		{ SceneRegistry.LevelUpPopUpScene, new[] { typeof(LevelUpPopUpController) } },
+		{ SceneRegistry.ChampionPerksScene, new[] { typeof(ChampionPerksController) } },
+		{ SceneRegistry.PerkTreePopUpScene, new[] { typeof(PerkTreePopUpController) } },
+		{ SceneRegistry.StageSelectionInfoPopupScene, new[] { typeof(StageSelectionInfoPopupController) } },
+		{ SceneRegistry.EnemyCollectionPopUpScene, new[] { typeof(EnemyCollectionPopUpController) } },
+		{ SceneRegistry.RevivePopUpScene, new[] { typeof(RevivePopupController) } },
+		{ SceneRegistry.MiniGameEndingRoulettePopupScene, new[] { typeof(MiniGameEndingRoulettePopupController) } },
+		{ SceneRegistry.ChampionSelectorScene, new[] { typeof(ChampionSelectorController) } },
+		{ SceneRegistry.ChampionSelectorPopupScene, new[] { typeof(ChampionSelectorPopupController) } },
+		{ SceneRegistry.PreBattlePopupScene, new[] { typeof(PreBattlePopupController) } },
+		{ SceneRegistry.PreBattleLockMissionPopUp, new[] { typeof(PreBattleLockMissionPopupController) } },
+		{ SceneRegistry.MigrationTutorialScene, new[] { typeof(MigrationTutorialController) } },
+		{ SceneRegistry.RateThisAppPopUpScene, new[] { typeof(ThreeOptionsPopUpController) } },
+		{ SceneRegistry.HowToGetItemPopupScene, new[] { typeof(HowToGetItemPopupController) } },
+		{ SceneRegistry.WebViewScene, new[] { typeof(WebViewController) } },
+		{ SceneRegistry.UseXpItemsPopUpScene, new[] { typeof(UseXpItemsPopUpController) } },
+		{ SceneRegistry.RaidRefreshUpScene, new[] { typeof(RaidRefreshPopupController) } },
+	};
+
+	/// <summary>
+	/// Points the stand-in at the player's folder, registers every scene and builds the first one.
+	/// </summary>
+	public static void Start(string persistentDataPath)
+	{
+		Application.persistentDataPath = persistentDataPath;
+		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
+		{
+			Type[] components = scene.Value;
+			Engine.RegisterScene(scene.Key.ToString(), root =>
+			{
+				GameObject controller = new GameObject(components[0].Name);
+				controller.transform.SetParent(root.transform);
+				foreach (Type component in components)
+				{
+					controller.AddComponent(component);
+				}
+			});
+		}
+		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
+	}
+
+	public static int Main(string[] args)
+	{
+		int frames = args.Length > 0 ? int.Parse(args[0]) : 3600;
+		Start(Path.Combine(Path.GetTempPath(), "game-player"));
+		string scene = Engine.CurrentScene;
+		for (int i = 0; i < frames; i++)
+		{
+			Engine.RunFrame();
+			if (Engine.CurrentScene != scene)
+			{
+				scene = Engine.CurrentScene;
+				Debug.Log("Scene: " + scene);
+			}
+		}
+		return Engine.Exceptions.Count == 0 ? 0 : 1;
+	}
+}
