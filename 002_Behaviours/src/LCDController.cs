@@ -114,7 +114,7 @@ public class LCDController : Singleton<LCDController>, LCDSDK.EventHandler
         }
     }
 
-    public void OnSessionUpdate(string accessToken, User user)
+    public void OnSessionUpdate(string accessToken, LCD.User.User user)
     {
         Log.Info("LCDController.OnSessionUpdate. User: " + user.userId);
         // A successful session resets the retry count and enables pause and resume forwarding.
@@ -251,12 +251,12 @@ public class LCDController : Singleton<LCDController>, LCDSDK.EventHandler
         }
     }
 
-    public void DelinkAccount(User.DelinkAccountCallback cb)
+    public void DelinkAccount(LCD.User.User.DelinkAccountCallback cb)
     {
         LCDSDK.GetCurrentUser().DelinkAccount(cb);
     }
 
-    public void UnDelinkAccount(User.DelinkAccountCallback cb)
+    public void UnDelinkAccount(LCD.User.User.DelinkAccountCallback cb)
     {
         LCDSDK.GetCurrentUser().UnDelinkAccount(cb);
     }

@@ -116,6 +116,19 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// The downloaded image as a texture the CPU no longer reads: a texture of its own, apart from texture.
+		/// </summary>
+		public Texture2D textureNonReadable
+		{
+			get
+			{
+				Texture2D nonReadable = new Texture2D( 8, 8 );
+				nonReadable.LoadImage( bytes );
+				return nonReadable;
+			}
+		}
+
 		public static string EscapeURL( string s )
 		{
 			return Uri.EscapeDataString( s );

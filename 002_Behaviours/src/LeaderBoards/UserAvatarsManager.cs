@@ -87,7 +87,7 @@ namespace LeaderBoards
 		static  Dictionary< string,FriendDataSmall> userPictures = new Dictionary<string, FriendDataSmall> ();
 		
 
-		public static Texture GetUserPicture (string userId, string fbId)
+		public static Texture GetUserPicture (string userId, string fbId = null)
 		{
             FriendDataSmall userData = GetUserAvatar(userId, fbId);
             if (userData != null) return userData.picture;
@@ -121,10 +121,14 @@ namespace LeaderBoards
 
 		/// <summary>
 		/// Gives up on an empty URL, an empty userId, a malformed URL, or a user who already has a
-		/// picture. The reference texture is fetched once before the first download.
+		/// picture. The reference texture is fetched once before the first download. Without a URL,
+		/// the user's Facebook picture is fetched when the Facebook id is known.
 		/// </summary>
-		public static IEnumerator DownloadUserAvatar (string userId, string fbId, string pictureUrl)
+		public static IEnumerator DownloadUserAvatar (string userId, string fbId, string pictureUrl = null)
 		{
+			if (pictureUrl == null && !string.IsNullOrEmpty (fbId)) {
+				pictureUrl = string.Format (pictureUrlFormat, fbId);
+			}
 			if (string.IsNullOrEmpty (pictureUrl)) {
 				Log.Warning("Unable to download picture from empty url: {0}. UserId: {1}, FbId: {2}", pictureUrl, userId, fbId);
 				yield break;
@@ -171,7 +175,7 @@ namespace LeaderBoards
 		/// Looks up by userId, and by fbId only when userId is empty. SetUserInfo always keys by
 		/// userId.
 		/// </summary>
-		public static FriendDataSmall GetUserAvatar (string userId, string fbId)
+		public static FriendDataSmall GetUserAvatar (string userId, string fbId = null)
 		{
            string key = userId;
             if (string.IsNullOrEmpty(key))
