@@ -5,7 +5,6 @@ using System.Linq;
 using System;
 using BridaFen.Common;
 using BridaFen.Common.Singleton;
-using TaskResult = System.Collections.Generic.KeyValuePair<TaskSystem.Kind, TaskSystem.TaskInfo>;
 
 /// <summary>
 /// This controller manages all of the behaviour contained in the main menu.

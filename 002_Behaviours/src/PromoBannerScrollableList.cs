@@ -7,7 +7,7 @@ public class PromoBannerScrollableList : CenteredScrollableList
 {
 	protected override void AfterPress(float pos)
 	{
-		float scroll = (orientation == ScrollableListContainer.Orientation.HORIZONTAL) ? mMomentum.y : -mMomentum.x;
+		float scroll = (orientation == ScrollableList.Orientation.Horizontal) ? mMomentum.y : -mMomentum.x;
 		// The momentum axis is deliberately taken across the orientation; the sign keeps it
 		// aligned with pos.
 		int index = Mathf.RoundToInt((pos - scroll * momentumMultiplier) / listItemSize);

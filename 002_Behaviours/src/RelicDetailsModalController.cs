@@ -21,7 +21,7 @@ public class RelicDetailsModalController : MonoBehaviour
 	/// </summary>
 	public void Configure(RelicInstance relicInstance)
 	{
-		if(modal.currentState == AnimatedSlide.SlideState.Up)
+		if(modal.currentState == AnimatedSlideWithOffset.CurrentState.Start)
 		{
 			modal.StartShowTransition(false, null);
 		}

@@ -834,7 +834,7 @@ public class StorePopupController : PopupController
         if (mainPopUpSlider != null)
         {
             yield return new WaitForSeconds(mainPopUpSlider.hideDelay);
-            while (mainPopUpSlider.currentState != ItemPopUpManager.PopUpState.OFF)
+            while (mainPopUpSlider.currentState != AnimatedSlideWithOffset.CurrentState.Start)
             {
                 yield return null;
             }
