@@ -12,6 +12,7 @@ public class AmountDM : TAbstractBase, TBase
 	private AmountType _amountType;
 	private AmountReference _reference;
 
+	public string id;
 	public Isset __isset;
 
 	public AmountDM()
@@ -99,6 +100,16 @@ public class AmountDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
+				case 4:
+					if (field.Type == TType.String)
+					{
+						id = iprot.ReadString();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -138,6 +149,15 @@ public class AmountDM : TAbstractBase, TBase
 			field.ID = 3;
 			oprot.WriteFieldBegin(field);
 			oprot.WriteI32((int)reference);
+			oprot.WriteFieldEnd();
+		}
+		if (id != null)
+		{
+			field.Name = "id";
+			field.Type = TType.String;
+			field.ID = 4;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteString(id);
 			oprot.WriteFieldEnd();
 		}
 		oprot.WriteFieldStop();

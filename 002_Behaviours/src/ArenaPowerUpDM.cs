@@ -12,6 +12,7 @@ public class ArenaPowerUpDM : AssetDM, TAbstractBase, TBase
 	private string _skillId;
 	private int _dropCap;
 
+	public int weight;
 	public Isset __isset;
 
 	public ArenaPowerUpDM()
@@ -129,6 +130,16 @@ public class ArenaPowerUpDM : AssetDM, TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
+				case 7:
+					if (field.Type == TType.I32)
+					{
+						weight = iprot.ReadI32();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -194,6 +205,12 @@ public class ArenaPowerUpDM : AssetDM, TAbstractBase, TBase
 			oprot.WriteI32(dropCap);
 			oprot.WriteFieldEnd();
 		}
+		field.Name = "weight";
+		field.Type = TType.I32;
+		field.ID = 7;
+		oprot.WriteFieldBegin(field);
+		oprot.WriteI32(weight);
+		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}

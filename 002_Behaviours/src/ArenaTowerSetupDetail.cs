@@ -10,7 +10,8 @@ public class ArenaTowerSetupDetail : TAbstractBase, TBase
 {
 	public string towerId;
 	public int towerCost;
-	public float activeTime;
+	public int activeTime;
+	public string towerSpotId;
 
 	/// <summary>
 	/// Reads until Stop; unknown ids and mismatched types are skipped, and absent fields keep their values.
@@ -48,9 +49,19 @@ public class ArenaTowerSetupDetail : TAbstractBase, TBase
 				}
 				break;
 			case 3:
-				if (field.Type == TType.Double)
+				if (field.Type == TType.I32)
 				{
-					activeTime = (float)iprot.ReadDouble();
+					activeTime = iprot.ReadI32();
+				}
+				else
+				{
+					TProtocolUtil.Skip(iprot, field.Type);
+				}
+				break;
+			case 4:
+				if (field.Type == TType.String)
+				{
+					towerSpotId = iprot.ReadString();
 				}
 				else
 				{
@@ -89,11 +100,20 @@ public class ArenaTowerSetupDetail : TAbstractBase, TBase
 		oprot.WriteI32(towerCost);
 		oprot.WriteFieldEnd();
 		field.Name = "activeTime";
-		field.Type = TType.Double;
+		field.Type = TType.I32;
 		field.ID = 3;
 		oprot.WriteFieldBegin(field);
-		oprot.WriteDouble(activeTime);
+		oprot.WriteI32(activeTime);
 		oprot.WriteFieldEnd();
+		if (towerSpotId != null)
+		{
+			field.Name = "towerSpotId";
+			field.Type = TType.String;
+			field.ID = 4;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteString(towerSpotId);
+			oprot.WriteFieldEnd();
+		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}

@@ -91,8 +91,8 @@ public class AudioManager : Singleton<AudioManager>
 
 	private AudioSource musicSource;
 	private readonly List<AudioSource> sfxSources = new List<AudioSource>();
-	private readonly Dictionary<int, AudioSource> playingSfx = new Dictionary<int, AudioSource>();
-	private int lastSoundIndex;
+	private readonly Dictionary<ulong, AudioSource> playingSfx = new Dictionary<ulong, AudioSource>();
+	private ulong lastSoundIndex;
 	private float? musicVolume;
 	private float? sfxVolume;
 
@@ -179,13 +179,13 @@ public class AudioManager : Singleton<AudioManager>
 
 	/// <summary>
 	/// Plays an effect after delay seconds, for its own length or for duration seconds when that is
-	/// positive. Returns the index that StopSfxBySoundIndex stops it by; -1 when nothing plays.
+	/// positive. Returns the index that StopSfxBySoundIndex stops it by; 0 when nothing plays.
 	/// </summary>
-	public int PlaySfx(AudioClip clip, float delay = 0f, float duration = -1f, bool loop = false, float volume = 1f, bool ignoreMute = false)
+	public ulong PlaySfx(AudioClip clip, float delay = 0f, float duration = -1f, bool loop = false, float volume = 1f, bool ignoreMute = false)
 	{
 		if (clip == null || (!ignoreMute && !isSFXEnabled))
 		{
-			return -1;
+			return 0;
 		}
 
 		AudioSource source = GetFreeSfxSource();
@@ -194,13 +194,13 @@ public class AudioManager : Singleton<AudioManager>
 		source.volume = volume * SfxVolume;
 		source.mute = false;
 
-		int soundIndex = ++lastSoundIndex;
+		ulong soundIndex = ++lastSoundIndex;
 		playingSfx[soundIndex] = source;
 		StartCoroutine(PlaySfxCoroutine(soundIndex, source, delay, duration));
 		return soundIndex;
 	}
 
-	public void StopSfxBySoundIndex(int soundIndex)
+	public void StopSfxBySoundIndex(ulong soundIndex)
 	{
 		AudioSource source;
 		if (playingSfx.TryGetValue(soundIndex, out source))
@@ -224,7 +224,7 @@ public class AudioManager : Singleton<AudioManager>
 		return repeatingSfx;
 	}
 
-	private IEnumerator PlaySfxCoroutine(int soundIndex, AudioSource source, float delay, float duration)
+	private IEnumerator PlaySfxCoroutine(ulong soundIndex, AudioSource source, float delay, float duration)
 	{
 		if (delay > 0)
 		{

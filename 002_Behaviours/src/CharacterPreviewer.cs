@@ -127,7 +127,7 @@ public class CharacterPreviewer : MonoBehaviour
 			var characterPrefab = prefabProxyList[i].GetComponentInChildren<Character3DAssetController>();
 			if ( characterPrefab == null ) continue;
 			
-			characterPrefab.PlayAnimation(animationId);
+			characterPrefab.PlayAnimation(animationId, null, null, float.MaxValue, false);
 		}
 	}
 

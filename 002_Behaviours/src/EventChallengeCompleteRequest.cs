@@ -19,7 +19,6 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 	private Dictionary<string, int> _spawnedEnemies;
 	private bool _didStopSpecialWave;
 	private int _livesTaken;
-	private Dictionary<string, ConsumableKills> _consumableKills;
 
 	public Isset __isset;
 
@@ -170,18 +169,6 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 		}
 	}
 
-	public Dictionary<string, ConsumableKills> consumableKills
-	{
-		get
-		{
-			return this._consumableKills;
-		}
-		set
-		{
-			this.__isset.consumableKills = true;
-			this._consumableKills = value;
-		}
-	}
 
 	public void Read(TProtocol iprot)
 	{
@@ -375,29 +362,6 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 12:
-					if (field.Type == TType.Map)
-					{
-						Dictionary<string, ConsumableKills> value;
-						TMap _map22 = iprot.ReadMapBegin();
-						value = new Dictionary<string, ConsumableKills>(_map22.Count);
-						for (int _i23 = 0; _i23 < _map22.Count; _i23++)
-						{
-							string _key24;
-							_key24 = iprot.ReadString();
-							ConsumableKills _val25;
-							_val25 = new ConsumableKills();
-							_val25.Read(iprot);
-							value[_key24] = _val25;
-						}
-						iprot.ReadMapEnd();
-						this.consumableKills = value;
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -544,21 +508,6 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 			oprot.WriteI32(this.livesTaken);
 			oprot.WriteFieldEnd();
 		}
-		if (this.consumableKills != null && this.__isset.consumableKills)
-		{
-			field.Name = "consumableKills";
-			field.Type = TType.Map;
-			field.ID = 12;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consumableKills.Count));
-			foreach (KeyValuePair<string, ConsumableKills> _iter32 in this.consumableKills)
-			{
-				oprot.WriteString(_iter32.Key);
-				_iter32.Value.Write(oprot);
-			}
-			oprot.WriteMapEnd();
-			oprot.WriteFieldEnd();
-		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -577,6 +526,5 @@ public class EventChallengeCompleteRequest : TAbstractBase, TBase
 		public bool spawnedEnemies;
 		public bool didStopSpecialWave;
 		public bool livesTaken;
-		public bool consumableKills;
 	}
 }

@@ -46,6 +46,14 @@ public static class Extensions
 	}
 
 	/// <summary>
+	/// The same, for a table keyed by id whose value type the caller names.
+	/// </summary>
+	public static TValue TryGetValue<TValue>(this IDictionary<string, TValue> dictionary, string key)
+	{
+		return TryGetValueDefault(dictionary, key, default(TValue));
+	}
+
+	/// <summary>
 	/// The key's value, or defaultValue when the dictionary or the key is missing.
 	/// </summary>
 	public static TValue TryGetValueDefault<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, TValue defaultValue)
@@ -122,6 +130,15 @@ public static class Extensions
 	/// Makes child a child of parent at its origin, unrotated and unscaled; a layer other than -1
 	/// is then set on the child and everything below it.
 	/// </summary>
+	/// <summary>
+	/// Whether the camera draws anything: it is enabled and its viewport covers part of the screen.
+	/// </summary>
+	public static bool OnScreen(this Camera camera)
+	{
+		Rect view = camera.rect;
+		return camera.enabled && view.width > 0f && view.height > 0f && view.Overlaps(new Rect(0f, 0f, 1f, 1f));
+	}
+
 	public static void MakeChild(this Transform parent, Transform child, int layer = -1)
 	{
 		child.SetParent(parent, false);

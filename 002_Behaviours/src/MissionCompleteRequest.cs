@@ -21,7 +21,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 	private Dictionary<string, UpgradedTowerSpots> _upgradedTowerSpots;
 	private int _coinsForEarlyWaves;
 	private List<KillerEnemies> _killerEnemies;
-	private Dictionary<string, ConsumableKills> _consumableKills;
 
 	public Isset __isset;
 
@@ -198,18 +197,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		}
 	}
 
-	public Dictionary<string, ConsumableKills> consumableKills
-	{
-		get
-		{
-			return this._consumableKills;
-		}
-		set
-		{
-			this.__isset.consumableKills = true;
-			this._consumableKills = value;
-		}
-	}
 
 	public void Read(TProtocol iprot)
 	{
@@ -457,29 +444,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 14:
-					if (field.Type == TType.Map)
-					{
-						Dictionary<string, ConsumableKills> value;
-						TMap _map32 = iprot.ReadMapBegin();
-						value = new Dictionary<string, ConsumableKills>(_map32.Count);
-						for (int _i33 = 0; _i33 < _map32.Count; _i33++)
-						{
-							string _key34;
-							_key34 = iprot.ReadString();
-							ConsumableKills _val35;
-							_val35 = new ConsumableKills();
-							_val35.Read(iprot);
-							value[_key34] = _val35;
-						}
-						iprot.ReadMapEnd();
-						this.consumableKills = value;
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -660,21 +624,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
 		}
-		if (this.consumableKills != null && this.__isset.consumableKills)
-		{
-			field.Name = "consumableKills";
-			field.Type = TType.Map;
-			field.ID = 14;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteMapBegin(new TMap(TType.String, TType.Struct, this.consumableKills.Count));
-			foreach (KeyValuePair<string, ConsumableKills> _iter45 in this.consumableKills)
-			{
-				oprot.WriteString(_iter45.Key);
-				_iter45.Value.Write(oprot);
-			}
-			oprot.WriteMapEnd();
-			oprot.WriteFieldEnd();
-		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -695,6 +644,5 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		public bool upgradedTowerSpots;
 		public bool coinsForEarlyWaves;
 		public bool killerEnemies;
-		public bool consumableKills;
 	}
 }

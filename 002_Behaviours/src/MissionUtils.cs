@@ -108,7 +108,7 @@ public static class MissionUtils
 		WorldDM next = null;
 		foreach (WorldDM candidate in ClientDataModel.current.worldsDM.Values)
 		{
-			if (candidate.prerequisite_WorldId == world.id && (next == null || candidate.planetIndex < next.planetIndex))
+			if (candidate.prerequisite_WorldId == world.id && (next == null || PlanetOrder(candidate) < PlanetOrder(next)))
 			{
 				next = candidate;
 			}
@@ -333,10 +333,19 @@ public static class MissionUtils
 		return hasMissions;
 	}
 
+	/// <summary>
+	/// A world's place in the planet order: its planet index, a number written as text.
+	/// </summary>
+	private static int PlanetOrder(WorldDM world)
+	{
+		int order;
+		return world != null && int.TryParse(world.planetIndex, out order) ? order : 0;
+	}
+
 	private static bool IsFartherThan(MissionDM mission, MissionDM other)
 	{
-		int worldIndex = mission.worldDM != null ? mission.worldDM.planetIndex : 0;
-		int otherWorldIndex = other.worldDM != null ? other.worldDM.planetIndex : 0;
+		int worldIndex = PlanetOrder(mission.worldDM);
+		int otherWorldIndex = PlanetOrder(other.worldDM);
 		if (worldIndex != otherWorldIndex)
 		{
 			return worldIndex > otherWorldIndex;

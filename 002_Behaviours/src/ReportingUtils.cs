@@ -3,10 +3,8 @@ using System;
 using System.Linq;
 using BridaFen.Common.Singleton;
 using System.Text;
-using SeganX;
 using UnityEngine;
 using BridaFen.Common;
-using SeganX.DataModels;
 
 /// <summary>
 /// Utils class that has methods that creates commonly used dictionaries

@@ -322,32 +322,6 @@ public class SessionManager : Singleton<SessionManager>
 		Enqueue(call);
 	}
 
-	/// <summary>
-	/// Reports the end of an objective mission: its consumable kills and the hit points left take
-	/// the place of the lives.
-	/// </summary>
-	public void EndMission(string missionId, MissionResult result, Dictionary<string, HeroKills> heroKills, Dictionary<TowerClass, TowerKills> towerKills,
-		Dictionary<string, ConsumableKills> consumableKills, List<string> seenEnemies, int remainingHp, List<TowerPlacement> towerPlacements,
-		List<TowerPlacement> towerSales, Dictionary<string, int> spawnedEnemies, List<string> soldTowerSpots, Dictionary<string, UpgradedTowerSpots> upgradedTowerSpots,
-		int coinsForEarlyWaves, Action<MissionCompleteResponse> cb)
-	{
-		MissionCompleteRequest request = new MissionCompleteRequest();
-		request.missionId = missionId;
-		request.result = result;
-		request.heroKills = heroKills;
-		request.towerKills = towerKills;
-		request.consumableKills = consumableKills;
-		request.seenEnemies = seenEnemies;
-		request.lives = remainingHp;
-		request.towerPlacements = towerPlacements;
-		request.towerSales = towerSales;
-		request.spawnedEnemies = spawnedEnemies;
-		request.soldTowerSpots = soldTowerSpots;
-		request.upgradedTowerSpots = upgradedTowerSpots;
-		request.coinsForEarlyWaves = coinsForEarlyWaves;
-		SendHandled("EndMission", request, cb);
-	}
-
 	public void EndTaskTutorial(string[] championInstanceIds, Action<DefaultResponse> cb)
 	{
 		TaskEndTutorialRequest request = new TaskEndTutorialRequest();
@@ -395,30 +369,6 @@ public class SessionManager : Singleton<SessionManager>
 		request.spawnedEnemies = spawnedEnemies;
 		request.didStopSpecialWave = didStopSpecialWave;
 		request.livesTaken = livesTaken;
-		Send("EventChallengeComplete", request, cb);
-	}
-
-	/// <summary>
-	/// Reports the end of an objective challenge: its consumable kills and the hit points left take
-	/// the place of the lives taken.
-	/// </summary>
-	public void EventChallengeComplete(string eventId, string challengeId, MissionResult result, Dictionary<string, HeroKills> heroKills,
-		Dictionary<TowerClass, TowerKills> towerKills, Dictionary<string, ConsumableKills> consumableKills, string[] seenEnemies, TowerPlacement[] towerPlacements,
-		TowerPlacement[] towerSales, Dictionary<string, int> spawnedEnemies, bool didStopSpecialWave, int remainingHp, Action<Error, EventChallengeCompleteResponse> cb)
-	{
-		EventChallengeCompleteRequest request = new EventChallengeCompleteRequest();
-		request.eventId = eventId;
-		request.challengeId = challengeId;
-		request.result = result;
-		request.heroKills = heroKills;
-		request.towerKills = towerKills;
-		request.consumableKills = consumableKills;
-		request.seenEnemies = seenEnemies;
-		request.towerPlacements = towerPlacements;
-		request.towerSales = towerSales;
-		request.spawnedEnemies = spawnedEnemies;
-		request.didStopSpecialWave = didStopSpecialWave;
-		request.livesTaken = remainingHp;
 		Send("EventChallengeComplete", request, cb);
 	}
 

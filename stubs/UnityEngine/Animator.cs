@@ -101,6 +101,20 @@ namespace UnityEngine
 			floats[id] = value;
 		}
 
+		public float GetFloat( int id )
+		{
+			float value;
+			return floats.TryGetValue( id, out value ) ? value : 0f;
+		}
+
+		/// <summary>
+		/// The clip the state plays on the layer: one blank clip of the state's length.
+		/// </summary>
+		public AnimationInfo[] GetCurrentAnimationClipState( int layerIndex )
+		{
+			return new[] { new AnimationInfo { clip = new AnimationClip { length = StateLength }, weight = 1f } };
+		}
+
 		public float GetFloat( string name )
 		{
 			float value;

@@ -44,9 +44,15 @@ namespace UnityEngine
 			get { return Mathf.RoundToInt( Screen.height * rect.height ); }
 		}
 
+		float aspectOverride = -1f;
+
+		/// <summary>
+		/// The screen's width over height, unless set.
+		/// </summary>
 		public float aspect
 		{
-			get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; }
+			get { return aspectOverride > 0f ? aspectOverride : ( pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight ); }
+			set { aspectOverride = value; }
 		}
 
 		public Vector3 ViewportToWorldPoint( Vector3 viewport )

@@ -14,6 +14,7 @@ namespace UnityEngine
 		readonly Transform ownTransform;
 
 		public int layer;
+		public bool isStatic;
 		public string tag = "Untagged";
 
 		public GameObject() : this( "New Game Object" )
@@ -78,6 +79,11 @@ namespace UnityEngine
 		public Collider collider
 		{
 			get { return GetComponent<Collider>(); }
+		}
+
+		public ParticleSystem particleSystem
+		{
+			get { return GetComponent<ParticleSystem>(); }
 		}
 
 		public bool CompareTag( string other )

@@ -26,6 +26,14 @@ namespace UnityEngine
 			name = source.name;
 		}
 
+		/// <summary>
+		/// A blank shader takes every property it is given.
+		/// </summary>
+		public bool HasProperty( string propertyName )
+		{
+			return true;
+		}
+
 		public void SetTexture( string propertyName, Texture texture )
 		{
 			textures[propertyName] = texture;

@@ -9,7 +9,7 @@ namespace UnityEngine
 		public bool isPaused { get; private set; }
 		public float time { get; private set; }
 
-		public void Play()
+		public void Play( bool withChildren = true )
 		{
 			isPlaying = true;
 			isPaused = false;

@@ -8,6 +8,9 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
+		public bool useLightProbes;
+		public bool castShadows = true;
+		public bool receiveShadows = true;
 
 		public Material material
 		{

@@ -216,9 +216,14 @@ namespace UnityEngine
 
 		public void LookAt( Vector3 worldPosition )
 		{
+			LookAt( worldPosition, Vector3.up );
+		}
+
+		public void LookAt( Vector3 worldPosition, Vector3 worldUp )
+		{
 			Vector3 direction = worldPosition - position;
 			if( direction != Vector3.zero )
-				rotation = Quaternion.LookRotation( direction );
+				rotation = Quaternion.LookRotation( direction, worldUp );
 		}
 
 		/// <summary>
