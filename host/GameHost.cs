@@ -31,7 +31,7 @@ public static class GameHost
 		{ SceneRegistry.TutorialEmptyTransitionScene, new[] { typeof(TutorialEmptyTransitionController) } },
 		{ SceneRegistry.InventoryScene, new[] { typeof(InventoryController) } },
 		{ SceneRegistry.StoreScene, new[] { typeof(StoreController) } },
-		{ SceneRegistry.AlvaLorScene, new[] { typeof(EndingCreditsRenderer) } },
+		{ SceneRegistry.AlvaLorScene, new[] { typeof(AlvaLor.EndingCreditsRenderer) } },
 		{ SceneRegistry.GachaAnimationScene, new[] { typeof(GachaAnimationController) } },
 		{ SceneRegistry.GachaChampionResultsScene, new[] { typeof(GachaChampionResultsController) } },
 		{ SceneRegistry.GachaBadgeResultsScene, new[] { typeof(GachaBadgeResultsController) } },

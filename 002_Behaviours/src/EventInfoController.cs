@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using BridaFen.ABM;
 public class EventInfoController : SceneController {
 
 	public GameObject infoProxy;

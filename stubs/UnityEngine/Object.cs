@@ -71,6 +71,11 @@ namespace UnityEngine
 				Engine.ScheduleDestroy( obj, t );
 		}
 
+		public static void DestroyObject( Object obj, float t = 0f )
+		{
+			Destroy( obj, t );
+		}
+
 		public static void DestroyImmediate( Object obj, bool allowDestroyingAssets = false )
 		{
 			if( !IsNull( obj ) )
