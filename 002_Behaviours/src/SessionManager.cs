@@ -207,16 +207,6 @@ public class SessionManager : Singleton<SessionManager>
 		Send("ArenaLand", request, cb);
 	}
 
-	public void BeginMission(string missionId, List<string> heroIds, int difficulty, List<string> passiveItems, Action<DefaultResponse> cb)
-	{
-		MissionBeginRequest request = new MissionBeginRequest();
-		request.missionId = missionId;
-		request.heroIds = heroIds;
-		request.difficulty = difficulty;
-		request.passiveItems = passiveItems;
-		SendHandled("BeginMission", request, cb);
-	}
-
 	public void BeginTask(string taskId, TaskChampionSlot[] slots, Action<Error, DefaultResponse> cb)
 	{
 		TaskBeginRequest request = new TaskBeginRequest();
@@ -259,26 +249,11 @@ public class SessionManager : Singleton<SessionManager>
 		SendHandled("ChampionPromote", request, cb);
 	}
 
-	public void ChangeForceSideRequest(ForceSide forceSide, string facebookAccessToken, Action<UserChangeForceSideResponse> cb)
-	{
-		UserChangeForceSideRequest request = new UserChangeForceSideRequest();
-		request.forceSide = forceSide;
-		request.facebookAccessToken = facebookAccessToken;
-		SendHandled("ChangeForceSide", request, cb);
-	}
-
 	public void ChangeName(string name, Action<Error, DefaultResponse> cb)
 	{
 		UserChangeNameRequest request = new UserChangeNameRequest();
 		request.name = name;
 		Send("ChangeName", request, cb);
-	}
-
-	public void CheckGachaAvailability(ForceSide forceSide, Action<BankGetHeroBoxesResponse> cb)
-	{
-		BankGetHeroBoxesRequest request = new BankGetHeroBoxesRequest();
-		request.forceSide = forceSide;
-		SendHandled("CheckGachaAvailability", request, cb);
 	}
 
 	public void ClaimTask(string taskId, TaskClaimStatus status, Action<TaskClaimResponse> cb)
@@ -337,20 +312,6 @@ public class SessionManager : Singleton<SessionManager>
 	public void EventArenaComplete(ArenaCompleteRequest request, Action<Error, ArenaCompleteResponse> cb)
 	{
 		Send("EventArenaComplete", request, cb);
-	}
-
-	public void EventChallengeBegin(string eventId, string challengeId, string[] heroIds, string[] passiveItems, bool boost, Dictionary<string, int> tickets,
-		ChallengeDifficulty difficulty, Action<Error, EventChallengeBeginResponse> cb)
-	{
-		EventChallengeBeginRequest request = new EventChallengeBeginRequest();
-		request.eventId = eventId;
-		request.challengeId = challengeId;
-		request.heroIds = heroIds;
-		request.passiveItems = passiveItems;
-		request.boost = boost;
-		request.tickets = tickets;
-		request.difficulty = difficulty;
-		Send("EventChallengeBegin", request, cb);
 	}
 
 	public void EventChallengeComplete(string eventId, string challengeId, MissionResult result, Dictionary<string, HeroKills> heroKills,
@@ -416,35 +377,6 @@ public class SessionManager : Singleton<SessionManager>
 		Send("GetFacebookPlayingFriends", request, cb);
 	}
 
-	/// <summary>
-	/// A friends' ranking made here, with no call, from the player's own mission progress: one
-	/// leaderboard per mission played (or the data model's first mission), holding the player's
-	/// score.
-	/// </summary>
-	public RankingWorldFbFriendsRankingResponse GetFakeWorldFacebookFriendsRankingresponse()
-	{
-		UserProfile profile = UserProfileManager.instance.userProfile;
-		List<MissionLeaderboard> missions = new List<MissionLeaderboard>();
-		if (profile != null && profile.missions != null)
-		{
-			string userId = profile.basicUserData._id.ToString();
-			foreach (KeyValuePair<string, MissionProgress> progress in profile.missions)
-			{
-				missions.Add(new MissionLeaderboard(progress.Key, new[] { new UserScoreSmall(userId, progress.Value.score) }));
-			}
-		}
-		if (missions.Count == 0 && ClientDataModel.current != null && ClientDataModel.current.missionsDM.Count > 0)
-		{
-			missions.Add(new MissionLeaderboard(ClientDataModel.current.missionsDM.Keys.First(), new UserScoreSmall[0]));
-		}
-
-		RankingWorldFbFriendsRankingResponseObject ranking = new RankingWorldFbFriendsRankingResponseObject();
-		ranking.missions = missions.ToArray();
-		RankingWorldFbFriendsRankingResponse response = new RankingWorldFbFriendsRankingResponse();
-		response.payload = ranking;
-		return response;
-	}
-
 	public void GetInbox(long lastUpdate, Action<InboxGetResponse> cb)
 	{
 		InboxGetRequest request = new InboxGetRequest();
@@ -457,13 +389,6 @@ public class SessionManager : Singleton<SessionManager>
 		UserGetAccountRequest request = new UserGetAccountRequest();
 		request.facebookAccessToken = facebookAccessToken;
 		Send("GetLCDUserAccount", request, cb);
-	}
-
-	public void GetMissionTopRanking(string missionId, Action<RankingMissionTopRankingResponse> cb)
-	{
-		RankingMissionTopRankingRequest request = new RankingMissionTopRankingRequest();
-		request.missionId = missionId;
-		SendHandled("GetMissionTopRanking", request, cb);
 	}
 
 	public void GetUser(string userId, Action<UserGetResponse> cb)
@@ -479,14 +404,6 @@ public class SessionManager : Singleton<SessionManager>
 		request.worldId = worldId;
 		request.facebookAccessToken = facebookAccessToken;
 		SendHandled("GetWorldRankings", request, cb);
-	}
-
-	public void HeroEquipRelic(string heroInstanceId, List<RelicEquipSlot> relics, Action<DefaultResponse> cb)
-	{
-		HeroEquipRelicRequest request = new HeroEquipRelicRequest();
-		request.heroInstanceId = heroInstanceId;
-		request.relics = relics;
-		SendHandled("HeroEquipRelic", request, cb);
 	}
 
 	public void LoadLCDUserAccount(string facebookAccessToken, Action<Error, UserLoadAccountResponse> cb)
@@ -539,14 +456,6 @@ public class SessionManager : Singleton<SessionManager>
 		UserPutAccountRequest request = new UserPutAccountRequest();
 		request.facebookAccessToken = facebookAccessToken;
 		Send("PutLCDUserAccount", request, cb);
-	}
-
-	public void RateMission(string missionId, int rating, Action<DefaultResponse> cb)
-	{
-		MissionRateRequest request = new MissionRateRequest();
-		request.missionId = missionId;
-		request.rating = rating;
-		SendHandled("RateMission", request, cb);
 	}
 
 	public void SellItems(CurrencyAmount item, Action<DefaultResponse> cb)
@@ -627,43 +536,12 @@ public class SessionManager : Singleton<SessionManager>
 		SendHandled("UnlockPerk", request, cb);
 	}
 
-	public void UpgradeHero(string heroInstanceId, Action<DefaultResponse> cb)
-	{
-		HeroUpgradeRequest request = new HeroUpgradeRequest();
-		request.heroInstanceId = heroInstanceId;
-		SendHandled("UpgradeHero", request, cb);
-	}
-
 	public void UseChampionXPItems(string championInstanceId, List<CurrencyAmount> items, Action<DefaultResponse> cb)
 	{
 		ChampionUseXPItemsRequest request = new ChampionUseXPItemsRequest();
 		request.championInstanceId = championInstanceId;
 		request.items = items;
 		SendHandled("UseChampionXPItems", request, cb);
-	}
-
-	/// <summary>
-	/// A consumable spent in a mission.
-	/// </summary>
-	public void UseConsumable(string consumableId, int lives, Action<DefaultResponse> cb)
-	{
-		MissionUseConsumableRequest request = new MissionUseConsumableRequest();
-		request.consumableId = consumableId;
-		request.lives = lives;
-		SendHandled("UseConsumable", request, cb);
-	}
-
-	/// <summary>
-	/// A consumable spent in an event battle; the error goes to the caller, since an event that has
-	/// ended refuses it.
-	/// </summary>
-	public void UseConsumable(string eventId, string consumableId, int lives, Action<Error, DefaultResponse> cb)
-	{
-		EventUseConsumableRequest request = new EventUseConsumableRequest();
-		request.eventId = eventId;
-		request.consumableId = consumableId;
-		request.lives = lives;
-		Send("EventUseConsumable", request, cb);
 	}
 
 	public void UseUserItems(List<CurrencyAmount> items, Action<DefaultResponse> cb)

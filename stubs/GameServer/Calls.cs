@@ -21,7 +21,6 @@ public static class Calls
 		{ "MarkTutorialAsViewed", delegate(Player p, byte[] b) { TutorialMarkAsViewedRequest r = Read<TutorialMarkAsViewedRequest>(b); p.profile.tutorialsViewed = p.profile.tutorialsViewed.Union(r.ids ?? new string[0]).ToArray(); return Profile<DefaultResponse>(p); } },
 		{ "UnlockHeroSlot", delegate(Player p, byte[] b) { p.profile.basicUserData.championSlots = p.profile.basicUserData.championSlots + 1; return Profile<DefaultResponse>(p); } },
 		{ "GetUser", GetUser },
-		{ "ChangeForceSide", delegate(Player p, byte[] b) { UserChangeForceSideResponse r = Profile<UserChangeForceSideResponse>(p); r.payload = new WorldsFriends(); r.payload.worlds = new Dictionary<string, WorldFriends>(); return r; } },
 		{ "LogoutFromFacebook", Acknowledge },
 		{ "GetLCDUserAccount", delegate(Player p, byte[] b) { UserGetAccountResponse r = Profile<UserGetAccountResponse>(p); r.payload = Linked(p); return r; } },
 		{ "NotifyUpgradedGuestAccountUsingFacebook", delegate(Player p, byte[] b) { SocialUpgradeFacebookAccountResponse r = Profile<SocialUpgradeFacebookAccountResponse>(p); r.payload = Linked(p); return r; } },
@@ -39,7 +38,6 @@ public static class Calls
 		{ "BuyOffer", BuyOffer },
 		{ "BuyDailyOffer", BuyDailyOffer },
 		{ "CooldownDailyOffer", Acknowledge },
-		{ "CheckGachaAvailability", delegate(Player p, byte[] b) { BankGetHeroBoxesResponse r = Profile<BankGetHeroBoxesResponse>(p); r.payload = new Dictionary<string, string[]>(); return r; } },
 		{ "SellRelic", SellRelic },
 		{ "SellItems", delegate(Player p, byte[] b) { ItemSellRequest r = Read<ItemSellRequest>(b); p.Spend(r.item.currencyId, r.item.amount); return Profile<DefaultResponse>(p); } },
 		{ "UseUserItems", delegate(Player p, byte[] b) { SpendAll(p, Read<UserUseItemsRequest>(b).items); return Profile<DefaultResponse>(p); } },
@@ -50,19 +48,13 @@ public static class Calls
 		{ "ChampionPromote", Acknowledge },
 		{ "ChampionIncreaseLuck", Acknowledge },
 		{ "UnlockPerk", Acknowledge },
-		{ "UpgradeHero", Acknowledge },
-		{ "HeroEquipRelic", Acknowledge },
 		{ "TowerEquipRelic", Acknowledge },
 
 		// Missions
-		{ "BeginMission", Acknowledge },
 		{ "EndMission", EndMission },
 		{ "MissionRevive", Acknowledge },
 		{ "MissionRaid", MissionRaid },
 		{ "MissionRaidRefresh", Acknowledge },
-		{ "RateMission", Acknowledge },
-		{ "UseConsumable", delegate(Player p, byte[] b) { p.Add(Read<MissionUseConsumableRequest>(b).consumableId, -1); return Profile<DefaultResponse>(p); } },
-		{ "GetMissionTopRanking", delegate(Player p, byte[] b) { RankingMissionTopRankingResponse r = Profile<RankingMissionTopRankingResponse>(p); r.payload = new MissionLeaderboard(Read<RankingMissionTopRankingRequest>(b).missionId, new UserScoreSmall[0]); return r; } },
 		{ "GetWorldRankings", GetWorldRankings },
 
 		// Tasks
@@ -84,10 +76,8 @@ public static class Calls
 		{ "ArenaHistoricalResults", delegate(Player p, byte[] b) { ArenaGetHistoricalResultResponse r = Profile<ArenaGetHistoricalResultResponse>(p); r.payload = new EventHistoricalResult[0]; return r; } },
 		// No finished day leaves rewards: the answer has no payload.
 		{ "EventLastDayRewards", delegate(Player p, byte[] b) { return Profile<EventGetLastDayRewardsResponse>(p); } },
-		{ "EventChallengeBegin", delegate(Player p, byte[] b) { return Profile<EventChallengeBeginResponse>(p); } },
 		{ "EventChallengeComplete", delegate(Player p, byte[] b) { EventChallengeCompleteResponse r = Profile<EventChallengeCompleteResponse>(p); r.payload = new EventChallengeCompleteResponseObject(); return r; } },
 		{ "EventArenaComplete", delegate(Player p, byte[] b) { ArenaCompleteResponse r = Profile<ArenaCompleteResponse>(p); r.payload = new ArenaCompleteResponseObject(); return r; } },
-		{ "EventUseConsumable", delegate(Player p, byte[] b) { p.Add(Read<EventUseConsumableRequest>(b).consumableId, -1); return Profile<DefaultResponse>(p); } },
 	};
 
 	/// <summary>
