@@ -19,15 +19,25 @@ public class LevelUpUtils : Singleton<LevelUpUtils>
 
 	IEnumerator currentPopupCoroutine;
 
+	/// <summary>
+	/// The manager listened to: kept, so that OnDestroy (on quitting, after the manager may have gone)
+	/// does not make a new one.
+	/// </summary>
+	UserProfileManager profileManager;
+
 	protected override void Awake()
 	{
 		base.Awake();
-		UserProfileManager.instance.onRankUp += OnRankUp;
+		profileManager = UserProfileManager.instance;
+		profileManager.onRankUp += OnRankUp;
 	}
 
 	protected override void OnDestroy()
 	{
-		UserProfileManager.instance.onRankUp -= OnRankUp;
+		if (profileManager != null)
+		{
+			profileManager.onRankUp -= OnRankUp;
+		}
 		base.OnDestroy();
 	}
 
