@@ -151,12 +151,16 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Destroys every object and coroutine and starts time again from zero (between tests).
+		/// Destroys every object (also those that scripts make while ending) and coroutine, and starts time again from zero (between tests).
 		/// </summary>
 		public static void Reset()
 		{
-			foreach( GameObject go in objects.Where( o => !o.destroyed && o.transform.parent == null ).ToArray() )
-				DestroyNow( go );
+			GameObject[] roots;
+			for( int pass = 0; pass < 10 && ( roots = objects.Where( o => !o.destroyed && o.transform.parent == null ).ToArray() ).Length > 0; pass++ )
+			{
+				foreach( GameObject go in roots )
+					DestroyNow( go );
+			}
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();
