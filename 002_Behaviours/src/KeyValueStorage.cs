@@ -29,6 +29,11 @@ public class KeyValueStorage
 
 	private static Dictionary<Storage, KeyValueStorage> instances;
 
+	/// <summary>
+	/// The writes SetValueAsync has started and that may not have ended yet.
+	/// </summary>
+	private static readonly List<System.Threading.Tasks.Task> pendingWrites = new List<System.Threading.Tasks.Task>();
+
 	private readonly string path;
 	private readonly Dictionary<string, string> values;
 	private readonly object fileLock = new object();
@@ -40,10 +45,18 @@ public class KeyValueStorage
 	}
 
 	/// <summary>
-	/// Reads every store from disk. Needed before any value is read or written.
+	/// Reads every store from disk, once the writes still under way have ended. Needed before any
+	/// value is read or written.
 	/// </summary>
 	public static void Init()
 	{
+		System.Threading.Tasks.Task[] writes;
+		lock (pendingWrites)
+		{
+			writes = pendingWrites.ToArray();
+			pendingWrites.Clear();
+		}
+		System.Threading.Tasks.Task.WaitAll(writes);
 		string folder = Path.Combine(Application.persistentDataPath, FOLDER);
 		Directory.CreateDirectory(folder);
 		instances = new Dictionary<Storage, KeyValueStorage>();
@@ -117,7 +130,12 @@ public class KeyValueStorage
 	public void SetValueAsync<T>(string key, T value)
 	{
 		Store(key, value);
-		System.Threading.Tasks.Task.Run(() => Save());
+		System.Threading.Tasks.Task write = System.Threading.Tasks.Task.Run(() => Save());
+		lock (pendingWrites)
+		{
+			pendingWrites.RemoveAll(t => t.IsCompleted);
+			pendingWrites.Add(write);
+		}
 	}
 
 	public void Remove(string key)

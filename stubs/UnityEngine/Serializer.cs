@@ -76,17 +76,27 @@ namespace UnityEngine
 
 		static void FillReferences( Component component, int depth )
 		{
-			foreach( FieldInfo f in SerializedFields( component.GetType() ) )
+			FillReferences( component, component, depth );
+		}
+
+		/// <summary>
+		/// Fills the target's null references; a serializable struct or class field (a group of references, as the
+		/// scene's inspector shows it) has its own references filled, with blank objects under the component.
+		/// </summary>
+		static void FillReferences( object target, Component component, int depth )
+		{
+			foreach( FieldInfo f in SerializedFields( target.GetType() ) )
 			{
 				Type type = f.FieldType;
-				if( (Object)( f.GetValue( component ) as Object ) != null )
+				object value = f.GetValue( target );
+				if( ( value is Object ) ? (Object)value != null : value != null && !IsSerializableGroup( type ) )
 					continue;
 				GameObject blank;
 				if( type == typeof( GameObject ) || type == typeof( Transform ) )
 				{
 					blank = new GameObject( f.Name );
 					blank.transform.SetParent( component.transform, false );
-					f.SetValue( component, type == typeof( GameObject ) ? (object)blank : blank.transform );
+					f.SetValue( target, type == typeof( GameObject ) ? (object)blank : blank.transform );
 				}
 				else if( typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract && !type.ContainsGenericParameters
 					&& type != typeof( Component ) && type != typeof( Behaviour ) && type != typeof( MonoBehaviour ) && type != component.GetType() )
@@ -94,11 +104,23 @@ namespace UnityEngine
 					blank = new GameObject( f.Name );
 					blank.transform.SetParent( component.transform, false );
 					Component added = blank.AddComponent( type );
-					f.SetValue( component, added );
+					f.SetValue( target, added );
 					if( depth < MaxFillDepth && IsGameScript( added ) )
 						FillReferences( added, depth + 1 );
 				}
+				else if( value != null && depth < MaxFillDepth )
+				{
+					// A struct is filled in a boxed copy, set back.
+					FillReferences( value, component, depth + 1 );
+					f.SetValue( target, value );
+				}
 			}
+		}
+
+		static bool IsSerializableGroup( Type type )
+		{
+			return type.IsDefined( typeof( SerializableAttribute ), false ) && !type.IsPrimitive && !type.IsEnum
+				&& ( type.IsValueType || IsSerializableClass( type ) );
 		}
 	}
 }
