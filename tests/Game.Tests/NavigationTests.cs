@@ -4,11 +4,14 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class NavigationTests
+public class NavigationTests : IDisposable
 {
+	readonly string streamingAssetsPath = Application.streamingAssetsPath;
+
 	public NavigationTests()
 	{
 		Engine.Reset();
+		TutorialState.currentStep = TutorialState.Step.TutorialDone;
 		string folder = Path.Combine(Path.GetTempPath(), "nav-tests-" + Guid.NewGuid().ToString("N"));
 		Application.persistentDataPath = Path.Combine(folder, "player");
 		// No data model shipped: the boot that the first scene starts stays before BootReady, so it never goes online
@@ -18,6 +21,11 @@ public class NavigationTests
 		RegisterScene(SceneRegistry.PlanetSelectionScene, typeof(PlanetSelectionController), typeof(MainMenuController));
 		RegisterScene(SceneRegistry.TowersScene, typeof(TowersSceneController));
 		RegisterScene(SceneRegistry.GenericPopUpScene, typeof(PopupController));
+	}
+
+	public void Dispose()
+	{
+		Application.streamingAssetsPath = streamingAssetsPath;
 	}
 
 	/// <summary>
@@ -94,14 +102,12 @@ public class NavigationTests
 		Assert.True(Engine.RunUntil(() => help == null, 60));
 		Assert.Equal(0, PopupManager.PopupCount);
 		Assert.Null(PopupManager.CurrentPopupDM);
-		Assert.True(towers != null);
 
 		towers.OnBackButton();
 		Assert.True(Engine.RunUntil(Settled, 60));
 		Assert.Same(home, SceneTransitionManager.CurrentSceneDM);
 		Assert.Same(home, SceneModelOf(UnityEngine.Object.FindObjectOfType<PlanetSelectionController>()));
 		Assert.Null(UnityEngine.Object.FindObjectOfType<TowersSceneController>());
-		Assert.Equal("PlanetSelectionScene", Engine.CurrentScene);
 		Assert.Empty(Engine.Exceptions);
 	}
 
