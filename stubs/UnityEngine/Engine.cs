@@ -34,6 +34,19 @@ namespace UnityEngine
 		}
 
 		/// <summary>
+		/// Packs an asset with the game, as a Resources folder holds it: Resources.Load finds it by its path. A prefab
+		/// is an inactive object kept across scene loads, which the game instantiates; its null serialized references
+		/// are filled with blank objects, as a scene's are.
+		/// </summary>
+		public static void RegisterAsset( string path, Object asset )
+		{
+			GameObject prefab = asset as GameObject;
+			if( prefab != null )
+				Serializer.FillSceneReferences( prefab );
+			Resources.Pack( path, asset );
+		}
+
+		/// <summary>
 		/// Builds a scene at once, beside what is already loaded, and returns its root.
 		/// </summary>
 		public static GameObject BuildScene( string sceneName )
@@ -166,6 +179,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroyQueue.Clear();
 			sceneLoads.Clear();
+			Resources.Clear();
 			Exceptions.Clear();
 			CurrentScene = "";
 			Time.Reset();

@@ -118,8 +118,16 @@ namespace UnityEngine
 			return (T)AddComponent( typeof( T ) );
 		}
 
+		/// <summary>
+		/// Adds the component, after the components its RequireComponent attributes name that the object lacks.
+		/// </summary>
 		public Component AddComponent( Type componentType )
 		{
+			foreach( RequireComponent required in componentType.GetCustomAttributes( typeof( RequireComponent ), true ) )
+			{
+				if( GetComponent( required.m_Type0 ) == null )
+					AddComponent( required.m_Type0 );
+			}
 			Component component = (Component)Activator.CreateInstance( componentType, true );
 			component.owner = this;
 			Serializer.InitializeDefaults( component );

@@ -1,16 +1,31 @@
-// Stand-in for UnityEngine.Resources (Unity engine API): no asset is packed, so a typed load hands a blank placeholder.
+// Stand-in for UnityEngine.Resources (Unity engine API): the assets a host packs (Engine.RegisterAsset) are found by
+// their path; any other typed load hands a blank placeholder.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Resources
 	{
+		static readonly Dictionary<string, Object> packed = new Dictionary<string, Object>();
+
+		internal static void Pack( string path, Object asset )
+		{
+			packed[path] = asset;
+		}
+
+		internal static void Clear()
+		{
+			packed.Clear();
+		}
+
 		/// <summary>
-		/// An untyped load can't tell what to make: nothing is found.
+		/// An untyped load finds only a packed asset: it can't tell what else to make.
 		/// </summary>
 		public static Object Load( string path )
 		{
-			return null;
+			Object asset;
+			return packed.TryGetValue( path, out asset ) ? asset : null;
 		}
 
 		public static T Load<T>( string path ) where T : Object
@@ -20,6 +35,14 @@ namespace UnityEngine
 
 		public static Object Load( string path, Type type )
 		{
+			Object asset;
+			if( packed.TryGetValue( path, out asset ) )
+			{
+				GameObject prefab = asset as GameObject;
+				if( prefab != null && typeof( Component ).IsAssignableFrom( type ) )
+					return prefab.GetComponent( type );
+				return type.IsInstanceOfType( asset ) ? asset : null;
+			}
 			Object blank = Placeholder.Make( type, path );
 			if( blank != null )
 				blank.name = System.IO.Path.GetFileName( path );

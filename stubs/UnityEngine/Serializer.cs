@@ -31,6 +31,12 @@ namespace UnityEngine
 				&& type.GetConstructor( Type.EmptyTypes ) != null && !typeof( IDictionary ).IsAssignableFrom( type );
 		}
 
+		static bool IsSerializableStruct( Type type )
+		{
+			return type.IsValueType && type.IsSerializable && !type.IsPrimitive && !type.IsEnum && type.Namespace != typeof( Serializer ).Namespace
+				&& type.Assembly != typeof( object ).Assembly;
+		}
+
 		/// <summary>
 		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made.
 		/// </summary>
@@ -38,9 +44,16 @@ namespace UnityEngine
 		{
 			foreach( FieldInfo f in SerializedFields( target.GetType() ) )
 			{
+				Type type = f.FieldType;
+				if( depth < 5 && IsSerializableStruct( type ) )
+				{
+					object value = f.GetValue( target );
+					InitializeDefaults( value, depth + 1 );
+					f.SetValue( target, value );
+					continue;
+				}
 				if( f.GetValue( target ) != null )
 					continue;
-				Type type = f.FieldType;
 				if( type == typeof( string ) )
 					f.SetValue( target, "" );
 				else if( type.IsArray && type.GetArrayRank() == 1 )
@@ -76,17 +89,38 @@ namespace UnityEngine
 
 		static void FillReferences( Component component, int depth )
 		{
-			foreach( FieldInfo f in SerializedFields( component.GetType() ) )
+			FillReferences( component, component, depth );
+		}
+
+		/// <summary>
+		/// Fills the target's references (the component's own, or those of a serializable struct or class it holds, which
+		/// the inspector shows inline) with blank objects under the component.
+		/// </summary>
+		static void FillReferences( object target, Component component, int depth )
+		{
+			foreach( FieldInfo f in SerializedFields( target.GetType() ) )
 			{
 				Type type = f.FieldType;
-				if( (Object)( f.GetValue( component ) as Object ) != null )
+				object value = f.GetValue( target );
+				if( value != null && !( value is Object ) && ( IsSerializableStruct( type ) || IsSerializableClass( type ) ) )
+				{
+					if( depth < MaxFillDepth )
+					{
+						FillReferences( value, component, depth + 1 );
+						if( type.IsValueType )
+							f.SetValue( target, value );
+					}
+					continue;
+				}
+				// A developer's test prefab dropped on a script in the editor: a shipped scene leaves it empty.
+				if( (Object)( value as Object ) != null || f.Name.StartsWith( "debug" ) && f.Name.EndsWith( "Prefab" ) )
 					continue;
 				GameObject blank;
 				if( type == typeof( GameObject ) || type == typeof( Transform ) )
 				{
 					blank = new GameObject( f.Name );
 					blank.transform.SetParent( component.transform, false );
-					f.SetValue( component, type == typeof( GameObject ) ? (object)blank : blank.transform );
+					f.SetValue( target, type == typeof( GameObject ) ? (object)blank : blank.transform );
 				}
 				else if( typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract && !type.ContainsGenericParameters
 					&& type != typeof( Component ) && type != typeof( Behaviour ) && type != typeof( MonoBehaviour ) && type != component.GetType() )
@@ -94,7 +128,7 @@ namespace UnityEngine
 					blank = new GameObject( f.Name );
 					blank.transform.SetParent( component.transform, false );
 					Component added = blank.AddComponent( type );
-					f.SetValue( component, added );
+					f.SetValue( target, added );
 					if( depth < MaxFillDepth && IsGameScript( added ) )
 						FillReferences( added, depth + 1 );
 				}
