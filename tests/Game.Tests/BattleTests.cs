@@ -77,6 +77,8 @@ public class BattleTests
 		MiniGameEndingPopUpController.Model ending = null;
 		Assert.True(Engine.RunUntil(() => (ending = PopupManager.CurrentPopupDM as MiniGameEndingPopUpController.Model) != null, 600));
 		Assert.Equal(MissionResult.WIN, ending.missionResult);
+		Assert.Equal("RS_1", ending.rewardSetId);
+		Assert.Equal("RS_1", ending.firstClearRewardSetId);
 		// The second enemy fell to the tower too: none escaped.
 		Assert.Equal(StartingCoins - BuildCost + 2 * CoinDrop, Wallet.instance.coins);
 		Assert.Equal(0, ((EscapeRuleBook)MiniGameManager.instance.ruleBook).livesTaken);
@@ -99,6 +101,8 @@ public class BattleTests
 		MiniGameEndingPopUpController.Model ending = null;
 		Assert.True(Engine.RunUntil(() => (ending = PopupManager.CurrentPopupDM as MiniGameEndingPopUpController.Model) != null, 120));
 		Assert.Equal(MissionResult.LOSE, ending.missionResult);
+		// A retry costs the mission's energy at this difficulty.
+		Assert.Equal(6, ending.energyCost);
 		Assert.Equal(2, ruleBook.escapedEnemies);
 		Assert.Equal(0, ruleBook.currentLives);
 		Assert.Empty(Engine.Exceptions);
@@ -115,7 +119,11 @@ public class BattleTests
 
 		Assert.True(Engine.RunUntil(() => WaveMarkerUI.instance != null && WaveMarkerUI.instance.waveMarkers.Count > 0, 600));
 		Assert.Equal(StartingCoins, Wallet.instance.coins);
-		WaveMarkerUI.instance.waveMarkers[0].OnCallEarly();
+		// The first tap on the marker opens the wave's preview, the second calls the wave.
+		WaveMarkerDisplay marker = WaveMarkerUI.instance.waveMarkers.Single();
+		marker.SendMessage("OnClick");
+		Assert.True(marker.isShowingPreview);
+		marker.SendMessage("OnClick");
 		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter > 0, 120));
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -248,8 +256,8 @@ public class BattleTests
 
 	/// <summary>
 	/// Every table empty, as a data model file with nothing in them reads, then: one world with one
-	/// escape mission of one wave, whose subwave sends two enemies along the path, and one tower
-	/// the mission unlocks.
+	/// escape mission (its difficulty's enemy level, energy cost and rewards) of one wave, whose
+	/// subwave sends two enemies along the path, and one tower the mission unlocks.
 	/// </summary>
 	static ClientDataModel SmallDataModel()
 	{
@@ -278,6 +286,12 @@ public class BattleTests
 			mapAssetName = "Map_1",
 			waveIds = new[] { "WV_1" }
 		};
+		dataModel.missionsInfoDM[MissionId] = new MissionInfoDM
+		{
+			missionId = MissionId,
+			info = new[] { new MissionInfoObjectDM { difficulty = 1, energyCost = 6, rewardSetId = "RS_1", firstTimeClear_RewardSetId = "RS_1" } }
+		};
+		dataModel.missionRewardSetsDM["RS_1"] = new RewardSetDM { id = "RS_1", rewardItems = new[] { new RewardItem { rewardId = "PARTS", rewardType = RewardType.CURRENCY, rewardAmount = 5 } } };
 		dataModel.missionDifficultiesDM[MissionId] = new MissionDifficultyDM { missionId = MissionId, enemyLevels = new[] { 1 } };
 		dataModel.wavesDM["WV_1"] = new WaveDM { id = "WV_1", subwaveIds = new[] { "SW_1" } };
 		dataModel.subWavesDM["SW_1"] = new SubwaveDM { id = "SW_1", pathName = PathId, enemyGroupId = "EG_1", spawnDelay = 1f };
