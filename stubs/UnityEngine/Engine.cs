@@ -34,9 +34,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Packs an asset with the game, as a Resources folder holds it: Resources.Load finds it by its path. A prefab
-		/// is an inactive object kept across scene loads, which the game instantiates; its null serialized references
-		/// are filled with blank objects, as a scene's are.
+		/// Packs an asset with the game, as a Resources folder holds it: Resources.Load finds it by its path. A prefab is
+		/// an object the host keeps asleep (under an inactive object kept across scene loads), which the game
+		/// instantiates; its null serialized references are filled with blank objects, as a scene's are.
 		/// </summary>
 		public static void RegisterAsset( string path, Object asset )
 		{

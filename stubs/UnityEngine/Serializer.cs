@@ -38,7 +38,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made.
+		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made, and
+		/// serializable classes and structs get the same inside.
 		/// </summary>
 		internal static void InitializeDefaults( object target, int depth = 0 )
 		{

@@ -225,13 +225,16 @@ public class BattleTests
 	}
 
 	/// <summary>
-	/// A prefab packed with the game: an inactive object kept across scene loads.
+	/// A prefab packed with the game: asleep under an inactive object kept across scene loads, so
+	/// that what the game instantiates from it is active.
 	/// </summary>
 	static GameObject Prefab(string name)
 	{
+		GameObject assets = new GameObject("Assets");
+		assets.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(assets);
 		GameObject prefab = new GameObject(name);
-		prefab.SetActive(false);
-		UnityEngine.Object.DontDestroyOnLoad(prefab);
+		prefab.transform.SetParent(assets.transform);
 		return prefab;
 	}
 
