@@ -15,6 +15,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action<GameObject>> sceneBuilders = new Dictionary<string, Action<GameObject>>();
+		static readonly HashSet<string> emptyReferences = new HashSet<string>();
 		static readonly Queue<KeyValuePair<string, bool>> sceneLoads = new Queue<KeyValuePair<string, bool>>();
 
 		/// <summary>
@@ -31,6 +32,33 @@ namespace UnityEngine
 		public static void RegisterScene( string sceneName, Action<GameObject> builder )
 		{
 			sceneBuilders[sceneName] = builder;
+		}
+
+		/// <summary>
+		/// Packs an asset with the game, as a Resources folder holds it: Resources.Load finds it by its path. A prefab is
+		/// an object the host keeps asleep (under an inactive object kept across scene loads), which the game
+		/// instantiates; its null serialized references are filled with blank objects, as a scene's are.
+		/// </summary>
+		public static void RegisterAsset( string path, Object asset )
+		{
+			GameObject prefab = asset as GameObject;
+			if( prefab != null )
+				Serializer.FillSceneReferences( prefab );
+			Resources.Pack( path, asset );
+		}
+
+		/// <summary>
+		/// Names a reference that the shipped scenes and prefabs leave empty (such as a developer's debug slot): a build
+		/// leaves it null rather than filling it with a blank object.
+		/// </summary>
+		public static void LeaveEmpty( Type type, string fieldName )
+		{
+			emptyReferences.Add( type.FullName + "." + fieldName );
+		}
+
+		internal static bool IsLeftEmpty( System.Reflection.FieldInfo field )
+		{
+			return emptyReferences.Contains( field.DeclaringType.FullName + "." + field.Name );
 		}
 
 		/// <summary>
@@ -166,6 +194,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroyQueue.Clear();
 			sceneLoads.Clear();
+			Resources.Clear();
 			Exceptions.Clear();
 			CurrentScene = "";
 			Time.Reset();

@@ -31,16 +31,30 @@ namespace UnityEngine
 				&& type.GetConstructor( Type.EmptyTypes ) != null && !typeof( IDictionary ).IsAssignableFrom( type );
 		}
 
+		static bool IsSerializableStruct( Type type )
+		{
+			return type.IsValueType && type.IsSerializable && !type.IsPrimitive && !type.IsEnum && type.Namespace != typeof( Serializer ).Namespace
+				&& type.Assembly != typeof( object ).Assembly;
+		}
+
 		/// <summary>
-		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made.
+		/// As Unity's serializer leaves them: null arrays, lists and strings are empty, serializable classes are made, and
+		/// serializable classes and structs get the same inside.
 		/// </summary>
 		internal static void InitializeDefaults( object target, int depth = 0 )
 		{
 			foreach( FieldInfo f in SerializedFields( target.GetType() ) )
 			{
+				Type type = f.FieldType;
+				if( depth < 5 && IsSerializableStruct( type ) )
+				{
+					object value = f.GetValue( target );
+					InitializeDefaults( value, depth + 1 );
+					f.SetValue( target, value );
+					continue;
+				}
 				if( f.GetValue( target ) != null )
 					continue;
-				Type type = f.FieldType;
 				if( type == typeof( string ) )
 					f.SetValue( target, "" );
 				else if( type.IsArray && type.GetArrayRank() == 1 )
@@ -80,8 +94,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Fills the target's null references; a serializable struct or class field (a group of references, as the
-		/// scene's inspector shows it) has its own references filled, with blank objects under the component.
+		/// Fills the target's references (the component's own, or those of a serializable struct or class it holds, which
+		/// the inspector shows inline) with blank objects under the component.
 		/// </summary>
 		static void FillReferences( object target, Component component, int depth )
 		{
@@ -89,7 +103,17 @@ namespace UnityEngine
 			{
 				Type type = f.FieldType;
 				object value = f.GetValue( target );
-				if( ( value is Object ) ? (Object)value != null : value != null && !IsSerializableGroup( type ) )
+				if( value != null && !( value is Object ) && ( IsSerializableStruct( type ) || IsSerializableClass( type ) ) )
+				{
+					if( depth < MaxFillDepth )
+					{
+						FillReferences( value, component, depth + 1 );
+						if( type.IsValueType )
+							f.SetValue( target, value );
+					}
+					continue;
+				}
+				if( (Object)( value as Object ) != null || Engine.IsLeftEmpty( f ) )
 					continue;
 				GameObject blank;
 				if( type == typeof( GameObject ) || type == typeof( Transform ) )
@@ -108,19 +132,7 @@ namespace UnityEngine
 					if( depth < MaxFillDepth && IsGameScript( added ) )
 						FillReferences( added, depth + 1 );
 				}
-				else if( value != null && depth < MaxFillDepth )
-				{
-					// A struct is filled in a boxed copy, set back.
-					FillReferences( value, component, depth + 1 );
-					f.SetValue( target, value );
-				}
 			}
-		}
-
-		static bool IsSerializableGroup( Type type )
-		{
-			return type.IsDefined( typeof( SerializableAttribute ), false ) && !type.IsPrimitive && !type.IsEnum
-				&& ( type.IsValueType || IsSerializableClass( type ) );
 		}
 	}
 }
