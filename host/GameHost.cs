@@ -2,8 +2,11 @@
 // each scene (its root controller, as the scene would hold it), builds SplashScene and runs the frames.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public static class GameHost
 {
@@ -121,8 +124,16 @@ public static class GameHost
 		int frames = args.Length > 0 ? int.Parse(args[0]) : 3600;
 		Start(Path.Combine(Path.GetTempPath(), "game-player"));
 		string scene = Engine.CurrentScene;
+		Stopwatch clock = Stopwatch.StartNew();
 		for (int i = 0; i < frames; i++)
 		{
+			// Frames go at Unity's pace, 60 a second, so the network and file work the game waits for
+			// keeps up with them.
+			int ahead = (int)(i * 1000L / 60 - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+			{
+				Thread.Sleep(ahead);
+			}
 			Engine.RunFrame();
 			if (Engine.CurrentScene != scene)
 			{

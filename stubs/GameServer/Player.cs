@@ -66,7 +66,11 @@ public class Player
 		profile.decks = decks;
 		profile.missions = new Dictionary<string, MissionProgress>();
 		profile.relics = new Dictionary<string, RelicInstance>();
-		profile.towers = new Dictionary<ForceSide, ForceSideTowers>();
+		profile.towers = new Dictionary<ForceSide, ForceSideTowers>
+		{
+			{ ForceSide.LIGHT_SIDE, StartingTowers() },
+			{ ForceSide.DARK_SIDE, StartingTowers() }
+		};
 		profile.enemiesCollection = new string[0];
 		profile.achievements = new Dictionary<string, Achievement>();
 		profile.purchases = new Dictionary<string, Purchase>();
@@ -78,6 +82,26 @@ public class Player
 		inbox = new Inbox();
 		inbox.lastUpdate = now;
 		inbox.messages = new InboxRecord[0];
+	}
+
+	/// <summary>
+	/// A side's towers at the start: level 1, every tower class that has a base tower in the data
+	/// model, no relics.
+	/// </summary>
+	ForceSideTowers StartingTowers()
+	{
+		List<TowerClassInfo> classes = new List<TowerClassInfo>();
+		if (dataModel.model != null)
+		{
+			foreach (TowerDM tower in dataModel.model.towersDM.Values)
+			{
+				if (string.IsNullOrEmpty(tower.required_TowerId) && !classes.Exists(c => c.id == tower.towerClass))
+				{
+					classes.Add(new TowerClassInfo { id = tower.towerClass, relics = new RelicEquipSlot[0] });
+				}
+			}
+		}
+		return new ForceSideTowers { level = 1, xp = 0, towers = classes.ToArray() };
 	}
 
 	public int Amount(string currencyId)

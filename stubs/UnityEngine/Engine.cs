@@ -42,9 +42,17 @@ namespace UnityEngine
 			GameObject root = new GameObject( sceneName );
 			root.SetActive( false );
 			Action<GameObject> builder;
-			if( sceneBuilders.TryGetValue( sceneName, out builder ) )
-				builder( root );
-			Serializer.FillSceneReferences( root );
+			Serializer.deserializing++;
+			try
+			{
+				if( sceneBuilders.TryGetValue( sceneName, out builder ) )
+					builder( root );
+				Serializer.FillSceneReferences( root );
+			}
+			finally
+			{
+				Serializer.deserializing--;
+			}
 			root.SetActive( true );
 			return root;
 		}

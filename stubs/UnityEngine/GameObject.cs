@@ -122,7 +122,8 @@ namespace UnityEngine
 		{
 			Component component = (Component)Activator.CreateInstance( componentType, true );
 			component.owner = this;
-			Serializer.InitializeDefaults( component );
+			if( Serializer.deserializing > 0 )
+				Serializer.InitializeDefaults( component );
 			components.Add( component );
 			Engine.ComponentAdded( component );
 			return component;

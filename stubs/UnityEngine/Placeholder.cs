@@ -15,7 +15,17 @@ namespace UnityEngine
 			if( typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract )
 			{
 				GameObject prefab = new GameObject( name, false );
-				return type == typeof( Transform ) ? prefab.transform : prefab.AddComponent( type );
+				if( type == typeof( Transform ) )
+					return prefab.transform;
+				Serializer.deserializing++;
+				try
+				{
+					return prefab.AddComponent( type );
+				}
+				finally
+				{
+					Serializer.deserializing--;
+				}
 			}
 			if( typeof( ScriptableObject ).IsAssignableFrom( type ) && !type.IsAbstract )
 				return ScriptableObject.CreateInstance( type );

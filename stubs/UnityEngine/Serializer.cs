@@ -11,6 +11,12 @@ namespace UnityEngine
 	{
 		const int MaxFillDepth = 3;
 
+		/// <summary>
+		/// Above 0 while components come from stored data (a scene being built, a prefab): only those get the
+		/// serializer's defaults. A component a script adds at run time keeps its field initialisers, as in a Unity player.
+		/// </summary>
+		internal static int deserializing;
+
 		internal static IEnumerable<FieldInfo> SerializedFields( Type type )
 		{
 			for( Type t = type; t != null && t != typeof( MonoBehaviour ) && t != typeof( object ); t = t.BaseType )
