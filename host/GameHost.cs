@@ -98,6 +98,16 @@ public static class GameHost
 	};
 
 	/// <summary>
+	/// The managers a scene holds beside its root, each on an object of its own (the battle's scene singletons).
+	/// </summary>
+	public static readonly Dictionary<SceneRegistry, Type[]> SceneManagers = new Dictionary<SceneRegistry, Type[]>
+	{
+		{ SceneRegistry.MiniGameScene, new[] { typeof(MiniGameManager), typeof(UIManager), typeof(MissionController), typeof(EntityFactory),
+			typeof(Wallet), typeof(Arsenal), typeof(Director), typeof(InputManager), typeof(SkillFactory), typeof(StatusFactory),
+			typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory), typeof(WaveMarkerUI) } },
+	};
+
+	/// <summary>
 	/// Points the stand-in at the player's folder, registers every scene and builds the first one.
 	/// </summary>
 	public static void Start(string persistentDataPath)
@@ -110,9 +120,22 @@ public static class GameHost
 			{
 				GameObject controller = new GameObject(components[0].Name);
 				controller.transform.SetParent(root.transform);
+				if (typeof(PopupController).IsAssignableFrom(components[0]))
+				{
+					// A popup draws through a camera of its own, on its root.
+					controller.AddComponent<Camera>();
+				}
 				foreach (Type component in components)
 				{
 					controller.AddComponent(component);
+				}
+				Type[] managers;
+				if (SceneManagers.TryGetValue(scene.Key, out managers))
+				{
+					foreach (Type manager in managers)
+					{
+						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
+					}
 				}
 			});
 		}

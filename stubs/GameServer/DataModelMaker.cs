@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
 
@@ -51,6 +52,12 @@ public static class DataModelMaker
 		Progression(dm);
 		Towers(dm);
 		Champions(dm);
+		Enemies(dm);
+		World(dm);
+		Currencies(dm);
+		Store(dm);
+		Tasks(dm);
+		Event(dm);
 		return dm;
 	}
 
@@ -95,6 +102,11 @@ public static class DataModelMaker
 			spawnDisengageTime = 1,
 			championsBaseMaxLuck = 100
 		};
+		dm.rewardsGeneralConfigDM = new RewardsGeneralConfigDM { championsXPMultiplier = 1, firstWinMultiplier = 2, firstWinResetLength = 24 };
+		dm.eventControlVarsDM = new EventControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", easyChallengeTowerLevelDiff = -1, hardChallengeTowerLevelDiff = 1, specialWaveEPValue = 10 };
+		dm.arenaControlVarsDM = new ArenaControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", arenaTicketCost = 1, arenaInitialScrapsAmount = 200, arenaInitialTimeLimit = 180, arenaSpecialWaveTimeLimit = 60, frenzyPointsToActivate = 50, frenzyDuration = 10, frenzyMultiplierPerKill = 1, minPowerUpDropTime = 20, maxPowerUpDropTime = 40, enemiesMaxLevel = 10, enemiesEventPointsCurveMod = 1 };
+		dm.eventSpecialWavesDM = new EventSpecialWaveDM();
+		dm.eventArenaSpecialWavesDM = new ArenaEventSpecialWaveDM();
 		dm.missionsControlVarsDM = Filled(new MissionsControlVarsDM
 		{
 			maxDifficultyLevel = 3,
@@ -233,6 +245,206 @@ public static class DataModelMaker
 			starting_championRarityId = rarities[0],
 			affinity_TowerClass = TowerClass.RANGE
 		});
+	}
+
+	/// <summary>
+	/// An enemy of each side: light-side missions are played against the dark side's, and the other way round.
+	/// </summary>
+	static void Enemies(ClientDataModel dm)
+	{
+		Enemy(dm, "E_TROOPER", ForceSide.DARK_SIDE);
+		Enemy(dm, "E_REBEL", ForceSide.LIGHT_SIDE);
+	}
+
+	static void Enemy(ClientDataModel dm, string id, ForceSide side)
+	{
+		Add(dm.enemiesDM, id, new EnemyDM
+		{
+			id = id,
+			forceSide = side,
+			attackType = AttackType.RANGE,
+			special_AttackType = AttackType.NONE,
+			minBaseHP = 50,
+			maxBaseHP = 200,
+			minDamage = 5,
+			maxDamage = 20,
+			attackSpeed = 1,
+			movementSpeed = 1,
+			behaviourType = BehaviourType.NORMAL,
+			defensePointsTaken = 1,
+			detectionRange = 2,
+			coinDrop = 5,
+			entityRadius = 0.4f,
+			normalAttackBulletSpeed = 10,
+			enemyType = EnemyType.CREEP,
+			baseXP = 1,
+			maxXP = 5,
+			accuracy = 1,
+			assetName = "Enemies/" + id + ".prefab",
+			portraitAssetName = id + "_portrait",
+			size = Size.MEDIUM,
+			isVisibleInCollection = true
+		});
+	}
+
+	/// <summary>
+	/// The tutorial's world (the ids TutorialHardcodeManager hard-codes: its light-side mission
+	/// TUTORIA01, where the tutorial starts, and its dark-side mission TUTORIA02), and the first
+	/// world of the home screen, which hides the tutorial's, with a mission on each side. Each
+	/// mission has two waves of one subwave.
+	/// </summary>
+	static void World(ClientDataModel dm)
+	{
+		World(dm, "TUTW01", 0, "TUTORIA01", "TUTORIA02", null);
+		World(dm, "C01W01", 1, "C01W01M01", "C01W01M02", "TUTW01");
+	}
+
+	static void World(ClientDataModel dm, string worldId, int order, string lightMissionId, string darkMissionId, string prerequisite)
+	{
+		WorldDM world = new WorldDM
+		{
+			id = worldId,
+			planetIndex = order.ToString(),
+			planetOrder = order,
+			forceSide = ForceSide.NONE,
+			lightSide_Faction = Faction.REBELS,
+			darkSide_Faction = Faction.EMPIRE,
+			missionDefs = new[] { new MissionDef { lightSide_missionId = lightMissionId, darkSide_missionId = darkMissionId } },
+			planetAssetName = "Planets/" + worldId + ".prefab",
+			mapAssetName = "Maps/" + worldId + ".prefab"
+		};
+		if (prerequisite != null)
+		{
+			world.prerequisite_WorldId = prerequisite;
+		}
+		Add(dm.worldsDM, worldId, world);
+		Mission(dm, lightMissionId, 2 * order + 1, ForceSide.LIGHT_SIDE, "E_TROOPER", null);
+		Mission(dm, darkMissionId, 2 * order + 2, ForceSide.DARK_SIDE, "E_REBEL", lightMissionId);
+	}
+
+	static void Mission(ClientDataModel dm, string id, int index, ForceSide side, string enemyId, string prerequisite)
+	{
+		string[] waves = { id + "_W1", id + "_W2" };
+		for (int i = 0; i < waves.Length; i++)
+		{
+			string subwave = waves[i] + "_S1";
+			string group = waves[i] + "_G1";
+			Add(dm.enemyGroupsDM, group, new EnemyGroupDM { id = group, enemyChunks = new[] { new EnemyChunkDM { enemyId = enemyId, deltaEnemyLevel = 0, enemyAmount = 3 + i } } });
+			Add(dm.subWavesDM, subwave, new SubwaveDM { id = subwave, pathName = "path0", delay = 0, spawnDelay = 1, enemyGroupId = group });
+			Add(dm.wavesDM, waves[i], new WaveDM { id = waves[i], delay = 10 * i, subwaveIds = new[] { subwave } });
+		}
+		MissionDM mission = new MissionDM
+		{
+			id = id,
+			forceSide = side,
+			missionType = MissionType.ESCAPE,
+			missionIndex = index,
+			startingCoins = 200,
+			defensePoints = 10,
+			twoStarsRatingCondition = 0.5f,
+			threeStarsRatingCondition = 0.9f,
+			waveIds = waves,
+			mapAssetName = "Maps/" + id + ".prefab",
+			mapPreviewAssetName = "Maps/" + id + "_preview",
+			bgmAssetName = "Music/" + id
+		};
+		if (prerequisite != null)
+		{
+			mission.prerequisite_MissionId = prerequisite;
+		}
+		Add(dm.missionsDM, id, mission);
+		Add(dm.towersUnlockedByMissionDM, id, new TowersUnlockedByMissionDM { missionId = id, towerIds = dm.towersDM.Values.Where(t => string.IsNullOrEmpty(t.required_TowerId)).Select(t => t.id).ToArray() });
+		Add(dm.missionDifficultiesDM, id, new MissionDifficultyDM { missionId = id, enemyLevels = new[] { 1, 2, 3 } });
+		Add(dm.missionsInfoDM, id, new MissionInfoDM
+		{
+			missionId = id,
+			info = new[] { 1, 2, 3 }.Select(difficulty => Filled(new MissionInfoObjectDM { difficulty = difficulty, energyCost = 5, raidDailyLimit = 3, preset_TowerClass = TowerClass.RANGE })).ToArray()
+		});
+	}
+
+	/// <summary>
+	/// The currencies a new player holds (KnownCurrency) and their kinds.
+	/// </summary>
+	static void Currencies(ClientDataModel dm)
+	{
+		Add(dm.currenciesDM, KnownCurrency.softCurrency.ToString(), new CurrencyDM { id = KnownCurrency.softCurrency.ToString(), currencyType = CurrencyType.SOFT_CURRENCY, showInInventory = true });
+		Add(dm.currenciesDM, KnownCurrency.asc.ToString(), new CurrencyDM { id = KnownCurrency.asc.ToString(), currencyType = CurrencyType.ASC, showInInventory = true });
+		Add(dm.currenciesDM, KnownCurrency.playingEnergy.ToString(), new CurrencyDM { id = KnownCurrency.playingEnergy.ToString(), currencyType = CurrencyType.ENERGY });
+		Add(dm.currenciesDM, KnownCurrency.EPBoost.ToString(), new CurrencyDM { id = KnownCurrency.EPBoost.ToString(), currencyType = CurrencyType.EP_BOOST });
+	}
+
+	/// <summary>
+	/// One store offer: a pack of soft currency bought with the hard currency.
+	/// </summary>
+	static void Store(ClientDataModel dm)
+	{
+		Add(dm.storeRewardsDM, "SO_SCRAPS_RS", new RewardSetDM { id = "SO_SCRAPS_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 500) } });
+		Add(dm.storeDM, "SO_SCRAPS", new StoreOfferDM
+		{
+			id = "SO_SCRAPS",
+			rewardSetId = "SO_SCRAPS_RS",
+			offerCategory = OfferCategory.SOFT_CURRENCY,
+			forceSide = ForceSide.NONE,
+			sortIndex = 1,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = "Store/PackGeneric.prefab",
+			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 20 } }
+		});
+	}
+
+	/// <summary>
+	/// One task for a light-side champion, and the reward set the task tutorial hands.
+	/// </summary>
+	static void Tasks(ClientDataModel dm)
+	{
+		Add(dm.taskRewardSetsDM, "TASK_01_RS", new RewardSetDM { id = "TASK_01_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 200) } });
+		Add(dm.taskRewardSetsDM, "TASK_TUTORIAL_RS", new RewardSetDM { id = "TASK_TUTORIAL_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 100) } });
+		dm.generalConfigDM.firstTaskTutorial_RewardSetId = "TASK_TUTORIAL_RS";
+		Add(dm.tasksDM, "TASK_01", new TaskDM
+		{
+			id = "TASK_01",
+			taskType = TaskType.STANDARD,
+			currencyId = KnownCurrency.softCurrency.ToString(),
+			amount = 50,
+			baseChance = 0.5f,
+			durationSeconds = 3600,
+			coolDownSeconds = 0,
+			expirationSeconds = 24 * 3600,
+			reqWorldId = "C01W01",
+			minPlayerRank = 0,
+			forceSide = ForceSide.LIGHT_SIDE,
+			faction = Faction.REBELS,
+			guaranteed_RewardSetId = "TASK_01_RS",
+			championReqs = new[] { new TaskChampionRequirementDM { championRarity = 1, championLevel = 1 } }
+		});
+	}
+
+	/// <summary>
+	/// One challenge event, switched on by its feature: open from 2024-01-01 with no end, in a
+	/// single day that lasts as long, so that the shipped data never runs out.
+	/// </summary>
+	static void Event(ClientDataModel dm)
+	{
+		Add(dm.featuresDM, "EV01", new FeatureDM { id = "EV01", featureType = FeatureType.CHALLENGE, minimumBinaryVersion = "1.0", enablediOS = true, enabledAndroid = true, enabledAmazon = true });
+		Add(dm.eventsDM, "EV01", new SWTDEventDM
+		{
+			id = "EV01",
+			sWTDEventType = SWTDEventType.CHALLENGE,
+			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds(),
+			endTimeTs = 0,
+			dayDurationSeconds = 100L * 365 * 24 * 3600,
+			free_CurrencyId = KnownCurrency.softCurrency.ToString(),
+			paid_CurrencyId = KnownCurrency.asc.ToString()
+		});
+		Add(dm.eventScreensDM, "planetSelection", new AssetScreenDM { id = "planetSelection", assetName = "Events/EV01_planetSelection.prefab" });
+		Add(dm.eventDaysDM, "EV01_D1", new EventDayDM { id = "EV01_D1", eventId = "EV01", order = 1 });
+	}
+
+	static RewardItem Reward(string currencyId, int amount)
+	{
+		return new RewardItem { rewardId = currencyId, rewardType = RewardType.CURRENCY, rewardAmount = amount };
 	}
 
 	/// <summary>

@@ -1,6 +1,7 @@
 // Stand-in for NGUI's UIDraggableCamera (Tasharen NGUI): a camera that the player drags over the UI content, going on with momentum after release and springing back within the content's bounds.
 using UnityEngine;
 
+[RequireComponent(typeof(Camera))]
 public class UIDraggableCamera : MonoBehaviour
 {
 	/// <summary>

@@ -120,6 +120,12 @@ namespace UnityEngine
 
 		public Component AddComponent( Type componentType )
 		{
+			// The components the type requires come first, as in Unity.
+			foreach( RequireComponent required in componentType.GetCustomAttributes( typeof( RequireComponent ), true ) )
+			{
+				if( required.m_Type0 != null && GetComponent( required.m_Type0 ) == null )
+					AddComponent( required.m_Type0 );
+			}
 			Component component = (Component)Activator.CreateInstance( componentType, true );
 			component.owner = this;
 			if( Serializer.deserializing > 0 )

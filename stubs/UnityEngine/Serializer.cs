@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -82,29 +83,67 @@ namespace UnityEngine
 
 		static void FillReferences( Component component, int depth )
 		{
-			foreach( FieldInfo f in SerializedFields( component.GetType() ) )
+			FillReferences( component, component.GetType(), component.transform, depth );
+		}
+
+		/// <summary>
+		/// Fills the references of a script, or of a serializable struct or class it holds (which Unity stores inline).
+		/// </summary>
+		static void FillReferences( object target, Type targetType, Transform parent, int depth )
+		{
+			foreach( FieldInfo f in SerializedFields( targetType ) )
 			{
 				Type type = f.FieldType;
-				if( (Object)( f.GetValue( component ) as Object ) != null )
+				if( (Object)( f.GetValue( target ) as Object ) != null )
 					continue;
 				GameObject blank;
-				if( type == typeof( GameObject ) || type == typeof( Transform ) )
+				bool component = typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract && !type.ContainsGenericParameters
+					&& type != typeof( Component ) && type != typeof( Behaviour ) && type != typeof( MonoBehaviour ) && type != targetType;
+				if( ( component || type == typeof( GameObject ) ) && IsPrefabField( f ) )
 				{
-					blank = new GameObject( f.Name );
-					blank.transform.SetParent( component.transform, false );
-					f.SetValue( component, type == typeof( GameObject ) ? (object)blank : blank.transform );
+					// A prefab reference points to an asset outside the scene, which runs nothing until instantiated.
+					f.SetValue( target, Placeholder.Make( type, f.Name ) );
 				}
-				else if( typeof( Component ).IsAssignableFrom( type ) && !type.IsAbstract && !type.ContainsGenericParameters
-					&& type != typeof( Component ) && type != typeof( Behaviour ) && type != typeof( MonoBehaviour ) && type != component.GetType() )
+				else if( type == typeof( GameObject ) || type == typeof( Transform ) )
 				{
 					blank = new GameObject( f.Name );
-					blank.transform.SetParent( component.transform, false );
+					blank.transform.SetParent( parent, false );
+					f.SetValue( target, type == typeof( GameObject ) ? (object)blank : blank.transform );
+				}
+				else if( component )
+				{
+					blank = new GameObject( f.Name );
+					blank.transform.SetParent( parent, false );
 					Component added = blank.AddComponent( type );
-					f.SetValue( component, added );
+					f.SetValue( target, added );
 					if( depth < MaxFillDepth && IsGameScript( added ) )
 						FillReferences( added, depth + 1 );
 				}
+				else if( depth < MaxFillDepth && IsInlineData( type ) )
+				{
+					object value = f.GetValue( target ) ?? Activator.CreateInstance( type );
+					FillReferences( value, type, parent, depth + 1 );
+					f.SetValue( target, value );
+				}
 			}
+		}
+
+		/// <summary>
+		/// A field named for a prefab ("buttonPrefab", "exitPrefabDarkSide"; not "mapPrefabProxy", a scene object).
+		/// </summary>
+		static bool IsPrefabField( FieldInfo f )
+		{
+			return Regex.IsMatch( f.Name, "prefab(DarkSide|LightSide)?$", RegexOptions.IgnoreCase );
+		}
+
+		/// <summary>
+		/// A serializable struct or class of the game's that Unity stores inside the script holding it.
+		/// </summary>
+		static bool IsInlineData( Type type )
+		{
+			return type.IsSerializable && !type.IsPrimitive && !type.IsEnum && type != typeof( string ) && !type.IsArray
+				&& !type.IsGenericType && !typeof( Object ).IsAssignableFrom( type ) && type.Assembly != typeof( Serializer ).Assembly
+				&& ( type.IsValueType || type.GetConstructor( Type.EmptyTypes ) != null );
 		}
 	}
 }
