@@ -1,6 +1,5 @@
 // Stand-in for the game's server: the maker of the data model the game ships in StreamingAssets.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -30,13 +29,14 @@ public static class DataModelMaker
 		ConnectDataModel config = new ConnectDataModel();
 		config.version = Version;
 		config.hash = Md5(bytes);
+		// No asset server: the game's assets ship with it.
 		config.assetUrl = string.Empty;
 		Directory.CreateDirectory(folder);
 		File.WriteAllBytes(Path.Combine(folder, DataModelFile.DataModelFileName), bytes);
 		File.WriteAllBytes(Path.Combine(folder, DataModelFile.ConfigFileName), ThriftUtility.SerializeBinary(config));
 	}
 
-	public static string Md5(byte[] bytes)
+	static string Md5(byte[] bytes)
 	{
 		return Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant();
 	}
