@@ -2,8 +2,11 @@
 // each scene (its root controller, as the scene would hold it), builds SplashScene and runs the frames.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public static class GameHost
 {
@@ -95,6 +98,16 @@ public static class GameHost
 	};
 
 	/// <summary>
+	/// The managers a scene holds beside its root, each on an object of its own (the battle's scene singletons).
+	/// </summary>
+	public static readonly Dictionary<SceneRegistry, Type[]> SceneManagers = new Dictionary<SceneRegistry, Type[]>
+	{
+		{ SceneRegistry.MiniGameScene, new[] { typeof(MiniGameManager), typeof(UIManager), typeof(MissionController), typeof(EntityFactory),
+			typeof(Wallet), typeof(Arsenal), typeof(Director), typeof(InputManager), typeof(SkillFactory), typeof(StatusFactory),
+			typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory), typeof(WaveMarkerUI) } },
+	};
+
+	/// <summary>
 	/// Points the stand-in at the player's folder, registers every scene and builds the first one.
 	/// </summary>
 	public static void Start(string persistentDataPath)
@@ -107,9 +120,22 @@ public static class GameHost
 			{
 				GameObject controller = new GameObject(components[0].Name);
 				controller.transform.SetParent(root.transform);
+				if (typeof(PopupController).IsAssignableFrom(components[0]))
+				{
+					// A popup draws through a camera of its own, on its root.
+					controller.AddComponent<Camera>();
+				}
 				foreach (Type component in components)
 				{
 					controller.AddComponent(component);
+				}
+				Type[] managers;
+				if (SceneManagers.TryGetValue(scene.Key, out managers))
+				{
+					foreach (Type manager in managers)
+					{
+						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
+					}
 				}
 			});
 		}
@@ -121,8 +147,16 @@ public static class GameHost
 		int frames = args.Length > 0 ? int.Parse(args[0]) : 3600;
 		Start(Path.Combine(Path.GetTempPath(), "game-player"));
 		string scene = Engine.CurrentScene;
+		Stopwatch clock = Stopwatch.StartNew();
 		for (int i = 0; i < frames; i++)
 		{
+			// Frames go at Unity's pace, 60 a second, so the network and file work the game waits for
+			// keeps up with them.
+			int ahead = (int)(i * 1000L / 60 - clock.ElapsedMilliseconds);
+			if (ahead > 0)
+			{
+				Thread.Sleep(ahead);
+			}
 			Engine.RunFrame();
 			if (Engine.CurrentScene != scene)
 			{

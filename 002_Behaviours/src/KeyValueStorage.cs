@@ -187,6 +187,7 @@ public class KeyValueStorage
 				json = LitJson.JsonMapper.ToJson(values);
 			}
 			string temp = path + ".tmp";
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllText(temp, json);
 			File.Move(temp, path, true);
 		}

@@ -43,7 +43,11 @@ namespace UnityEngine
 		{
 			GameObject prefab = asset as GameObject;
 			if( prefab != null )
+			{
+				foreach( Component c in prefab.GetComponentsInChildren<Component>( true ) )
+					Serializer.InitializeDefaults( c );
 				Serializer.FillSceneReferences( prefab );
+			}
 			Resources.Pack( path, asset );
 		}
 
@@ -70,9 +74,17 @@ namespace UnityEngine
 			GameObject root = new GameObject( sceneName );
 			root.SetActive( false );
 			Action<GameObject> builder;
-			if( sceneBuilders.TryGetValue( sceneName, out builder ) )
-				builder( root );
-			Serializer.FillSceneReferences( root );
+			Serializer.deserializing++;
+			try
+			{
+				if( sceneBuilders.TryGetValue( sceneName, out builder ) )
+					builder( root );
+				Serializer.FillSceneReferences( root );
+			}
+			finally
+			{
+				Serializer.deserializing--;
+			}
 			root.SetActive( true );
 			return root;
 		}

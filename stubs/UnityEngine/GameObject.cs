@@ -125,12 +125,13 @@ namespace UnityEngine
 		{
 			foreach( RequireComponent required in componentType.GetCustomAttributes( typeof( RequireComponent ), true ) )
 			{
-				if( GetComponent( required.m_Type0 ) == null )
+				if( required.m_Type0 != null && GetComponent( required.m_Type0 ) == null )
 					AddComponent( required.m_Type0 );
 			}
 			Component component = (Component)Activator.CreateInstance( componentType, true );
 			component.owner = this;
-			Serializer.InitializeDefaults( component );
+			if( Serializer.deserializing > 0 )
+				Serializer.InitializeDefaults( component );
 			components.Add( component );
 			Engine.ComponentAdded( component );
 			return component;

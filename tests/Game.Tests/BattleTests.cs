@@ -33,6 +33,8 @@ public class BattleTests
 
 		SetOnline();
 		UserProfileManager.instance.UpdateUserProfile(Profile());
+		// As the boot does once online: the profile says the tutorial is over.
+		TutorialState.Init();
 
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BuildMiniGameScene);
@@ -118,7 +120,8 @@ public class BattleTests
 		ClientDataModel.current.missionsDM[MissionId].defensePoints = defensePoints;
 		MissionUtils.StartMission(ClientDataModel.current.missionsDM[MissionId], 1);
 
-		Assert.True(Engine.RunUntil(() => WaveMarkerUI.instance != null && WaveMarkerUI.instance.waveMarkers.Count > 0, 600));
+		// Looked up rather than asked of the singleton, which would make one before the scene has loaded.
+		Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<WaveMarkerUI>() is WaveMarkerUI ui && ui.waveMarkers != null && ui.waveMarkers.Count > 0, 600));
 		Assert.Equal(StartingCoins, Wallet.instance.coins);
 		// The first tap on the marker opens the wave's preview, the second calls the wave.
 		WaveMarkerDisplay marker = WaveMarkerUI.instance.waveMarkers.Single();

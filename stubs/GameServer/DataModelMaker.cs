@@ -1,0 +1,491 @@
+// Stand-in for the game's server: the maker of the data model the game ships in StreamingAssets.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+
+/// <summary>
+/// Makes the data model in its plainest working form, the one the game ships: datamodel.bytes (the
+/// Thrift binary of a ClientDataModel) and datamodel.config (the Thrift binary of its ConnectDataModel:
+/// version, hash = lowercase hex MD5 of datamodel.bytes, asset URL). Every table the model has is
+/// there, most of them empty; the rows are those the game's start and its first screens read.
+/// Run again whenever a data class changes: dotnet run --project stubs/GameServer -- --make-data StreamingAssets
+/// </summary>
+public static class DataModelMaker
+{
+	/// <summary>
+	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
+	/// </summary>
+	public const int Version = 1;
+
+	/// <summary>
+	/// Writes datamodel.bytes and datamodel.config into folder.
+	/// </summary>
+	public static void Make(string folder)
+	{
+		byte[] bytes = ThriftUtility.SerializeBinary(Build());
+		ConnectDataModel config = new ConnectDataModel();
+		config.version = Version;
+		config.hash = Md5(bytes);
+		// No asset server: the game's assets ship with it.
+		config.assetUrl = string.Empty;
+		Directory.CreateDirectory(folder);
+		File.WriteAllBytes(Path.Combine(folder, DataModelFile.DataModelFileName), bytes);
+		File.WriteAllBytes(Path.Combine(folder, DataModelFile.ConfigFileName), ThriftUtility.SerializeBinary(config));
+	}
+
+	static string Md5(byte[] bytes)
+	{
+		return Convert.ToHexString(MD5.HashData(bytes)).ToLowerInvariant();
+	}
+
+	/// <summary>
+	/// The data model.
+	/// </summary>
+	public static ClientDataModel Build()
+	{
+		ClientDataModel dm = Filled(new ClientDataModel());
+		dm.infoDM = new DataModelInfo();
+		Config(dm);
+		Progression(dm);
+		Towers(dm);
+		Champions(dm);
+		Enemies(dm);
+		World(dm);
+		Currencies(dm);
+		Store(dm);
+		Tasks(dm);
+		Event(dm);
+		return dm;
+	}
+
+	static void Config(ClientDataModel dm)
+	{
+		dm.generalConfigDM = Filled(new GeneralConfigDM
+		{
+			maxPlayerRank = MaxRank,
+			maxHardCurrency = 99999,
+			maxRelicsAmount = 100,
+			minNameLength = 3,
+			maxNameLength = 12,
+			missionEnergyReplenishRate = 6 * 60 * 1000,
+			maxAutoRefillEnergy = 30,
+			maxPurchasableEnergy = 100,
+			heroSecondSlotPrice = 100,
+			heroThirdSlotPrice = 300,
+			taskUnlockPlayerRank = 3,
+			additionalWaveSpeedUpTime = 5,
+			defaultSpawnMaxDistanceFromCaster = 2,
+			inboxRefreshInterval = 300,
+			promoBannerRotationDelay = 5,
+			maxRateThisAppIntents = 3,
+			facebookResendDelayTime = 24 * 60 * 60 * 1000L,
+			ftupDurationInHours = 72
+		});
+		dm.entitiesControlVarsDM = new EntitiesControlVarsDM
+		{
+			heroesMaxLevel = 10,
+			towersMaxLevel = 10,
+			towerLevelCap = 10,
+			enemiesMaxLevel = 10,
+			enemiesHpCurveMod = 1,
+			enemiesDamageCurveMod = 1,
+			spawnsMaxLevel = 10,
+			spawnsHpCurveMod = 1,
+			spawnsDamageCurveMod = 1,
+			minHitChance = 0.1f,
+			maxHitChance = 1,
+			defaultAccuracy = 1,
+			heroDisengageTime = 1,
+			spawnDisengageTime = 1,
+			championsBaseMaxLuck = 100
+		};
+		dm.rewardsGeneralConfigDM = new RewardsGeneralConfigDM { championsXPMultiplier = 1, firstWinMultiplier = 2, firstWinResetLength = 24 };
+		dm.eventControlVarsDM = new EventControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", easyChallengeTowerLevelDiff = -1, hardChallengeTowerLevelDiff = 1, specialWaveEPValue = 10 };
+		dm.arenaControlVarsDM = new ArenaControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", arenaTicketCost = 1, arenaInitialScrapsAmount = 200, arenaInitialTimeLimit = 180, arenaSpecialWaveTimeLimit = 60, frenzyPointsToActivate = 50, frenzyDuration = 10, frenzyMultiplierPerKill = 1, minPowerUpDropTime = 20, maxPowerUpDropTime = 40, enemiesMaxLevel = 10, enemiesEventPointsCurveMod = 1 };
+		dm.eventSpecialWavesDM = new EventSpecialWaveDM();
+		dm.eventArenaSpecialWavesDM = new ArenaEventSpecialWaveDM();
+		dm.missionsControlVarsDM = Filled(new MissionsControlVarsDM
+		{
+			maxDifficultyLevel = 3,
+			maxCoinsPerEarlyWave = 50,
+			wavePreviewDuration = 3,
+			noticeSubwaveNotificationDuration = 2,
+			missionRaidRefreshCurrencyAmount = 10,
+			missionRaidPeriodInHours = 24,
+			requiredPlayerRankForRaid = 5,
+			requiredPlayerRankForMultipleRaid = 8,
+			ticketsUsedPerMultipleRaid = 5
+		});
+	}
+
+	const int MaxRank = 10;
+
+	/// <summary>
+	/// Player ranks and champion levels, keyed "1".."n" with the cumulative XP each needs.
+	/// </summary>
+	static void Progression(ClientDataModel dm)
+	{
+		for (int rank = 1; rank <= MaxRank; rank++)
+		{
+			Add(dm.playerRankRequirementsDM, rank.ToString(), new PlayerRankRequirementDM
+			{
+				cumulativePlayerRankXP = 100 * (rank - 1) * rank / 2,
+				delta = 100 * rank,
+				maxEnergyCap = 30 + rank
+			});
+		}
+		for (int level = 1; level <= dm.entitiesControlVarsDM.heroesMaxLevel; level++)
+		{
+			Add(dm.championsXPRequirementsDM, level.ToString(), new ChampionXPRequirementDM
+			{
+				cumulativeXP = 50 * (level - 1) * level / 2,
+				deltaXP = 50 * level
+			});
+		}
+	}
+
+	/// <summary>
+	/// A base tower for each tower class and one upgrade of it.
+	/// </summary>
+	static void Towers(ClientDataModel dm)
+	{
+		foreach (TowerClass towerClass in Enum.GetValues(typeof(TowerClass)))
+		{
+			string id = "T_" + towerClass;
+			for (int level = 1; level <= 2; level++)
+			{
+				TowerDM tower = Filled(new TowerDM
+				{
+					id = id + level,
+					towerType = towerClass == TowerClass.SPAWNER ? TowerType.SPAWNER : TowerType.RANGED,
+					towerClass = towerClass,
+					damage = 10 * level,
+					detectionRange = 3,
+					attackSpeed = 1,
+					buildCost = 70 * level,
+					sellPrice = 35 * level,
+					entityRadius = 0.5f,
+					attackType = towerClass == TowerClass.ARTILLERY ? AttackType.ARTILLERY : AttackType.RANGE,
+					targetsAmount = 1,
+					bulletSpeed = 10,
+					accuracy = 1,
+					icon = "tower_" + towerClass.ToString().ToLowerInvariant()
+				});
+				if (level > 1)
+				{
+					tower.required_TowerId = id + (level - 1);
+				}
+				dm.towersDM[tower.id] = tower;
+			}
+		}
+	}
+
+	/// <summary>
+	/// The champions the tutorial hard-codes (HL0001 on the light side, HD0001 on the dark side), each
+	/// with two rarities, a perk and a skill.
+	/// </summary>
+	static void Champions(ClientDataModel dm)
+	{
+		Add(dm.ammountsDM, "A_HEAL", new AmountDM { id = "A_HEAL", value = 20, amountType = AmountType.QUANTITY, reference = AmountReference.SELF });
+		Add(dm.effectsDM, "E_HEAL", new EffectDM { id = "E_HEAL", effectType = EffectType.HEAL, accuracy = 1, amountIds = new[] { "A_HEAL" } });
+		Add(dm.skillTriggersDM, "ST_MANUAL", new SkillTriggerDM { id = "ST_MANUAL", skillTriggerType = SkillTriggerType.MANUAL });
+		Add(dm.skillScopesDM, "SS_SELF", new SkillScopeDM { id = "SS_SELF", skillScopeType = SkillScopeType.SELF, skillScopeTeam = SkillScopeTeam.SELF_TEAM });
+		Add(dm.skillsDM, "S_HEAL", new SkillDM { id = "S_HEAL", skillApplyMethod = SkillApplyMethod.AUTO, cooldown = 10, effectIds = new[] { "E_HEAL" }, skillTriggerId = "ST_MANUAL", skillScopeId = "SS_SELF" });
+		Add(dm.perksDM, "P_ARMOR", new PerkDM { id = "P_ARMOR", reqChampionLevel = 1, reqPlayerRank = 1, reqItems = new[] { new CurrencyAmount { currencyId = KnownCurrency.softCurrency.ToString(), amount = 100 } } });
+
+		Champion(dm, "HL0001", ForceSide.LIGHT_SIDE, Faction.REBELS, ChampionClass.WARRIOR);
+		Champion(dm, "HD0001", ForceSide.DARK_SIDE, Faction.EMPIRE, ChampionClass.SCOUNDREL);
+	}
+
+	static void Champion(ClientDataModel dm, string id, ForceSide side, Faction faction, ChampionClass championClass)
+	{
+		string[] rarities = { id + "_R1", id + "_R2" };
+		for (int i = 0; i < rarities.Length; i++)
+		{
+			Add(dm.championRaritiesDM, rarities[i], new ChampionRarityDM
+			{
+				id = rarities[i],
+				rarityLevel = i + 1,
+				baseMaxLevel = 5 * (i + 1),
+				badgesCost = 10 * (i + 1),
+				minDamage = 10 * (i + 1),
+				minHP = 100 * (i + 1),
+				skillId = "S_HEAL",
+				perkIds = new[] { "P_ARMOR" }
+			});
+		}
+		string badge = id + "_BADGE";
+		Add(dm.currenciesDM, badge, new CurrencyDM { id = badge });
+		Add(dm.championsDM, id, new ChampionDM
+		{
+			id = id,
+			forceSide = side,
+			faction = faction,
+			championClass = championClass,
+			armor = 0.1f,
+			attackSpeed = 1,
+			criticalChance = 0.05f,
+			criticalDamage = 2,
+			movementSpeed = 2,
+			respawnTime = 10,
+			detectionRange = 3,
+			entityRadius = 0.5f,
+			attackType = AttackType.MELEE,
+			special_AttackType = AttackType.RANGE,
+			normalAttackBulletSpeed = 10,
+			specialAttackBulletSpeed = 10,
+			accuracy = 1,
+			assetName = "Champions/" + id + ".prefab",
+			portraitAssetName = id + "_portrait",
+			championRarityIds = rarities,
+			badge_currencyId = badge,
+			starting_championRarityId = rarities[0],
+			affinity_TowerClass = TowerClass.RANGE
+		});
+	}
+
+	/// <summary>
+	/// An enemy of each side: light-side missions are played against the dark side's, and the other way round.
+	/// </summary>
+	static void Enemies(ClientDataModel dm)
+	{
+		Enemy(dm, "E_TROOPER", ForceSide.DARK_SIDE);
+		Enemy(dm, "E_REBEL", ForceSide.LIGHT_SIDE);
+	}
+
+	static void Enemy(ClientDataModel dm, string id, ForceSide side)
+	{
+		Add(dm.enemiesDM, id, new EnemyDM
+		{
+			id = id,
+			forceSide = side,
+			attackType = AttackType.RANGE,
+			special_AttackType = AttackType.NONE,
+			minBaseHP = 50,
+			maxBaseHP = 200,
+			minDamage = 5,
+			maxDamage = 20,
+			attackSpeed = 1,
+			movementSpeed = 1,
+			behaviourType = BehaviourType.NORMAL,
+			defensePointsTaken = 1,
+			detectionRange = 2,
+			coinDrop = 5,
+			entityRadius = 0.4f,
+			normalAttackBulletSpeed = 10,
+			enemyType = EnemyType.CREEP,
+			baseXP = 1,
+			maxXP = 5,
+			accuracy = 1,
+			assetName = "Enemies/" + id + ".prefab",
+			portraitAssetName = id + "_portrait",
+			size = Size.MEDIUM,
+			isVisibleInCollection = true
+		});
+	}
+
+	/// <summary>
+	/// The tutorial's world (the ids TutorialHardcodeManager hard-codes: its light-side mission
+	/// TUTORIA01, where the tutorial starts, and its dark-side mission TUTORIA02), and the first
+	/// world of the home screen, which hides the tutorial's, with a mission on each side. Each
+	/// mission has two waves of one subwave.
+	/// </summary>
+	static void World(ClientDataModel dm)
+	{
+		World(dm, "TUTW01", 0, "TUTORIA01", "TUTORIA02", null);
+		World(dm, "C01W01", 1, "C01W01M01", "C01W01M02", "TUTW01");
+	}
+
+	static void World(ClientDataModel dm, string worldId, int order, string lightMissionId, string darkMissionId, string prerequisite)
+	{
+		WorldDM world = new WorldDM
+		{
+			id = worldId,
+			planetIndex = order.ToString(),
+			planetOrder = order,
+			forceSide = ForceSide.NONE,
+			lightSide_Faction = Faction.REBELS,
+			darkSide_Faction = Faction.EMPIRE,
+			missionDefs = new[] { new MissionDef { lightSide_missionId = lightMissionId, darkSide_missionId = darkMissionId } },
+			planetAssetName = "Planets/" + worldId + ".prefab",
+			mapAssetName = "Maps/" + worldId + ".prefab"
+		};
+		if (prerequisite != null)
+		{
+			world.prerequisite_WorldId = prerequisite;
+		}
+		Add(dm.worldsDM, worldId, world);
+		Mission(dm, lightMissionId, 2 * order + 1, ForceSide.LIGHT_SIDE, "E_TROOPER", null);
+		Mission(dm, darkMissionId, 2 * order + 2, ForceSide.DARK_SIDE, "E_REBEL", lightMissionId);
+	}
+
+	static void Mission(ClientDataModel dm, string id, int index, ForceSide side, string enemyId, string prerequisite)
+	{
+		string[] waves = { id + "_W1", id + "_W2" };
+		for (int i = 0; i < waves.Length; i++)
+		{
+			string subwave = waves[i] + "_S1";
+			string group = waves[i] + "_G1";
+			Add(dm.enemyGroupsDM, group, new EnemyGroupDM { id = group, enemyChunks = new[] { new EnemyChunkDM { enemyId = enemyId, deltaEnemyLevel = 0, enemyAmount = 3 + i } } });
+			Add(dm.subWavesDM, subwave, new SubwaveDM { id = subwave, pathName = "path0", delay = 0, spawnDelay = 1, enemyGroupId = group });
+			Add(dm.wavesDM, waves[i], new WaveDM { id = waves[i], delay = 10 * i, subwaveIds = new[] { subwave } });
+		}
+		MissionDM mission = new MissionDM
+		{
+			id = id,
+			forceSide = side,
+			missionType = MissionType.ESCAPE,
+			missionIndex = index,
+			startingCoins = 200,
+			defensePoints = 10,
+			twoStarsRatingCondition = 0.5f,
+			threeStarsRatingCondition = 0.9f,
+			waveIds = waves,
+			mapAssetName = "Maps/" + id + ".prefab",
+			mapPreviewAssetName = "Maps/" + id + "_preview",
+			bgmAssetName = "Music/" + id
+		};
+		if (prerequisite != null)
+		{
+			mission.prerequisite_MissionId = prerequisite;
+		}
+		Add(dm.missionsDM, id, mission);
+		Add(dm.towersUnlockedByMissionDM, id, new TowersUnlockedByMissionDM { missionId = id, towerIds = dm.towersDM.Values.Where(t => string.IsNullOrEmpty(t.required_TowerId)).Select(t => t.id).ToArray() });
+		Add(dm.missionDifficultiesDM, id, new MissionDifficultyDM { missionId = id, enemyLevels = new[] { 1, 2, 3 } });
+		Add(dm.missionsInfoDM, id, new MissionInfoDM
+		{
+			missionId = id,
+			info = new[] { 1, 2, 3 }.Select(difficulty => Filled(new MissionInfoObjectDM { difficulty = difficulty, energyCost = 5, raidDailyLimit = 3, preset_TowerClass = TowerClass.RANGE })).ToArray()
+		});
+	}
+
+	/// <summary>
+	/// The currencies a new player holds (KnownCurrency) and their kinds.
+	/// </summary>
+	static void Currencies(ClientDataModel dm)
+	{
+		Add(dm.currenciesDM, KnownCurrency.softCurrency.ToString(), new CurrencyDM { id = KnownCurrency.softCurrency.ToString(), currencyType = CurrencyType.SOFT_CURRENCY, showInInventory = true });
+		Add(dm.currenciesDM, KnownCurrency.asc.ToString(), new CurrencyDM { id = KnownCurrency.asc.ToString(), currencyType = CurrencyType.ASC, showInInventory = true });
+		Add(dm.currenciesDM, KnownCurrency.playingEnergy.ToString(), new CurrencyDM { id = KnownCurrency.playingEnergy.ToString(), currencyType = CurrencyType.ENERGY });
+		Add(dm.currenciesDM, KnownCurrency.EPBoost.ToString(), new CurrencyDM { id = KnownCurrency.EPBoost.ToString(), currencyType = CurrencyType.EP_BOOST });
+	}
+
+	/// <summary>
+	/// One store offer: a pack of soft currency bought with the hard currency.
+	/// </summary>
+	static void Store(ClientDataModel dm)
+	{
+		Add(dm.storeRewardsDM, "SO_SCRAPS_RS", new RewardSetDM { id = "SO_SCRAPS_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 500) } });
+		Add(dm.storeDM, "SO_SCRAPS", new StoreOfferDM
+		{
+			id = "SO_SCRAPS",
+			rewardSetId = "SO_SCRAPS_RS",
+			offerCategory = OfferCategory.SOFT_CURRENCY,
+			forceSide = ForceSide.NONE,
+			sortIndex = 1,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = "Store/PackGeneric.prefab",
+			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 20 } }
+		});
+	}
+
+	/// <summary>
+	/// One task for a light-side champion, and the reward set the task tutorial hands.
+	/// </summary>
+	static void Tasks(ClientDataModel dm)
+	{
+		Add(dm.taskRewardSetsDM, "TASK_01_RS", new RewardSetDM { id = "TASK_01_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 200) } });
+		Add(dm.taskRewardSetsDM, "TASK_TUTORIAL_RS", new RewardSetDM { id = "TASK_TUTORIAL_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 100) } });
+		dm.generalConfigDM.firstTaskTutorial_RewardSetId = "TASK_TUTORIAL_RS";
+		Add(dm.tasksDM, "TASK_01", new TaskDM
+		{
+			id = "TASK_01",
+			taskType = TaskType.STANDARD,
+			currencyId = KnownCurrency.softCurrency.ToString(),
+			amount = 50,
+			baseChance = 0.5f,
+			durationSeconds = 3600,
+			coolDownSeconds = 0,
+			expirationSeconds = 24 * 3600,
+			reqWorldId = "C01W01",
+			minPlayerRank = 0,
+			forceSide = ForceSide.LIGHT_SIDE,
+			faction = Faction.REBELS,
+			guaranteed_RewardSetId = "TASK_01_RS",
+			championReqs = new[] { new TaskChampionRequirementDM { championRarity = 1, championLevel = 1 } }
+		});
+	}
+
+	/// <summary>
+	/// One challenge event, switched on by its feature: open from 2024-01-01 with no end, in a
+	/// single day that lasts as long, so that the shipped data never runs out.
+	/// </summary>
+	static void Event(ClientDataModel dm)
+	{
+		Add(dm.featuresDM, "EV01", new FeatureDM { id = "EV01", featureType = FeatureType.CHALLENGE, minimumBinaryVersion = "1.0", enablediOS = true, enabledAndroid = true, enabledAmazon = true });
+		Add(dm.eventsDM, "EV01", new SWTDEventDM
+		{
+			id = "EV01",
+			sWTDEventType = SWTDEventType.CHALLENGE,
+			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds(),
+			endTimeTs = 0,
+			dayDurationSeconds = 100L * 365 * 24 * 3600,
+			free_CurrencyId = KnownCurrency.softCurrency.ToString(),
+			paid_CurrencyId = KnownCurrency.asc.ToString()
+		});
+		Add(dm.eventScreensDM, "planetSelection", new AssetScreenDM { id = "planetSelection", assetName = "Events/EV01_planetSelection.prefab" });
+		Add(dm.eventDaysDM, "EV01_D1", new EventDayDM { id = "EV01_D1", eventId = "EV01", order = 1 });
+	}
+
+	static RewardItem Reward(string currencyId, int amount)
+	{
+		return new RewardItem { rewardId = currencyId, rewardType = RewardType.CURRENCY, rewardAmount = amount };
+	}
+
+	/// <summary>
+	/// Adds a row to a table, with its empty lists filled.
+	/// </summary>
+	static void Add<T>(Dictionary<string, T> table, string id, T row)
+	{
+		table[id] = Filled(row);
+	}
+
+	/// <summary>
+	/// Gives every null table, list or array of a data class (public fields and settable properties)
+	/// an empty one, so the class writes and the game's lookups find nothing rather than fail.
+	/// </summary>
+	static T Filled<T>(T dm)
+	{
+		foreach (FieldInfo field in dm.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (IsCollection(field.FieldType) && field.GetValue(dm) == null)
+			{
+				field.SetValue(dm, Empty(field.FieldType));
+			}
+		}
+		foreach (PropertyInfo property in dm.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
+		{
+			if (IsCollection(property.PropertyType) && property.CanRead && property.CanWrite && property.GetSetMethod() != null
+				&& property.GetIndexParameters().Length == 0 && property.GetValue(dm, null) == null)
+			{
+				property.SetValue(dm, Empty(property.PropertyType), null);
+			}
+		}
+		return dm;
+	}
+
+	static bool IsCollection(Type type)
+	{
+		return type.IsArray || type.IsGenericType && (type.GetGenericTypeDefinition() == typeof(Dictionary<,>) || type.GetGenericTypeDefinition() == typeof(List<>));
+	}
+
+	static object Empty(Type type)
+	{
+		return type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type);
+	}
+}
