@@ -113,6 +113,8 @@ public static class GameHost
 	public static void Start(string persistentDataPath)
 	{
 		Application.persistentDataPath = persistentDataPath;
+		// A developer's slot the shipped scenes leave empty.
+		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
 		{
 			Type[] components = scene.Value;
@@ -136,6 +138,12 @@ public static class GameHost
 					{
 						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
 					}
+				}
+				UIManager ui = root.GetComponentInChildren<UIManager>(true);
+				if (ui != null)
+				{
+					// The battle scene's speeds: the base one and fast forward.
+					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
 				}
 			});
 		}
