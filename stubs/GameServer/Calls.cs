@@ -58,7 +58,7 @@ public static class Calls
 		{ "GetWorldRankings", GetWorldRankings },
 
 		// Tasks
-		{ "BeginTask", Acknowledge },
+		{ "BeginTask", BeginTask },
 		{ "CancelTask", delegate(Player p, byte[] b) { p.profile.tasks.Remove(Read<TaskCancelRequest>(b).taskId); return Profile<DefaultResponse>(p); } },
 		{ "AccelerateTask", Acknowledge },
 		{ "ClaimTask", delegate(Player p, byte[] b) { p.profile.tasks.Remove(Read<TaskClaimRequest>(b).taskId); TaskClaimResponse r = Profile<TaskClaimResponse>(p); r.payload = new RewardItem[0]; return r; } },
@@ -258,6 +258,20 @@ public static class Calls
 			&& model.relicRaritiesDM != null && model.relicRaritiesDM.TryGetValue(relicDM.relicRarity, out rarity))
 		{
 			player.Add(KnownCurrency.softCurrency.ToString(), rarity.price);
+		}
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Refuses a task the data model does not hold.
+	/// </summary>
+	static TBase BeginTask(Player player, byte[] body)
+	{
+		string taskId = Read<TaskBeginRequest>(body).taskId;
+		ClientDataModel model = player.dataModel.model;
+		if (taskId == null || model != null && model.tasksDM != null && !model.tasksDM.ContainsKey(taskId))
+		{
+			throw new CallError(ErrorCode.API, "No task " + taskId);
 		}
 		return Profile<DefaultResponse>(player);
 	}
