@@ -145,6 +145,25 @@ public static class GameHost
 					// The battle scene's speeds: the base one and fast forward.
 					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
 				}
+				MainMenuController menu = controller.GetComponent<MainMenuController>();
+				if (menu != null)
+				{
+					// The inbox counter sits in the badge the menu shows and hides (the label's parent).
+					GameObject badge = new GameObject("InboxCounter");
+					badge.transform.SetParent(controller.transform);
+					GameObject label = new GameObject("Label");
+					label.transform.SetParent(badge.transform);
+					menu.inboxCounterLabel = label.AddComponent<UILabel>();
+				}
+				StageSelectionController stages = controller.GetComponent<StageSelectionController>();
+				if (stages != null)
+				{
+					// The next and previous planets are buttons: their script reads its UIButton.
+					stages.nextPlanetButton = new GameObject("NextPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+					stages.nextPlanetButton.transform.SetParent(controller.transform);
+					stages.prevPlanetButton = new GameObject("PrevPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+					stages.prevPlanetButton.transform.SetParent(controller.transform);
+				}
 			});
 		}
 		Engine.BuildScene(SceneRegistry.SplashScene.ToString());

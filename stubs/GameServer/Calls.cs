@@ -39,16 +39,16 @@ public static class Calls
 		{ "BuyDailyOffer", BuyDailyOffer },
 		{ "CooldownDailyOffer", Acknowledge },
 		{ "SellRelic", SellRelic },
-		{ "SellItems", delegate(Player p, byte[] b) { ItemSellRequest r = Read<ItemSellRequest>(b); p.Spend(r.item.currencyId, r.item.amount); return Profile<DefaultResponse>(p); } },
+		{ "SellItems", SellItems },
 		{ "UseUserItems", delegate(Player p, byte[] b) { SpendAll(p, Read<UserUseItemsRequest>(b).items); return Profile<DefaultResponse>(p); } },
-		{ "UseChampionXPItems", delegate(Player p, byte[] b) { SpendAll(p, Read<ChampionUseXPItemsRequest>(b).items); return Profile<DefaultResponse>(p); } },
+		{ "UseChampionXPItems", UseChampionXPItems },
 
 		// Champions, heroes, towers
-		{ "ChampionHire", Acknowledge },
-		{ "ChampionPromote", Acknowledge },
-		{ "ChampionIncreaseLuck", Acknowledge },
-		{ "UnlockPerk", Acknowledge },
-		{ "TowerEquipRelic", Acknowledge },
+		{ "ChampionHire", ChampionHire },
+		{ "ChampionPromote", ChampionPromote },
+		{ "ChampionIncreaseLuck", ChampionIncreaseLuck },
+		{ "UnlockPerk", UnlockPerk },
+		{ "TowerEquipRelic", TowerEquipRelic },
 
 		// Missions
 		{ "EndMission", EndMission },
@@ -260,6 +260,174 @@ public static class Calls
 			player.Add(KnownCurrency.softCurrency.ToString(), rarity.price);
 		}
 		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the items and adds their price in the currency they sell for.
+	/// </summary>
+	static TBase SellItems(Player player, byte[] body)
+	{
+		CurrencyAmount item = Read<ItemSellRequest>(body).item;
+		player.Spend(item.currencyId, item.amount);
+		CurrencyDM currency = Row(player.dataModel.model.currenciesDM, item.currencyId);
+		player.Add(currency.sell_CurrencyId, currency.sellAmount * item.amount);
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the items and gives the champion their xp.
+	/// </summary>
+	static TBase UseChampionXPItems(Player player, byte[] body)
+	{
+		ChampionUseXPItemsRequest request = Read<ChampionUseXPItemsRequest>(body);
+		ChampionInstance champion = Champion(player, request.championInstanceId);
+		SpendAll(player, request.items);
+		foreach (CurrencyAmount item in request.items)
+		{
+			champion.xp = champion.xp + Row(player.dataModel.model.championXPItemsDM, item.currencyId).xpAmount * item.amount;
+		}
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the champion's badges for its starting rarity and adds it to the player's champions.
+	/// </summary>
+	static TBase ChampionHire(Player player, byte[] body)
+	{
+		ClientDataModel model = player.dataModel.model;
+		ChampionDM championDM = Row(model.championsDM, Read<ChampionHireRequest>(body).championDefId);
+		if (player.profile.champions.Values.Any(c => c.championId == championDM.id))
+		{
+			throw new CallError(ErrorCode.API, "Champion already hired: " + championDM.id);
+		}
+		ChampionRarityDM rarity = Row(model.championRaritiesDM, championDM.starting_championRarityId);
+		player.Spend(championDM.badge_currencyId, rarity.badgesCost);
+
+		ChampionInstance champion = new ChampionInstance();
+		champion.id = "CI_" + championDM.id;
+		champion.championId = championDM.id;
+		champion.rarityId = rarity.id;
+		champion.xp = 0;
+		champion.luck = championDM.baseLuck;
+		champion.currentMaxLevel = rarity.baseMaxLevel;
+		champion.unlockedPerks = new Dictionary<string, PerkList>();
+		champion.lastUpdatedTs = Player.Now;
+		player.profile.champions[champion.id] = champion;
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the badges of the champion's next rarity and raises it to that rarity.
+	/// </summary>
+	static TBase ChampionPromote(Player player, byte[] body)
+	{
+		ClientDataModel model = player.dataModel.model;
+		ChampionInstance champion = Champion(player, Read<ChampionPromoteRequest>(body).championId);
+		ChampionDM championDM = Row(model.championsDM, champion.championId);
+		int level = Row(model.championRaritiesDM, champion.rarityId).rarityLevel;
+		ChampionRarityDM next = championDM.championRarityIds.Select(id => Row(model.championRaritiesDM, id)).FirstOrDefault(r => r.rarityLevel == level + 1);
+		if (next == null)
+		{
+			throw new CallError(ErrorCode.API, "No rarity above " + champion.rarityId);
+		}
+		player.Spend(championDM.badge_currencyId, next.badgesCost);
+		champion.rarityId = next.id;
+		champion.currentMaxLevel = next.baseMaxLevel;
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the badges of the champion's luck tier (the one with the highest minimum at or below
+	/// its luck) and raises its luck by the tier's increase, up to the cap.
+	/// </summary>
+	static TBase ChampionIncreaseLuck(Player player, byte[] body)
+	{
+		ClientDataModel model = player.dataModel.model;
+		ChampionInstance champion = Champion(player, Read<ChampionIncreaseLuckRequest>(body).championId);
+		float maxLuck = model.entitiesControlVarsDM.championsBaseMaxLuck;
+		ChampionLuckIncreaseDM tier = model.championsLuckIncreaseDM.Values.Where(t => t.minLuck <= champion.luck).OrderBy(t => t.minLuck).LastOrDefault();
+		if (tier == null || champion.luck >= maxLuck)
+		{
+			throw new CallError(ErrorCode.API, "No luck increase for " + champion.id);
+		}
+		player.Spend(Row(model.championsDM, champion.championId).badge_currencyId, tier.cost);
+		champion.luck = Math.Min(maxLuck, champion.luck + tier.luckIncrease);
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the perk's required items and adds it to the unlocked perks of the champion's rarity.
+	/// </summary>
+	static TBase UnlockPerk(Player player, byte[] body)
+	{
+		ChampionUnlockPerkRequest request = Read<ChampionUnlockPerkRequest>(body);
+		ChampionInstance champion = Champion(player, request.championInstanceId);
+		SpendAll(player, Row(player.dataModel.model.perksDM, request.perkId).reqItems.ToList());
+		if (champion.unlockedPerks == null)
+		{
+			champion.unlockedPerks = new Dictionary<string, PerkList>();
+		}
+		PerkList perks;
+		if (!champion.unlockedPerks.TryGetValue(request.rarityId, out perks) || perks.perks == null)
+		{
+			perks = new PerkList();
+			perks.perks = new string[0];
+			champion.unlockedPerks[request.rarityId] = perks;
+		}
+		perks.perks = perks.perks.Union(new[] { request.perkId }).ToArray();
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Sets the relics of a tower class on a side (on both sides when none is given).
+	/// </summary>
+	static TBase TowerEquipRelic(Player player, byte[] body)
+	{
+		TowerEquipRelicRequest request = Read<TowerEquipRelicRequest>(body);
+		foreach (RelicEquipSlot slot in request.relics)
+		{
+			if (!player.profile.relics.ContainsKey(slot.relicId))
+			{
+				throw new CallError(ErrorCode.API, "No relic " + slot.relicId);
+			}
+		}
+		foreach (KeyValuePair<ForceSide, ForceSideTowers> side in player.profile.towers)
+		{
+			if (request.forceSide != ForceSide.NONE && side.Key != request.forceSide)
+			{
+				continue;
+			}
+			TowerClassInfo tower = side.Value.towers.FirstOrDefault(t => t.id == request.towerClass);
+			if (tower == null)
+			{
+				throw new CallError(ErrorCode.API, "No tower class " + request.towerClass);
+			}
+			tower.relics = request.relics.ToArray();
+		}
+		return Profile<DefaultResponse>(player);
+	}
+
+	static ChampionInstance Champion(Player player, string id)
+	{
+		ChampionInstance champion;
+		if (id == null || !player.profile.champions.TryGetValue(id, out champion))
+		{
+			throw new CallError(ErrorCode.API, "No champion " + id);
+		}
+		return champion;
+	}
+
+	/// <summary>
+	/// A row of a data model table; a call naming a row the table lacks is refused.
+	/// </summary>
+	static T Row<T>(Dictionary<string, T> table, string id)
+	{
+		T row;
+		if (id == null || table == null || !table.TryGetValue(id, out row))
+		{
+			throw new CallError(ErrorCode.API, "Not in the data model: " + id);
+		}
+		return row;
 	}
 
 	/// <summary>

@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 1;
+	public const int Version = 2;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -55,6 +55,7 @@ public static class DataModelMaker
 		Enemies(dm);
 		World(dm);
 		Currencies(dm);
+		Items(dm);
 		Store(dm);
 		Tasks(dm);
 		Event(dm);
@@ -100,7 +101,7 @@ public static class DataModelMaker
 			defaultAccuracy = 1,
 			heroDisengageTime = 1,
 			spawnDisengageTime = 1,
-			championsBaseMaxLuck = 100
+			championsBaseMaxLuck = 0.25f
 		};
 		dm.rewardsGeneralConfigDM = new RewardsGeneralConfigDM { championsXPMultiplier = 1, firstWinMultiplier = 2, firstWinResetLength = 24 };
 		dm.eventControlVarsDM = new EventControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", easyChallengeTowerLevelDiff = -1, hardChallengeTowerLevelDiff = 1, specialWaveEPValue = 10 };
@@ -194,6 +195,8 @@ public static class DataModelMaker
 		Add(dm.skillTriggersDM, "ST_MANUAL", new SkillTriggerDM { id = "ST_MANUAL", skillTriggerType = SkillTriggerType.MANUAL });
 		Add(dm.skillScopesDM, "SS_SELF", new SkillScopeDM { id = "SS_SELF", skillScopeType = SkillScopeType.SELF, skillScopeTeam = SkillScopeTeam.SELF_TEAM });
 		Add(dm.skillsDM, "S_HEAL", new SkillDM { id = "S_HEAL", skillApplyMethod = SkillApplyMethod.AUTO, cooldown = 10, effectIds = new[] { "E_HEAL" }, skillTriggerId = "ST_MANUAL", skillScopeId = "SS_SELF" });
+		// Luck is a share: each raise gives 5 % for 5 badges.
+		Add(dm.championsLuckIncreaseDM, "L_1", new ChampionLuckIncreaseDM { minLuck = 0, luckIncrease = 0.05f, cost = 5 });
 		Add(dm.perksDM, "P_ARMOR", new PerkDM { id = "P_ARMOR", reqChampionLevel = 1, reqPlayerRank = 1, reqItems = new[] { new CurrencyAmount { currencyId = KnownCurrency.softCurrency.ToString(), amount = 100 } } });
 
 		Champion(dm, "HL0001", ForceSide.LIGHT_SIDE, Faction.REBELS, ChampionClass.WARRIOR);
@@ -371,6 +374,41 @@ public static class DataModelMaker
 		Add(dm.currenciesDM, KnownCurrency.asc.ToString(), new CurrencyDM { id = KnownCurrency.asc.ToString(), currencyType = CurrencyType.ASC, showInInventory = true });
 		Add(dm.currenciesDM, KnownCurrency.playingEnergy.ToString(), new CurrencyDM { id = KnownCurrency.playingEnergy.ToString(), currencyType = CurrencyType.ENERGY });
 		Add(dm.currenciesDM, KnownCurrency.EPBoost.ToString(), new CurrencyDM { id = KnownCurrency.EPBoost.ToString(), currencyType = CurrencyType.EP_BOOST });
+	}
+
+	/// <summary>
+	/// The inventory's items: a champion xp item, sold for soft currency, that every clear of the
+	/// home's first light-side mission gives; and a tower relic.
+	/// </summary>
+	static void Items(ClientDataModel dm)
+	{
+		Add(dm.currenciesDM, "XP_SMALL", new CurrencyDM
+		{
+			id = "XP_SMALL",
+			currencyType = CurrencyType.CHAMPION_XP,
+			showInInventory = true,
+			showHowToGet = true,
+			isSellable = true,
+			sell_CurrencyId = KnownCurrency.softCurrency.ToString(),
+			sellAmount = 10
+		});
+		Add(dm.championXPItemsDM, "XP_SMALL", new ChampionXPItemDM { xpAmount = 50 });
+		Add(dm.missionRewardSetsDM, "C01W01M01_RS", new RewardSetDM { id = "C01W01M01_RS", rewardItems = new[] { new RewardItem { rewardId = "XP_SMALL", rewardType = RewardType.CURRENCY, rewardAmount = 1 } } });
+		foreach (MissionInfoObjectDM info in dm.missionsInfoDM["C01W01M01"].info)
+		{
+			info.rewardSetId = "C01W01M01_RS";
+		}
+
+		dm.relicRaritiesDM[RelicRarity.COMMON] = Filled(new RelicRarityDM { relicRarity = RelicRarity.COMMON, price = 50 });
+		Add(dm.tDamageRelicDM, "RL_DAMAGE", new RelicDM
+		{
+			id = "RL_DAMAGE",
+			relicType = RelicType.TOWER,
+			relicRarity = RelicRarity.COMMON,
+			playerRankRequirement = 1,
+			relicChunks = new[] { new RelicChunkDM { relicModifierType = RelicModifierType.DAMAGE, amountType = AmountType.QUANTITY, amount = 5 } },
+			assetName = "Relics/RL_DAMAGE"
+		});
 	}
 
 	/// <summary>
