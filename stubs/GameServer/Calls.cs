@@ -40,7 +40,7 @@ public static class Calls
 		{ "CooldownDailyOffer", Acknowledge },
 		{ "SellRelic", SellRelic },
 		{ "SellItems", SellItems },
-		{ "UseUserItems", delegate(Player p, byte[] b) { SpendAll(p, Read<UserUseItemsRequest>(b).items); return Profile<DefaultResponse>(p); } },
+		{ "UseUserItems", UseUserItems },
 		{ "UseChampionXPItems", UseChampionXPItems },
 
 		// Champions, heroes, towers
@@ -268,9 +268,21 @@ public static class Calls
 	static TBase SellItems(Player player, byte[] body)
 	{
 		CurrencyAmount item = Read<ItemSellRequest>(body).item;
-		player.Spend(item.currencyId, item.amount);
 		CurrencyDM currency = Row(player.dataModel.model.currenciesDM, item.currencyId);
+		player.Spend(item.currencyId, item.amount);
 		player.Add(currency.sell_CurrencyId, currency.sellAmount * item.amount);
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// Takes the items and gives the player their rank xp.
+	/// </summary>
+	static TBase UseUserItems(Player player, byte[] body)
+	{
+		List<CurrencyAmount> items = Read<UserUseItemsRequest>(body).items;
+		int xp = items.Sum(item => Row(player.dataModel.model.rankXPItemsDM, item.currencyId).xpAmount * item.amount);
+		SpendAll(player, items);
+		player.profile.basicUserData.playerRankPoints = player.profile.basicUserData.playerRankPoints + xp;
 		return Profile<DefaultResponse>(player);
 	}
 
@@ -281,11 +293,9 @@ public static class Calls
 	{
 		ChampionUseXPItemsRequest request = Read<ChampionUseXPItemsRequest>(body);
 		ChampionInstance champion = Champion(player, request.championInstanceId);
+		int xp = request.items.Sum(item => Row(player.dataModel.model.championXPItemsDM, item.currencyId).xpAmount * item.amount);
 		SpendAll(player, request.items);
-		foreach (CurrencyAmount item in request.items)
-		{
-			champion.xp = champion.xp + Row(player.dataModel.model.championXPItemsDM, item.currencyId).xpAmount * item.amount;
-		}
+		champion.xp = champion.xp + xp;
 		return Profile<DefaultResponse>(player);
 	}
 

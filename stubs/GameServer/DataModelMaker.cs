@@ -378,7 +378,7 @@ public static class DataModelMaker
 
 	/// <summary>
 	/// The inventory's items: a champion xp item, sold for soft currency, that every clear of the
-	/// home's first light-side mission gives; and a tower relic.
+	/// home's first light-side mission gives; a player rank xp item; and a tower relic.
 	/// </summary>
 	static void Items(ClientDataModel dm)
 	{
@@ -398,6 +398,9 @@ public static class DataModelMaker
 		{
 			info.rewardSetId = "C01W01M01_RS";
 		}
+
+		Add(dm.currenciesDM, "RANKXP_SMALL", new CurrencyDM { id = "RANKXP_SMALL", currencyType = CurrencyType.RANK_XP_ITEM, showInInventory = true });
+		Add(dm.rankXPItemsDM, "RANKXP_SMALL", new RankXPItemDM { id = "RANKXP_SMALL", xpAmount = 100 });
 
 		dm.relicRaritiesDM[RelicRarity.COMMON] = Filled(new RelicRarityDM { relicRarity = RelicRarity.COMMON, price = 50 });
 		Add(dm.tDamageRelicDM, "RL_DAMAGE", new RelicDM

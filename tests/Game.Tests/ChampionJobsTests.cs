@@ -232,6 +232,38 @@ public class ChampionJobsTests : IDisposable
 	}
 
 	[Fact]
+	public void APerkThePlayerCannotPayForOffersSoftCurrencyAndStaysLocked()
+	{
+		HoldTheChampion();
+		GameServer.profile.currencies[KnownCurrency.softCurrency.ToString()] = 99;
+		LogInAgain();
+		ChampionInstance champion = profile.champions["CI_" + ChampionId];
+		int updates = 0;
+		UserProfileManager.instance.Updated += p => updates++;
+
+		PerkTreePopUpController tree = Show<PerkTreePopUpController>(new PerkTreePopUpController.Model
+		{
+			scene = SceneRegistry.PerkTreePopUpScene,
+			championInstance = champion,
+			championRarityDM = champion.championRarityDM
+		});
+		PerkDM perk = ClientDataModel.current.perksDM["P_ARMOR"];
+		tree.ShowPerkDesctription(perk);
+		tree.perkDescriptionPanelController.OnBuyButton();
+
+		// Short of the price: no call; the player is told, and the OK offers soft currency.
+		Assert.False(Run(() => updates > 0, 60));
+		Assert.False(GameServer.profile.champions[champion.id].IsPerkUnlocked(perk, champion.championRarityDM));
+		Assert.True(tree.perkDescriptionPanelController.buyButton.isEnabled);
+		PopupDataModel notEnough = PopupManager.CurrentPopupDM;
+		Assert.Equal(AppLocalization.instance.Get("Popup_NotEnoughSoftCurrency_title"), notEnough.title);
+		notEnough.rightAction();
+		CurrencyPurchasePopupController.Model offer = Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal(OfferCategory.SOFT_CURRENCY, offer.offerCategory);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void XpItemsUsedOnAChampionAreSentWhenThePopupClosesAndTheChampionKeepsTheirXp()
 	{
 		HoldTheChampion();

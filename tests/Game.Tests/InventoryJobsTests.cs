@@ -12,6 +12,7 @@ using static ChampionJobsTests;
 public class InventoryJobsTests : IDisposable
 {
 	const string XpItem = "XP_SMALL";
+	const string RankXpItem = "RANKXP_SMALL";
 
 	readonly string serverUrl = AppConfig.serverUrl;
 	readonly bool skipTutorial = AppConfig.skipTutorial;
@@ -119,6 +120,35 @@ public class InventoryJobsTests : IDisposable
 		Assert.Equal(1, item.amount);
 		Assert.Equal(softCurrency + 2 * 10, profile.softCurrencyAmount);
 		Assert.Equal(KnownCurrency.softCurrency.ToString(), gained.id);
+		Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<InventoryDetailPopUpController>() == null, 120));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void RankXpItemsUsedFromTheInventoryRaiseThePlayersRank()
+	{
+		GameServer.profile.currencies[RankXpItem] = 2;
+		LogInAgain();
+		int listUpdates = 0;
+
+		// The inventory's item opens its details; use, one more, and use.
+		InventoryItemCurrency item = new InventoryItemCurrency(RankXpItem, InventoryController.InventoryItemType.CURRENCY, ClientDataModel.current.currenciesDM[RankXpItem]);
+		InventoryDetailPopUpController detail = Show<InventoryDetailPopUpController>(new InventoryDetailPopUpController.Model
+		{
+			inventoryItem = item,
+			scene = SceneRegistry.InventoryDetailPopUpScene,
+			onListUpdated = () => listUpdates++,
+			addDismissButton = true
+		});
+		detail.OnUseItem();
+		detail.usePlayerRankItemController.OnAddButton();
+		detail.usePlayerRankItemController.OnUseButton();
+
+		// The list is told once the rank bar has played; ranks start at 0, 100 and 300 points.
+		Assert.True(Run(() => listUpdates == 1));
+		Assert.Equal(200, profile.basicUserData.playerRankPoints);
+		Assert.Equal(2, profile.playerRank);
+		Assert.Equal(0, item.amount);
 		Assert.True(Run(() => UnityEngine.Object.FindObjectOfType<InventoryDetailPopUpController>() == null, 120));
 		Assert.Empty(Engine.Exceptions);
 	}
