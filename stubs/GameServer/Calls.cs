@@ -268,7 +268,7 @@ public static class Calls
 	static TBase SellItems(Player player, byte[] body)
 	{
 		CurrencyAmount item = Read<ItemSellRequest>(body).item;
-		CurrencyDM currency = Row(player.dataModel.model.currenciesDM, item.currencyId);
+		CurrencyDM currency = Row(Model(player).currenciesDM, item.currencyId);
 		player.Spend(item.currencyId, item.amount);
 		player.Add(currency.sell_CurrencyId, currency.sellAmount * item.amount);
 		return Profile<DefaultResponse>(player);
@@ -280,7 +280,7 @@ public static class Calls
 	static TBase UseUserItems(Player player, byte[] body)
 	{
 		List<CurrencyAmount> items = Read<UserUseItemsRequest>(body).items;
-		int xp = items.Sum(item => Row(player.dataModel.model.rankXPItemsDM, item.currencyId).xpAmount * item.amount);
+		int xp = items.Sum(item => Row(Model(player).rankXPItemsDM, item.currencyId).xpAmount * item.amount);
 		SpendAll(player, items);
 		player.profile.basicUserData.playerRankPoints = player.profile.basicUserData.playerRankPoints + xp;
 		return Profile<DefaultResponse>(player);
@@ -293,7 +293,7 @@ public static class Calls
 	{
 		ChampionUseXPItemsRequest request = Read<ChampionUseXPItemsRequest>(body);
 		ChampionInstance champion = Champion(player, request.championInstanceId);
-		int xp = request.items.Sum(item => Row(player.dataModel.model.championXPItemsDM, item.currencyId).xpAmount * item.amount);
+		int xp = request.items.Sum(item => Row(Model(player).championXPItemsDM, item.currencyId).xpAmount * item.amount);
 		SpendAll(player, request.items);
 		champion.xp = champion.xp + xp;
 		return Profile<DefaultResponse>(player);
@@ -304,7 +304,7 @@ public static class Calls
 	/// </summary>
 	static TBase ChampionHire(Player player, byte[] body)
 	{
-		ClientDataModel model = player.dataModel.model;
+		ClientDataModel model = Model(player);
 		ChampionDM championDM = Row(model.championsDM, Read<ChampionHireRequest>(body).championDefId);
 		if (player.profile.champions.Values.Any(c => c.championId == championDM.id))
 		{
@@ -331,7 +331,7 @@ public static class Calls
 	/// </summary>
 	static TBase ChampionPromote(Player player, byte[] body)
 	{
-		ClientDataModel model = player.dataModel.model;
+		ClientDataModel model = Model(player);
 		ChampionInstance champion = Champion(player, Read<ChampionPromoteRequest>(body).championId);
 		ChampionDM championDM = Row(model.championsDM, champion.championId);
 		int level = Row(model.championRaritiesDM, champion.rarityId).rarityLevel;
@@ -352,7 +352,7 @@ public static class Calls
 	/// </summary>
 	static TBase ChampionIncreaseLuck(Player player, byte[] body)
 	{
-		ClientDataModel model = player.dataModel.model;
+		ClientDataModel model = Model(player);
 		ChampionInstance champion = Champion(player, Read<ChampionIncreaseLuckRequest>(body).championId);
 		float maxLuck = model.entitiesControlVarsDM.championsBaseMaxLuck;
 		ChampionLuckIncreaseDM tier = model.championsLuckIncreaseDM.Values.Where(t => t.minLuck <= champion.luck).OrderBy(t => t.minLuck).LastOrDefault();
@@ -372,7 +372,7 @@ public static class Calls
 	{
 		ChampionUnlockPerkRequest request = Read<ChampionUnlockPerkRequest>(body);
 		ChampionInstance champion = Champion(player, request.championInstanceId);
-		SpendAll(player, Row(player.dataModel.model.perksDM, request.perkId).reqItems.ToList());
+		SpendAll(player, Row(Model(player).perksDM, request.perkId).reqItems.ToList());
 		if (champion.unlockedPerks == null)
 		{
 			champion.unlockedPerks = new Dictionary<string, PerkList>();
@@ -425,6 +425,18 @@ public static class Calls
 			throw new CallError(ErrorCode.API, "No champion " + id);
 		}
 		return champion;
+	}
+
+	/// <summary>
+	/// The data model the calls that read it need; without one they are refused.
+	/// </summary>
+	static ClientDataModel Model(Player player)
+	{
+		if (player.dataModel.model == null)
+		{
+			throw new CallError(ErrorCode.API, "No data model");
+		}
+		return player.dataModel.model;
 	}
 
 	/// <summary>
