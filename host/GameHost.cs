@@ -104,7 +104,8 @@ public static class GameHost
 	{
 		{ SceneRegistry.MiniGameScene, new[] { typeof(MiniGameManager), typeof(UIManager), typeof(MissionController), typeof(EntityFactory),
 			typeof(Wallet), typeof(Arsenal), typeof(Director), typeof(InputManager), typeof(SkillFactory), typeof(StatusFactory),
-			typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory), typeof(WaveMarkerUI) } },
+			typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory), typeof(WaveMarkerUI), typeof(SafeZoneManager),
+			typeof(ExitIndicatorFactory), typeof(StatusAreaFactory), typeof(HpChangeNotifierService), typeof(InteractActionFactory) } },
 	};
 
 	/// <summary>
@@ -131,6 +132,19 @@ public static class GameHost
 				{
 					controller.AddComponent(component);
 				}
+				PopupController popup = controller.GetComponent<PopupController>();
+				if (popup != null)
+				{
+					// The popup's slide, which plays in as the popup opens; until it has, the popup's buttons do nothing.
+					popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
+					popup.mainPopUpSlider.autoStart = true;
+				}
+				BaseAchievementPopUpController trophy = popup as BaseAchievementPopUpController;
+				if (trophy != null)
+				{
+					// A trophy's popup stays up for its seconds on screen, then closes by itself.
+					trophy.onScreenTime = 3f;
+				}
 				Type[] managers;
 				if (SceneManagers.TryGetValue(scene.Key, out managers))
 				{
@@ -138,6 +152,15 @@ public static class GameHost
 					{
 						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
 					}
+				}
+				MainMenuController menu = root.GetComponentInChildren<MainMenuController>(true);
+				if (menu != null)
+				{
+					// The inbox badge: the counter's label inside the container the menu shows and hides.
+					GameObject badge = new GameObject("InboxBadge");
+					badge.transform.SetParent(menu.transform);
+					menu.inboxCounterLabel = new GameObject("InboxCounter").AddComponent<UILabel>();
+					menu.inboxCounterLabel.transform.SetParent(badge.transform);
 				}
 				UIManager ui = root.GetComponentInChildren<UIManager>(true);
 				if (ui != null)

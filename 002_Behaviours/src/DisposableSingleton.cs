@@ -2,25 +2,25 @@ using UnityEngine;
 using BridaFen.Common.Singleton;
 
 /// <summary>
-/// A MonoBehaviour of which one instance lives in the current scene: created on first use, and gone (instance
-/// is null) once it is destroyed or DisposableSingletonManager removes it as the scene leaves.
+/// A MonoBehaviour of which one instance lives in a scene that holds it (the battle's managers): instance is
+/// that one, and null in a scene without it (callers outside the battle check for null), once it is destroyed,
+/// or once DisposableSingletonManager removes it as the scene leaves.
 /// </summary>
 public class DisposableSingleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T _instance;
-	private static bool creating;
 
 	public static T instance
 	{
 		get
 		{
-			if (_instance == null && !creating && !DisposableSingletonManager.IsDisposing())
+			if (_instance == null && !DisposableSingletonManager.IsDisposing())
 			{
-				creating = true;
-				T found = FindObjectOfType<T>();
-				_instance = found != null ? found : new GameObject(typeof(T).Name).AddComponent<T>();
-				DisposableSingletonManager.Register(_instance);
-				creating = false;
+				_instance = FindObjectOfType<T>();
+				if (_instance != null)
+				{
+					DisposableSingletonManager.Register(_instance);
+				}
 			}
 			return _instance;
 		}

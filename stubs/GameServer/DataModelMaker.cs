@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 1;
+	public const int Version = 2;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -58,6 +58,11 @@ public static class DataModelMaker
 		Store(dm);
 		Tasks(dm);
 		Event(dm);
+		Achievements(dm);
+		Promotions(dm);
+		Tutorials(dm);
+		Retention(dm);
+		Credits(dm);
 		return dm;
 	}
 
@@ -82,7 +87,11 @@ public static class DataModelMaker
 			promoBannerRotationDelay = 5,
 			maxRateThisAppIntents = 3,
 			facebookResendDelayTime = 24 * 60 * 60 * 1000L,
-			ftupDurationInHours = 72
+			ftupDurationInHours = 72,
+			enableGameCredits = true,
+			termsOfUseURL = "https://example.com/terms",
+			privacyPolicyURL = "https://example.com/privacy",
+			supportURL = "https://example.com/support"
 		});
 		dm.entitiesControlVarsDM = new EntitiesControlVarsDM
 		{
@@ -392,6 +401,28 @@ public static class DataModelMaker
 			assetName = "Store/PackGeneric.prefab",
 			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 20 } }
 		});
+		HeroOffer(dm);
+	}
+
+	/// <summary>
+	/// A store offer of the hero tab: badges of the light side's champion, bought with the hard currency.
+	/// </summary>
+	static void HeroOffer(ClientDataModel dm)
+	{
+		Add(dm.storeRewardsDM, "SO_HL0001_RS", new RewardSetDM { id = "SO_HL0001_RS", rewardItems = new[] { Reward("HL0001_BADGE", 10) } });
+		Add(dm.storeDM, "SO_HL0001", new StoreOfferDM
+		{
+			id = "SO_HL0001",
+			rewardSetId = "SO_HL0001_RS",
+			offerCategory = OfferCategory.HERO,
+			forceSide = ForceSide.NONE,
+			sortIndex = 2,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = "Store/PackHero.prefab",
+			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 50 } }
+		});
 	}
 
 	/// <summary>
@@ -440,6 +471,65 @@ public static class DataModelMaker
 		});
 		Add(dm.eventScreensDM, "planetSelection", new AssetScreenDM { id = "planetSelection", assetName = "Events/EV01_planetSelection.prefab" });
 		Add(dm.eventDaysDM, "EV01_D1", new EventDayDM { id = "EV01_D1", eventId = "EV01", order = 1 });
+	}
+
+	/// <summary>
+	/// Trophies for reaching player ranks 2 and 3, in one category of the trophy screen.
+	/// </summary>
+	static void Achievements(ClientDataModel dm)
+	{
+		Add(dm.achievementCategoryDM, "ACH_RANK", new AchievementCategory { id = "ACH_RANK", categoryName = "Trophy_CategoryRank", sortIndex = 1 });
+		Add(dm.playerRankAchievementDM, "ACH_RANK_02", new PlayerRankAchievementDM("ACH_RANK_02", 2) { category = "ACH_RANK", trophyType = TrophyType.BRONZE, active = true, isVisibleInCollection = true });
+		Add(dm.playerRankAchievementDM, "ACH_RANK_03", new PlayerRankAchievementDM("ACH_RANK_03", 3) { category = "ACH_RANK", trophyType = TrophyType.SILVER, active = true, isVisibleInCollection = true });
+	}
+
+	/// <summary>
+	/// One interstitial for players whose champions are past level 0 (so not before the tutorial hands
+	/// them), shown once a day, three times at most.
+	/// </summary>
+	static void Promotions(ClientDataModel dm)
+	{
+		Add(dm.promotionsDM, "PROMO_01", new PromotionDM { id = "PROMO_01", assetName = "Promotions/PROMO_01.prefab", priority = 1, minLvl = 1, maxLvl = dm.entitiesControlVarsDM.heroesMaxLevel, maxTimes = 3, frequency = 24 * 60 * 60 * 1000L });
+	}
+
+	/// <summary>
+	/// The dynamic tutorial the home screen's profile button shows the first time, in two pages.
+	/// </summary>
+	static void Tutorials(ClientDataModel dm)
+	{
+		Add(dm.dynamicTutorialsDM, MainMenuController.dynamicTutorialId, new DynamicTutorialsDM
+		{
+			id = MainMenuController.dynamicTutorialId,
+			popups = new[]
+			{
+				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_1.prefab" },
+				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_2.prefab" }
+			}
+		});
+	}
+
+	/// <summary>
+	/// The local notifications scheduled when the game goes to the background: a retention message a
+	/// day after registering, and the energy refill.
+	/// </summary>
+	static void Retention(ClientDataModel dm)
+	{
+		dm.retentionMessageDM[1] = Filled(new RetentionMessageDM(1, 24, "Retention_Day1", string.Empty, 0));
+		Add(dm.featuresDM, "ENERGY_REFILL", new FeatureDM { id = "ENERGY_REFILL", featureType = FeatureType.ENERGY_REFILL_NOTIFICATION, minimumBinaryVersion = "1.0", enablediOS = true, enabledAndroid = true, enabledAmazon = true });
+	}
+
+	/// <summary>
+	/// The game's credits: one page that fades in and out, then one section that scrolls.
+	/// </summary>
+	static void Credits(ClientDataModel dm)
+	{
+		dm.creditsFirstContentsDM[1] = new CreditsTitleAndTextDM { sortIndex = 1, titleLocKey = "Credits_Title", contentText = "The game's team" };
+		dm.creditsScrollObjectsDM[1] = new CreditsTitleAndContentsDM
+		{
+			sortIndex = 1,
+			mainTitleLocKey = "Credits_Thanks",
+			contents = new[] { new CreditsTitleAndTextDM { sortIndex = 1, titleLocKey = "Credits_Players", contentText = "Everyone who plays" } }
+		};
 	}
 
 	static RewardItem Reward(string currencyId, int amount)

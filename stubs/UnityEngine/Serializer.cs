@@ -101,7 +101,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Fills the references of a script, or of a serializable struct or class it holds (which Unity stores inline).
+		/// Fills the references of a script, or of a serializable struct or class it holds, alone or in an array (which Unity stores inline).
 		/// </summary>
 		static void FillReferences( object target, Type targetType, Transform parent, int depth )
 		{
@@ -138,6 +138,17 @@ namespace UnityEngine
 					object value = f.GetValue( target ) ?? Activator.CreateInstance( type );
 					FillReferences( value, type, parent, depth + 1 );
 					f.SetValue( target, value );
+				}
+				else if( depth < MaxFillDepth && type.IsArray && IsInlineData( type.GetElementType() ) && f.GetValue( target ) != null )
+				{
+					// An array of them, each element stored inline as well.
+					Array items = (Array)f.GetValue( target );
+					for( int i = 0; i < items.Length; i++ )
+					{
+						object value = items.GetValue( i ) ?? Activator.CreateInstance( type.GetElementType() );
+						FillReferences( value, type.GetElementType(), parent, depth + 1 );
+						items.SetValue( value, i );
+					}
 				}
 			}
 		}

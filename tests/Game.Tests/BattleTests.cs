@@ -120,7 +120,7 @@ public class BattleTests
 		ClientDataModel.current.missionsDM[MissionId].defensePoints = defensePoints;
 		MissionUtils.StartMission(ClientDataModel.current.missionsDM[MissionId], 1);
 
-		// Looked up rather than asked of the singleton, which would make one before the scene has loaded.
+		// The scene's marker UI, once the scene has loaded and the first wave's marker is up.
 		Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<WaveMarkerUI>() is WaveMarkerUI ui && ui.waveMarkers != null && ui.waveMarkers.Count > 0, 600));
 		Assert.Equal(StartingCoins, Wallet.instance.coins);
 		// The first tap on the marker opens the wave's preview, the second calls the wave.
@@ -137,13 +137,12 @@ public class BattleTests
 	/// spots' menu is made of (kept under an inactive object, as assets outside the scene); the
 	/// stand-in fills the other references with blank objects.
 	/// </summary>
-	static void BuildMiniGameScene(GameObject root)
+	internal static void BuildMiniGameScene(GameObject root)
 	{
 		GameObject controller = new GameObject("MiniGameSceneController");
 		controller.transform.SetParent(root.transform);
 		controller.AddComponent<MiniGameSceneController>();
-		foreach (Type manager in new[] { typeof(MiniGameManager), typeof(MissionController), typeof(EntityFactory), typeof(UIManager),
-			typeof(InputManager), typeof(Director), typeof(WaveMarkerUI), typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory) })
+		foreach (Type manager in GameHost.SceneManagers[SceneRegistry.MiniGameScene])
 		{
 			new GameObject(manager.Name, manager).transform.SetParent(root.transform);
 		}
@@ -209,7 +208,7 @@ public class BattleTests
 	/// The map prefab: 1000 x 600, one path straight across it at y = 300, one tower spot beside
 	/// the path's middle.
 	/// </summary>
-	static GameObject Map()
+	internal static GameObject Map()
 	{
 		GameObject map = Prefab("Map_1");
 		MapObject mapObject = map.AddComponent<MapObject>();
