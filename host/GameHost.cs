@@ -70,7 +70,7 @@ public static class GameHost
 		{ SceneRegistry.EventPreviousResult, new[] { typeof(EventPreviousResultController) } },
 		{ SceneRegistry.EventRewardScene, new[] { typeof(EventRewardSceneController) } },
 		{ SceneRegistry.EventRewardPopupScene, new[] { typeof(EventRewardPopupController) } },
-		{ SceneRegistry.EventCenterScene, new[] { typeof(EventCenterController) } },
+		{ SceneRegistry.EventCenterScene, new[] { typeof(EventCenterController), typeof(EventCenterCurrentResults), typeof(EventCenterRewardButtonController) } },
 		{ SceneRegistry.PreBattleArenaBoardScene, new[] { typeof(PrebattleArenaBoardController) } },
 		{ SceneRegistry.ArenaPostBattleHelpScene, new[] { typeof(ArenaPostBattleHelpController) } },
 		{ SceneRegistry.TasksScene, new[] { typeof(TasksSceneController) } },
@@ -108,6 +108,59 @@ public static class GameHost
 	};
 
 	/// <summary>
+	/// Builds a scene under its root: its root controller and the components beside it, its managers, and
+	/// what its art holds beyond blank references.
+	/// </summary>
+	public static void Build(SceneRegistry scene, GameObject root)
+	{
+		Type[] components = Scenes[scene];
+		GameObject controller = new GameObject(components[0].Name);
+		controller.transform.SetParent(root.transform);
+		if (typeof(PopupController).IsAssignableFrom(components[0]))
+		{
+			// A popup draws through a camera of its own, on its root.
+			controller.AddComponent<Camera>();
+		}
+		foreach (Type component in components)
+		{
+			controller.AddComponent(component);
+		}
+		Type[] managers;
+		if (SceneManagers.TryGetValue(scene, out managers))
+		{
+			foreach (Type manager in managers)
+			{
+				new GameObject(manager.Name, manager).transform.SetParent(root.transform);
+			}
+		}
+		MainMenuController menu = controller.GetComponent<MainMenuController>();
+		if (menu != null)
+		{
+			// The home's inbox counter sits in a badge of its own, which the menu shows and hides.
+			GameObject badge = new GameObject("InboxBadge");
+			badge.transform.SetParent(controller.transform);
+			GameObject counter = new GameObject("InboxCounter");
+			counter.transform.SetParent(badge.transform);
+			menu.inboxCounterLabel = counter.AddComponent<UILabel>();
+		}
+		StageSelectionController stages = controller.GetComponent<StageSelectionController>();
+		if (stages != null)
+		{
+			// The next and previous planet links are buttons, which they disable for a locked or missing planet.
+			stages.nextPlanetButton = new GameObject("NextPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+			stages.prevPlanetButton = new GameObject("PreviousPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+			stages.nextPlanetButton.transform.SetParent(controller.transform);
+			stages.prevPlanetButton.transform.SetParent(controller.transform);
+		}
+		UIManager ui = root.GetComponentInChildren<UIManager>(true);
+		if (ui != null)
+		{
+			// The battle scene's speeds: the base one and fast forward.
+			ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
+		}
+	}
+
+	/// <summary>
 	/// Points the stand-in at the player's folder, registers every scene and builds the first one.
 	/// </summary>
 	public static void Start(string persistentDataPath)
@@ -115,37 +168,9 @@ public static class GameHost
 		Application.persistentDataPath = persistentDataPath;
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
-		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
+		foreach (SceneRegistry scene in Scenes.Keys)
 		{
-			Type[] components = scene.Value;
-			Engine.RegisterScene(scene.Key.ToString(), root =>
-			{
-				GameObject controller = new GameObject(components[0].Name);
-				controller.transform.SetParent(root.transform);
-				if (typeof(PopupController).IsAssignableFrom(components[0]))
-				{
-					// A popup draws through a camera of its own, on its root.
-					controller.AddComponent<Camera>();
-				}
-				foreach (Type component in components)
-				{
-					controller.AddComponent(component);
-				}
-				Type[] managers;
-				if (SceneManagers.TryGetValue(scene.Key, out managers))
-				{
-					foreach (Type manager in managers)
-					{
-						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
-					}
-				}
-				UIManager ui = root.GetComponentInChildren<UIManager>(true);
-				if (ui != null)
-				{
-					// The battle scene's speeds: the base one and fast forward.
-					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
-				}
-			});
+			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
 		}
 		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
 	}

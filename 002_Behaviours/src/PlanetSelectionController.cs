@@ -209,7 +209,9 @@ public class PlanetSelectionController : SceneController
             return;
         }
 
-        if(!Singleton<UserProfileManager>.instance.userProfile.CanParticipateInEvent(world.forceSide))
+        // The event row passes no world: the gate of either side lets the player in.
+        UserProfile user = Singleton<UserProfileManager>.instance.userProfile;
+        if(world != null ? !user.CanParticipateInEvent(world.forceSide) : !user.CanParticipateInEvent(ForceSide.LIGHT_SIDE) && !user.CanParticipateInEvent(ForceSide.DARK_SIDE))
         {
             PopupManager.ShowPopup(PopupDataModel.Ok(Singleton<AppLocalization>.instance.Get("UI_CantParticipateInEventPopup_Title"), 
                 Singleton<AppLocalization>.instance.Get("UI_CantParticipateInEventPopup_Message"), SceneRegistry.GenericPopUpScene));

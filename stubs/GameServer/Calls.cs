@@ -65,17 +65,16 @@ public static class Calls
 		{ "EndTaskTutorial", Acknowledge },
 
 		// Events
-		{ "EventLand", delegate(Player p, byte[] b) { EventLandResponse r = Profile<EventLandResponse>(p); r.payload = new ChallengeEventBasicData(); return r; } },
+		{ "EventLand", EventLand },
 		{ "ArenaLand", delegate(Player p, byte[] b) { ArenaLandResponse r = Profile<ArenaLandResponse>(p); r.payload = new ArenaEventBasicData(); return r; } },
-		{ "EventGetDailyLeaderboard", delegate(Player p, byte[] b) { EventGetDailyLeaderboardResponse r = Profile<EventGetDailyLeaderboardResponse>(p); r.payload = new UserScore[0]; return r; } },
+		{ "EventGetDailyLeaderboard", EventGetDailyLeaderboard },
 		{ "EventGetFriendsLeaderboard", delegate(Player p, byte[] b) { EventGetFriendsLeaderboardResponse r = Profile<EventGetFriendsLeaderboardResponse>(p); r.payload = new UserScore[0]; return r; } },
 		{ "ArenaGetDailyLeaderboard", delegate(Player p, byte[] b) { ArenaGetDailyLeaderboardResponse r = Profile<ArenaGetDailyLeaderboardResponse>(p); r.payload = new ArenaUserScore[0]; return r; } },
 		{ "ArenaGetDailyTopRanking", delegate(Player p, byte[] b) { ArenaGetDailyTopRankingResponse r = Profile<ArenaGetDailyTopRankingResponse>(p); r.payload = new ArenaUserScore[0]; return r; } },
 		{ "ArenaGetFriendsRanking", delegate(Player p, byte[] b) { ArenaGetFriendsRankingResponse r = Profile<ArenaGetFriendsRankingResponse>(p); r.payload = new ArenaUserScore[0]; return r; } },
-		{ "EventHistoricalResults", delegate(Player p, byte[] b) { EventGetHistoricalResultResponse r = Profile<EventGetHistoricalResultResponse>(p); r.payload = new ChallengeHistoricalResult[0]; return r; } },
+		{ "EventHistoricalResults", EventHistoricalResults },
 		{ "ArenaHistoricalResults", delegate(Player p, byte[] b) { ArenaGetHistoricalResultResponse r = Profile<ArenaGetHistoricalResultResponse>(p); r.payload = new EventHistoricalResult[0]; return r; } },
-		// No finished day leaves rewards: the answer has no payload.
-		{ "EventLastDayRewards", delegate(Player p, byte[] b) { return Profile<EventGetLastDayRewardsResponse>(p); } },
+		{ "EventLastDayRewards", EventLastDayRewards },
 		{ "EventChallengeComplete", delegate(Player p, byte[] b) { EventChallengeCompleteResponse r = Profile<EventChallengeCompleteResponse>(p); r.payload = new EventChallengeCompleteResponseObject(); return r; } },
 		{ "EventArenaComplete", delegate(Player p, byte[] b) { ArenaCompleteResponse r = Profile<ArenaCompleteResponse>(p); r.payload = new ArenaCompleteResponseObject(); return r; } },
 	};
@@ -155,6 +154,9 @@ public static class Calls
 		return Profile<DefaultResponse>(player);
 	}
 
+	/// <summary>
+	/// A player's public data: the player's own, or the one other player the server knows (a friend).
+	/// </summary>
 	static TBase GetUser(Player player, byte[] body)
 	{
 		string userId = Read<UserGetRequest>(body).userId;
@@ -164,6 +166,11 @@ public static class Calls
 		{
 			response.payload.name = player.profile.basicUserData.name;
 			response.payload.rankPoints = player.profile.basicUserData.playerRankPoints;
+		}
+		else if (userId == Player.FriendId)
+		{
+			response.payload.name = Player.FriendName;
+			response.payload.rankPoints = Player.FriendRankPoints;
 		}
 		return response;
 	}
@@ -326,19 +333,146 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// The world's leaderboards: empty, since the server knows no other player (the client adds the
-	/// player's own scores).
+	/// The world's leaderboards: the server knows no other player, so each of the world's missions
+	/// the player has won has a top board of the player alone, and no friends board.
 	/// </summary>
 	static TBase GetWorldRankings(Player player, byte[] body)
 	{
 		string worldId = Read<RankingWorldRankingsRequest>(body).worldId;
+		BasicUserData user = player.profile.basicUserData;
+		WorldDM world = player.dataModel.model.worldsDM.TryGetValue(worldId);
+		List<MissionLeaderboard> top = new List<MissionLeaderboard>();
+		if (world != null)
+		{
+			foreach (MissionDef def in world.missionDefs)
+			{
+				foreach (string missionId in new[] { def.lightSide_missionId, def.darkSide_missionId })
+				{
+					MissionProgress progress;
+					if (missionId != null && player.profile.missions.TryGetValue(missionId, out progress))
+					{
+						top.Add(new MissionLeaderboard { missionId = missionId, scores = new[] { new UserScoreSmall { userId = user._id.ToString(), score = progress.score, rankPosition = 1 } } });
+					}
+				}
+			}
+		}
 		WorldLeaderboards leaderboards = new WorldLeaderboards();
 		leaderboards.worldId = worldId;
 		leaderboards.friends = new MissionLeaderboard[0];
-		leaderboards.topUsers = new MissionLeaderboard[0];
-		leaderboards.usersData = new FriendDataSmall[0];
+		leaderboards.topUsers = top.ToArray();
+		leaderboards.usersData = top.Count == 0 ? new FriendDataSmall[0] : new[] { new FriendDataSmall { userId = user._id.ToString(), name = user.name } };
 		RankingWorldRankingsResponse response = Profile<RankingWorldRankingsResponse>(player);
 		response.payload = leaderboards;
 		return response;
+	}
+
+	/// <summary>
+	/// The challenge event's day that is on now, the player's bracket (bronze) and the event's
+	/// challenges, one per difficulty in their order.
+	/// </summary>
+	static TBase EventLand(Player player, byte[] body)
+	{
+		string eventId = Read<EventLandRequest>(body).eventId;
+		ChallengeEventBasicData data = new ChallengeEventBasicData();
+		List<EventDayDM> days = EventDays(player, eventId);
+		EventDayDM today = days.FirstOrDefault(d => DayStarted(player, d, days) && !DayEnded(player, d, days));
+		data.dayId = today == null ? null : today.id;
+		data.currentBracket = (int)Bracket.BRONZE;
+		data.currentChallenges = new Dictionary<ChallengeDifficulty, string>();
+		ChallengeDifficulty[] difficulties = (ChallengeDifficulty[])Enum.GetValues(typeof(ChallengeDifficulty));
+		string[] challenges = player.dataModel.model.challengesDM.Keys.OrderBy(id => id).ToArray();
+		for (int i = 0; i < challenges.Length && i < difficulties.Length; i++)
+		{
+			data.currentChallenges[difficulties[i]] = challenges[i];
+		}
+		data.frenzyEndTs = 0;
+		data.frenzyMultiplier = 1;
+		EventLandResponse response = Profile<EventLandResponse>(player);
+		response.payload = data;
+		return response;
+	}
+
+	/// <summary>
+	/// The day's board: the server knows no other player, so the player alone, first, with the
+	/// points it holds (none: event battles are not played here).
+	/// </summary>
+	static TBase EventGetDailyLeaderboard(Player player, byte[] body)
+	{
+		Read<EventGetDailyLeaderboardRequest>(body);
+		BasicUserData user = player.profile.basicUserData;
+		EventGetDailyLeaderboardResponse response = Profile<EventGetDailyLeaderboardResponse>(player);
+		response.payload = new[] { new UserScore { userId = user._id.ToString(), name = user.name, score = 0, rankPosition = 1 } };
+		return response;
+	}
+
+	/// <summary>
+	/// The player's result on each of the event's days that has ended: first of its bronze bracket.
+	/// </summary>
+	static TBase EventHistoricalResults(Player player, byte[] body)
+	{
+		List<EventDayDM> days = EventDays(player, Read<EventGetHistoricalResultRequest>(body).eventId);
+		EventGetHistoricalResultResponse response = Profile<EventGetHistoricalResultResponse>(player);
+		response.payload = days.Where(d => DayEnded(player, d, days))
+			.Select(d => new ChallengeHistoricalResult { dayId = d.id, ranking = 1, points = 0, bracket = Bracket.BRONZE }).ToArray();
+		return response;
+	}
+
+	/// <summary>
+	/// An ended day's rewards, those of the bracket's tier that holds the player's rank (first of
+	/// bronze): added to the player's currencies the first time they are asked for, shown every time.
+	/// A day that has not ended has none: no payload.
+	/// </summary>
+	static TBase EventLastDayRewards(Player player, byte[] body)
+	{
+		string dayId = Read<EventGetLastDayRewardsRequest>(body).dayId;
+		ClientDataModel model = player.dataModel.model;
+		EventGetLastDayRewardsResponse response = Profile<EventGetLastDayRewardsResponse>(player);
+		EventDayDM day = model.eventDaysDM.TryGetValue(dayId);
+		if (day == null || !DayEnded(player, day, EventDays(player, day.eventId)))
+		{
+			return response;
+		}
+		List<RewardItem> rewards = new List<RewardItem>();
+		EventDayBracketRewardsDM bracket = model.eventDayBracketRewardsDM.Values.FirstOrDefault(b => b.eventDayId == dayId && b.bracket == Bracket.BRONZE);
+		EventDayBracketRewardsTierDM tier = bracket == null ? null : bracket.eventDayBracketRewardsTiersDM.FirstOrDefault(t => t.topRank <= 1 && 1 <= t.bottomRank);
+		RewardSetDM set = tier == null ? null : model.eventRewardSetDM.TryGetValue(tier.rewardSetId);
+		if (set != null)
+		{
+			rewards.AddRange(set.rewardItems);
+		}
+		if (player.claimedEventDays.Add(dayId))
+		{
+			foreach (RewardItem reward in rewards.Where(r => r.rewardType == RewardType.CURRENCY))
+			{
+				player.Add(reward.rewardId, reward.rewardAmount);
+			}
+		}
+		response.payload = new EventCollectedData { change = false, bracket = Bracket.BRONZE, rewards = rewards.ToArray() };
+		return response;
+	}
+
+	/// <summary>
+	/// The event's days in their order; day i (from 0) runs from the event's start plus i day
+	/// lengths to the start of the next.
+	/// </summary>
+	static List<EventDayDM> EventDays(Player player, string eventId)
+	{
+		return player.dataModel.model.eventDaysDM.Values.Where(d => d.eventId == eventId).OrderBy(d => d.order).ToList();
+	}
+
+	static long DayStartTs(Player player, EventDayDM day, List<EventDayDM> days, int offset)
+	{
+		SWTDEventDM ev = player.dataModel.model.eventsDM[day.eventId];
+		return ev.startTimeTs + (days.IndexOf(day) + offset) * ev.dayDurationSeconds * 1000;
+	}
+
+	static bool DayStarted(Player player, EventDayDM day, List<EventDayDM> days)
+	{
+		return DayStartTs(player, day, days, 0) <= Player.Now;
+	}
+
+	static bool DayEnded(Player player, EventDayDM day, List<EventDayDM> days)
+	{
+		return DayStartTs(player, day, days, 1) <= Player.Now;
 	}
 }

@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 1;
+	public const int Version = 2;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -103,7 +103,7 @@ public static class DataModelMaker
 			championsBaseMaxLuck = 100
 		};
 		dm.rewardsGeneralConfigDM = new RewardsGeneralConfigDM { championsXPMultiplier = 1, firstWinMultiplier = 2, firstWinResetLength = 24 };
-		dm.eventControlVarsDM = new EventControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", easyChallengeTowerLevelDiff = -1, hardChallengeTowerLevelDiff = 1, specialWaveEPValue = 10 };
+		dm.eventControlVarsDM = new EventControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", heroReward = "HL0001", easyChallengeTowerLevelDiff = -1, hardChallengeTowerLevelDiff = 1, specialWaveEPValue = 10 };
 		dm.arenaControlVarsDM = new ArenaControlVarsDM { missionGateLS = "TUTORIA01", missionGateDS = "TUTORIA02", arenaTicketCost = 1, arenaInitialScrapsAmount = 200, arenaInitialTimeLimit = 180, arenaSpecialWaveTimeLimit = 60, frenzyPointsToActivate = 50, frenzyDuration = 10, frenzyMultiplierPerKill = 1, minPowerUpDropTime = 20, maxPowerUpDropTime = 40, enemiesMaxLevel = 10, enemiesEventPointsCurveMod = 1 };
 		dm.eventSpecialWavesDM = new EventSpecialWaveDM();
 		dm.eventArenaSpecialWavesDM = new ArenaEventSpecialWaveDM();
@@ -422,24 +422,39 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// One challenge event, switched on by its feature: open from 2024-01-01 with no end, in a
-	/// single day that lasts as long, so that the shipped data never runs out.
+	/// One challenge event, switched on by its feature, with no end, in two days of a hundred years:
+	/// the first ended on 2024-01-01, when the second began, so that the shipped data never runs out
+	/// and there is always a day before the current one. Each day's bronze bracket gives ranks 1 to 10
+	/// soft currency; one challenge, on the first world's light-side mission.
 	/// </summary>
 	static void Event(ClientDataModel dm)
 	{
+		long dayDurationSeconds = 100L * 365 * 24 * 3600;
 		Add(dm.featuresDM, "EV01", new FeatureDM { id = "EV01", featureType = FeatureType.CHALLENGE, minimumBinaryVersion = "1.0", enablediOS = true, enabledAndroid = true, enabledAmazon = true });
 		Add(dm.eventsDM, "EV01", new SWTDEventDM
 		{
 			id = "EV01",
 			sWTDEventType = SWTDEventType.CHALLENGE,
-			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds(),
+			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds() - dayDurationSeconds * 1000,
 			endTimeTs = 0,
-			dayDurationSeconds = 100L * 365 * 24 * 3600,
+			dayDurationSeconds = dayDurationSeconds,
 			free_CurrencyId = KnownCurrency.softCurrency.ToString(),
 			paid_CurrencyId = KnownCurrency.asc.ToString()
 		});
 		Add(dm.eventScreensDM, "planetSelection", new AssetScreenDM { id = "planetSelection", assetName = "Events/EV01_planetSelection.prefab" });
-		Add(dm.eventDaysDM, "EV01_D1", new EventDayDM { id = "EV01_D1", eventId = "EV01", order = 1 });
+		Add(dm.eventRewardSetDM, "EV01_BRONZE_RS", new RewardSetDM { id = "EV01_BRONZE_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 100) } });
+		foreach (int order in new[] { 1, 2 })
+		{
+			string day = "EV01_D" + order;
+			Add(dm.eventDaysDM, day, new EventDayDM { id = day, eventId = "EV01", order = order });
+			Add(dm.eventDayBracketRewardsDM, day + "_BRONZE", new EventDayBracketRewardsDM
+			{
+				eventDayId = day,
+				bracket = Bracket.BRONZE,
+				eventDayBracketRewardsTiersDM = new[] { new EventDayBracketRewardsTierDM { topRank = 1, bottomRank = 10, rewardSetId = "EV01_BRONZE_RS" } }
+			});
+		}
+		Add(dm.challengesDM, "EV01_C1", new ChallengeDM { id = "EV01_C1", missionId = "C01W01M01", points = 100, ticketCost = 1, boostCost = 2 });
 	}
 
 	static RewardItem Reward(string currencyId, int amount)

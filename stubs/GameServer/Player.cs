@@ -3,19 +3,28 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The one player the server keeps in memory: the profile made at the first login, the inbox, and
-/// the session id of the last login.
+/// The one player the server keeps in memory: the profile made at the first login, the inbox, the
+/// event days whose rewards it has collected, and the session id of the last login.
 /// </summary>
 public class Player
 {
 	public const int StartingSoftCurrency = 1000;
 	public const int StartingHardCurrency = 100;
 	public const int StartingEnergy = 30;
+	public const int WelcomeGift = 50;
+
+	/// <summary>
+	/// The one other player the server knows: a friend, whose public data GetUser hands.
+	/// </summary>
+	public const string FriendId = "2000001";
+	public const string FriendName = "Friend";
+	public const int FriendRankPoints = 150;
 
 	public readonly DataModelSource dataModel;
 	public UserProfile profile;
 	public string sessionId;
 	public Inbox inbox;
+	public readonly HashSet<string> claimedEventDays = new HashSet<string>();
 
 	public Player(DataModelSource dataModel)
 	{
@@ -79,9 +88,20 @@ public class Player
 		profile.tasks = new Dictionary<string, Task>();
 		profile.stepUpPurchases = new Dictionary<string, StepUpPurchase>();
 
+		// A new player finds a welcome gift in the inbox.
 		inbox = new Inbox();
 		inbox.lastUpdate = now;
-		inbox.messages = new InboxRecord[0];
+		inbox.messages = new[]
+		{
+			new InboxRecord
+			{
+				id = "WELCOME",
+				inboxType = InboxType.REWARD,
+				messageSource = MessageSource.GAME_TEAM,
+				rewardItem = new RewardItem { rewardId = KnownCurrency.softCurrency.ToString(), rewardType = RewardType.CURRENCY, rewardAmount = WelcomeGift },
+				userName = string.Empty
+			}
+		};
 	}
 
 	/// <summary>
