@@ -70,7 +70,7 @@ public static class GameHost
 		{ SceneRegistry.EventPreviousResult, new[] { typeof(EventPreviousResultController) } },
 		{ SceneRegistry.EventRewardScene, new[] { typeof(EventRewardSceneController) } },
 		{ SceneRegistry.EventRewardPopupScene, new[] { typeof(EventRewardPopupController) } },
-		{ SceneRegistry.EventCenterScene, new[] { typeof(EventCenterController) } },
+		{ SceneRegistry.EventCenterScene, new[] { typeof(EventCenterController), typeof(EventCenterCurrentResults), typeof(EventCenterRewardButtonController) } },
 		{ SceneRegistry.PreBattleArenaBoardScene, new[] { typeof(PrebattleArenaBoardController) } },
 		{ SceneRegistry.ArenaPostBattleHelpScene, new[] { typeof(ArenaPostBattleHelpController) } },
 		{ SceneRegistry.TasksScene, new[] { typeof(TasksSceneController) } },
@@ -106,7 +106,77 @@ public static class GameHost
 			typeof(Wallet), typeof(Arsenal), typeof(Director), typeof(InputManager), typeof(SkillFactory), typeof(StatusFactory),
 			typeof(CharacterDisplayFactory), typeof(BuildableSpotDisplayFactory), typeof(WaveMarkerUI), typeof(SafeZoneManager),
 			typeof(ExitIndicatorFactory), typeof(StatusAreaFactory), typeof(HpChangeNotifierService), typeof(InteractActionFactory) } },
+		// The scenes that show champions on a stage make them through the character factory they hold.
+		{ SceneRegistry.EventRewardScene, new[] { typeof(CharacterDisplayFactory) } },
+		{ SceneRegistry.EventChampionPromotion, new[] { typeof(CharacterDisplayFactory) } },
+		{ SceneRegistry.GachaChampionResultsScene, new[] { typeof(CharacterDisplayFactory) } },
 	};
+
+	/// <summary>
+	/// Builds a scene under its root: its root controller and the components beside it, its managers, and
+	/// what its art holds beyond blank references.
+	/// </summary>
+	public static void Build(SceneRegistry scene, GameObject root)
+	{
+		Type[] components = Scenes[scene];
+		GameObject controller = new GameObject(components[0].Name);
+		controller.transform.SetParent(root.transform);
+		if (typeof(PopupController).IsAssignableFrom(components[0]))
+		{
+			// A popup draws through a camera of its own, on its root.
+			controller.AddComponent<Camera>();
+		}
+		foreach (Type component in components)
+		{
+			controller.AddComponent(component);
+		}
+		PopupController popup = controller.GetComponent<PopupController>();
+		if (popup != null)
+		{
+			// The popup's slide, which plays in as the popup opens; until it has, the popup's buttons do nothing.
+			popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
+			popup.mainPopUpSlider.autoStart = true;
+		}
+		BaseAchievementPopUpController trophy = popup as BaseAchievementPopUpController;
+		if (trophy != null)
+		{
+			// A trophy's popup stays up for its seconds on screen, then closes by itself.
+			trophy.onScreenTime = 3f;
+		}
+		Type[] managers;
+		if (SceneManagers.TryGetValue(scene, out managers))
+		{
+			foreach (Type manager in managers)
+			{
+				new GameObject(manager.Name, manager).transform.SetParent(root.transform);
+			}
+		}
+		MainMenuController menu = controller.GetComponent<MainMenuController>();
+		if (menu != null)
+		{
+			// The home's inbox counter sits in a badge of its own, which the menu shows and hides.
+			GameObject badge = new GameObject("InboxBadge");
+			badge.transform.SetParent(controller.transform);
+			GameObject counter = new GameObject("InboxCounter");
+			counter.transform.SetParent(badge.transform);
+			menu.inboxCounterLabel = counter.AddComponent<UILabel>();
+		}
+		StageSelectionController stages = controller.GetComponent<StageSelectionController>();
+		if (stages != null)
+		{
+			// The next and previous planet links are buttons, which they disable for a locked or missing planet.
+			stages.nextPlanetButton = new GameObject("NextPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+			stages.prevPlanetButton = new GameObject("PreviousPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
+			stages.nextPlanetButton.transform.SetParent(controller.transform);
+			stages.prevPlanetButton.transform.SetParent(controller.transform);
+		}
+		UIManager ui = root.GetComponentInChildren<UIManager>(true);
+		if (ui != null)
+		{
+			// The battle scene's speeds: the base one and fast forward.
+			ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
+		}
+	}
 
 	/// <summary>
 	/// Points the stand-in at the player's folder, registers every scene and builds the first one.
@@ -116,68 +186,9 @@ public static class GameHost
 		Application.persistentDataPath = persistentDataPath;
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
-		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
+		foreach (SceneRegistry scene in Scenes.Keys)
 		{
-			Type[] components = scene.Value;
-			Engine.RegisterScene(scene.Key.ToString(), root =>
-			{
-				GameObject controller = new GameObject(components[0].Name);
-				controller.transform.SetParent(root.transform);
-				if (typeof(PopupController).IsAssignableFrom(components[0]))
-				{
-					// A popup draws through a camera of its own, on its root.
-					controller.AddComponent<Camera>();
-				}
-				foreach (Type component in components)
-				{
-					controller.AddComponent(component);
-				}
-				PopupController popup = controller.GetComponent<PopupController>();
-				if (popup != null)
-				{
-					// The popup's slide, which plays in as the popup opens; until it has, the popup's buttons do nothing.
-					popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
-					popup.mainPopUpSlider.autoStart = true;
-				}
-				BaseAchievementPopUpController trophy = popup as BaseAchievementPopUpController;
-				if (trophy != null)
-				{
-					// A trophy's popup stays up for its seconds on screen, then closes by itself.
-					trophy.onScreenTime = 3f;
-				}
-				Type[] managers;
-				if (SceneManagers.TryGetValue(scene.Key, out managers))
-				{
-					foreach (Type manager in managers)
-					{
-						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
-					}
-				}
-				MainMenuController menu = root.GetComponentInChildren<MainMenuController>(true);
-				if (menu != null)
-				{
-					// The inbox badge: the counter's label inside the container the menu shows and hides.
-					GameObject badge = new GameObject("InboxBadge");
-					badge.transform.SetParent(menu.transform);
-					menu.inboxCounterLabel = new GameObject("InboxCounter").AddComponent<UILabel>();
-					menu.inboxCounterLabel.transform.SetParent(badge.transform);
-				}
-				UIManager ui = root.GetComponentInChildren<UIManager>(true);
-				if (ui != null)
-				{
-					// The battle scene's speeds: the base one and fast forward.
-					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
-				}
-				StageSelectionController stages = controller.GetComponent<StageSelectionController>();
-				if (stages != null)
-				{
-					// The next and previous planets are buttons: their script reads its UIButton.
-					stages.nextPlanetButton = new GameObject("NextPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
-					stages.nextPlanetButton.transform.SetParent(controller.transform);
-					stages.prevPlanetButton = new GameObject("PrevPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
-					stages.prevPlanetButton.transform.SetParent(controller.transform);
-				}
-			});
+			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
 		}
 		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
 	}
