@@ -115,39 +115,61 @@ public static class GameHost
 		Application.persistentDataPath = persistentDataPath;
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
-		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
+		foreach (SceneRegistry scene in Scenes.Keys)
 		{
-			Type[] components = scene.Value;
-			Engine.RegisterScene(scene.Key.ToString(), root =>
-			{
-				GameObject controller = new GameObject(components[0].Name);
-				controller.transform.SetParent(root.transform);
-				if (typeof(PopupController).IsAssignableFrom(components[0]))
-				{
-					// A popup draws through a camera of its own, on its root.
-					controller.AddComponent<Camera>();
-				}
-				foreach (Type component in components)
-				{
-					controller.AddComponent(component);
-				}
-				Type[] managers;
-				if (SceneManagers.TryGetValue(scene.Key, out managers))
-				{
-					foreach (Type manager in managers)
-					{
-						new GameObject(manager.Name, manager).transform.SetParent(root.transform);
-					}
-				}
-				UIManager ui = root.GetComponentInChildren<UIManager>(true);
-				if (ui != null)
-				{
-					// The battle scene's speeds: the base one and fast forward.
-					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
-				}
-			});
+			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
 		}
 		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
+	}
+
+	/// <summary>
+	/// Builds a scene's root as the scene holds it: its controller's object with the scene's components, and its
+	/// managers beside it.
+	/// </summary>
+	public static void Build(SceneRegistry scene, GameObject root)
+	{
+		Type[] components = Scenes[scene];
+		GameObject controller = new GameObject(components[0].Name);
+		controller.transform.SetParent(root.transform);
+		if (typeof(PopupController).IsAssignableFrom(components[0]))
+		{
+			// A popup draws through a camera of its own, on its root.
+			controller.AddComponent<Camera>();
+		}
+		foreach (Type component in components)
+		{
+			controller.AddComponent(component);
+		}
+		PopupController popup = controller.GetComponent<PopupController>();
+		if (popup != null)
+		{
+			// Its slider comes in by itself.
+			popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
+			popup.mainPopUpSlider.autoStart = true;
+		}
+		Type[] managers;
+		if (SceneManagers.TryGetValue(scene, out managers))
+		{
+			foreach (Type manager in managers)
+			{
+				new GameObject(manager.Name, manager).transform.SetParent(root.transform);
+			}
+		}
+		MainMenuController menu = root.GetComponentInChildren<MainMenuController>(true);
+		if (menu != null)
+		{
+			// The inbox counter's label sits in the counter, which the home screen shows and hides.
+			GameObject counter = new GameObject("inboxCounter");
+			counter.transform.SetParent(menu.transform);
+			menu.inboxCounterLabel = new GameObject("inboxCounterLabel").AddComponent<UILabel>();
+			menu.inboxCounterLabel.transform.SetParent(counter.transform);
+		}
+		UIManager ui = root.GetComponentInChildren<UIManager>(true);
+		if (ui != null)
+		{
+			// The battle scene's speeds: the base one and fast forward.
+			ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
+		}
 	}
 
 	public static int Main(string[] args)

@@ -37,7 +37,7 @@ public static class Calls
 		// Store and items
 		{ "BuyOffer", BuyOffer },
 		{ "BuyDailyOffer", BuyDailyOffer },
-		{ "CooldownDailyOffer", Acknowledge },
+		{ "CooldownDailyOffer", CooldownDailyOffer },
 		{ "SellRelic", SellRelic },
 		{ "SellItems", delegate(Player p, byte[] b) { ItemSellRequest r = Read<ItemSellRequest>(b); p.Spend(r.item.currencyId, r.item.amount); return Profile<DefaultResponse>(p); } },
 		{ "UseUserItems", delegate(Player p, byte[] b) { SpendAll(p, Read<UserUseItemsRequest>(b).items); return Profile<DefaultResponse>(p); } },
@@ -52,7 +52,7 @@ public static class Calls
 
 		// Missions
 		{ "EndMission", EndMission },
-		{ "MissionRevive", Acknowledge },
+		{ "MissionRevive", MissionRevive },
 		{ "MissionRaid", MissionRaid },
 		{ "MissionRaidRefresh", Acknowledge },
 		{ "GetWorldRankings", GetWorldRankings },
@@ -208,35 +208,66 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// Takes the offer's price in the chosen currency (as the data model gives it).
+	/// Takes the offer's price in the chosen currency (as the data model gives it), gives the
+	/// currencies of its reward set and counts the purchase.
 	/// </summary>
 	static TBase BuyOffer(Player player, byte[] body)
 	{
 		BankBuyOfferRequest request = Read<BankBuyOfferRequest>(body);
 		ClientDataModel model = player.dataModel.model;
 		StoreOfferDM offer;
+		RewardItem[] rewards = new RewardItem[0];
 		if (model != null && model.storeDM != null && model.storeDM.TryGetValue(request.id, out offer))
 		{
 			player.Spend(request.currencyId, offer.GetPriceFromCurrency(request.currencyId));
+			rewards = player.Reward(offer.rewardSetId);
+			player.Bought(offer.id, 0);
 		}
 		BankBuyOfferResponse response = Profile<BankBuyOfferResponse>(player);
-		response.payload = new BankBuyOfferResponseObject(new RewardItem[0], new string[0]);
+		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
 		return response;
 	}
 
+	/// <summary>
+	/// Gives a free daily offer's rewards; the offer comes back after its cooldown (in seconds).
+	/// </summary>
 	static TBase BuyDailyOffer(Player player, byte[] body)
 	{
 		BankBuyFreeOfferRequest request = Read<BankBuyFreeOfferRequest>(body);
 		ClientDataModel model = player.dataModel.model;
 		DailyStoreOfferDM offer;
+		RewardItem[] rewards = new RewardItem[0];
 		if (model != null && model.dailyStoreDM != null && model.dailyStoreDM.TryGetValue(request.id, out offer))
 		{
-			string currencyId = KnownCurrency.softCurrency.ToString();
-			player.Spend(currencyId, offer.GetPriceFromCurrency(currencyId));
+			Purchase purchase;
+			if (player.profile.purchases.TryGetValue(offer.id, out purchase) && purchase.nextAvailabilityTs > Player.Now)
+			{
+				throw new CallError(ErrorCode.API, "Offer " + offer.id + " is cooling down");
+			}
+			rewards = player.Reward(offer.rewardSetId);
+			player.Bought(offer.id, Player.Now + offer.cooldownTime * 1000L);
 		}
 		BankBuyFreeOfferResponse response = Profile<BankBuyFreeOfferResponse>(player);
-		response.payload = new BankBuyOfferResponseObject(new RewardItem[0], new string[0]);
+		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
 		return response;
+	}
+
+	/// <summary>
+	/// Ends a daily offer's cooldown for the offer's cooldown price.
+	/// </summary>
+	static TBase CooldownDailyOffer(Player player, byte[] body)
+	{
+		BankRefreshFreeOfferRequest request = Read<BankRefreshFreeOfferRequest>(body);
+		ClientDataModel model = player.dataModel.model;
+		DailyStoreOfferDM offer;
+		Purchase purchase;
+		if (model != null && model.dailyStoreDM != null && model.dailyStoreDM.TryGetValue(request.id, out offer)
+			&& player.profile.purchases.TryGetValue(offer.id, out purchase))
+		{
+			player.Spend(offer.currencyId, offer.amount);
+			purchase.nextAvailabilityTs = 0;
+		}
+		return Profile<DefaultResponse>(player);
 	}
 
 	/// <summary>
@@ -269,6 +300,7 @@ public static class Calls
 	static TBase EndMission(Player player, byte[] body)
 	{
 		MissionCompleteRequest request = Read<MissionCompleteRequest>(body);
+		player.revives = 0;
 		if (request.seenEnemies != null)
 		{
 			player.profile.enemiesCollection = player.profile.enemiesCollection.Union(request.seenEnemies).ToArray();
@@ -307,6 +339,27 @@ public static class Calls
 		MissionCompleteResponse response = Profile<MissionCompleteResponse>(player);
 		response.payload = payload;
 		return response;
+	}
+
+	/// <summary>
+	/// Takes the price of the mission's next revive (the data model's revives in their order); the
+	/// count starts again at the mission's end.
+	/// </summary>
+	static TBase MissionRevive(Player player, byte[] body)
+	{
+		Read<MissionReviveRequest>(body);
+		ClientDataModel model = player.dataModel.model;
+		if (model != null && model.missionRevivesDM != null)
+		{
+			MissionReviveDM revive = model.missionRevivesDM.Values.OrderBy(r => r.sortIndex).ElementAtOrDefault(player.revives);
+			if (revive == null)
+			{
+				throw new CallError(ErrorCode.API, "No revive left");
+			}
+			player.Spend(revive.currencyId, revive.price);
+		}
+		player.revives++;
+		return Profile<DefaultResponse>(player);
 	}
 
 	/// <summary>

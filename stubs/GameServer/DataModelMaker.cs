@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 1;
+	public const int Version = 2;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -58,6 +58,8 @@ public static class DataModelMaker
 		Store(dm);
 		Tasks(dm);
 		Event(dm);
+		Revives(dm);
+		PromoBanners(dm);
 		return dm;
 	}
 
@@ -374,7 +376,10 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// One store offer: a pack of soft currency bought with the hard currency.
+	/// The store: a pack of soft currency bought with the hard currency (a currency purchase popup's
+	/// offer), a pack of the first champion's badges on the store's special tab, bought with the hard
+	/// currency or with soft currency, and a free daily offer there, whose day-long cooldown (in
+	/// seconds) soft currency can skip.
 	/// </summary>
 	static void Store(ClientDataModel dm)
 	{
@@ -391,6 +396,37 @@ public static class DataModelMaker
 			maxPlayerRank = MaxRank,
 			assetName = "Store/PackGeneric.prefab",
 			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 20 } }
+		});
+		Add(dm.storeRewardsDM, "SO_BADGES_RS", new RewardSetDM { id = "SO_BADGES_RS", rewardItems = new[] { Reward("HL0001_BADGE", 10) } });
+		Add(dm.storeDM, "SO_BADGES", new StoreOfferDM
+		{
+			id = "SO_BADGES",
+			rewardSetId = "SO_BADGES_RS",
+			offerCategory = OfferCategory.SPECIAL,
+			forceSide = ForceSide.NONE,
+			sortIndex = 2,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = "Store/PackSpecial.prefab",
+			currencyAlternatives = new[]
+			{
+				new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 30 },
+				new CurrencyAlternativeDM { currencyId = KnownCurrency.softCurrency.ToString(), amount = 300 }
+			}
+		});
+		Add(dm.storeRewardsDM, "DO_DAILY_RS", new RewardSetDM { id = "DO_DAILY_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 100) } });
+		Add(dm.dailyStoreDM, "DO_DAILY", new DailyStoreOfferDM
+		{
+			id = "DO_DAILY",
+			rewardSetId = "DO_DAILY_RS",
+			offerCategory = OfferCategory.SPECIAL,
+			forceSide = ForceSide.NONE,
+			sortIndex = 3,
+			cooldownTime = 24 * 3600,
+			currencyId = KnownCurrency.softCurrency.ToString(),
+			amount = 50,
+			assetName = "Store/DailyFree.prefab"
 		});
 	}
 
@@ -440,6 +476,25 @@ public static class DataModelMaker
 		});
 		Add(dm.eventScreensDM, "planetSelection", new AssetScreenDM { id = "planetSelection", assetName = "Events/EV01_planetSelection.prefab" });
 		Add(dm.eventDaysDM, "EV01_D1", new EventDayDM { id = "EV01_D1", eventId = "EV01", order = 1 });
+	}
+
+	/// <summary>
+	/// The revive offered after a lost mission: three lives back for the hard currency.
+	/// </summary>
+	static void Revives(ClientDataModel dm)
+	{
+		dm.missionRevivesDM[1] = Filled(new MissionReviveDM { sortIndex = 1, currencyId = KnownCurrency.asc.ToString(), price = 10, countdownTime = 10, defensePoints = 3, hpRestorePercentage = 0.5f, skillId = string.Empty });
+	}
+
+	/// <summary>
+	/// The home screen's banners: the store's special tab, the hard currency's purchase popup and a
+	/// web page.
+	/// </summary>
+	static void PromoBanners(ClientDataModel dm)
+	{
+		Add(dm.promoBannersDM, "PB_SPECIAL", new PromoBannerDM { id = "PB_SPECIAL", indexOrder = 1, assetName = "Banners/PB_SPECIAL.prefab", offerCategory = OfferCategory.SPECIAL });
+		Add(dm.promoBannersDM, "PB_ASC", new PromoBannerDM { id = "PB_ASC", indexOrder = 2, assetName = "Banners/PB_ASC.prefab", offerCategory = OfferCategory.HARD_CURRENCY });
+		Add(dm.promoBannersDM, "PB_NEWS", new PromoBannerDM { id = "PB_NEWS", indexOrder = 3, assetName = "Banners/PB_NEWS.prefab", webViewURL = "https://example.com/news" });
 	}
 
 	static RewardItem Reward(string currencyId, int amount)

@@ -16,6 +16,10 @@ public class Player
 	public UserProfile profile;
 	public string sessionId;
 	public Inbox inbox;
+	/// <summary>
+	/// The revives taken in the mission being played.
+	/// </summary>
+	public int revives;
 
 	public Player(DataModelSource dataModel)
 	{
@@ -133,5 +137,41 @@ public class Player
 			throw new CallError(ErrorCode.API, string.Format("Not enough {0}: {1} < {2}", currencyId, Amount(currencyId), price));
 		}
 		Add(currencyId, -price);
+	}
+
+	/// <summary>
+	/// Gives the currencies of a store reward set, and hands its rewards.
+	/// </summary>
+	public RewardItem[] Reward(string rewardSetId)
+	{
+		RewardSetDM rewards;
+		if (rewardSetId == null || dataModel.model.storeRewardsDM == null || !dataModel.model.storeRewardsDM.TryGetValue(rewardSetId, out rewards))
+		{
+			return new RewardItem[0];
+		}
+		foreach (RewardItem reward in rewards.rewardItems)
+		{
+			if (reward.rewardType == RewardType.CURRENCY)
+			{
+				Add(reward.rewardId, reward.rewardAmount);
+			}
+		}
+		return rewards.rewardItems;
+	}
+
+	/// <summary>
+	/// Counts a purchase of an offer, available again from the given time.
+	/// </summary>
+	public void Bought(string offerId, long nextAvailabilityTs)
+	{
+		Purchase purchase;
+		if (!profile.purchases.TryGetValue(offerId, out purchase))
+		{
+			purchase = new Purchase();
+			purchase.offerId = offerId;
+			profile.purchases[offerId] = purchase;
+		}
+		purchase.amount++;
+		purchase.nextAvailabilityTs = nextAvailabilityTs;
 	}
 }
