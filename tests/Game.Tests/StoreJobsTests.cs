@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,9 +10,11 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The store's jobs on the shipped data model, with the server's stand-in: the game boots, goes
-/// online and reaches the home screen, whose buttons open the store. The store's list items are
-/// art packed with the game (a prefab each, with its script); the store's tables lay them out.
+/// The store's jobs, and the revive after a lost mission, on the shipped data model with the
+/// server's stand-in: the game boots, goes online and reaches the home screen, whose buttons and
+/// banners lead on. The store's list items, the banners' list, a mission's map and a champion's
+/// model are art packed with the game (a prefab each, with its script); scenes hold what their
+/// prefabs would.
 /// </summary>
 public class StoreJobsTests : IDisposable
 {
@@ -23,6 +26,10 @@ public class StoreJobsTests : IDisposable
 	const int SoftPrice = 300;
 	const int Badges = 10;
 	const int SkipPrice = 50;
+	// The first world's light-side mission, and its revive: lives given back for its price.
+	const string Mission = "C01W01M01";
+	const int RevivePrice = 10;
+	const int ReviveLives = 3;
 	const string News = "https://example.com/news";
 	static readonly string Asc = KnownCurrency.asc.ToString();
 	static readonly string Soft = KnownCurrency.softCurrency.ToString();
@@ -192,6 +199,95 @@ public class StoreJobsTests : IDisposable
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void ALostMissionIsRevivedForTheHardCurrencyWithTheRevivesLives()
+	{
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		int asc = WalletBalance();
+		EscapeRuleBook rules = StartBattle();
+
+		// As the rule book calls it once the lives have run out.
+		MiniGameManager.instance.GameFinished(MissionResult.LOSE);
+		Shown<RevivePopupController>().OnRightButton();
+
+		Assert.True(Wait(() => rules.currentLives == ReviveLives));
+		Assert.True(Wait(() => !MiniGameRealTime.instance.isInPause));
+		Assert.Equal(asc - RevivePrice, profile.hardCurrentyAmount);
+		Assert.Equal(asc - RevivePrice, GameServer.profile.currencies[Asc]);
+		Assert.Equal(0, PopupManager.PopupCount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ARevivePlayerShortOfItsPriceIsShownTheCurrencysPurchasePopupForWhatHeLacks()
+	{
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		const int lacking = 4;
+		profile.hardCurrentyAmount = RevivePrice - lacking;
+		StartBattle();
+
+		MiniGameManager.instance.GameFinished(MissionResult.LOSE);
+		Shown<RevivePopupController>().OnRightButton();
+		// The not-enough notice first, then the purchase popup for the shortfall.
+		Shown<PopupController>().OnRightButton();
+
+		Assert.True(Wait(() => PopupManager.CurrentPopupDM is CurrencyPurchasePopupController.Model));
+		CurrencyPurchasePopupController.Model purchase = (CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM;
+		Assert.Equal(OfferCategory.HARD_CURRENCY, purchase.offerCategory);
+		Assert.Equal(lacking, purchase.minAmount);
+		Shown<CurrencyPurchasePopupController>();
+		Assert.Equal(RevivePrice - lacking, profile.hardCurrentyAmount);
+		Assert.Equal(Player.StartingHardCurrency, GameServer.profile.currencies[Asc]);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// Starts the first world's light-side mission, as the stage screen does, with a champion in
+	/// the player's deck (a mission needs one), and waits for the battle's champion. The map and the
+	/// champion's model are art packed with the game.
+	/// </summary>
+	static EscapeRuleBook StartBattle()
+	{
+		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BuildBattle);
+		Engine.RegisterAsset("Maps/" + Mission, Map());
+		GameObject champion = Prefab("HL0001", typeof(Character3DAssetController));
+		new GameObject("Model", typeof(Animator)).transform.SetParent(champion.transform);
+		Engine.RegisterAsset("Champions/HL0001", champion);
+		UserProfileManager.instance.UpdateUserProfile(new UserProfile
+		{
+			champions = new Dictionary<string, ChampionInstance>
+			{
+				{ "C1", new ChampionInstance { id = "C1", championId = "HL0001", rarityId = "HL0001_R1", currentMaxLevel = 5, unlockedPerks = new Dictionary<string, PerkList>() } }
+			},
+			decks = new HeroDecks { lightSide = new[] { "C1" }, darkSide = new string[0] }
+		});
+
+		MissionUtils.StartMission(ClientDataModel.current.missionsDM[Mission], 1);
+		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.MiniGameScene.ToString() && !SceneTransitionManager.isInTransition
+			&& UnityEngine.Object.FindObjectOfType<HeroEntity>() != null, 1200));
+		return (EscapeRuleBook)MiniGameManager.instance.ruleBook;
+	}
+
+	/// <summary>
+	/// The mission's map: 1000 x 600, one path straight across it, the champion's starting spot
+	/// beside it.
+	/// </summary>
+	static GameObject Map()
+	{
+		GameObject map = Prefab(Mission);
+		map.AddComponent<MapObject>().SetSize(1000, 600);
+		GameObject path = new GameObject("path0");
+		path.transform.SetParent(map.transform);
+		UniSplineComponent spline = path.AddComponent<UniSplineComponent>();
+		spline.uniSplineId = "path0";
+		spline.controlPoints = new List<Vector3> { new Vector3(0, 300, 0), new Vector3(500, 300, 0), new Vector3(1000, 300, 0) };
+		GameObject spot = new GameObject("heroSpot");
+		spot.transform.SetParent(map.transform);
+		spot.transform.position = new Vector3(500, 360, 0);
+		spot.AddComponent<HeroInitialSpot>();
+		return map;
+	}
+
 	/// <summary>
 	/// The home screen's banner at a place of its list, once the list has its items.
 	/// </summary>
@@ -303,6 +399,37 @@ public class StoreJobsTests : IDisposable
 	}
 
 	/// <summary>
+	/// The battle's scene: the button that selects every champion on its UIButton, and the prefabs
+	/// of the wave markers, the characters' hp bars and the champions' icons (kept under an inactive
+	/// object, as assets outside the scene).
+	/// </summary>
+	static void BuildBattle(GameObject root)
+	{
+		GameHost.Build(SceneRegistry.MiniGameScene, root);
+		UIManager ui = root.GetComponentInChildren<UIManager>(true);
+		GameObject all = new GameObject("selectAllHeroesButton", typeof(UIButton));
+		all.transform.SetParent(ui.transform);
+		ui.normalUISpecificStuff.selectAllHeroesButton = all.AddComponent<SelectAllHeroesButtonBehaviour>();
+		Transform prefabs = new GameObject("Prefabs").transform;
+		prefabs.gameObject.SetActive(false);
+		prefabs.SetParent(root.transform);
+		GameObject marker = new GameObject("waveMarker", typeof(UIButton), typeof(WaveMarkerDisplay));
+		marker.transform.SetParent(prefabs);
+		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = marker.transform;
+		GameObject hpBar = new GameObject("hpBar", typeof(HpCharacterDisplayItem));
+		hpBar.transform.SetParent(prefabs);
+		GameObject foreground = new GameObject("foreground", typeof(MeshRenderer));
+		foreground.transform.SetParent(hpBar.transform);
+		hpBar.GetComponent<HpCharacterDisplayItem>().foreground = foreground.transform;
+		root.GetComponentInChildren<CharacterDisplayFactory>(true).HpCharacterDisplayPrefab = hpBar;
+		HeroIconSelectorUIManager icons = new GameObject("heroIcons", typeof(HeroIconSelectorUIManager)).GetComponent<HeroIconSelectorUIManager>();
+		icons.transform.SetParent(ui.transform);
+		icons.heroIconSelectorPrefab = new GameObject("heroIcon", typeof(HeroIconSelector));
+		icons.heroIconSelectorPrefab.transform.SetParent(prefabs);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager = icons;
+	}
+
+	/// <summary>
 	/// The store scene, whose tables lay their items out.
 	/// </summary>
 	static void BuildStore(GameObject root)
@@ -349,8 +476,12 @@ public class StoreJobsTests : IDisposable
 		GameObject assets = new GameObject("Assets");
 		assets.SetActive(false);
 		UnityEngine.Object.DontDestroyOnLoad(assets);
-		GameObject prefab = new GameObject(name, components);
+		GameObject prefab = new GameObject(name);
 		prefab.transform.SetParent(assets.transform);
+		foreach (Type component in components)
+		{
+			prefab.AddComponent(component);
+		}
 		return prefab;
 	}
 }
