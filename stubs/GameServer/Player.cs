@@ -25,6 +25,10 @@ public class Player
 	public string sessionId;
 	public Inbox inbox;
 	public readonly HashSet<string> claimedEventDays = new HashSet<string>();
+	/// <summary>
+	/// The revives taken in the mission being played.
+	/// </summary>
+	public int revives;
 
 	public Player(DataModelSource dataModel)
 	{
@@ -153,5 +157,41 @@ public class Player
 			throw new CallError(ErrorCode.API, string.Format("Not enough {0}: {1} < {2}", currencyId, Amount(currencyId), price));
 		}
 		Add(currencyId, -price);
+	}
+
+	/// <summary>
+	/// Gives the currencies of a store reward set, and hands its rewards.
+	/// </summary>
+	public RewardItem[] Reward(string rewardSetId)
+	{
+		RewardSetDM rewards;
+		if (rewardSetId == null || dataModel.model.storeRewardsDM == null || !dataModel.model.storeRewardsDM.TryGetValue(rewardSetId, out rewards))
+		{
+			return new RewardItem[0];
+		}
+		foreach (RewardItem reward in rewards.rewardItems)
+		{
+			if (reward.rewardType == RewardType.CURRENCY)
+			{
+				Add(reward.rewardId, reward.rewardAmount);
+			}
+		}
+		return rewards.rewardItems;
+	}
+
+	/// <summary>
+	/// Counts a purchase of an offer, available again from the given time.
+	/// </summary>
+	public void Bought(string offerId, long nextAvailabilityTs)
+	{
+		Purchase purchase;
+		if (!profile.purchases.TryGetValue(offerId, out purchase))
+		{
+			purchase = new Purchase();
+			purchase.offerId = offerId;
+			profile.purchases[offerId] = purchase;
+		}
+		purchase.amount++;
+		purchase.nextAvailabilityTs = nextAvailabilityTs;
 	}
 }

@@ -162,7 +162,7 @@ public class ProgramJobsTests : StartedGame
 	{
 		StartGame();
 		// The hero tab's offer is new: the home screen's store button has its badge.
-		Assert.True(UserProfileUtils.instance.AnyStoreNotification());
+		Assert.True(UserProfileUtils.instance.storeNotifications["SO_HL0001"].hasAnyNotification);
 		Assert.True(Find<MainMenuController>().storeNotification.activeSelf);
 		Assert.False(UserProfileUtils.instance.AnyChampionNotification());
 
@@ -173,18 +173,18 @@ public class ProgramJobsTests : StartedGame
 		heroTag.Configure(offers);
 		Assert.True(heroTag.gameObject.activeSelf);
 		heroTag.UpdateStorage(offers);
-		Assert.False(UserProfileUtils.instance.AnyStoreNotification());
+		// (The free daily offer, while it can be taken, keeps the store's button badge on.)
+		Assert.False(UserProfileUtils.instance.storeNotifications["SO_HL0001"].hasAnyNotification);
 
 		// An answer brings enough of a champion's badges to recruit it: its badge is worked out again.
 		Dictionary<string, int> currencies = new Dictionary<string, int>(UserProfileManager.instance.userProfile.currencies);
 		currencies["HL0001_BADGE"] = ClientDataModel.current.championRaritiesDM["HL0001_R1"].badgesCost;
 		UserProfileManager.instance.UpdateUserProfile(new UserProfile { currencies = currencies });
 		Assert.True(UserProfileUtils.instance.championNotifications["HL0001"].canRecruit);
-		Assert.False(UserProfileUtils.instance.AnyStoreNotification());
+		Assert.False(UserProfileUtils.instance.storeNotifications["SO_HL0001"].hasAnyNotification);
 
 		RestartGame();
-		Assert.False(Find<MainMenuController>().storeNotification.activeSelf);
-		Assert.False(UserProfileUtils.instance.AnyStoreNotification());
+		Assert.False(UserProfileUtils.instance.storeNotifications["SO_HL0001"].hasAnyNotification);
 		Assert.Empty(Engine.Exceptions);
 	}
 
