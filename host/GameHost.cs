@@ -168,9 +168,41 @@ public static class GameHost
 					// The battle scene's speeds: the base one and fast forward.
 					ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
 				}
+				PlanetSelectionController planets = controller.GetComponent<PlanetSelectionController>();
+				if (planets != null)
+				{
+					// The worlds' list and its row, a planet with its click sound.
+					planets.table = List<AnimatedScrollableList>(root, controller, typeof(PlanetSelectionListItemController), typeof(UIPlaySound));
+				}
+				PreBattlePopupController preBattle = controller.GetComponent<PreBattlePopupController>();
+				if (preBattle != null)
+				{
+					// The mission's rewards' list and its row.
+					preBattle.rewardsTable = List<ScrollableList>(root, controller, typeof(PreBattleRewardListItemController));
+				}
+				PreBattleLockMissionPopupController locked = controller.GetComponent<PreBattleLockMissionPopupController>();
+				if (locked != null)
+				{
+					// A row for each of what a mission may wait for: its world and its mission before.
+					locked.requirementsList = new List<PreBattleLockItem>();
+					for (int i = 0; i < 2; i++)
+					{
+						locked.requirementsList.Add(new GameObject("Requirement", typeof(PreBattleLockItem)).GetComponent<PreBattleLockItem>());
+						locked.requirementsList[i].transform.SetParent(controller.transform);
+					}
+				}
 				StageSelectionController stages = controller.GetComponent<StageSelectionController>();
 				if (stages != null)
 				{
+					// The missions' list and its row, a light and a dark slot.
+					stages.table = List<ScrollableList>(root, controller, typeof(StageSelectionListItemController));
+					StageSelectionListItemController row = stages.table.listItemPrefab.GetComponent<StageSelectionListItemController>();
+					GameObject slot = new GameObject("LightSlot");
+					slot.transform.SetParent(row.transform);
+					row.lightSlot = slot.AddComponent<StageSelectionListSlotController>();
+					slot = new GameObject("DarkSlot");
+					slot.transform.SetParent(row.transform);
+					row.darkSlot = slot.AddComponent<StageSelectionListSlotController>();
 					// The next and previous planets are buttons: their script reads its UIButton.
 					stages.nextPlanetButton = new GameObject("NextPlanet", typeof(UIButton), typeof(GoToPlanetController)).GetComponent<GoToPlanetController>();
 					stages.nextPlanetButton.transform.SetParent(controller.transform);
@@ -180,6 +212,27 @@ public static class GameHost
 			});
 		}
 		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
+	}
+
+	/// <summary>
+	/// A scene's list on a camera and a touch area of its own, and its row prefab with the row's scripts, asleep under an
+	/// inactive object as an asset outside the scene.
+	/// </summary>
+	static T List<T>(GameObject root, GameObject controller, params Type[] row) where T : ScrollableList
+	{
+		T list = new GameObject("Table", typeof(Camera), typeof(BoxCollider), typeof(T)).GetComponent<T>();
+		list.transform.SetParent(controller.transform);
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		prefabs.transform.SetParent(root.transform);
+		// Asleep before its scripts are added, so they wake only in the list's rows.
+		list.listItemPrefab = new GameObject("Row").transform;
+		list.listItemPrefab.SetParent(prefabs.transform);
+		foreach (Type script in row)
+		{
+			list.listItemPrefab.gameObject.AddComponent(script);
+		}
+		return list;
 	}
 
 	public static int Main(string[] args)
