@@ -263,16 +263,19 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// Refuses a task the data model does not hold.
+	/// Refuses a task the data model does not hold; else takes its cost and adds it to the player's
+	/// tasks with its champions, ending after its duration.
 	/// </summary>
 	static TBase BeginTask(Player player, byte[] body)
 	{
-		string taskId = Read<TaskBeginRequest>(body).taskId;
-		ClientDataModel model = player.dataModel.model;
-		if (taskId == null || model != null && model.tasksDM != null && !model.tasksDM.ContainsKey(taskId))
-		{
-			throw new CallError(ErrorCode.API, "No task " + taskId);
-		}
+		TaskBeginRequest request = Read<TaskBeginRequest>(body);
+		TaskDM taskDM = Row(Model(player).tasksDM, request.taskId);
+		player.Spend(taskDM.currencyId, taskDM.amount);
+		Task task = new Task();
+		task.taskId = taskDM.id;
+		task.champions = request.slots;
+		task.endTs = Player.Now + taskDM.durationSeconds * 1000L;
+		player.profile.tasks[task.taskId] = task;
 		return Profile<DefaultResponse>(player);
 	}
 
