@@ -114,6 +114,15 @@ public static class GameHost
 	public static void Start(string persistentDataPath)
 	{
 		Application.persistentDataPath = persistentDataPath;
+		RegisterScenes();
+		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
+	}
+
+	/// <summary>
+	/// Registers every scene's builder with the engine.
+	/// </summary>
+	public static void RegisterScenes()
+	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		foreach (KeyValuePair<SceneRegistry, Type[]> scene in Scenes)
@@ -179,7 +188,6 @@ public static class GameHost
 				}
 			});
 		}
-		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
 	}
 
 	public static int Main(string[] args)

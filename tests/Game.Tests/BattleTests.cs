@@ -14,15 +14,23 @@ using Xunit;
 /// </summary>
 public class BattleTests
 {
-	const string MissionId = "M_1";
-	const string EnemyId = "E_1";
-	const string TowerId = "T_1";
-	const string PathId = "path0";
-	const int StartingCoins = 100;
-	const int BuildCost = 60;
-	const int CoinDrop = 7;
+	internal const string MissionId = "M_1";
+	internal const string EnemyId = "E_1";
+	internal const string TowerId = "T_1";
+	internal const string PathId = "path0";
+	internal const int StartingCoins = 100;
+	internal const int BuildCost = 60;
+	internal const int CoinDrop = 7;
 
 	public BattleTests()
+	{
+		SetUp();
+	}
+
+	/// <summary>
+	/// A fresh engine, the small data model, the profile online and the battle's scene and art packed.
+	/// </summary>
+	internal static void SetUp()
 	{
 		Engine.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "battle-" + Guid.NewGuid().ToString("N"));
@@ -115,7 +123,7 @@ public class BattleTests
 	/// Goes to the battle as the stage screen does, waits for the first wave's marker and calls the
 	/// wave as the player's tap on it does, then waits for the first enemy.
 	/// </summary>
-	static void StartBattleAndCallTheWave(int defensePoints)
+	internal static void StartBattleAndCallTheWave(int defensePoints)
 	{
 		ClientDataModel.current.missionsDM[MissionId].defensePoints = defensePoints;
 		MissionUtils.StartMission(ClientDataModel.current.missionsDM[MissionId], 1);
@@ -172,7 +180,7 @@ public class BattleTests
 	/// <summary>
 	/// An object of the scene or of a prefab, with its script.
 	/// </summary>
-	static T Part<T>(Transform parent) where T : Component
+	internal static T Part<T>(Transform parent) where T : Component
 	{
 		GameObject part = new GameObject(typeof(T).Name);
 		part.transform.SetParent(parent);
@@ -182,7 +190,7 @@ public class BattleTests
 	/// <summary>
 	/// A button: its script on the object its UIButton is on.
 	/// </summary>
-	static T Button<T>(Transform parent) where T : Component
+	internal static T Button<T>(Transform parent) where T : Component
 	{
 		return Part<UIButton>(parent).gameObject.AddComponent<T>();
 	}
@@ -192,7 +200,7 @@ public class BattleTests
 	/// these tests, so the manager is made without its Awake (which starts the boot) and its state
 	/// set as the end of GoOnline sets it (nothing public does it).
 	/// </summary>
-	static void SetOnline()
+	internal static void SetOnline()
 	{
 		GameObject go = new GameObject("InitializationManager");
 		go.SetActive(false);
@@ -231,7 +239,7 @@ public class BattleTests
 	/// A prefab packed with the game: asleep under an inactive object kept across scene loads, so
 	/// that what the game instantiates from it is active.
 	/// </summary>
-	static GameObject Prefab(string name)
+	internal static GameObject Prefab(string name)
 	{
 		GameObject assets = new GameObject("Assets");
 		assets.SetActive(false);
@@ -241,7 +249,7 @@ public class BattleTests
 		return prefab;
 	}
 
-	static UserProfile Profile()
+	internal static UserProfile Profile()
 	{
 		Dictionary<ForceSide, ForceSideTowers> towers = new Dictionary<ForceSide, ForceSideTowers>();
 		towers[ForceSide.LIGHT_SIDE] = new ForceSideTowers { towers = new TowerClassInfo[0] };
@@ -265,7 +273,7 @@ public class BattleTests
 	/// escape mission (its difficulty's enemy level, energy cost and rewards) of one wave, whose
 	/// subwave sends two enemies along the path, and one tower the mission unlocks.
 	/// </summary>
-	static ClientDataModel SmallDataModel()
+	internal static ClientDataModel SmallDataModel()
 	{
 		ClientDataModel dataModel = new ClientDataModel();
 		foreach (FieldInfo field in typeof(ClientDataModel).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

@@ -82,7 +82,7 @@ public abstract class StartedGame : IDisposable
 		return shown != null && shown._scene == scene && !SceneTransitionManager.isInTransition;
 	}
 
-	protected static T Find<T>() where T : Component
+	internal static T Find<T>() where T : Component
 	{
 		T found = null;
 		Assert.True(RunUntil(() => (found = UnityEngine.Object.FindObjectOfType<T>()) != null, 60));
@@ -92,7 +92,7 @@ public abstract class StartedGame : IDisposable
 	/// <summary>
 	/// Waits for the popup to have slid in, as its buttons do, then presses one.
 	/// </summary>
-	protected static void Press<T>(T popup, Action<T> button) where T : PopupController
+	internal static void Press<T>(T popup, Action<T> button) where T : PopupController
 	{
 		Assert.True(RunUntil(() => popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition, 120));
 		button(popup);

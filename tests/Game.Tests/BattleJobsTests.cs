@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The battle's jobs, played on BattleTests' small battle: towers upgraded and sold, the champion,
+/// waves called early, statuses, pause and retreat, the mission's end and its rewards, new enemies,
+/// challenge rules and the map's interactive elements.
+/// </summary>
+public class BattleJobsTests
+{
+	public BattleJobsTests()
+	{
+		BattleTests.SetUp();
+		// The popups' scenes as the program builds them; the battle's as BattleTests does.
+		GameHost.RegisterScenes();
+		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BattleTests.BuildMiniGameScene);
+	}
+
+	[Fact]
+	public void PauseStopsTheClockRetreatEndsTheMissionAndFastForwardCyclesTheSpeed()
+	{
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		UIManager ui = UIManager.instance;
+
+		// Fast forward: the speeds the scene lists, then back to the first.
+		ui.FastForwardButton();
+		Assert.Equal(2f, MiniGameRealTime.instance.timeScale);
+		Assert.True(ui.ffwdClicked);
+		EnemyEntity enemy = EntityFactory.instance.entities.OfType<EnemyEntity>().First();
+		float x = enemy.position2D.x;
+		Engine.RunFrames(30);
+		// Twice its 60 units a second for half a second.
+		Assert.Equal(x + 60, enemy.position2D.x, 0);
+		ui.FastForwardButton();
+		Assert.Equal(1f, MiniGameRealTime.instance.timeScale);
+
+		// Pause: the clock stops and the pause popup opens; continue resumes.
+		ui.OnPauseButton();
+		Assert.True(MiniGameRealTime.instance.isInPause);
+		PopupDataModel pause = PopupManager.CurrentPopupDM;
+		Assert.Equal(SceneRegistry.PausePopUpScene, pause.scene);
+		x = enemy.position2D.x;
+		Engine.RunFrames(30);
+		Assert.Equal(x, enemy.position2D.x);
+		// A second press while paused opens nothing more.
+		ui.OnPauseButton();
+		Assert.Equal(1, PopupManager.PopupCount);
+		StartedGame.Press(StartedGame.Find<PopupController>(), p => p.OnLeftButton());
+		Assert.True(Engine.RunUntil(() => PopupManager.PopupCount == 0, 60));
+		Assert.False(MiniGameRealTime.instance.isInPause);
+		Engine.RunFrames(30);
+		Assert.Equal(x + 30, enemy.position2D.x, 0);
+
+		// Retreat, confirmed: the mission ends.
+		ui.OnPauseButton();
+		StartedGame.Press(StartedGame.Find<PopupController>(), p => p.OnRightButton());
+		Assert.True(Engine.RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene, 60));
+		Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectsOfType<PopupController>().Length == 1, 60));
+		StartedGame.Press(StartedGame.Find<PopupController>(), p => p.OnRightButton());
+		Assert.True(Engine.RunUntil(() => !MiniGameRealTime.instance.isInPause, 60));
+		// The mission is over, as a retreat: no result popup follows (the end goes to the server).
+		Assert.True(MissionController.instance.missionFinished);
+		Engine.RunFrames(60);
+		Assert.Equal(0, PopupManager.PopupCount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void CallingTheNextWaveEarlyPaysCoinsForTheTimeLeftOnItsMarker()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		dataModel.missionsControlVarsDM.maxCoinsPerEarlyWave = 50;
+		dataModel.missionsControlVarsDM.wavePreviewDuration = 10;
+		dataModel.missionsDM[BattleTests.MissionId].waveIds = new[] { "WV_1", "WV_2" };
+		dataModel.wavesDM["WV_2"] = new WaveDM { id = "WV_2", delay = 20, subwaveIds = new[] { "SW_2" } };
+		dataModel.subWavesDM["SW_2"] = new SubwaveDM { id = "SW_2", pathName = BattleTests.PathId, enemyGroupId = "EG_1", spawnDelay = 1f };
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		int coins = Wallet.instance.coins;
+
+		// The second wave's marker shows its preview time before the wave is due, its bar full.
+		WaveMarkerDisplay marker = null;
+		Assert.True(Engine.RunUntil(() => (marker = WaveMarkerUI.instance.waveMarkers.FirstOrDefault(m => m != null && m.subwave.wave.waveDM.id == "WV_2")) != null, 60 * 12));
+		Assert.False(marker.subwave.wave.hasSpawned);
+		// Half its time gone: a tap opens the preview, the second calls it for half the coins.
+		Engine.RunFrames(60 * 5);
+		marker.SendMessage("OnClick");
+		Assert.True(marker.isShowingPreview);
+		Assert.InRange(marker.barSprite.fillAmount, 0.45f, 0.55f);
+		int expected = Mathf.RoundToInt(marker.barSprite.fillAmount * 50);
+		marker.SendMessage("OnClick");
+		Assert.Equal(coins + expected, Wallet.instance.coins);
+		Assert.Equal(expected, MiniGameManager.instance.coinsAddedCallEarlyWave);
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter > 2, 120));
+		Assert.Empty(Engine.Exceptions);
+	}
+}
