@@ -96,4 +96,89 @@ public class BattleJobsTests
 		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter > 2, 120));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ATowerIsUpgradedAndSoldThroughTheSpotsMenuAndTheWalletPaysAndGetsBack()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		TowerDM basic = dataModel.towersDM[BattleTests.TowerId];
+		dataModel.towersDM["T_2"] = new TowerDM
+		{
+			id = "T_2",
+			required_TowerId = BattleTests.TowerId,
+			towerType = basic.towerType,
+			towerClass = basic.towerClass,
+			attackType = basic.attackType,
+			useAutoAttack = true,
+			damage = 25,
+			detectionRange = 200,
+			attackSpeed = 2,
+			buildCost = 30,
+			sellPrice = 45,
+			targetsAmount = 1,
+			bulletSpeed = 1000,
+			accuracy = 1,
+			republicAssetName = "Tower_1"
+		};
+		dataModel.towersUnlockedByMissionDM[BattleTests.MissionId].towerIds = new[] { BattleTests.TowerId, "T_2" };
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		BuildableSpot spot = MissionController.instance.map.buildableSpots.Single();
+
+		// Built as the player builds it: the spot, the tower's button, the confirmation.
+		Choose<BuildableSpotButtonTowerBuild>(spot, BattleTests.TowerId);
+		Assert.Equal(BattleTests.StartingCoins - BattleTests.BuildCost, Wallet.instance.coins);
+		Assert.True(Engine.RunUntil(() => spot.isOccupied, 60));
+		TowerEntity tower = Assert.IsAssignableFrom<TowerEntity>(spot.occupant);
+
+		// The upgrade the mission unlocks, on the built tower: it costs its price.
+		int coins = Wallet.instance.coins;
+		Choose<BuildableSpotButtonUpgrade>(spot, "T_2");
+		Assert.Equal(coins - 30, Wallet.instance.coins);
+		Assert.True(Engine.RunUntil(() => !tower.isUpgrading, 300));
+		Assert.Equal("T_2", tower.towerDM.id);
+		Assert.Equal(25, tower.GetAttackDamage(), 1);
+
+		// Sold: the upgraded tower's price comes back and the spot is free again.
+		coins = Wallet.instance.coins;
+		Choose<BuildableSpotButtonSell>(spot, "T_2");
+		Assert.Equal(coins + 45, Wallet.instance.coins);
+		Assert.True(Engine.RunUntil(() => !spot.isOccupied, 120));
+		Assert.Equal(45, MiniGameManager.instance.coinsAddedTowerSell);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// Taps the spot, then the menu's button of this kind for this tower, then the confirmation.
+	/// </summary>
+	static void Choose<T>(BuildableSpot spot, string towerId) where T : BuildableSpotButton
+	{
+		spot.OnTap();
+		Engine.RunFrames(1);
+		T button = spot.display.GetComponentsInChildren<T>().Single(b => b.towerDM.id == towerId);
+		button.OnTap();
+		spot.display.GetComponentInChildren<BuildableSpotButtonConfirm>().OnTap();
+	}
+
+	[Fact]
+	public void AnEnemyFirstSeenAndNotInTheCollectionIsShownOnceAndItsTapOpensItsCard()
+	{
+		UserProfileManager.instance.userProfile.enemiesCollection = new string[0];
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter == 2, 120));
+		Engine.RunFrames(1);
+
+		// Two of the same enemy: one new-enemy button.
+		NewEnemyUIItem item = Assert.Single(UIManager.instance.newEnemyUIManager.GetComponentsInChildren<NewEnemyUIItem>());
+		Assert.Equal(BattleTests.EnemyId, item.enemyDM.id);
+		Assert.True(item.button.enabled);
+
+		// Its tap pauses the battle and opens the enemy's card; closing it goes on.
+		item.OnButtonClick();
+		Assert.True(MiniGameRealTime.instance.isInPause);
+		EnemyCollectionPopUpController.Model card = Assert.IsType<EnemyCollectionPopUpController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal(BattleTests.EnemyId, card.enemyDM.id);
+		StartedGame.Press(StartedGame.Find<EnemyCollectionPopUpController>(), p => p.OnLeftButton());
+		Assert.True(Engine.RunUntil(() => !MiniGameRealTime.instance.isInPause, 60));
+		Assert.Empty(Engine.Exceptions);
+	}
 }

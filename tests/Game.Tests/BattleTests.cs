@@ -161,6 +161,11 @@ public class BattleTests
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
 		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
+		ui.newEnemyUIManager = Part<NewEnemyUIManager>(ui.transform);
+		NewEnemyUIItem newEnemy = Button<NewEnemyUIItem>(prefabs);
+		newEnemy.gameObject.AddComponent<UIPanel>();
+		newEnemy.button = newEnemy.GetComponent<UIButton>();
+		ui.newEnemyUIManager.newEnemyUIItemPrefab = newEnemy.gameObject;
 		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = Button<WaveMarkerDisplay>(prefabs).transform;
 		CharacterDisplayFactory displays = root.GetComponentInChildren<CharacterDisplayFactory>(true);
 		HpCharacterDisplayItem hpBar = Part<HpCharacterDisplayItem>(prefabs);
