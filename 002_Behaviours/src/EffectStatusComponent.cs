@@ -18,14 +18,28 @@ public abstract class EffectStatusComponent : MonoBehaviour
 
 	private bool effectEnded;
 
+	/// <summary>
+	/// The character, kept from Init: when the status's object is destroyed, the Status beside this
+	/// component may be gone before this component's OnDestroy undoes the effect.
+	/// </summary>
+	private CharacterEntity target;
+
 	public CharacterEntity characterEntity
 	{
-		get { return status != null ? status.targetEntity as CharacterEntity : null; }
+		get
+		{
+			if (target == null && status != null)
+			{
+				target = status.targetEntity as CharacterEntity;
+			}
+			return target;
+		}
 	}
 
 	public virtual void Init()
 	{
 		effectEnded = false;
+		target = status != null ? status.targetEntity as CharacterEntity : null;
 	}
 
 	public virtual void Execute()

@@ -181,4 +181,44 @@ public class BattleJobsTests
 		Assert.True(Engine.RunUntil(() => !MiniGameRealTime.instance.isInPause, 60));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void AStunHoldsAnEnemyAndADamageOverTimeHurtsItUntilTheyExpire()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		dataModel.statusesDM["ST_STUN"] = new StatusDM { id = "ST_STUN", duration = 1, effect = new EffectDM { id = "EF_STUN", effectType = EffectType.STUN_STATUS } };
+		dataModel.statusesDM["ST_DOT"] = new StatusDM
+		{
+			id = "ST_DOT",
+			duration = 1,
+			effect = new EffectDM { id = "EF_DOT", effectType = EffectType.DOT_STATUS, amountList = new List<AmountDM> { new AmountDM { value = 12, amountType = AmountType.QUANTITY } } }
+		};
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter == 2, 120));
+		EnemyEntity[] enemies = EntityFactory.instance.entities.OfType<EnemyEntity>().ToArray();
+		EnemyEntity enemy = enemies[0];
+
+		// Stunned, and burnt by the other for 12 over the second both last.
+		Status stun = StatusFactory.instance.AddStatus(enemy, "ST_STUN");
+		Status dot = StatusFactory.instance.AddStatus(enemy, "ST_DOT", enemies[1]);
+		Assert.IsType<StunEffectStatusComponent>(stun.GetComponent<EffectStatusComponent>());
+		Assert.IsType<DotEffectStatusComponent>(dot.GetComponent<EffectStatusComponent>());
+		Assert.True(enemy.isFrozen);
+		Assert.False(enemy.isAbleToTarget);
+		Vector2 held = enemy.position2D;
+		Engine.RunFrames(30);
+		Assert.Equal(held, enemy.position2D);
+		Assert.InRange(enemy.currentHp, 23.5f, 24.5f);
+
+		// Both over after their second: the enemy walks again, 12 hp down.
+		Assert.True(Engine.RunUntil(() => enemy.statusList.Count == 0, 60));
+		Engine.RunFrames(1);
+		Assert.False(enemy.isFrozen);
+		Assert.True(enemy.isAbleToTarget);
+		Assert.InRange(enemy.currentHp, 17.5f, 18.5f);
+		Engine.RunFrames(30);
+		Assert.InRange(enemy.position2D.x, held.x + 29.5f, held.x + 31.5f);
+		Assert.InRange(enemy.currentHp, 17.5f, 18.5f);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
