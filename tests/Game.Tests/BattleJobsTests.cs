@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +21,8 @@ public class BattleJobsTests
 		// The popups' scenes as the program builds them; the battle's as BattleTests does.
 		GameHost.RegisterScenes();
 		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BattleTests.BuildMiniGameScene);
+		// The result popup's animated parts are art the host doesn't build: its model only, as in BattleTests.
+		Engine.RegisterScene(SceneRegistry.MiniGameEndingPopUpScene.ToString(), root => { });
 	}
 
 	[Fact]
@@ -220,5 +226,58 @@ public class BattleJobsTests
 		Assert.InRange(enemy.position2D.x, held.x + 29.5f, held.x + 31.5f);
 		Assert.InRange(enemy.currentHp, 17.5f, 18.5f);
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AWonMissionsEndIsAnsweredByTheServerAndTheProfileKeepsItsStars()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		string serverUrl = AppConfig.serverUrl;
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		// The server with no data model of its own: the battle's small one stays the game's.
+		string serverData = Path.Combine(Path.GetTempPath(), "battle-server-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(serverData);
+		GameServer.Start(port, serverData);
+		AppConfig.serverUrl = GameServer.Address;
+		try
+		{
+			// Signed in and connected, as the boot and GoOnline leave the game.
+			LCD.LCDSDK.Init(null);
+			SessionManager.instance.Connect();
+			Assert.True(Engine.RunUntil(() =>
+			{
+				Thread.Sleep(2);
+				return SessionManager.instance.connectedState == SessionManager.ConnectedState.Connected;
+			}, 3000));
+			Assert.Same(dataModel, ClientDataModel.current);
+			BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+			Choose<BuildableSpotButtonTowerBuild>(MissionController.instance.map.buildableSpots.Single(), BattleTests.TowerId);
+
+			// Both enemies fall to the tower: won with every life left, the ending popup shows three stars.
+			MiniGameEndingPopUpController.Model ending = null;
+			Assert.True(Engine.RunUntil(() => (ending = PopupManager.CurrentPopupDM as MiniGameEndingPopUpController.Model) != null, 1200));
+			Assert.Equal(MissionResult.WIN, ending.missionResult);
+			Assert.Equal(3, ending.stars);
+
+			// The end goes to the server, whose answer brings the profile with the mission's progress.
+			Assert.True(Engine.RunUntil(() =>
+			{
+				Thread.Sleep(2);
+				return MiniGameManager.instance.isMissionEndRequestCompleted;
+			}, 3000));
+			MissionProgress progress = UserProfileManager.instance.userProfile.missions[BattleTests.MissionId];
+			Assert.Equal(StarsAmount.THREE, progress.starsAmount);
+			Assert.Contains(BattleTests.EnemyId, UserProfileManager.instance.userProfile.enemiesCollection);
+			Assert.Empty(Engine.Exceptions);
+		}
+		finally
+		{
+			GameServer.Stop();
+			AppConfig.serverUrl = serverUrl;
+			Directory.Delete(serverData, true);
+		}
 	}
 }
