@@ -168,6 +168,7 @@ public class EntityFactory : DisposableSingleton<EntityFactory>
 		{
 			yield break;
 		}
+		CreateSkills(hero);
 
 		Register(hero);
 
@@ -226,6 +227,7 @@ public class EntityFactory : DisposableSingleton<EntityFactory>
 		{
 			yield break;
 		}
+		CreateSkills(enemy);
 
 		if (enemyParams.a_traveledDistance > 0 && enemy.walkModule != null)
 		{
@@ -514,6 +516,26 @@ public class EntityFactory : DisposableSingleton<EntityFactory>
 			entityObject.AddComponent<EntityPrefabBehaviour>();
 		}
 		return entityObject.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A character's skills from its data, each under its skills container; the first is the one
+	/// its player fires (activeSkill).
+	/// </summary>
+	private static void CreateSkills(InteracterEntity entity)
+	{
+		List<SkillDM> skills = entity.allSkillsDM;
+		if (skills == null)
+		{
+			return;
+		}
+		foreach (SkillDM skillDM in skills)
+		{
+			if (skillDM != null)
+			{
+				DisposableSingleton<SkillFactory>.instance.CreateSkill(entity, skillDM);
+			}
+		}
 	}
 
 	private static Transform HeroesContainer()

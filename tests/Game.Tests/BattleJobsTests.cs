@@ -280,4 +280,64 @@ public class BattleJobsTests
 			Directory.Delete(serverData, true);
 		}
 	}
+
+	[Fact]
+	public void TheDecksChampionStandsOnTheHeroSpotWalksWhereSentAndFiresItsSkill()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		// Its skill, charged in a second: every enemy stunned for a second.
+		dataModel.effectsDM["EF_STUN"] = new EffectDM { id = "EF_STUN", effectType = EffectType.STUN_STATUS, amountIds = new string[0] };
+		dataModel.statusesDM["ST_STUN"] = new StatusDM { id = "ST_STUN", duration = 1, effectId = "EF_STUN" };
+		dataModel.effectsDM["EF_SKILL"] = new EffectDM { id = "EF_SKILL", effectType = EffectType.APPLY_STATUS, accuracy = 1, amountIds = new string[0], statusIds = new[] { "ST_STUN" } };
+		dataModel.skillTriggersDM["TR_MANUAL"] = new SkillTriggerDM { id = "TR_MANUAL", skillTriggerType = SkillTriggerType.MANUAL };
+		dataModel.skillScopesDM["SC_ALL"] = new SkillScopeDM { id = "SC_ALL", skillScopeType = SkillScopeType.GLOBAL, skillScopeTeam = SkillScopeTeam.OPPOSITE_TEAM };
+		dataModel.skillsDM["SK_1"] = new SkillDM { id = "SK_1", skillApplyMethod = SkillApplyMethod.AUTO, effectIds = new[] { "EF_SKILL" }, skillTriggerId = "TR_MANUAL", skillScopeId = "SC_ALL" };
+		dataModel.championRaritiesDM["C_1_R1"] = new ChampionRarityDM { id = "C_1_R1", rarityLevel = 1, baseMaxLevel = 5, minDamage = 10, minHP = 100, perkIds = new string[0], skillId = "SK_1" };
+		dataModel.championsDM["C_1"] = new ChampionDM
+		{
+			id = "C_1",
+			forceSide = ForceSide.LIGHT_SIDE,
+			faction = Faction.REPUBLIC,
+			championClass = ChampionClass.WARRIOR,
+			attackSpeed = 1,
+			movementSpeed = 60,
+			energyRegenerationRate = 1,
+			respawnTime = 10,
+			detectionRange = 50,
+			entityRadius = 10,
+			attackType = AttackType.MELEE,
+			accuracy = 1,
+			assetName = "Enemy_1",
+			championRarityIds = new[] { "C_1_R1" },
+			starting_championRarityId = "C_1_R1",
+			badge_currencyId = "C_1_BADGE"
+		};
+		dataModel.PostProcess();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		profile.champions["CI_1"] = new ChampionInstance { id = "CI_1", championId = "C_1", rarityId = "C_1_R1", xp = 0 };
+		profile.decks.lightSide = new[] { "CI_1" };
+		UserProfileManager.instance.UpdateUserProfile(profile);
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+
+		// Placed on the map's hero spot.
+		HeroEntity hero = null;
+		Assert.True(Engine.RunUntil(() => (hero = EntityFactory.instance.entities.OfType<HeroEntity>().FirstOrDefault()) != null, 120));
+		Assert.Equal("CI_1", hero.championInstance.id);
+		Assert.Equal(new Vector2(200, 450), hero.position2D);
+
+		// Selected by a tap, sent across the map: it walks there.
+		hero.OnTap();
+		hero.GoToPosition(new Vector2(800, 450));
+		Assert.True(Engine.RunUntil(() => Vector2.Distance(hero.position2D, new Vector2(800, 450)) < 1, 60 * 15));
+
+		// Its icon, its skill charged: a tap fires it, and every enemy is stunned.
+		HeroIconSelector icon = UIManager.instance.heroIconSelectorUIManager.GetComponentInChildren<HeroIconSelector>();
+		Assert.Same(hero, icon.heroEntity);
+		Assert.True(icon.isSkillBarFull);
+		Assert.NotEmpty(EntityFactory.instance.entities.OfType<EnemyEntity>());
+		icon.SendMessage("OnClick");
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.entities.OfType<EnemyEntity>().All(e => e.isFrozen), 60));
+		Assert.False(icon.isSkillBarFull);
+		Assert.Empty(Engine.Exceptions);
+	}
 }

@@ -161,6 +161,8 @@ public class BattleTests
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
 		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager = Part<HeroIconSelectorUIManager>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager.heroIconSelectorPrefab = Button<HeroIconSelector>(prefabs).gameObject;
 		ui.newEnemyUIManager = Part<NewEnemyUIManager>(ui.transform);
 		NewEnemyUIItem newEnemy = Button<NewEnemyUIItem>(prefabs);
 		newEnemy.gameObject.AddComponent<UIPanel>();
@@ -218,8 +220,8 @@ public class BattleTests
 	}
 
 	/// <summary>
-	/// The map prefab: 1000 x 600, one path straight across it at y = 300, one tower spot beside
-	/// the path's middle.
+	/// The map prefab: 1000 x 600, all of it walkable, one path straight across it at y = 300, one
+	/// tower spot beside the path's middle and one champion's spot.
 	/// </summary>
 	internal static GameObject Map()
 	{
@@ -237,6 +239,19 @@ public class BattleTests
 		spot.transform.SetParent(map.transform);
 		spot.transform.position = new Vector3(500, 360, 0);
 		spot.AddComponent<BuildableSpot>();
+
+		GameObject heroSpot = new GameObject("heroPoint0");
+		heroSpot.transform.SetParent(map.transform);
+		heroSpot.transform.position = new Vector3(200, 450, 0);
+		heroSpot.AddComponent<HeroInitialSpot>();
+
+		// The walkable area: the whole map.
+		GameObject navMesh = new GameObject("NavMesh");
+		navMesh.transform.SetParent(map.transform);
+		navMesh.AddComponent<PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour>().GenerationInformation.CalculationGridSize = 50;
+		GameObject walkable = new GameObject("Walkable");
+		walkable.transform.SetParent(navMesh.transform);
+		walkable.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(0, 0), new Vector2(1000, 0), new Vector2(1000, 600), new Vector2(0, 600) };
 		return map;
 	}
 
