@@ -340,4 +340,48 @@ public class BattleJobsTests
 		Assert.False(icon.isSkillBarFull);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void AnInteractiveElementTappedItsTimesFiresItsSkillOnTheEnemies()
+	{
+		ClientDataModel dataModel = ClientDataModel.current;
+		dataModel.effectsDM["EF_STUN"] = new EffectDM { id = "EF_STUN", effectType = EffectType.STUN_STATUS, amountIds = new string[0] };
+		dataModel.statusesDM["ST_STUN"] = new StatusDM { id = "ST_STUN", duration = 1, effectId = "EF_STUN" };
+		dataModel.effectsDM["EF_SKILL"] = new EffectDM { id = "EF_SKILL", effectType = EffectType.APPLY_STATUS, accuracy = 1, amountIds = new string[0], statusIds = new[] { "ST_STUN" } };
+		dataModel.skillTriggersDM["TR_MANUAL"] = new SkillTriggerDM { id = "TR_MANUAL", skillTriggerType = SkillTriggerType.MANUAL };
+		// A map element is on no team: its skill reaches every one on the map.
+		dataModel.skillScopesDM["SC_ALL"] = new SkillScopeDM { id = "SC_ALL", skillScopeType = SkillScopeType.GLOBAL, skillScopeTeam = SkillScopeTeam.ALL };
+		dataModel.skillsDM["SK_IE"] = new SkillDM { id = "SK_IE", skillApplyMethod = SkillApplyMethod.AUTO, effectIds = new[] { "EF_SKILL" }, skillTriggerId = "TR_MANUAL", skillScopeId = "SC_ALL" };
+		// Two taps set it off.
+		dataModel.interactiveElementsDM["IE_1"] = new InteractiveElementDM { id = "IE_1", assetName = "IE_1", interactiveElementTrigger = InteractiveElementTrigger.TAP, amount = 2, skillId = "SK_IE", timeToReload = 5 };
+		dataModel.PostProcess();
+
+		// The map holds the element's loader; the element's art is its activator and animator.
+		GameObject map = BattleTests.Map();
+		GameObject loader = new GameObject("IE_Loader");
+		loader.transform.SetParent(map.transform);
+		loader.AddComponent<InteractiveElementLoader>().interactiveElementId = "IE_1";
+		loader.GetComponent<InteractiveElementLoader>().proxy = loader.AddComponent<PrefabProxy>();
+		Engine.RegisterAsset("Map_1", map);
+		GameObject element = new GameObject("IE_1");
+		element.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(element);
+		element.AddComponent<IEActivator>().animators = new[] { element.AddComponent<Animator>() };
+		Engine.RegisterAsset("IE_1", element);
+
+		BattleTests.StartBattleAndCallTheWave(defensePoints: 5);
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.enemiesCounter == 2, 120));
+		IEActivator activator = null;
+		Assert.True(Engine.RunUntil(() => (activator = UnityEngine.Object.FindObjectOfType<IEActivator>()) != null && activator.interactiveElementData != null, 60));
+
+		// The first tap warms it up halfway; the second sets it off: every enemy is stunned.
+		activator.OnTap();
+		Assert.Equal(IEActivator.InteractiveElementState.WarmingUp, activator.state);
+		Assert.Equal(50, activator.ActivationPercent);
+		Assert.DoesNotContain(EntityFactory.instance.entities.OfType<EnemyEntity>(), e => e.isFrozen);
+		activator.OnTap();
+		Assert.Equal(IEActivator.InteractiveElementState.Active, activator.state);
+		Assert.True(Engine.RunUntil(() => EntityFactory.instance.entities.OfType<EnemyEntity>().All(e => e.isFrozen), 60));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
