@@ -384,4 +384,36 @@ public class BattleJobsTests
 		Assert.True(Engine.RunUntil(() => EntityFactory.instance.entities.OfType<EnemyEntity>().All(e => e.isFrozen), 60));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void AChallengesRulesStartTheWalletWithItsScrapsAndLockItsTowerSpots()
+	{
+		ChallengeDM challenge = new ChallengeDM
+		{
+			id = "CH_1",
+			challengeTypesDM = new List<ChallengeTypeDM>
+			{
+				new InitialScrapsChallengeTypeDM { id = "CT_SCRAPS", initialScraps = 250 },
+				new LockedTowerSpotsChallengeTypeDM { id = "CT_LOCKED", towerSpotIds = new[] { "towerPoint0" } }
+			}
+		};
+		// As an event's board starts its battle: the mission with the challenge.
+		SceneTransitionManager.PushToScene(SceneRegistry.MiniGameScene, new MiniGameSceneController.Model
+		{
+			missionId = BattleTests.MissionId,
+			difficulty = 1,
+			towerLevel = 1,
+			missionUid = "challenge",
+			challengeDm = challenge
+		});
+		Assert.True(Engine.RunUntil(() => UnityEngine.Object.FindObjectOfType<WaveMarkerUI>() is WaveMarkerUI ui && ui.waveMarkers != null && ui.waveMarkers.Count > 0, 600));
+
+		Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.CHALLENGE));
+		// The challenge's scraps instead of the mission's.
+		Assert.Equal(250, Wallet.instance.coins);
+		// Its locked spot takes no tap.
+		BuildableSpot spot = MissionController.instance.map.buildableSpots.Single();
+		Assert.False(spot.GetComponent<SphereCollider>().enabled);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
