@@ -216,13 +216,21 @@ public static class GameHost
 	public static void Start(string persistentDataPath)
 	{
 		Application.persistentDataPath = persistentDataPath;
+		RegisterScenes();
+		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
+	}
+
+	/// <summary>
+	/// Registers every scene's builder with the engine.
+	/// </summary>
+	public static void RegisterScenes()
+	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
 		}
-		Engine.BuildScene(SceneRegistry.SplashScene.ToString());
 	}
 
 	/// <summary>
