@@ -244,7 +244,7 @@ public class EventJobsTests : IDisposable
 	/// <summary>
 	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
 	/// </summary>
-	static bool Run(Func<bool> condition, int frames = 1000)
+	internal static bool Run(Func<bool> condition, int frames = 1000)
 	{
 		return Engine.RunUntil(() =>
 		{
@@ -253,7 +253,7 @@ public class EventJobsTests : IDisposable
 		}, frames);
 	}
 
-	static bool Settled(SceneRegistry scene)
+	internal static bool Settled(SceneRegistry scene)
 	{
 		return !SceneTransitionManager.isInTransition && SceneTransitionManager.CurrentSceneDM != null && SceneTransitionManager.CurrentSceneDM._scene == scene;
 	}
@@ -261,7 +261,7 @@ public class EventJobsTests : IDisposable
 	/// <summary>
 	/// Builds the scene as the host does, then adds what its art holds beyond blank references.
 	/// </summary>
-	static void Register(SceneRegistry scene, Action<GameObject> art)
+	internal static void Register(SceneRegistry scene, Action<GameObject> art)
 	{
 		Engine.RegisterScene(scene.ToString(), root =>
 		{
@@ -270,7 +270,7 @@ public class EventJobsTests : IDisposable
 		});
 	}
 
-	static GameObject Child(GameObject parent, string name)
+	internal static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.SetParent(parent.transform);
@@ -280,7 +280,7 @@ public class EventJobsTests : IDisposable
 	/// <summary>
 	/// A prefab the scene refers to, asleep under an inactive object, so its clones wake.
 	/// </summary>
-	static GameObject Prefab(GameObject root, string name, Type component)
+	internal static GameObject Prefab(GameObject root, string name, Type component)
 	{
 		Transform prefabs = root.transform.Find("Prefabs");
 		if (prefabs == null)

@@ -8,6 +8,7 @@ using System.Threading;
 using LeaderBoards;
 using UnityEngine;
 using Xunit;
+using static EventJobsTests;
 
 /// <summary>
 /// The inbox, the world leaderboards and another player's profile as a player meets them: the game
@@ -161,57 +162,5 @@ public class SocialJobsTests : IDisposable
 		bool won = false;
 		SessionManager.instance.EndMission(missionId, MissionResult.WIN, null, null, null, Lives, null, null, null, null, null, 0, null, 0f, response => won = true);
 		Assert.True(Run(() => won));
-	}
-
-	/// <summary>
-	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
-	/// </summary>
-	static bool Run(Func<bool> condition, int frames = 1000)
-	{
-		return Engine.RunUntil(() =>
-		{
-			Thread.Sleep(2);
-			return condition();
-		}, frames);
-	}
-
-	static bool Settled(SceneRegistry scene)
-	{
-		return !SceneTransitionManager.isInTransition && SceneTransitionManager.CurrentSceneDM != null && SceneTransitionManager.CurrentSceneDM._scene == scene;
-	}
-
-	/// <summary>
-	/// Builds the scene as the host does, then adds what its art holds beyond blank references.
-	/// </summary>
-	static void Register(SceneRegistry scene, Action<GameObject> art)
-	{
-		Engine.RegisterScene(scene.ToString(), root =>
-		{
-			GameHost.Build(scene, root);
-			art(root);
-		});
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform);
-		return child;
-	}
-
-	/// <summary>
-	/// A prefab the scene refers to, asleep under an inactive object, so its clones wake.
-	/// </summary>
-	static GameObject Prefab(GameObject root, string name, Type component)
-	{
-		Transform prefabs = root.transform.Find("Prefabs");
-		if (prefabs == null)
-		{
-			prefabs = Child(root, "Prefabs").transform;
-			prefabs.gameObject.SetActive(false);
-		}
-		GameObject prefab = Child(prefabs.gameObject, name);
-		prefab.AddComponent(component);
-		return prefab;
 	}
 }
