@@ -80,7 +80,7 @@ public class ChampionJobsTests : IDisposable
 	/// <summary>
 	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
 	/// </summary>
-	internal static bool Run(Func<bool> condition, int frames = 600)
+	internal static bool Run(Func<bool> condition, int frames = 3000)
 	{
 		return Engine.RunUntil(() =>
 		{

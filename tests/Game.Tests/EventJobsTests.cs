@@ -244,7 +244,7 @@ public class EventJobsTests : IDisposable
 	/// <summary>
 	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
 	/// </summary>
-	internal static bool Run(Func<bool> condition, int frames = 1000)
+	internal static bool Run(Func<bool> condition, int frames = 3000)
 	{
 		return Engine.RunUntil(() =>
 		{

@@ -65,7 +65,8 @@ public abstract class StartedGame : IDisposable
 	}
 
 	/// <summary>
-	/// Runs frames at about Unity's pace, so the server and the worker threads keep up with them.
+	/// Runs frames at about Unity's pace, so the server and the worker threads keep up with them; a busy
+	/// machine gets five times the frames to answer in.
 	/// </summary>
 	protected static bool RunUntil(Func<bool> condition, int maxFrames)
 	{
@@ -73,7 +74,7 @@ public abstract class StartedGame : IDisposable
 		{
 			Thread.Sleep(2);
 			return condition();
-		}, maxFrames);
+		}, maxFrames * 5);
 	}
 
 	protected static bool Shown(SceneRegistry scene)

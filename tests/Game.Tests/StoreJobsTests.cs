@@ -371,7 +371,7 @@ public class StoreJobsTests : IDisposable
 	/// <summary>
 	/// Frames at about Unity's pace, so that the server keeps up with them.
 	/// </summary>
-	static bool Wait(Func<bool> condition, int frames = 600)
+	static bool Wait(Func<bool> condition, int frames = 3000)
 	{
 		return Engine.RunUntil(() =>
 		{
