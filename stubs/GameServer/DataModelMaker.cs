@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 5;
+	public const int Version = 6;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -129,7 +129,9 @@ public static class DataModelMaker
 			missionRaidPeriodInHours = 24,
 			requiredPlayerRankForRaid = 5,
 			requiredPlayerRankForMultipleRaid = 8,
-			ticketsUsedPerMultipleRaid = 5
+			ticketsUsedPerMultipleRaid = 5,
+			missionRaid_CurrencyId = "RAID_TICKET",
+			missionRaidRefresh_CurrencyId = KnownCurrency.asc.ToString()
 		});
 	}
 
@@ -377,7 +379,7 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// The currencies a new player holds (KnownCurrency) and their kinds.
+	/// The currencies a new player holds (KnownCurrency) and their kinds, and the raid's tickets.
 	/// </summary>
 	static void Currencies(ClientDataModel dm)
 	{
@@ -385,6 +387,7 @@ public static class DataModelMaker
 		Add(dm.currenciesDM, KnownCurrency.asc.ToString(), new CurrencyDM { id = KnownCurrency.asc.ToString(), currencyType = CurrencyType.ASC, showInInventory = true });
 		Add(dm.currenciesDM, KnownCurrency.playingEnergy.ToString(), new CurrencyDM { id = KnownCurrency.playingEnergy.ToString(), currencyType = CurrencyType.ENERGY });
 		Add(dm.currenciesDM, KnownCurrency.EPBoost.ToString(), new CurrencyDM { id = KnownCurrency.EPBoost.ToString(), currencyType = CurrencyType.EP_BOOST });
+		Add(dm.currenciesDM, "RAID_TICKET", new CurrencyDM { id = "RAID_TICKET", currencyType = CurrencyType.RAID_TICKET, showInInventory = true });
 	}
 
 	/// <summary>
@@ -585,7 +588,8 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// The dynamic tutorial the home screen's profile button shows the first time, in two pages.
+	/// The dynamic tutorial the home screen's profile button shows the first time, in two pages, and
+	/// the rate-the-app prompt.
 	/// </summary>
 	static void Tutorials(ClientDataModel dm)
 	{
@@ -597,6 +601,14 @@ public static class DataModelMaker
 				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_1.prefab" },
 				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_2.prefab" }
 			}
+		});
+		// The rate-the-app prompt, after the first world's first mission.
+		Add(dm.dynamicTutorialsDM, "RATE_APP_01", new DynamicTutorialsDM
+		{
+			id = "RATE_APP_01",
+			groupKey = "rateThisApp",
+			lightside_missionId = "C01W01M01",
+			popups = new[] { new AssetBundleDataDM { assetName = "Tutorials/RATE_APP_01.prefab" } }
 		});
 	}
 

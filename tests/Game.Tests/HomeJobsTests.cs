@@ -38,7 +38,7 @@ public class HomeJobsTests : StartedGame
 	/// <summary>
 	/// From home, lands on the first world as its row's tap does.
 	/// </summary>
-	static StageSelectionController.Model LandOnTheFirstWorld()
+	internal static StageSelectionController.Model LandOnTheFirstWorld()
 	{
 		FirstWorldsRow().OnClickAction();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.StageSelectionScene), 600));
@@ -48,7 +48,7 @@ public class HomeJobsTests : StartedGame
 	/// <summary>
 	/// On the first world, taps its first light-side mission and waits for the pre-battle popup.
 	/// </summary>
-	static PreBattlePopupController SelectTheFirstMission()
+	internal static PreBattlePopupController SelectTheFirstMission()
 	{
 		LandOnTheFirstWorld();
 		StageSelectionListItemController row = Find<StageSelectionListItemController>();
@@ -56,7 +56,7 @@ public class HomeJobsTests : StartedGame
 		return Find<PreBattlePopupController>();
 	}
 
-	static PopupController GenericPopup()
+	internal static PopupController GenericPopup()
 	{
 		PopupController popup = null;
 		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<PopupController>().FirstOrDefault(p => p.GetType() == typeof(PopupController))) != null, 120));

@@ -1,0 +1,71 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The jobs around the pre-battle popup and the stage selection, and the tasks, as the player does
+/// them in the started game, against the server's stand-in.
+/// </summary>
+public class PreBattleJobsTests : StartedGame
+{
+	/// <summary>
+	/// On the server, the player has won the tutorial's world and the first world's first mission.
+	/// </summary>
+	static void WinTheFirstMission()
+	{
+		foreach (string id in new[] { "TUTORIA01", "C01W01M01" })
+		{
+			MissionProgress won = new MissionProgress();
+			won.id = id;
+			won.difficulty = 1;
+			won.forceSide = ForceSide.LIGHT_SIDE;
+			GameServer.profile.missions[won.id] = won;
+		}
+	}
+
+	[Fact]
+	public void BackFromTheFirstMissionTheRatePromptAsksAndAskMeLaterMarksItsStepViewed()
+	{
+		StartGame();
+		WinTheFirstMission();
+		RestartGame();
+		// The battle remembered the mission as the last played; the player goes back to its map.
+		KeyValueStorage.Instance(KeyValueStorage.Storage.PREFERENCES).SetValue<string>("LAST_MISSION_PLAYED", "C01W01M01");
+		StageSelectionController.Model map = new StageSelectionController.Model();
+		map.worldDM = ClientDataModel.current.worldsDM["C01W01"];
+		map.fromMinigame = true;
+		SceneTransitionManager.PushToScene(SceneRegistry.StageSelectionScene, map);
+
+		ThreeOptionsPopUpController rate = Find<ThreeOptionsPopUpController>();
+		Assert.Equal(SceneRegistry.RateThisAppPopUpScene, PopupManager.CurrentPopupDM.scene);
+		Press(rate, p => p.OnOtherButton());
+		Assert.True(RunUntil(() => GameServer.profile.tutorialsViewed.Contains("RATE_APP_01"), 600));
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 120));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ARaidOfTheWonMissionSpendsATicketAndShowsItsResults()
+	{
+		StartGame();
+		// A rank-5 player, who may raid, with three raid tickets.
+		GameServer.profile.basicUserData.playerRankPoints = 1000;
+		GameServer.profile.currencies["RAID_TICKET"] = 3;
+		WinTheFirstMission();
+		RestartGame();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		Assert.Equal(3, profile.raidTickets);
+
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+		Press(preBattle, p => p.OnRaidButton());
+		RaidTicketsPanelController raid = preBattle.raidTicketsPanelController;
+		Assert.True(RunUntil(() => raid.slider.currentState == AnimatedSlideWithOffset.CurrentState.End && !raid.slider.onTransition, 120));
+		raid.OnButton1Ticket();
+
+		Find<GachaResultsPopupController>();
+		Assert.Equal(2, GameServer.profile.currencies["RAID_TICKET"]);
+		Assert.True(RunUntil(() => profile.raidTickets == 2, 60));
+		Assert.Empty(Engine.Exceptions);
+	}
+}
