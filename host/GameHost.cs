@@ -172,6 +172,13 @@ public static class GameHost
 		{
 			// The mission's rewards' list and its row.
 			preBattle.rewardsTable = List<ScrollableList>(root, controller, typeof(PreBattleRewardListItemController));
+			// The deck's three champion slots.
+			preBattle.championSlots = new CharacterSelectionSlot[3];
+			for (int i = 0; i < 3; i++)
+			{
+				preBattle.championSlots[i] = new GameObject("ChampionSlot", typeof(CharacterSelectionSlot)).GetComponent<CharacterSelectionSlot>();
+				preBattle.championSlots[i].transform.SetParent(controller.transform);
+			}
 		}
 		PreBattleLockMissionPopupController locked = controller.GetComponent<PreBattleLockMissionPopupController>();
 		if (locked != null)

@@ -68,4 +68,41 @@ public class PreBattleJobsTests : StartedGame
 		Assert.True(RunUntil(() => profile.raidTickets == 2, 60));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ALockedChampionSlotIsUnlockedForItsPriceInTheHardCurrencyAndWithTooLittleThePlayerIsTold()
+	{
+		StartGame();
+		WinTheFirstMission();
+		RestartGame();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		GeneralConfigDM config = ClientDataModel.current.generalConfigDM;
+		profile.hardCurrentyAmount = config.heroSecondSlotPrice + 50;
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+		Assert.Equal(1, profile.heroSlots);
+
+		// The deck's slots, then the second, locked: its price confirmed, the server unlocks it and the
+		// price is spent.
+		Press(preBattle, p => p.OnContinueButton());
+		Assert.True(RunUntil(() => preBattle.championsSelectedSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !preBattle.championsSelectedSlider.onTransition, 120));
+		preBattle.championSlots[1].OnClickHero();
+		PurchaseConfirmationPopupController confirm = Find<PurchaseConfirmationPopupController>();
+		Assert.Equal(SceneRegistry.PurchaseConfirmationBigPopupScene, PopupManager.CurrentPopupDM.scene);
+		Press(confirm, p => p.OnRightButton());
+		Assert.True(RunUntil(() => profile.hardCurrentyAmount == 50, 600));
+		Assert.Equal(2, GameServer.profile.basicUserData.championSlots);
+		Assert.True(RunUntil(() => UserProfileManager.instance.userProfile.heroSlots == 2, 60));
+
+		// The third slot costs more than is left: the player is told, the server is not asked.
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 1, 120));
+		preBattle.championSlots[2].OnClickHero();
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.PurchaseConfirmationBigPopupScene, 60));
+		confirm = Find<PurchaseConfirmationPopupController>();
+		Press(confirm, p => p.OnRightButton());
+		PopupController notEnough = HomeJobsTests.GenericPopup();
+		Assert.Equal(string.Format(AppLocalization.instance.Get("Popup_NotEnoughHardCurrency_title"), AppLocalization.instance.localizedHardCurrency), PopupManager.CurrentPopupDM.title);
+		Assert.Equal(2, GameServer.profile.basicUserData.championSlots);
+		Assert.Equal(50, UserProfileManager.instance.userProfile.hardCurrentyAmount);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
