@@ -167,6 +167,11 @@ public static class GameHost
 			// The worlds' list and its row, a planet with its click sound.
 			planets.table = List<AnimatedScrollableList>(root, controller, typeof(PlanetSelectionListItemController), typeof(UIPlaySound));
 		}
+		if (controller.GetComponent<ChampionSelectorController>() != null)
+		{
+			// The screen's NGUI camera, whose background takes the mission's side's colour.
+			new GameObject("UICamera", typeof(Camera), typeof(UICamera)).transform.SetParent(root.transform);
+		}
 		PreBattlePopupController preBattle = controller.GetComponent<PreBattlePopupController>();
 		if (preBattle != null)
 		{

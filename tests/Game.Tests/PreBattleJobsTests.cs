@@ -105,4 +105,26 @@ public class PreBattleJobsTests : StartedGame
 		Assert.Equal(50, UserProfileManager.instance.userProfile.hardCurrentyAmount);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void EditingTheDeckGoesToTheChampionSelectorAndBackReopensTheMissionsPreBattle()
+	{
+		StartGame();
+		WinTheFirstMission();
+		RestartGame();
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+
+		Press(preBattle, p => p.OnEditDeckButton());
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionSelectorScene), 600));
+		StageSelectionController.Model model = Assert.IsType<StageSelectionController.Model>(SceneTransitionManager.CurrentSceneDM);
+		Assert.Equal("C01W01M01", model.preBattleModel.missionDM.id);
+		Assert.Equal(0, PopupManager.PopupCount);
+
+		Find<ChampionSelectorController>().OnBackButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StageSelectionScene), 600));
+		Find<PreBattlePopupController>();
+		PreBattlePopupController.Model reopened = Assert.IsType<PreBattlePopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal("C01W01M01", reopened.missionDM.id);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
