@@ -167,11 +167,23 @@ public static class GameHost
 			// The worlds' list and its row, a planet with its click sound.
 			planets.table = List<AnimatedScrollableList>(root, controller, typeof(PlanetSelectionListItemController), typeof(UIPlaySound));
 		}
+		if (controller.GetComponent<ChampionSelectorController>() != null)
+		{
+			// The screen's NGUI camera, whose background takes the mission's side's colour.
+			new GameObject("UICamera", typeof(Camera), typeof(UICamera)).transform.SetParent(root.transform);
+		}
 		PreBattlePopupController preBattle = controller.GetComponent<PreBattlePopupController>();
 		if (preBattle != null)
 		{
 			// The mission's rewards' list and its row.
 			preBattle.rewardsTable = List<ScrollableList>(root, controller, typeof(PreBattleRewardListItemController));
+			// The deck's three champion slots.
+			preBattle.championSlots = new CharacterSelectionSlot[3];
+			for (int i = 0; i < 3; i++)
+			{
+				preBattle.championSlots[i] = new GameObject("ChampionSlot", typeof(CharacterSelectionSlot)).GetComponent<CharacterSelectionSlot>();
+				preBattle.championSlots[i].transform.SetParent(controller.transform);
+			}
 		}
 		PreBattleLockMissionPopupController locked = controller.GetComponent<PreBattleLockMissionPopupController>();
 		if (locked != null)
