@@ -202,6 +202,17 @@ public static class GameHost
 			stages.nextPlanetButton.transform.SetParent(controller.transform);
 			stages.prevPlanetButton.transform.SetParent(controller.transform);
 		}
+		MigrationTutorialController migration = controller.GetComponent<MigrationTutorialController>();
+		if (migration != null)
+		{
+			// The intro's page buttons are touch areas, which it turns off while a page loads.
+			migration.leftButton = new GameObject("LeftButton", typeof(BoxCollider));
+			migration.rightButton = new GameObject("RightButton", typeof(BoxCollider));
+			migration.finishButton = new GameObject("FinishButton", typeof(BoxCollider));
+			migration.leftButton.transform.SetParent(controller.transform);
+			migration.rightButton.transform.SetParent(controller.transform);
+			migration.finishButton.transform.SetParent(controller.transform);
+		}
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{

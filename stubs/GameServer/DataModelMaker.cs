@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 5;
+	public const int Version = 6;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -585,7 +585,8 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// The dynamic tutorial the home screen's profile button shows the first time, in two pages.
+	/// The dynamic tutorials: the home screen's profile button's the first time, in two pages; the
+	/// migration tutorial's intro, in one.
 	/// </summary>
 	static void Tutorials(ClientDataModel dm)
 	{
@@ -597,6 +598,12 @@ public static class DataModelMaker
 				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_1.prefab" },
 				new AssetBundleDataDM { assetName = "Tutorials/" + MainMenuController.dynamicTutorialId + "_2.prefab" }
 			}
+		});
+		// The migration tutorial's one intro page, before its play-or-skip prompt.
+		Add(dm.dynamicTutorialsDM, "DT_MigrationTutorial", new DynamicTutorialsDM
+		{
+			id = "DT_MigrationTutorial",
+			popups = new[] { new AssetBundleDataDM { assetName = "Tutorials/DT_MigrationTutorial_1.prefab" } }
 		});
 	}
 

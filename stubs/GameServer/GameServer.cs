@@ -29,6 +29,14 @@ public static class GameServer
 	public static string Address { get; private set; }
 
 	/// <summary>
+	/// The one player the server keeps (null while stopped).
+	/// </summary>
+	public static Player Player
+	{
+		get { return player; }
+	}
+
+	/// <summary>
 	/// The one player's profile, as the server holds it (null before the first login).
 	/// </summary>
 	public static UserProfile profile

@@ -29,6 +29,10 @@ public class Player
 	/// The revives taken in the mission being played.
 	/// </summary>
 	public int revives;
+	/// <summary>
+	/// Whether the profile made at the first login is a player's who came from the old game.
+	/// </summary>
+	public bool migrated;
 
 	public Player(DataModelSource dataModel)
 	{
@@ -60,7 +64,7 @@ public class Player
 		basicUserData.playerRankPoints = 0;
 		basicUserData.championSlots = 1;
 		basicUserData.tutorialEnded = false;
-		basicUserData.migrated = false;
+		basicUserData.migrated = migrated;
 		basicUserData.registrationTs = now;
 		basicUserData.lastEnergyRefilledTs = now;
 

@@ -17,7 +17,7 @@ public abstract class StartedGame : IDisposable
 {
 	readonly string serverUrl = AppConfig.serverUrl;
 	readonly bool skipTutorial = AppConfig.skipTutorial;
-	readonly string player = Path.Combine(Path.GetTempPath(), "started-game-" + Guid.NewGuid().ToString("N"));
+	protected readonly string player = Path.Combine(Path.GetTempPath(), "started-game-" + Guid.NewGuid().ToString("N"));
 
 	protected StartedGame()
 	{
