@@ -19,6 +19,17 @@ public class TutorialJobsTests : StartedGame
 		Assert.True(RunUntil(() => Shown(scene), 6000));
 	}
 
+	/// <summary>
+	/// The generic popup on top (an ok, a yes-or-no).
+	/// </summary>
+	static PopupController Generic()
+	{
+		PopupController found = null;
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene
+			&& (found = UnityEngine.Object.FindObjectsOfType<PopupController>().LastOrDefault(p => p.GetType() == typeof(PopupController))) != null, 120));
+		return found;
+	}
+
 	[Fact]
 	public void AMigratedPlayerInTheTutorialGetsTheMigrationTutorialAndSkippingItEndsTheTutorialAtHome()
 	{
@@ -30,11 +41,39 @@ public class TutorialJobsTests : StartedGame
 		// Past its one page: play or skip; skip.
 		tutorial.OnRightButton();
 		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene, 120));
-		Press(Find<PopupController>(), p => p.OnLeftButton());
+		Press(Generic(), p => p.OnLeftButton());
 
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 3000));
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
 		Assert.True(TutorialState.IsDone);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheNamesCreationSendsTheNameThenEndsTheTutorialAndAnEmptyNameIsNotSent()
+	{
+		// A new player, whose tutorial the program was set to skip (its battles are other tests'):
+		// the tutorial's begin scene, as its first gacha ends, whose animation asks for the name.
+		StartGame();
+		SceneTransitionManager.PushToScene(SceneRegistry.TutorialBeginScene);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.TutorialBeginScene), 600));
+		Find<TutorialBeginController>().SendMessage("OnNameCreation");
+		ChangeNamePopUpController popup = Find<ChangeNamePopUpController>();
+
+		// An empty name: the game says so and sends nothing.
+		popup.nameLabel.text = " ";
+		Press(popup, p => p.OnRightButton());
+		Press(Generic(), p => p.OnRightButton());
+		Assert.True(RunUntil(() => popup.okButton.activeSelf && PopupManager.CurrentPopupDM.scene == SceneRegistry.ChangeNamePopUpScene, 120));
+		Assert.Equal(string.Empty, GameServer.profile.basicUserData.name);
+
+		popup.nameLabel.text = "Kira";
+		popup.OnRightButton();
+		// The welcome, with the name the server took; its ok ends the tutorial.
+		Press(Generic(), p => p.OnRightButton());
+		Assert.True(RunUntil(() => GameServer.profile.basicUserData.tutorialEnded && PopupManager.PopupCount == 0, 600));
+		Assert.Equal("Kira", GameServer.profile.basicUserData.name);
+		Assert.Equal("Kira", UserProfileManager.instance.userProfile.basicUserData.name);
 		Assert.Empty(Engine.Exceptions);
 	}
 }
