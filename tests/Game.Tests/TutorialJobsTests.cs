@@ -76,4 +76,50 @@ public class TutorialJobsTests : StartedGame
 		Assert.Equal("Kira", UserProfileManager.instance.userProfile.basicUserData.name);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	/// <summary>
+	/// Accepts the Facebook upsell the sync shows first, and runs until the login the SDK refuses
+	/// (no account can sign in on this device) has been answered.
+	/// </summary>
+	static void ConnectWithFacebook()
+	{
+		ConnectWithFacebookPopUpController upsell = Find<ConnectWithFacebookPopUpController>();
+		Press(upsell, p => p.OnRightButton());
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<ConnectWithFacebookPopUpController>() == null, 300));
+		Engine.RunFrames(60);
+	}
+
+	[Fact]
+	public void ConnectingWithFacebookFromTheSettingsAndCancellingTheLoginLinksNothingAndKeepsTheSettingsOpen()
+	{
+		StartGame();
+		Find<MainMenuController>().OnSettingsButton();
+		SettingsPopUpController settings = Find<SettingsPopUpController>();
+		Press(settings, p => p.OnConnectWithFacebookButton());
+		ConnectWithFacebook();
+
+		Assert.False(FB.IsLoggedIn);
+		Assert.Null(UserProfileManager.instance.userProfile.socialData);
+		Assert.Null(GameServer.profile.socialData);
+		Assert.False(UserProfileManager.instance.userProfile.IsLoggedWithFacebook);
+		// Only the settings, still open.
+		Assert.Equal(1, PopupManager.PopupCount);
+		Assert.Equal(SceneRegistry.SettingsPopUpScene, PopupManager.CurrentPopupDM.scene);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheFriendsButtonSyncsFacebookFirstAndACancelledLoginOpensNoFriends()
+	{
+		StartGame();
+		Find<MainMenuController>().OnFriensButton();
+		ConnectWithFacebook();
+
+		Assert.False(FB.IsLoggedIn);
+		Assert.Null(UserProfileManager.instance.userProfile.socialData);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<AskAndSendLivesPopUpController>());
+		Assert.Equal(0, PopupManager.PopupCount);
+		Assert.True(Shown(SceneRegistry.PlanetSelectionScene));
+		Assert.Empty(Engine.Exceptions);
+	}
 }
