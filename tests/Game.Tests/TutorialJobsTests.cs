@@ -122,4 +122,29 @@ public class TutorialJobsTests : StartedGame
 		Assert.True(Shown(SceneRegistry.PlanetSelectionScene));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void LinkingAndLoadingAnAccountTheLCDCannotReachChangeNothingAndKeepTheSettingsOpen()
+	{
+		StartGame();
+		long id = GameServer.profile.basicUserData._id;
+		Find<MainMenuController>().OnSettingsButton();
+		SettingsPopUpController settings = Find<SettingsPopUpController>();
+
+		// The link: the platform's answer is only logged.
+		Press(settings, p => p.OnLinkAnotherDeviceButton());
+		Engine.RunFrames(30);
+		Assert.Equal(1, PopupManager.PopupCount);
+
+		// The load, after its warning: not loaded, so no restart and the settings stay.
+		settings.OnLoadGameData();
+		Press(Generic(), p => p.OnRightButton());
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 1, 300));
+		Engine.RunFrames(60);
+		Assert.Equal(SceneRegistry.SettingsPopUpScene, PopupManager.CurrentPopupDM.scene);
+		Assert.False(UserProfileManager.instance.userJustLoadedLinkedAccount);
+		Assert.True(Shown(SceneRegistry.PlanetSelectionScene));
+		Assert.Equal(id, UserProfileManager.instance.userProfile.basicUserData._id);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
