@@ -213,6 +213,33 @@ public static class GameHost
 			migration.rightButton.transform.SetParent(controller.transform);
 			migration.finishButton.transform.SetParent(controller.transform);
 		}
+		TasksSceneController tasks = controller.GetComponent<TasksSceneController>();
+		if (tasks != null)
+		{
+			// The tasks' list, two tasks a row, each a button on a touch area.
+			tasks.table = List<ScrollableList>(root, controller);
+			GameObject task = new GameObject("Task", typeof(BoxCollider), typeof(UIButton), typeof(TaskListItemController));
+			task.transform.SetParent(tasks.table.listItemPrefab.parent);
+			TaskRowListItemController row = tasks.table.listItemPrefab.gameObject.AddComponent<TaskRowListItemController>();
+			row.amount = 2;
+			row.itemPrefab = task.GetComponent<TaskListItemController>();
+		}
+		TaskDetailPopupController taskDetail = controller.GetComponent<TaskDetailPopupController>();
+		if (taskDetail != null)
+		{
+			// The task's rewards' list, in a viewport whose corners follow the task's state.
+			taskDetail.rewardsTable = List<ScrollableList>(root, controller, typeof(TaskDetailRewardListItemController));
+			taskDetail.rewardsTable.gameObject.AddComponent<ScrollableListViewport>();
+			// Its champions' slots, buttons, as many as a task asks champions for.
+			taskDetail.championController = new GameObject("Champions", typeof(TaskDetailChampionController)).GetComponent<TaskDetailChampionController>();
+			taskDetail.championController.transform.SetParent(controller.transform);
+			taskDetail.championController.championSlots = new TaskCharacterSelectionSlot[3];
+			for (int i = 0; i < 3; i++)
+			{
+				taskDetail.championController.championSlots[i] = new GameObject("Slot", typeof(BoxCollider), typeof(UIButton), typeof(TaskCharacterSelectionSlot)).GetComponent<TaskCharacterSelectionSlot>();
+				taskDetail.championController.championSlots[i].transform.SetParent(taskDetail.championController.transform);
+			}
+		}
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{

@@ -147,4 +147,27 @@ public class TutorialJobsTests : StartedGame
 		Assert.Equal(id, UserProfileManager.instance.userProfile.basicUserData._id);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void TheFirstVisitToTheTasksStartsTheTaskTutorialOnItsOwnTaskAndItsDetail()
+	{
+		StartGame();
+		// A player past the tutorial, of the rank the tasks open at, in a program that plays the tutorials.
+		GameServer.profile.basicUserData.tutorialEnded = true;
+		GameServer.profile.basicUserData.playerRankPoints = 100000;
+		AppConfig.skipTutorial = false;
+		RestartGame();
+
+		Find<MainMenuController>().OnTasksButton();
+		Assert.Equal(TutorialState.Step.TaskTutorialStart, TutorialState.currentStep);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.TasksScene), 600));
+		// The tutorial points at its own task among the tasks; tapped, its detail.
+		UIButton task = Assert.Single(Find<TasksSceneController>().tutorialController.availableButtons.Distinct());
+		task.SendMessage("OnClick");
+		Assert.Equal(TutorialState.Step.TaskPopupDetail, TutorialState.currentStep);
+		Find<TaskDetailPopupController>();
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.TaskDetailPopupScene, 300));
+		Engine.RunFrames(60);
+		Assert.Empty(Engine.Exceptions);
+	}
 }
