@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 6;
+	public const int Version = 7;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -588,8 +588,8 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// The dynamic tutorial the home screen's profile button shows the first time, in two pages, and
-	/// the rate-the-app prompt.
+	/// The dynamic tutorials: the home screen's profile button's the first time, in two pages; the
+	/// migration tutorial's intro, in one; and the rate-the-app prompt.
 	/// </summary>
 	static void Tutorials(ClientDataModel dm)
 	{
@@ -609,6 +609,12 @@ public static class DataModelMaker
 			groupKey = "rateThisApp",
 			lightside_missionId = "C01W01M01",
 			popups = new[] { new AssetBundleDataDM { assetName = "Tutorials/RATE_APP_01.prefab" } }
+		});
+		// The migration tutorial's one intro page, before its play-or-skip prompt.
+		Add(dm.dynamicTutorialsDM, "DT_MigrationTutorial", new DynamicTutorialsDM
+		{
+			id = "DT_MigrationTutorial",
+			popups = new[] { new AssetBundleDataDM { assetName = "Tutorials/DT_MigrationTutorial_1.prefab" } }
 		});
 	}
 
