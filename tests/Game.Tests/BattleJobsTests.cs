@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Collections.Generic;
 using System.Linq;
@@ -233,15 +231,10 @@ public class BattleJobsTests
 	{
 		ClientDataModel dataModel = ClientDataModel.current;
 		string serverUrl = AppConfig.serverUrl;
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
 		// The server with no data model of its own: the battle's small one stays the game's.
 		string serverData = Path.Combine(Path.GetTempPath(), "battle-server-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(serverData);
-		GameServer.Start(port, serverData);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start(serverData);
 		try
 		{
 			// Signed in and connected, as the boot and GoOnline leave the game.

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BridaFen.Common.Singleton;
 using UnityEngine;
@@ -60,12 +58,7 @@ public class ChampionJobsTests : IDisposable
 	/// </summary>
 	internal static void GoOnline(string player)
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start();
 		AppConfig.skipTutorial = true;
 		GameHost.Start(player);
 		Assert.True(Run(() => Engine.CurrentScene == SceneRegistry.PlanetSelectionScene.ToString() && !SceneTransitionManager.isInTransition

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -30,12 +28,7 @@ public class EventJobsTests : IDisposable
 		// A program that starts holds no data model yet: the boot reads the shipped one.
 		ClientDataModel.current = null;
 
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start();
 		AppConfig.skipTutorial = true;
 
 		GameHost.Start(player);

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using GARVEVIK;
 using UnityEngine;
@@ -25,12 +23,7 @@ public abstract class StartedGame : IDisposable
 		// A program that starts holds no data model yet, and the device no notification.
 		ClientDataModel.current = null;
 		ELANManager.CancelAllNotifications();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start();
 		AppConfig.skipTutorial = true;
 	}
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BridaFen.Common.Singleton;
 using UnityEngine;
@@ -21,12 +19,7 @@ public class SessionTests : IDisposable
 		// The session loads the shipped data model itself when the game holds none.
 		ClientDataModel.current = null;
 		Application.persistentDataPath = player;
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		port = LoopbackServer.Start();
 	}
 
 	public void Dispose()

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using LeaderBoards;
 using UnityEngine;
@@ -31,12 +29,7 @@ public class SocialJobsTests : IDisposable
 		// A program that starts holds no data model yet: the boot reads the shipped one.
 		ClientDataModel.current = null;
 
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start();
 		AppConfig.skipTutorial = true;
 
 		GameHost.Start(player);

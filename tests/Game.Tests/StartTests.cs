@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -31,12 +29,7 @@ public class StartTests : IDisposable
 	[Fact]
 	public void TheStartReachesOnlineReadyAndPushesTheTutorialsFirstMissionForANewPlayer()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		GameServer.Start(port);
-		AppConfig.serverUrl = GameServer.Address;
+		LoopbackServer.Start();
 		AppConfig.skipTutorial = false;
 
 		GameHost.Start(player);
