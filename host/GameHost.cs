@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Debug = UnityEngine.Debug;
 
-public static class GameHost
+public static partial class GameHost
 {
 	/// <summary>
 	/// The components each scene's root holds, by SceneRegistry name; a popup scene's root is its PopupController.
@@ -302,6 +302,38 @@ public static class GameHost
 			list.listItemPrefab.gameObject.AddComponent(script);
 		}
 		return list;
+	}
+
+	/// <summary>
+	/// An object of the scene or of a prefab, with its script.
+	/// </summary>
+	public static T Part<T>(Transform parent) where T : Component
+	{
+		GameObject part = new GameObject(typeof(T).Name);
+		part.transform.SetParent(parent);
+		return part.GetComponent<T>() ?? part.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A button: its script on the object its UIButton is on.
+	/// </summary>
+	public static T Button<T>(Transform parent) where T : Component
+	{
+		return Part<UIButton>(parent).gameObject.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// A prefab packed with the game: asleep under an inactive object kept across scene loads, so
+	/// that what the game instantiates from it is active.
+	/// </summary>
+	public static GameObject Prefab(string name)
+	{
+		GameObject assets = new GameObject("Assets");
+		assets.SetActive(false);
+		UnityEngine.Object.DontDestroyOnLoad(assets);
+		GameObject prefab = new GameObject(name);
+		prefab.transform.SetParent(assets.transform);
+		return prefab;
 	}
 
 	public static int Main(string[] args)

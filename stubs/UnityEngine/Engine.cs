@@ -16,6 +16,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, Action<GameObject>> sceneBuilders = new Dictionary<string, Action<GameObject>>();
 		static readonly HashSet<string> emptyReferences = new HashSet<string>();
+		static readonly List<Func<string, Type, Object>> assetMakers = new List<Func<string, Type, Object>>();
 		static readonly Queue<KeyValuePair<string, bool>> sceneLoads = new Queue<KeyValuePair<string, bool>>();
 
 		/// <summary>
@@ -49,6 +50,30 @@ namespace UnityEngine
 				Serializer.FillSceneReferences( prefab );
 			}
 			Resources.Pack( path, asset );
+		}
+
+		/// <summary>
+		/// Registers how the host makes an asset it does not pack beforehand (a placeholder made from the game's data,
+		/// such as a mission's map): Resources.Load asks each maker in turn for a path that is not packed, and packs
+		/// what one makes, as RegisterAsset does.
+		/// </summary>
+		public static void RegisterAssetMaker( Func<string, Type, Object> maker )
+		{
+			assetMakers.Add( maker );
+		}
+
+		internal static Object MakeAsset( string path, Type type )
+		{
+			foreach( Func<string, Type, Object> maker in assetMakers )
+			{
+				Object asset = maker( path, type );
+				if( asset != null )
+				{
+					RegisterAsset( path, asset );
+					return asset;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -207,6 +232,7 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			sceneLoads.Clear();
 			Resources.Clear();
+			assetMakers.Clear();
 			Exceptions.Clear();
 			CurrentScene = "";
 			Time.Reset();

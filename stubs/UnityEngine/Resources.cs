@@ -20,12 +20,12 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// An untyped load finds only a packed asset: it can't tell what else to make.
+		/// An untyped load finds only a packed asset, or one the host makes: it can't tell what else to make.
 		/// </summary>
 		public static Object Load( string path )
 		{
 			Object asset;
-			return packed.TryGetValue( path, out asset ) ? asset : null;
+			return packed.TryGetValue( path, out asset ) ? asset : Engine.MakeAsset( path, typeof( Object ) );
 		}
 
 		public static T Load<T>( string path ) where T : Object
@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static Object Load( string path, Type type )
 		{
 			Object asset;
-			if( packed.TryGetValue( path, out asset ) )
+			if( packed.TryGetValue( path, out asset ) || ( asset = Engine.MakeAsset( path, type ) ) != null )
 			{
 				GameObject prefab = asset as GameObject;
 				if( prefab != null && typeof( Component ).IsAssignableFrom( type ) )

@@ -47,11 +47,11 @@ public class BattleTests
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BuildMiniGameScene);
 		Engine.RegisterAsset("Map_1", Map());
-		GameObject enemy = Prefab("Enemy_1");
+		GameObject enemy = GameHost.Prefab("Enemy_1");
 		enemy.AddComponent<Character3DAssetController>();
 		new GameObject("Model", typeof(Animator)).transform.SetParent(enemy.transform);
 		Engine.RegisterAsset("Enemy_1", enemy);
-		GameObject tower = Prefab("Tower_1");
+		GameObject tower = GameHost.Prefab("Tower_1");
 		tower.AddComponent<Turret3DAssetController>();
 		Engine.RegisterAsset("Tower_1", tower);
 	}
@@ -160,46 +160,28 @@ public class BattleTests
 
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		ui.fastForwardStuff.fastForwardUpgrades = new[] { 1f, 2f };
-		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
-		ui.normalUISpecificStuff.heroIconSelectorUIManager = Part<HeroIconSelectorUIManager>(ui.transform);
-		ui.normalUISpecificStuff.heroIconSelectorUIManager.heroIconSelectorPrefab = Button<HeroIconSelector>(prefabs).gameObject;
-		ui.newEnemyUIManager = Part<NewEnemyUIManager>(ui.transform);
-		NewEnemyUIItem newEnemy = Button<NewEnemyUIItem>(prefabs);
+		ui.normalUISpecificStuff.selectAllHeroesButton = GameHost.Button<SelectAllHeroesButtonBehaviour>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager = GameHost.Part<HeroIconSelectorUIManager>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager.heroIconSelectorPrefab = GameHost.Button<HeroIconSelector>(prefabs).gameObject;
+		ui.newEnemyUIManager = GameHost.Part<NewEnemyUIManager>(ui.transform);
+		NewEnemyUIItem newEnemy = GameHost.Button<NewEnemyUIItem>(prefabs);
 		newEnemy.gameObject.AddComponent<UIPanel>();
 		newEnemy.button = newEnemy.GetComponent<UIButton>();
 		ui.newEnemyUIManager.newEnemyUIItemPrefab = newEnemy.gameObject;
-		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = Button<WaveMarkerDisplay>(prefabs).transform;
+		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = GameHost.Button<WaveMarkerDisplay>(prefabs).transform;
 		CharacterDisplayFactory displays = root.GetComponentInChildren<CharacterDisplayFactory>(true);
-		HpCharacterDisplayItem hpBar = Part<HpCharacterDisplayItem>(prefabs);
-		hpBar.foreground = Part<MeshRenderer>(hpBar.transform).transform;
+		HpCharacterDisplayItem hpBar = GameHost.Part<HpCharacterDisplayItem>(prefabs);
+		hpBar.foreground = GameHost.Part<MeshRenderer>(hpBar.transform).transform;
 		displays.HpCharacterDisplayPrefab = hpBar.gameObject;
-		displays.TimerDisplayItemPrefab = Part<RetreatTimerController>(prefabs).gameObject;
+		displays.TimerDisplayItemPrefab = GameHost.Part<RetreatTimerController>(prefabs).gameObject;
 		BuildableSpotDisplayFactory factory = root.GetComponentInChildren<BuildableSpotDisplayFactory>(true);
 		foreach (FieldInfo field in typeof(BuildableSpotDisplayFactory).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 		{
-			GameObject prefab = Part<UIButton>(prefabs).gameObject;
+			GameObject prefab = GameHost.Part<UIButton>(prefabs).gameObject;
 			field.SetValue(factory, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.AddComponent(field.FieldType));
 		}
 		factory.rangeIndicatorPrefab.AddComponent<RangeDetectorPrefabComponent>();
 		factory.BuildableMark.AddComponent<PrefabProxy>();
-	}
-
-	/// <summary>
-	/// An object of the scene or of a prefab, with its script.
-	/// </summary>
-	internal static T Part<T>(Transform parent) where T : Component
-	{
-		GameObject part = new GameObject(typeof(T).Name);
-		part.transform.SetParent(parent);
-		return part.GetComponent<T>() ?? part.AddComponent<T>();
-	}
-
-	/// <summary>
-	/// A button: its script on the object its UIButton is on.
-	/// </summary>
-	internal static T Button<T>(Transform parent) where T : Component
-	{
-		return Part<UIButton>(parent).gameObject.AddComponent<T>();
 	}
 
 	/// <summary>
@@ -225,7 +207,7 @@ public class BattleTests
 	/// </summary>
 	internal static GameObject Map()
 	{
-		GameObject map = Prefab("Map_1");
+		GameObject map = GameHost.Prefab("Map_1");
 		MapObject mapObject = map.AddComponent<MapObject>();
 		mapObject.SetSize(1000, 600);
 
@@ -253,20 +235,6 @@ public class BattleTests
 		walkable.transform.SetParent(navMesh.transform);
 		walkable.AddComponent<PolygonCollider2D>().points = new[] { new Vector2(0, 0), new Vector2(1000, 0), new Vector2(1000, 600), new Vector2(0, 600) };
 		return map;
-	}
-
-	/// <summary>
-	/// A prefab packed with the game: asleep under an inactive object kept across scene loads, so
-	/// that what the game instantiates from it is active.
-	/// </summary>
-	internal static GameObject Prefab(string name)
-	{
-		GameObject assets = new GameObject("Assets");
-		assets.SetActive(false);
-		UnityEngine.Object.DontDestroyOnLoad(assets);
-		GameObject prefab = new GameObject(name);
-		prefab.transform.SetParent(assets.transform);
-		return prefab;
 	}
 
 	internal static UserProfile Profile()
