@@ -31,7 +31,7 @@ public static class Extensions
 	/// <summary>
 	/// True when every bit of flag is set in the value.
 	/// </summary>
-	public static bool Has<T>(this T value, T flag) where T : struct, Enum
+	public static bool Has<T>(this T value, T flag) where T : struct, IConvertible
 	{
 		long flagBits = Convert.ToInt64(flag);
 		return (Convert.ToInt64(value) & flagBits) == flagBits;

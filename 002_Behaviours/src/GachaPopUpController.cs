@@ -5,6 +5,7 @@ using System.Linq;
 
 using UnityEngine;
 
+using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GachaPopUpController : PopupController
 {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
+using CodeStage.AntiCheat.ObscuredTypes;
 
 public class GachaPrefabController : MonoBehaviour
 {	

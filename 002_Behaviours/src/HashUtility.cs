@@ -9,7 +9,11 @@ public static class HashUtility
 	/// </summary>
 	public static string CalculateMD5HashFromString(string text)
 	{
-		byte[] hash = MD5.HashData(Encoding.UTF8.GetBytes(text ?? string.Empty));
+		byte[] hash;
+		using (MD5 md5 = MD5.Create())
+		{
+			hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text ?? string.Empty));
+		}
 		StringBuilder builder = new StringBuilder(hash.Length * 2);
 		foreach (byte b in hash)
 		{

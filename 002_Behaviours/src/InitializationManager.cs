@@ -140,11 +140,11 @@ public class InitializationManager : Singleton<InitializationManager>
 		Application.targetFrameRate = TARGET_FRAME_RATE;
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
-		// Reports with unhandled:true. The callback calls sender.GetType(), so a null sender would
+		// Reports with critical:false. The callback calls sender.GetType(), so a null sender would
 		// throw inside the handler.
 		UnhandledExceptionCB = delegate(System.Object sender, UnhandledExceptionEventArgs e)
 		{
-			Reporting.Error(String.Format("Unhandled exception thrown from: {0}, Error: {1}", sender.GetType().Name, e.ExceptionObject.ToString()), unhandled:true);
+			Reporting.Error(String.Format("Unhandled exception thrown from: {0}, Error: {1}", sender.GetType().Name, e.ExceptionObject.ToString()));
 		};
 		AppDomain.CurrentDomain.UnhandledException += UnhandledExceptionCB;
 		

@@ -32,7 +32,7 @@ public class KeyValueStorage
 	/// <summary>
 	/// The writes SetValueAsync has started and that may not have ended yet.
 	/// </summary>
-	private static readonly List<System.Threading.Tasks.Task> pendingWrites = new List<System.Threading.Tasks.Task>();
+	private static readonly List<System.Threading.Thread> pendingWrites = new List<System.Threading.Thread>();
 
 	private readonly string path;
 	private readonly Dictionary<string, string> values;
@@ -50,13 +50,16 @@ public class KeyValueStorage
 	/// </summary>
 	public static void Init()
 	{
-		System.Threading.Tasks.Task[] writes;
+		System.Threading.Thread[] writes;
 		lock (pendingWrites)
 		{
 			writes = pendingWrites.ToArray();
 			pendingWrites.Clear();
 		}
-		System.Threading.Tasks.Task.WaitAll(writes);
+		foreach (System.Threading.Thread write in writes)
+		{
+			write.Join();
+		}
 		string folder = Path.Combine(Application.persistentDataPath, FOLDER);
 		Directory.CreateDirectory(folder);
 		instances = new Dictionary<Storage, KeyValueStorage>();
@@ -130,11 +133,12 @@ public class KeyValueStorage
 	public void SetValueAsync<T>(string key, T value)
 	{
 		Store(key, value);
-		System.Threading.Tasks.Task write = System.Threading.Tasks.Task.Run(() => Save());
+		System.Threading.Thread write = new System.Threading.Thread(Save);
 		lock (pendingWrites)
 		{
-			pendingWrites.RemoveAll(t => t.IsCompleted);
+			pendingWrites.RemoveAll(t => !t.IsAlive);
 			pendingWrites.Add(write);
+			write.Start();
 		}
 	}
 

@@ -29,7 +29,7 @@ public class MobageHelper
 	private static MobageHelper _instance;
 	
 	private bool loggedIn;
-	private Mobage.User currentUser;
+	private User currentUser;
 	private int loadingPopUpId;
 
 	private MobageHelper()
@@ -154,7 +154,7 @@ public class MobageHelper
 		});
 	}
 
-    public Mobage.User CurrentUser
+    public User CurrentUser
     {
         get { return currentUser; }
     }

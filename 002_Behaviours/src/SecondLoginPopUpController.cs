@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using I2.Loc;
 public class SecondLoginPopUpController : MonoBehaviour
 {
     /// <summary>

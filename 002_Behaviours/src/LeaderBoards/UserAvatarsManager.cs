@@ -87,7 +87,7 @@ namespace LeaderBoards
 		static  Dictionary< string,FriendDataSmall> userPictures = new Dictionary<string, FriendDataSmall> ();
 		
 
-		public static Texture GetUserPicture (string userId, string fbId = null)
+		public static Texture GetUserPicture (string userId, string fbId)
 		{
             FriendDataSmall userData = GetUserAvatar(userId, fbId);
             if (userData != null) return userData.picture;
@@ -121,14 +121,10 @@ namespace LeaderBoards
 
 		/// <summary>
 		/// Gives up on an empty URL, an empty userId, a malformed URL, or a user who already has a
-		/// picture. The reference texture is fetched once before the first download. Without a URL,
-		/// the user's Facebook picture is fetched when the Facebook id is known.
+		/// picture. The reference texture is fetched once before the first download.
 		/// </summary>
-		public static IEnumerator DownloadUserAvatar (string userId, string fbId, string pictureUrl = null)
+		public static IEnumerator DownloadUserAvatar (string userId, string fbId, string pictureUrl)
 		{
-			if (pictureUrl == null && !string.IsNullOrEmpty (fbId)) {
-				pictureUrl = string.Format (pictureUrlFormat, fbId);
-			}
 			if (string.IsNullOrEmpty (pictureUrl)) {
 				Log.Warning("Unable to download picture from empty url: {0}. UserId: {1}, FbId: {2}", pictureUrl, userId, fbId);
 				yield break;

@@ -193,8 +193,10 @@ namespace BridaFen.ABM
 		}
 
 		/// <summary>
-		/// A bundle downloads when it is in the configurer's table and the game is connected; each
-		/// failed try waits a frame before the next, up to retries more tries.
+		/// A bundle counts as downloaded when it is in the configurer's table and the game is
+		/// connected: no bundle server answers, so nothing is fetched and its assets are the blank
+		/// placeholders Resources hands. Each failed try waits a frame before the next, up to
+		/// retries more tries.
 		/// </summary>
 		private IEnumerator DownloadBundle(int bundleId, int retries)
 		{
@@ -222,7 +224,7 @@ namespace BridaFen.ABM
 					downloadedBundles.Add(bundleId);
 					if (configurer.LogAssetBundles())
 					{
-						Log.Info("AssetBundleManager: bundle {0} downloaded from {1}", bundleId, configurer.GetDataModelAssetUrl());
+						Log.Info("AssetBundleManager: bundle {0} not fetched (no bundle server answers at {1}); its assets are blank placeholders", bundleId, configurer.GetDataModelAssetUrl());
 					}
 					yield break;
 				}
