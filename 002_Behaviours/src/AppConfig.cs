@@ -48,9 +48,6 @@ public static class AppConfig
 	/// </summary>
 	public static bool LCDSandbox = true;
 	public static string adjustAppToken = Setting("GAME_ADJUST_APP_TOKEN", "");
-	public static string appId = Setting("GAME_APP_ID", "");
-	public static string oauthKey = Setting("GAME_OAUTH_KEY", "");
-	public static string oauthKeySecret = Setting("GAME_OAUTH_KEY_SECRET", "");
 
 	private static string Setting(string name, string defaultValue)
 	{

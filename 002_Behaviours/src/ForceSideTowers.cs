@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Thrift.Protocol;
 
 /// <summary>
@@ -31,26 +30,6 @@ public class ForceSideTowers : TAbstractBase, TBase
 			__isset.towers = true;
 			_towers = value;
 		}
-	}
-
-	/// <summary>
-	/// The experience at which a tower level starts. Level 1 starts at 0; level n starts at the
-	/// cumulative experience the data model's level table gives for n (index n - 1). Levels past the
-	/// end of the table stay at the table's last value.
-	/// </summary>
-	public static int LevelToXp(int level)
-	{
-		if (level <= 1 || ClientDataModel.current == null)
-		{
-			return 0;
-		}
-		List<int> table = ClientDataModel.current.championsXPRequirementsList;
-		if (table == null || table.Count == 0)
-		{
-			return 0;
-		}
-		int index = Math.Min(level, table.Count) - 1;
-		return table[index];
 	}
 
 	/// <summary>

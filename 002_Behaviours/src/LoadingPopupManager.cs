@@ -147,17 +147,6 @@ public class LoadingPopupManager : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Closes the fade loading without waiting for it.
-	/// </summary>
-	public static void CloseLoadingPopupWithFadeIn()
-	{
-		if (playingLoadingPopUpWithFade)
-		{
-			InitializationManager.instance.StartCoroutine(CloseLoadingPopUpWithFadeInCoroutine(true, false));
-		}
-	}
-
 	private static IEnumerator ShowAfterDelay(Request request, float delay)
 	{
 		yield return new WaitForSeconds(delay);

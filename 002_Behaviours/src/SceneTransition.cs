@@ -42,14 +42,6 @@ public static class SceneTransition
 		protected bool transitionInComplete;
 
 		/// <summary>
-		/// How much of the screen the cover hides, from 0 (not shown) to 1.
-		/// </summary>
-		public float CoverAlpha
-		{
-			get { return coverAlpha; }
-		}
-
-		/// <summary>
 		/// True while a fade in is playing.
 		/// </summary>
 		public bool IsBusy

@@ -3,8 +3,6 @@ using UnityEngine;
 /// <summary>
 /// Marks a store list item with where the list stops when it scrolls to the item: with the item at
 /// the list's left or right margin (horizontal lists) or at its top margin (vertical ones).
-/// rightMargin moves the right stop, in the item's parent space; a negative value stops short of
-/// the margin.
 /// </summary>
 public class TransformPositionManager : MonoBehaviour
 {
@@ -16,5 +14,4 @@ public class TransformPositionManager : MonoBehaviour
 	}
 
 	public ScrollPosition scrollPosition;
-	public float rightMargin;
 }
