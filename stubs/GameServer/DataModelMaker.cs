@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -59,6 +59,7 @@ public static class DataModelMaker
 		Store(dm);
 		Tasks(dm);
 		Event(dm);
+		EventPointsAndHelp(dm);
 		Achievements(dm);
 		Promotions(dm);
 		Tutorials(dm);
@@ -533,9 +534,9 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// One challenge event, switched on by its feature, with no end, in two days of a hundred years:
-	/// the first ended on 2024-01-01, when the second began, so that the shipped data never runs out
-	/// and there is always a day before the current one. Each day's bronze bracket gives ranks 1 to 10
+	/// One challenge event, switched on by its feature, in two days of a hundred years, ending with the
+	/// second: the first ended on 2024-01-01, when the second began, so that the shipped data never runs
+	/// out and there is always a day before the current one. Each day's bronze bracket gives ranks 1 to 10
 	/// soft currency; one challenge, on the first world's light-side mission.
 	/// </summary>
 	static void Event(ClientDataModel dm)
@@ -547,7 +548,7 @@ public static class DataModelMaker
 			id = "EV01",
 			sWTDEventType = SWTDEventType.CHALLENGE,
 			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds() - dayDurationSeconds * 1000,
-			endTimeTs = 0,
+			endTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds() + dayDurationSeconds * 1000,
 			dayDurationSeconds = dayDurationSeconds,
 			free_CurrencyId = KnownCurrency.softCurrency.ToString(),
 			paid_CurrencyId = KnownCurrency.asc.ToString()
@@ -566,6 +567,21 @@ public static class DataModelMaker
 			});
 		}
 		Add(dm.challengesDM, "EV01_C1", new ChallengeDM { id = "EV01_C1", missionId = "C01W01M01", points = 100, ticketCost = 1, boostCost = 2 });
+	}
+
+	/// <summary>
+	/// The challenge event's points rewards, a level of a challenge's points each day, and its help's
+	/// pages: how to play, and how to get the main reward.
+	/// </summary>
+	static void EventPointsAndHelp(ClientDataModel dm)
+	{
+		foreach (string day in new[] { "EV01_D1", "EV01_D2" })
+		{
+			Add(dm.eventPointsRewardDM, day, new EventPointsRewardDM { rewardLevelPoints = new[] { new EvenPointsRewardLevels { points = 100, rewardSetId = "EV01_BRONZE_RS" } } });
+		}
+		Add(dm.howToPlayEventPagesDM, "EV01_HELP_PLAY", new HowToPlayEventPageDM { id = "EV01_HELP_PLAY", order = 1, titleLocalizationKey = "EventHelp_Play_Title", contentTitleLocalizationKey = "EventHelp_Play_Title", contentLocalizationKey = "EventHelp_Play_Content" });
+		Add(dm.howToPlayEventPagesDM, "EV01_HELP_REWARD", new HowToPlayEventPageDM { id = "EV01_HELP_REWARD", order = 2, titleLocalizationKey = "EventHelp_Reward_Title", contentTitleLocalizationKey = "EventHelp_Reward_Title", contentLocalizationKey = "EventHelp_Reward_Content" });
+		dm.eventControlVarsDM.eventMainRewardHowToGetHelpPageId = "EV01_HELP_REWARD";
 	}
 
 	/// <summary>

@@ -64,6 +64,7 @@ public static class GameServer
 		}
 		dataModel = new DataModelSource(dataFolder ?? UnityEngine.Application.streamingAssetsPath);
 		player = new Player(dataModel);
+		Player.clockAhead = 0;
 		Address = "http://127.0.0.1:" + port;
 		listener = new HttpListener();
 		listener.Prefixes.Add(Address + "/");
@@ -170,7 +171,7 @@ public static class GameServer
 		}
 
 		response.ContentType = "application/x-thrift";
-		response.AddHeader("ts", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
+		response.AddHeader("ts", Player.Now.ToString());
 		response.AddHeader("success", success ? "true" : "false");
 		if (player.sessionId != null)
 		{

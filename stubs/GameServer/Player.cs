@@ -39,9 +39,14 @@ public class Player
 		this.dataModel = dataModel;
 	}
 
+	/// <summary>
+	/// How far the server's clock runs ahead of the machine's (0 on a new server; a test moves it on).
+	/// </summary>
+	public static long clockAhead;
+
 	public static long Now
 	{
-		get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(); }
+		get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() + clockAhead; }
 	}
 
 	/// <summary>

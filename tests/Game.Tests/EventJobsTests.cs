@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -7,10 +6,10 @@ using Xunit;
 
 /// <summary>
 /// The live event (the shipped data model's challenge, in its second day) as a player meets it: the
-/// game booted against the server's stand-in to the home screen, the event's gate mission won, then
-/// the screens' own buttons. The scenes are the host's, with the rows and slots their art holds.
+/// game started as the program starts it, the event's gate mission won, then from the home's event
+/// row the screens' own buttons, on the host's scenes.
 /// </summary>
-public class EventJobsTests : IDisposable
+public class EventJobsTests : StartedGame
 {
 	const string EventId = "EV01";
 	const string PreviousDayId = "EV01_D1";
@@ -18,109 +17,23 @@ public class EventJobsTests : IDisposable
 	const string ChallengeId = "EV01_C1";
 	const int DayReward = 100;
 
-	readonly string serverUrl = AppConfig.serverUrl;
-	readonly bool skipTutorial = AppConfig.skipTutorial;
-	readonly string player = Path.Combine(Path.GetTempPath(), "game-event-test-" + Guid.NewGuid().ToString("N"));
-
-	public EventJobsTests()
-	{
-		Engine.Reset();
-		// A program that starts holds no data model yet: the boot reads the shipped one.
-		ClientDataModel.current = null;
-
-		LoopbackServer.Start();
-		AppConfig.skipTutorial = true;
-
-		GameHost.Start(player);
-		Register(SceneRegistry.PlanetSelectionScene, root =>
-		{
-			PlanetSelectionController planets = root.GetComponentInChildren<PlanetSelectionController>(true);
-			planets.table = Child(planets.gameObject, "Table").AddComponent<AnimatedScrollableList>();
-			planets.table.listItemPrefab = Prefab(root, "PlanetRow", typeof(PlanetSelectionListItemController)).transform;
-		});
-		Register(SceneRegistry.EventPreviousResult, root =>
-		{
-			root.GetComponentInChildren<EventPreviousResultController>(true).eventRewardItem = Prefab(root, "RewardRow", typeof(EventRewardItemController));
-		});
-		Register(SceneRegistry.EventHowToPlayFirstTimeHelpPopUpScene, root =>
-		{
-			// The popup slides in by itself.
-			PopupController help = root.GetComponentInChildren<PopupController>(true);
-			help.mainPopUpSlider = Child(help.gameObject, "Slider").AddComponent<AnimatedSlideWithOffset>();
-			help.mainPopUpSlider.autoStart = true;
-		});
-		Register(SceneRegistry.PreBattleEventBoardScene, root =>
-		{
-			PreBattleEventBoardController board = root.GetComponentInChildren<PreBattleEventBoardController>(true);
-			board.boardContainer = Child(board.gameObject, "Board");
-			for (int i = 0; i < 3; i++)
-			{
-				Child(board.boardContainer, "Slot" + i).AddComponent<ChallengeSlotController>().index = i;
-			}
-		});
-		Register(SceneRegistry.EventRewardScene, root =>
-		{
-			EventRewardSceneController rewards = root.GetComponentInChildren<EventRewardSceneController>(true);
-			rewards.dailyTable = Child(rewards.gameObject, "DailyTable").AddComponent<CenteredScrollableList>();
-			// A page of one tier, showing one reward; its range label's text is the format the scene holds.
-			GameObject page = Prefab(root, "DailyPage", typeof(DailyRewardSetItemController));
-			DailyRewardItemController tier = Child(page, "Tier").AddComponent<DailyRewardItemController>();
-			tier.positionLabel = Child(tier.gameObject, "Position").AddComponent<UILabel>();
-			tier.positionLabel.text = "{0}-{1}";
-			tier.items.Add(Child(tier.gameObject, "Reward").AddComponent<RewardDisplayController>());
-			page.GetComponent<DailyRewardSetItemController>().items.Add(tier);
-			rewards.dailyTable.listItemPrefab = page.transform;
-			rewards.dailySlider = Child(rewards.gameObject, "DailySlider").AddComponent<SliderController>();
-			rewards.dailySlider.prefab = Prefab(root, "PageIndex", typeof(PageIndexController)).GetComponent<PageIndexController>();
-		});
-		Register(SceneRegistry.EventDailyLeaderboardScene, root =>
-		{
-			root.GetComponentInChildren<EventDailyLeaderboardController>(true).bulletPrefab = Prefab(root, "Bullet", typeof(EventLeaderboardSwitch));
-		});
-		Assert.True(Run(() => Settled(SceneRegistry.PlanetSelectionScene), 6000));
-	}
-
-	public void Dispose()
-	{
-		GameServer.Stop();
-		AppConfig.serverUrl = serverUrl;
-		AppConfig.skipTutorial = skipTutorial;
-		Engine.Reset();
-		Directory.Delete(player, true);
-	}
-
 	[Fact]
-	public void TheEventManagerTakesTheDataModelsChallengeInItsSecondDayAndLandsThePlayerInIt()
+	public void EnteringTheEventFromHomeLandsThePlayerCollectsThePreviousDaysRewardsAndGoesOnToTheCentre()
 	{
+		StartGame();
 		SWTDEventManager manager = SWTDEventManager.instance;
 		Assert.Equal(EventId, manager.currentEvent.id);
 		Assert.Equal(SWTDEventState.ACTIVE, manager.currentEvent.state);
-		Assert.IsType<EventManagerChallengeController>(manager.managerController);
 		Assert.Equal(CurrentDayId, manager.currentEventDay.id);
-		Assert.Equal(2, manager.currentEventDay.dayIndex);
 		Assert.Equal(PreviousDayId, manager.previousEventDay.id);
-		Assert.Equal(-1, manager.currentBracket);
-
-		AsyncResult<bool> land = manager.RefreshCurrentEventUserData();
-		Assert.True(Run(() => land.isDone));
-
-		Assert.False(land.error);
-		Assert.Equal(CurrentDayId, manager.currentDayId);
-		Assert.Equal((int)Bracket.BRONZE, manager.currentBracket);
-		Assert.Equal(ChallengeId, UserProfileManager.instance.userProfile.challengeEventUserData.currentChallenges[ChallengeDifficulty.EASY]);
-		// The day's leaderboard came with it: the player is first, with no points yet.
-		Assert.Equal("1", manager.managerController.GetUserRankPosition());
-		Assert.Equal("0", manager.managerController.GetUserAccumulatedEventPoints());
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void EnteringTheEventFromHomeCollectsThePreviousDaysRewardsShowsThemAndGoesOnToTheCentre()
-	{
 		int softCurrency = UserProfileManager.instance.userProfile.softCurrencyAmount;
 		EnterTheEvent();
 
-		EventPreviousResultController result = UnityEngine.Object.FindObjectOfType<EventPreviousResultController>();
+		// Landed in the day, with its challenge and bracket.
+		Assert.Equal(CurrentDayId, manager.currentDayId);
+		Assert.Equal((int)Bracket.BRONZE, manager.currentBracket);
+		Assert.Equal(ChallengeId, UserProfileManager.instance.userProfile.challengeEventUserData.currentChallenges[ChallengeDifficulty.EASY]);
+		EventPreviousResultController result = Find<EventPreviousResultController>();
 		EventRewardItemController reward = Assert.Single(UnityEngine.Object.FindObjectsOfType<EventRewardItemController>());
 		Assert.Equal("X" + DayReward, reward.rewardQuantityLabel.text);
 		Assert.Equal(AppLocalization.instance.Get("UI_Event_Roulette_RewardCurrency_SoftCurrency"), reward.rewardItemLabel.text);
@@ -130,7 +43,7 @@ public class EventJobsTests : IDisposable
 		Assert.Equal(new[] { PreviousDayId }, KeyValueStorage.Instance(KeyValueStorage.Storage.EVENT_LAST_DAY_REWARDS).GetKeys());
 
 		result.GotToNextScene();
-		Assert.True(Run(() => Settled(SceneRegistry.EventCenterScene)));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -143,11 +56,12 @@ public class EventJobsTests : IDisposable
 		Assert.True(centre.continueButton.activeSelf);
 
 		centre.GotToEvent();
-		Assert.True(Run(() => Settled(SceneRegistry.PreBattleEventBoardScene)));
-		PreBattleEventBoardController board = UnityEngine.Object.FindObjectOfType<PreBattleEventBoardController>();
-		Assert.True(Run(() => board.boardContainer.activeSelf));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleEventBoardScene), 600));
+		PreBattleEventBoardController board = Find<PreBattleEventBoardController>();
+		Assert.True(RunUntil(() => board.boardContainer.activeSelf, 600));
 		ChallengeSlotController[] slots = board.boardContainer.GetComponentsInChildren<ChallengeSlotController>(true);
 		// The easy slot holds the day's challenge and is selected; the others, with none, are hidden.
+		Assert.Equal(3, slots.Length);
 		Assert.Equal(ChallengeId, slots[0].challenge.id);
 		Assert.Equal("100", slots[0].rewardLabel.text);
 		Assert.True(slots[0].selectedContainer.activeSelf);
@@ -159,20 +73,61 @@ public class EventJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void TheRewardsCatalogueShowsTheDaysBracketTiersAndTheirRewards()
+	public void TheCentresHelpShowsTheEventsPagesAndItsChampionEntryOpensTheOffer()
+	{
+		EventCenterController centre = GoToTheCentre();
+		centre.GotToEventHelp();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventHowToPlayScene), 600));
+		EventHowToPlayController help = Find<EventHowToPlayController>();
+		// The help opens on the main reward's page; a topic's tap shows its own.
+		HowToPlayItem[] topics = null;
+		Assert.True(RunUntil(() => (topics = UnityEngine.Object.FindObjectsOfType<HowToPlayItem>()).Length == 2, 60));
+		Assert.Equal(AppLocalization.instance.Get("EventHelp_Reward_Content"), help.howToPlayContentDetailsFull.text);
+		HowToPlayItem play = topics.Single(t => t.titleLabel.text == AppLocalization.instance.Get("EventHelp_Play_Title"));
+		play.OnPageClick();
+		Assert.Equal(AppLocalization.instance.Get("EventHelp_Play_Title"), help.howToPlayContentTitle.text);
+		Assert.Equal(AppLocalization.instance.Get("EventHelp_Play_Content"), help.howToPlayContentDetailsFull.text);
+
+		help.OnBackButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
+		Find<EventCenterChampionController>().GotToStore();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventChampionPromotion), 600));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheRewardsCatalogueShowsTheDaysBracketTiersAndPointsLevelsAndARewardsPopup()
 	{
 		GoToTheCentre();
-		UnityEngine.Object.FindObjectOfType<EventCenterRewardButtonController>().GotToRewardScene();
-		Assert.True(Run(() => Settled(SceneRegistry.EventRewardScene)));
-		EventRewardSceneController rewards = UnityEngine.Object.FindObjectOfType<EventRewardSceneController>();
+		Find<EventCenterRewardButtonController>().GotToRewardScene();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventRewardScene), 600));
+		EventRewardSceneController rewards = Find<EventRewardSceneController>();
 		Assert.Equal(ClientDataModel.current.championsDM["HL0001"].name, rewards.mainNameLabel.text);
 
+		// The daily tab: one page, its index lit, the bronze bracket's tier of ranks 1 to 10.
 		rewards.ChangeToDailyTab();
 		DailyRewardItemController tier = null;
-		Assert.True(Run(() => (tier = UnityEngine.Object.FindObjectOfType<DailyRewardItemController>()) != null));
+		Assert.True(RunUntil(() => (tier = UnityEngine.Object.FindObjectsOfType<DailyRewardItemController>().SingleOrDefault()) != null, 60));
 		Assert.Equal("1-10", tier.positionLabel.text);
 		Assert.Equal(DayReward.ToString(), tier.items[0].amountLabel.text);
 		Assert.True(rewards.tierNameContainer.activeSelf);
+		Assert.True(Assert.Single(rewards.dailySlider.GetComponentsInChildren<PageIndexController>()).activeIcon.activeSelf);
+		Assert.False(rewards.dailyLeftArrow.activeSelf);
+		Assert.False(rewards.dailyRightArrow.activeSelf);
+
+		// The points tab: the day's level, not reached with no points yet.
+		rewards.ChangeToPointsTab();
+		PointsRewardItemController level = null;
+		Assert.True(RunUntil(() => (level = UnityEngine.Object.FindObjectsOfType<PointsRewardItemController>().SingleOrDefault()) != null, 60));
+		Assert.Equal("100", level.pointsLabel.text);
+		Assert.True(level.activeContainer.activeSelf);
+		Assert.False(level.earnedContainer.activeSelf);
+
+		// A reward's tap shows what it is.
+		level.items[0].OnButtonClick();
+		EventRewardPopupController popup = Find<EventRewardPopupController>();
+		Assert.True(RunUntil(() => popup.rewardNameLabel.text == ((EventRewardPopupController.Model)PopupManager.CurrentPopupDM).rewardItem.name, 60));
+		Assert.Equal(AppLocalization.instance.Get("RewardType_CURRENCY"), popup.rewardTypeLabel.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -180,59 +135,116 @@ public class EventJobsTests : IDisposable
 	public void TheCentreShowsTheDaysRankAndTheLeaderboardThePastDaysResultsAndTheirRewards()
 	{
 		GoToTheCentre();
-		EventCenterCurrentResults current = UnityEngine.Object.FindObjectOfType<EventCenterCurrentResults>();
-		Assert.True(Run(() => current.position.text == "1"));
+		EventCenterCurrentResults current = Find<EventCenterCurrentResults>();
+		Assert.True(RunUntil(() => current.position.text == "1", 600));
 		Assert.Equal("0", current.points.text);
 		Assert.Equal(AppLocalization.instance.Get("Bracket_0"), current.tier.text);
 
 		current.GotToResult();
-		Assert.True(Run(() => Settled(SceneRegistry.EventDailyLeaderboardScene)));
-		EventDailyLeaderboardController leaderboard = UnityEngine.Object.FindObjectOfType<EventDailyLeaderboardController>();
-		Assert.True(Run(() => leaderboard.pastDaysContainer.activeSelf));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventDailyLeaderboardScene), 600));
+		EventDailyLeaderboardController leaderboard = Find<EventDailyLeaderboardController>();
+		Assert.True(RunUntil(() => leaderboard.pastDaysContainer.activeSelf, 600));
 		Assert.Equal("1", leaderboard.pastPositionLabel.text);
 		Assert.Equal("0", leaderboard.pastPointsLabel.text);
 		Assert.Equal(AppLocalization.instance.Get("Bracket_0"), leaderboard.pastTierLabel.text);
+		// One past day: its bullet lit, no day before or after it.
+		EventLeaderboardSwitch bullet = Assert.Single(leaderboard.bulletsContainer.GetComponentsInChildren<EventLeaderboardSwitch>());
+		Assert.True(bullet.onSprite.activeSelf);
+		Assert.False(leaderboard.leftArrowButton.onSprite.activeSelf);
+		Assert.False(leaderboard.rightArrowButton.onSprite.activeSelf);
+		leaderboard.OnPreviousResultClick();
+		Assert.True(bullet.onSprite.activeSelf);
 
 		leaderboard.OnRewardsClick();
-		Assert.True(Run(() => Settled(SceneRegistry.EventPreviousResult)));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventPreviousResult), 600));
 		EventRewardItemController reward = Assert.Single(UnityEngine.Object.FindObjectsOfType<EventRewardItemController>());
 		Assert.Equal("X" + DayReward, reward.rewardQuantityLabel.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void AfterTheEventsEndTheCentresResultsListEachDayAndADaysRewards()
+	{
+		// The server's clock past the event's end, which is the end of its second day.
+		Player.clockAhead = GameServer.Player.dataModel.model.eventsDM[EventId].endTimeTs - Player.Now + 60000;
+		StartGame();
+		Assert.Equal(SWTDEventState.ENDED, SWTDEventManager.instance.currentEvent.state);
+		int softCurrency = UserProfileManager.instance.userProfile.softCurrencyAmount;
+		WinTheGateAndTapTheEventsRow();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
+		CloseTheFirstTimeHelp();
+		EventCenterCurrentResults current = Find<EventCenterCurrentResults>();
+		Assert.True(RunUntil(() => current.endedContainer.activeSelf, 600));
+		Assert.False(Find<EventCenterController>().continueButton.activeSelf);
+
+		current.GotToResult();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventResultsScene), 600));
+		DayResultItemController[] days = null;
+		Assert.True(RunUntil(() => (days = UnityEngine.Object.FindObjectsOfType<DayResultItemController>()).Length == 2, 600));
+		foreach (DayResultItemController day in days)
+		{
+			Assert.Equal("1", day.positionLabel.text);
+			Assert.Equal(AppLocalization.instance.Get("Bracket_0"), day.tierLabel.text);
+			Assert.True(day.rewardsButton.activeSelf);
+		}
+
+		// A day's rewards, given the first time they are asked for.
+		days[0].OnSeeRewardsClick();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventPreviousResult), 600));
+		EventRewardItemController reward = Assert.Single(UnityEngine.Object.FindObjectsOfType<EventRewardItemController>());
+		Assert.Equal("X" + DayReward, reward.rewardQuantityLabel.text);
+		Assert.True(RunUntil(() => UserProfileManager.instance.userProfile.softCurrencyAmount == softCurrency + DayReward, 60));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	/// <summary>
-	/// Wins the event's gate mission, as a battle's end reports it, and taps the home's event row:
-	/// the first visit shows the previous day's rewards.
+	/// Wins the event's gate mission, as a battle's end reports it, and taps the home's event row.
 	/// </summary>
-	static void EnterTheEvent()
+	static void WinTheGateAndTapTheEventsRow()
 	{
 		bool won = false;
 		SessionManager.instance.EndMission(ClientDataModel.current.eventControlVarsDM.missionGateLS, MissionResult.WIN, null, null, null, 3,
 			null, null, null, null, null, 0, null, 0f, response => won = true);
-		Assert.True(Run(() => won));
+		Assert.True(RunUntil(() => won, 600));
 
 		PlanetSelectionListItemController eventRow = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>()
 			.Single(row => row.eventProxy.gameObject.activeSelf);
 		eventRow.OnClickAction();
-		Assert.True(Run(() => Settled(SceneRegistry.EventPreviousResult)));
+	}
+
+	/// <summary>
+	/// Starts the game and enters the event: the first visit shows the previous day's rewards.
+	/// </summary>
+	void EnterTheEvent()
+	{
+		WinTheGateAndTapTheEventsRow();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventPreviousResult), 600));
 	}
 
 	/// <summary>
 	/// Enters the event and goes on from the previous day's rewards to the centre, closing the help
 	/// it shows on a first visit.
 	/// </summary>
-	static EventCenterController GoToTheCentre()
+	EventCenterController GoToTheCentre()
 	{
+		StartGame();
 		EnterTheEvent();
-		UnityEngine.Object.FindObjectOfType<EventPreviousResultController>().GotToNextScene();
-		Assert.True(Run(() => Settled(SceneRegistry.EventCenterScene)));
-		HowToPlayFirstTimeHelpPopUpController help = null;
-		Assert.True(Run(() => (help = UnityEngine.Object.FindObjectOfType<HowToPlayFirstTimeHelpPopUpController>()) != null
-			&& help.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !help.mainPopUpSlider.onTransition));
-		help.OnRightButton();
-		Assert.True(Run(() => PopupManager.PopupCount == 0));
-		return UnityEngine.Object.FindObjectOfType<EventCenterController>();
+		Find<EventPreviousResultController>().GotToNextScene();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
+		CloseTheFirstTimeHelp();
+		return Find<EventCenterController>();
 	}
+
+	static void CloseTheFirstTimeHelp()
+	{
+		HowToPlayFirstTimeHelpPopUpController help = null;
+		Assert.True(RunUntil(() => (help = UnityEngine.Object.FindObjectOfType<HowToPlayFirstTimeHelpPopUpController>()) != null, 600));
+		Press(help, h => h.OnRightButton());
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 600));
+	}
+
+	// The scene helpers below are the social jobs' tests' (SocialJobsTests), which build their own
+	// scenes' parts; the event's tests use the host's scenes.
 
 	/// <summary>
 	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
