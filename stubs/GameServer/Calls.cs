@@ -30,7 +30,7 @@ public static class Calls
 		// Inbox and friends
 		{ "GetInbox", GetInbox },
 		{ "AcceptRequest", AcceptRequest },
-		{ "GetFacebookPlayingFriends", delegate(Player p, byte[] b) { SocialGetPlayingFriendsResponse r = Profile<SocialGetPlayingFriendsResponse>(p); r.payload = new FriendData[0]; return r; } },
+		{ "GetFacebookPlayingFriends", delegate(Player p, byte[] b) { SocialGetPlayingFriendsResponse r = Profile<SocialGetPlayingFriendsResponse>(p); r.payload = p.friends.ToArray(); return r; } },
 		{ "AkkForEnergyRequest", Acknowledge },
 		{ "SocialSendEnergyRequest", Acknowledge },
 

@@ -24,6 +24,10 @@ public class Player
 	public UserProfile profile;
 	public string sessionId;
 	public Inbox inbox;
+	/// <summary>
+	/// The player's Facebook friends who play the game, as Facebook and the server's players give them: none for a new player.
+	/// </summary>
+	public readonly List<FriendData> friends = new List<FriendData>();
 	public readonly HashSet<string> claimedEventDays = new HashSet<string>();
 	/// <summary>
 	/// The revives taken in the mission being played.

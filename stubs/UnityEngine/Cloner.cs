@@ -94,7 +94,8 @@ namespace UnityEngine
 					copy.Add( CopyValue( item, map, depth ) );
 				return copy;
 			}
-			if( depth < 5 && value.GetType().IsSerializable && !value.GetType().IsValueType && !( value is Delegate ) && !( value is IDictionary ) )
+			// A serializable class or struct: a copy whose references to the original's objects point to the copy's.
+			if( depth < 5 && value.GetType().IsSerializable && !( value is Delegate ) && !( value is IDictionary ) )
 			{
 				object copy = memberwiseClone.Invoke( value, null );
 				foreach( FieldInfo f in Serializer.SerializedFields( value.GetType() ) )

@@ -80,7 +80,6 @@ public class MenuJobsTests : StartedGame
 		};
 		GameServer.profile.tutorialsViewed = new[] { MainMenuController.dynamicTutorialId };
 		RestartGame();
-		Engine.RegisterScene(SceneRegistry.TrophyScene.ToString(), TrophyScene);
 
 		// From the player's profile.
 		Find<MainMenuController>().OnUserProfileButton();
@@ -119,7 +118,6 @@ public class MenuJobsTests : StartedGame
 	public void TheEnemyCollectionListsTheSeenEnemiesOfEachSideAndShowsOne()
 	{
 		StartGame();
-		Engine.RegisterScene(SceneRegistry.EnemyCollectionScene.ToString(), EnemyCollectionScene);
 		// A battle's answer brings the enemies met.
 		UserProfileManager.instance.UpdateUserProfile(new UserProfile { enemiesCollection = new[] { "E_TROOPER", "E_REBEL" } });
 
@@ -187,10 +185,33 @@ public class MenuJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void TheSettingsSoundAndVibrationChoicesAreKeptAfterARestart()
+	{
+		StartGame();
+		Find<MainMenuController>().OnSettingsButton();
+		AudioVibrationController choices = Find<AudioVibrationController>();
+		// A new player's settings: everything on.
+		Assert.True(RunUntil(() => choices.musicToggle.value && choices.vibrationToggle.value, 60));
+
+		choices.OnMusicOnOff();
+		choices.OnVibrationOnOff();
+		Assert.Equal(0f, AudioManager.instance.MusicVolume);
+
+		RestartGame();
+		Find<MainMenuController>().OnSettingsButton();
+		choices = Find<AudioVibrationController>();
+		// Read back once online: the sounds still on, the music and the vibration off.
+		Assert.True(RunUntil(() => choices.audioToggle.value, 60));
+		Assert.False(choices.musicToggle.value);
+		Assert.False(choices.vibrationToggle.value);
+		Assert.False(VibrationManager.instance.IsEnabled);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TheCreditsShowTheDataModelsPagesThenGoBack()
 	{
 		StartGame();
-		Engine.RegisterScene(SceneRegistry.AlvaLorScene.ToString(), CreditsScene);
 		Find<MainMenuController>().OnSettingsButton();
 		Press(Find<SettingsPopUpController>(), p => p.OnCreditsButton());
 		Assert.True(RunUntil(() => Shown(SceneRegistry.AlvaLorScene), 300));
@@ -211,83 +232,5 @@ public class MenuJobsTests : StartedGame
 		// At their end, back where they were opened from.
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	/// <summary>
-	/// A screen's root as the host builds it, with what its prefabs hold beyond blank references: the
-	/// lists' rows and the credits' entries, kept under an inactive object of the scene (assets outside
-	/// it); labels with their localized formats.
-	/// </summary>
-	static T Root<T>(GameObject root, out Transform prefabs) where T : Component
-	{
-		prefabs = new GameObject("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		prefabs.SetParent(root.transform);
-		return Part<T>(root.transform);
-	}
-
-	static T Part<T>(Transform parent) where T : Component
-	{
-		GameObject part = new GameObject(typeof(T).Name);
-		part.transform.SetParent(parent);
-		return part.AddComponent<T>();
-	}
-
-	static ScrollableList List(Transform parent, Component row)
-	{
-		ScrollableList list = Part<ScrollableList>(parent);
-		list.listItemPrefab = row.transform;
-		return list;
-	}
-
-	static UILabel Label(Transform parent, string format)
-	{
-		UILabel label = Part<UILabel>(parent);
-		label.text = format;
-		return label;
-	}
-
-	static void TrophyScene(GameObject root)
-	{
-		Transform prefabs;
-		TrophyController trophies = Root<TrophyController>(root, out prefabs);
-		trophies.amountLabel = Label(trophies.transform, "{0}/{1}");
-		TrophyListItem row = Part<TrophyListItem>(prefabs);
-		row.items = new[] { TrophySlot(), TrophySlot() };
-		trophies.table = List(trophies.transform, row);
-		trophies.buttonTable = List(trophies.transform, Part<TrophyFilterButton>(prefabs));
-	}
-
-	static TrophyListItem.ItemData TrophySlot()
-	{
-		return new TrophyListItem.ItemData { achievementRewardList = new AchievementRewardController[0], rewardIconContainer = new Transform[0] };
-	}
-
-	static void EnemyCollectionScene(GameObject root)
-	{
-		Transform prefabs;
-		EnemyCollectionController enemies = Root<EnemyCollectionController>(root, out prefabs);
-		enemies.lightSideCounter = Label(enemies.transform, "{0}/{1}");
-		enemies.darkSideCounter = Label(enemies.transform, "{0}/{1}");
-		EnemyCollectionItemSetController row = Part<EnemyCollectionItemSetController>(prefabs);
-		for (int i = 0; i < 4; i++)
-		{
-			row.items.Add(Part<EnemyCollectionItemController>(row.transform));
-		}
-		enemies.table = List(enemies.transform, row);
-	}
-
-	static void CreditsScene(GameObject root)
-	{
-		Transform prefabs;
-		AlvaLor.EndingCreditsRenderer credits = Root<AlvaLor.EndingCreditsRenderer>(root, out prefabs);
-		credits.fadeEntryCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		AlvaLor.SimpleEntry page = Part<AlvaLor.SimpleEntry>(prefabs);
-		page.entryContainer = page.gameObject.AddComponent<UIWidget>();
-		credits.fadeInOutEntriesPrefab = page;
-		AlvaLor.ScrollDownEntry section = Part<AlvaLor.ScrollDownEntry>(prefabs);
-		section.entryContainer = section.gameObject.AddComponent<UIWidget>();
-		credits.scrollObjectsContainerPrefab = section;
-		credits.scrollObjectsItemPrefab = Part<AlvaLor.ScrollDownItem>(prefabs);
 	}
 }

@@ -18,46 +18,12 @@ public class NavigationTests : IDisposable
 		// (nor shows a network popup) while the navigation runs.
 		Application.streamingAssetsPath = Path.Combine(folder, "StreamingAssets");
 		Directory.CreateDirectory(Application.streamingAssetsPath);
-		RegisterScene(SceneRegistry.PlanetSelectionScene, typeof(PlanetSelectionController), typeof(MainMenuController));
-		RegisterScene(SceneRegistry.TowersScene, typeof(TowersSceneController));
-		RegisterScene(SceneRegistry.GenericPopUpScene, typeof(PopupController));
+		GameHost.RegisterScenes();
 	}
 
 	public void Dispose()
 	{
 		Application.streamingAssetsPath = streamingAssetsPath;
-	}
-
-	/// <summary>
-	/// As the host builds a scene: its root controller and the components beside it; with what the scene's prefabs
-	/// hold beyond blank references: a popup's own camera and its slider coming in by itself, a list's own camera.
-	/// </summary>
-	static void RegisterScene(SceneRegistry scene, params Type[] components)
-	{
-		Engine.RegisterScene(scene.ToString(), root =>
-		{
-			GameObject controller = new GameObject(components[0].Name);
-			controller.transform.SetParent(root.transform);
-			foreach (Type component in components)
-			{
-				controller.AddComponent(component);
-			}
-			PopupController popup = controller.GetComponent<PopupController>();
-			if (popup != null)
-			{
-				controller.AddComponent<Camera>();
-				popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
-				popup.mainPopUpSlider.autoStart = true;
-			}
-			PlanetSelectionController planets = controller.GetComponent<PlanetSelectionController>();
-			if (planets != null)
-			{
-				GameObject table = new GameObject("Table");
-				table.transform.SetParent(controller.transform);
-				table.AddComponent<Camera>();
-				planets.table = table.AddComponent<AnimatedScrollableList>();
-			}
-		});
 	}
 
 	static SceneModel SceneModelOf(SceneController controller)
@@ -109,26 +75,5 @@ public class NavigationTests : IDisposable
 		Assert.Same(home, SceneModelOf(UnityEngine.Object.FindObjectOfType<PlanetSelectionController>()));
 		Assert.Null(UnityEngine.Object.FindObjectOfType<TowersSceneController>());
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void TheSettingsSoundAndVibrationChoicesAreReadBackAfterARestart()
-	{
-		KeyValueStorage.Init();
-		AudioVibrationController settings = new GameObject("AudioVibration").AddComponent<AudioVibrationController>();
-		settings.vibrationToggle = new GameObject("Vibration").AddComponent<UIToggle>();
-		settings.musicToggle = new GameObject("Music").AddComponent<UIToggle>();
-		// Both on, as the settings show them before the player's taps.
-		settings.vibrationToggle.value = true;
-		settings.musicToggle.value = true;
-
-		settings.OnMusicOnOff();
-		settings.OnVibrationOnOff();
-
-		// A restart: the storage read again from its files, the managers made anew.
-		KeyValueStorage.Init();
-		Engine.Reset();
-		Assert.False(VibrationManager.instance.IsEnabled);
-		Assert.Equal(0f, AudioManager.instance.MusicVolume);
 	}
 }

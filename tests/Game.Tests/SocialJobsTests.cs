@@ -1,80 +1,37 @@
-using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using LeaderBoards;
 using UnityEngine;
 using Xunit;
-using static EventJobsTests;
 
 /// <summary>
-/// The inbox, the world leaderboards and another player's profile as a player meets them: the game
-/// booted against the server's stand-in to the home screen, then the screens' own buttons. The
-/// scenes are the host's, with the rows their art holds.
+/// The inbox, the world leaderboards and the friends as a player meets them: the game started as the
+/// program starts it (StartedGame), then the screens' own buttons, on the host's scenes.
 /// </summary>
-public class SocialJobsTests : IDisposable
+public class SocialJobsTests : StartedGame
 {
 	const string WorldId = "C01W01";
 	const string MissionId = "C01W01M01";
 	const int Lives = 3;
 
-	readonly string serverUrl = AppConfig.serverUrl;
-	readonly bool skipTutorial = AppConfig.skipTutorial;
-	readonly string player = Path.Combine(Path.GetTempPath(), "game-social-test-" + Guid.NewGuid().ToString("N"));
-
-	public SocialJobsTests()
-	{
-		Engine.Reset();
-		// A program that starts holds no data model yet: the boot reads the shipped one.
-		ClientDataModel.current = null;
-
-		LoopbackServer.Start();
-		AppConfig.skipTutorial = true;
-
-		GameHost.Start(player);
-		Register(SceneRegistry.PlanetSelectionScene, root =>
-		{
-			PlanetSelectionController planets = root.GetComponentInChildren<PlanetSelectionController>(true);
-			planets.table = Child(planets.gameObject, "Table").AddComponent<AnimatedScrollableList>();
-			planets.table.listItemPrefab = Prefab(root, "PlanetRow", typeof(PlanetSelectionListItemController)).transform;
-		});
-		Register(SceneRegistry.InboxPopUpScene, root =>
-		{
-			InboxPopUpController inbox = root.GetComponentInChildren<InboxPopUpController>(true);
-			inbox.table = Child(inbox.gameObject, "Table").AddComponent<ScrollableList>();
-			inbox.table.listItemPrefab = Prefab(root, "MessageRow", typeof(InboxListItemController)).transform;
-		});
-		Assert.True(Run(() => Settled(SceneRegistry.PlanetSelectionScene), 6000));
-	}
-
-	public void Dispose()
-	{
-		GameServer.Stop();
-		AppConfig.serverUrl = serverUrl;
-		AppConfig.skipTutorial = skipTutorial;
-		Engine.Reset();
-		Directory.Delete(player, true);
-	}
-
 	[Fact]
 	public void TheHomeCountsTheNewPlayersInboxMessageAndAcceptingItGivesItsGift()
 	{
-		MainMenuController menu = UnityEngine.Object.FindObjectOfType<MainMenuController>();
+		StartGame();
+		MainMenuController menu = Find<MainMenuController>();
 		GameObject badge = menu.inboxCounterLabel.transform.parent.gameObject;
 		// The inbox is polled once the home is up: the welcome gift waits there.
-		Assert.True(Run(() => badge.activeSelf));
+		Assert.True(RunUntil(() => badge.activeSelf, 600));
 		Assert.Equal("1", menu.inboxCounterLabel.text);
 		int softCurrency = UserProfileManager.instance.userProfile.softCurrencyAmount;
 
 		menu.OnInboxButton();
-		InboxPopUpController inbox = null;
-		Assert.True(Run(() => (inbox = UnityEngine.Object.FindObjectOfType<InboxPopUpController>()) != null && inbox.acceptAllButton.isEnabled));
+		InboxPopUpController inbox = Find<InboxPopUpController>();
+		Assert.True(RunUntil(() => inbox.acceptAllButton.isEnabled, 600));
 		InboxListItemController message = Assert.Single(UnityEngine.Object.FindObjectsOfType<InboxListItemController>());
 		Assert.Equal("WELCOME", message.currentInboxRecord.id);
 
 		inbox.OnAcceptAll();
-		Assert.True(Run(() => PopupManager.PopupCount == 0 && InboxManager.instance.inbox.messages != null));
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && InboxManager.instance.inbox.messages != null, 600));
 		Assert.Empty(InboxManager.instance.inbox.messages);
 		Assert.Equal(softCurrency + Player.WelcomeGift, UserProfileManager.instance.userProfile.softCurrencyAmount);
 		Assert.False(badge.activeSelf);
@@ -84,21 +41,22 @@ public class SocialJobsTests : IDisposable
 	[Fact]
 	public void LandingOnAPlanetFetchesItsLeaderboardsWithThePlayersOwnScore()
 	{
+		StartGame();
 		// The tutorial's mission opens the world; its first mission is won with every life left.
 		Win(TutorialHardcodeManager.firstTutorialMissionId);
 		Win(MissionId);
 		// Back home, as after the battle.
 		SceneTransitionManager.PopToScene(SceneRegistry.PlanetSelectionScene, new SceneModel());
-		Assert.True(Run(() => Settled(SceneRegistry.PlanetSelectionScene)));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 		PlanetSelectionListItemController row = null;
-		Assert.True(Run(() => (row = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>()
-			.FirstOrDefault(r => r.nameLabel.text == ClientDataModel.current.worldsDM[WorldId].name)) != null));
+		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>()
+			.FirstOrDefault(r => r.nameLabel.text == ClientDataModel.current.worldsDM[WorldId].name)) != null, 600));
 
 		row.OnClickAction();
 		string userId = UserProfileManager.instance.userProfile.basicUserData._id.ToString();
 		MissionLeaderboard top = null;
-		Assert.True(Run(() => Settled(SceneRegistry.StageSelectionScene)
-			&& (top = FriendsMissions.GetMissionLeaderBoard(WorldId, MissionId, LeaderboardType.TopUsers)) != null && top.scores[0].userId == userId));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StageSelectionScene)
+			&& (top = FriendsMissions.GetMissionLeaderBoard(WorldId, MissionId, LeaderboardType.TopUsers)) != null && top.scores[0].userId == userId, 600));
 		UserScoreSmall score = Assert.Single(top.scores);
 		Assert.Equal(userId, score.userId);
 		Assert.Equal(Lives, score.score);
@@ -107,37 +65,31 @@ public class SocialJobsTests : IDisposable
 	}
 
 	[Fact]
-	public void AFriendsRowOpensTheFriendsProfileAsTheServerHandsIt()
+	public void TheFriendsButtonListsTheFriendsWhoPlayAndAFriendsRowOpensTheFriendsProfile()
 	{
-		// A row of the friends list, with one slot holding the friend the server knows.
-		SelectableUserItemController friends = new GameObject("FriendRow").AddComponent<SelectableUserItemController>();
-		GameObject slot = Child(friends.gameObject, "Slot");
-		UIButton profileButton = Child(slot, "ProfileButton").AddComponent<UIButton>();
-		profileButton.onClick.Add(new EventDelegate(friends.OnUserProfileButton));
-		friends.items = new List<SelectableUserItemController.ItemData>
-		{
-			new SelectableUserItemController.ItemData
-			{
-				root = slot,
-				userNameLabel = Child(slot, "Name").AddComponent<UILabel>(),
-				timerRoot = Child(slot, "Timer"),
-				userPicture = Child(slot, "Picture").AddComponent<UITexture>(),
-				sendOption = new SelectableUserItemController.CheckBoxOption
-				{
-					optionTogle = Child(slot, "Send").AddComponent<UIToggle>(),
-					optionEnabledState = Child(slot, "SendOn"),
-					optionDisabledState = Child(slot, "SendOff")
-				}
-			}
-		};
-		friends.Configure(1, 0, new FriendData { userId = Player.FriendId, name = Player.FriendName, lastTimeTs = 0 },
-			AskAndSendLivesPopUpController.ItemType.Energy, false);
-		Engine.RunFrames(1);
-		Assert.Equal(Player.FriendName, friends.items[0].userNameLabel.text);
+		// A friend who plays, as Facebook's friends and the server's players give it.
+		StartGame();
+		GameServer.Player.friends.Add(new FriendData { userId = Player.FriendId, name = Player.FriendName, fbId = "fb-friend", pictureUrl = "", lastTimeTs = 0 });
+		// Logged in with Facebook, with the friends' permission, as the SDK's login leaves the profile.
+		UserProfileManager.instance.userProfile.socialData = new SocialData { facebookId = "fb-player", facebookAccessToken = "token", hasFacebookFriendsAccess = true };
 
-		profileButton.SendMessage("OnClick");
+		Find<MainMenuController>().OnFriensButton();
+		AskAndSendLivesPopUpController popup = Find<AskAndSendLivesPopUpController>();
+		SelectableUserItemController row = null;
+		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<SelectableUserItemController>()) != null
+			&& row.items[0].userNameLabel.text == Player.FriendName, 600));
+		Assert.False(popup.addMoreFriends.gameObject.activeSelf);
+		Assert.True(popup.selectAllButton.isEnabled);
+		Assert.False(popup.sendRequestButton.isEnabled);
+
+		// The friend chosen: the energy can be sent.
+		row.items[0].sendOption.optionTogle.SendMessage("OnClick");
+		Assert.True(RunUntil(() => popup.sendRequestButton.isEnabled, 60));
+
+		// The friend's profile, as the server hands it.
+		row.items[0].root.GetComponentInChildren<UIButton>().SendMessage("OnClick");
 		UserProfilePopUpController profile = null;
-		Assert.True(Run(() => (profile = UnityEngine.Object.FindObjectOfType<UserProfilePopUpController>()) != null && profile.userNameLabel.text != ""));
+		Assert.True(RunUntil(() => (profile = UnityEngine.Object.FindObjectOfType<UserProfilePopUpController>()) != null && profile.userNameLabel.text != "", 600));
 		UserProfilePopUpController.Model model = Assert.IsType<UserProfilePopUpController.Model>(PopupManager.CurrentPopupDM);
 		Assert.Equal(Player.FriendId, model.userId);
 		Assert.Equal(Player.FriendRankPoints, model.user.rankPoints);
@@ -154,6 +106,6 @@ public class SocialJobsTests : IDisposable
 	{
 		bool won = false;
 		SessionManager.instance.EndMission(missionId, MissionResult.WIN, null, null, null, Lives, null, null, null, null, null, 0, null, 0f, response => won = true);
-		Assert.True(Run(() => won));
+		Assert.True(RunUntil(() => won, 600));
 	}
 }
