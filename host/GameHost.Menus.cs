@@ -126,6 +126,19 @@ public static partial class GameHost
 	}
 
 	/// <summary>
+	/// PortraitDetails (the pre-battle's too, issue 17; the merge keeps one): a champion's portrait
+	/// card for an image type, a packed prefab whose labels the engine fills.
+	/// </summary>
+	static UnityEngine.Object PortraitDetails(string path, Type type)
+	{
+		if (!path.StartsWith(PortraitDetailsManager.prefabsPath))
+		{
+			return null;
+		}
+		return Prefab(path.Substring(PortraitDetailsManager.prefabsPath.Length)).AddComponent<PortraitDetailsManager>().gameObject;
+	}
+
+	/// <summary>
 	/// A label holding its text as the scene's art does: a format its script fills in.
 	/// </summary>
 	static UILabel Label(GameObject parent, string format)

@@ -278,6 +278,7 @@ public static partial class GameHost
 	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
+		Engine.RegisterAssetMaker(PortraitDetails);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));

@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -506,7 +506,7 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// One task for a light-side champion, and the reward set the task tutorial hands.
+	/// One task for a light-side champion, the reward set the task tutorial hands, and a task accelerator.
 	/// </summary>
 	static void Tasks(ClientDataModel dm)
 	{
@@ -530,6 +530,9 @@ public static class DataModelMaker
 			guaranteed_RewardSetId = "TASK_01_RS",
 			championReqs = new[] { new TaskChampionRequirementDM { championRarity = 1, championLevel = 1 } }
 		});
+		// A task accelerator, bought with soft currency while none is held, that takes an hour off a running task.
+		Add(dm.currenciesDM, "TASK_ACC_1H", new CurrencyDM { id = "TASK_ACC_1H", currencyType = CurrencyType.TASK_ACCELERATOR });
+		Add(dm.acceleratorsDM, "TASK_ACC_1H", new AcceleratorDM { id = "TASK_ACC_1H", currencyId = KnownCurrency.softCurrency.ToString(), price = 20, timeReducedInMin = 60, sortIndex = 1 });
 	}
 
 	/// <summary>

@@ -233,4 +233,102 @@ public class MenuJobsTests : StartedGame
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ATaskIsBegunWithAChampionChosenFromItsSlotAndThenShowsItsAccelerators()
+	{
+		StartGame();
+		TasksPlayer(new ChampionInstance { id = "CI_1", championId = "HL0001", rarityId = "HL0001_R1", xp = 0 });
+		TaskDetailPopupController detail = OpenTask();
+		TaskDM task = ClientDataModel.current.tasksDM["TASK_01"];
+		Assert.False(detail.beginButton.isEnabled);
+
+		// The empty slot opens the champions of the task's side; the one tapped fills it.
+		Press(detail, p => p.championController.championSlots[0].OnClickHero());
+		ChampionSelectorPopupController selector = Find<ChampionSelectorPopupController>();
+		ChampionListItemController cell = null;
+		Assert.True(RunUntil(() => (cell = selector.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
+		Press(selector, p => cell.OnChampClicked());
+		Assert.True(RunUntil(() => detail.beginButton.isEnabled && UnityEngine.Object.FindObjectOfType<ChampionSelectorPopupController>() == null, 300));
+
+		// Begun on the server, which takes its price: the task runs.
+		int softCurrency = GameServer.profile.currencies[task.currencyId];
+		detail.OnBeginTask();
+		Assert.True(RunUntil(() => task.progress.status == TaskProgress.TaskStatus.IN_PROGRESS && detail.inProgressContainer.activeSelf, 600));
+		Assert.Equal("CI_1", GameServer.profile.tasks["TASK_01"].champions[0].championId);
+		Assert.Equal(softCurrency - task.amount, GameServer.profile.currencies[task.currencyId]);
+
+		// Its accelerators: none held, so each is offered at its price.
+		detail.OpenAcceleratorPopup();
+		TaskAcceleratorPopupController accelerators = Find<TaskAcceleratorPopupController>();
+		Assert.True(RunUntil(() => accelerators.table.GetListItemInstances().Count == 1, 120));
+		TaskAcceleratorListItemController row = accelerators.table.GetListItemInstances()[0].GetComponent<TaskAcceleratorListItemController>();
+		Assert.True(row.purchaseContainer.activeSelf);
+		AcceleratorDM accelerator = ClientDataModel.current.acceleratorsDM["TASK_ACC_1H"];
+		Assert.Equal(accelerator.price.ToString(), row.purchaseLabel.text);
+
+		// Tapped: bought once confirmed, and used on the task.
+		Press(accelerators, p => row.SendMessage("OnClick"));
+		TaskAcceleratorPurchaseConfirmationPopupController confirmation = Find<TaskAcceleratorPurchaseConfirmationPopupController>();
+		Assert.True(RunUntil(() => confirmation.amountLabel.text == accelerator.price.ToString(), 60));
+		Press(confirmation, p => p.OnRightButton());
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM is TaskAcceleratorPopupController.Model, 300));
+		Assert.Equal(accelerator.shortDescription, accelerators.timeReducedLabel.text);
+		Engine.RunFrames(120);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ATasksSlotNoChampionCanFillShowsWhatItAsksFor()
+	{
+		StartGame();
+		// Only a champion of the other side.
+		TasksPlayer(new ChampionInstance { id = "CI_1", championId = "HD0001", rarityId = "HD0001_R1", xp = 0 });
+		TaskDetailPopupController detail = OpenTask();
+
+		Press(detail, p => p.championController.championSlots[0].OnClickHero());
+		TaskChampionRequirementsPopupController requirements = Find<TaskChampionRequirementsPopupController>();
+		TaskChampionRequirementsPopupController.Model model = Assert.IsType<TaskChampionRequirementsPopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal(new[] { -1 }, model.reqFlags);
+		// The slot's item: its level and rarity, neither met.
+		TaskChampionRequirementsListItemController item = null;
+		Assert.True(RunUntil(() => (item = requirements.prefabContainer.GetComponentInChildren<TaskChampionRequirementsListItemController>()) != null, 60));
+		PreBattleLockItem[] lines = item.reqItems.Where(l => l.gameObject.activeSelf).ToArray();
+		Assert.Equal(2, lines.Length);
+		Assert.False(lines[0].completedContainer.activeSelf);
+		Assert.False(lines[1].completedContainer.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// The server's player made one of the rank the tasks open at, past the tasks' tutorial, holding
+	/// the champion; the game started again, through the promotion for players with champions to the home.
+	/// </summary>
+	void TasksPlayer(ChampionInstance champion)
+	{
+		GameServer.profile.basicUserData.playerRankPoints = 100000;
+		GameServer.profile.tutorialsViewed = new[] { "DT_Task" };
+		GameServer.profile.champions = new Dictionary<string, ChampionInstance> { { champion.id, champion } };
+		Engine.Reset();
+		ClientDataModel.current = null;
+		GameHost.Start(player);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
+		Find<PromotionSceneController>().OnNextButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 300));
+	}
+
+	/// <summary>
+	/// The task's detail, from the home's tasks button and the task's tap.
+	/// </summary>
+	static TaskDetailPopupController OpenTask()
+	{
+		Find<MainMenuController>().OnTasksButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.TasksScene), 600));
+		TaskListItemController task = null;
+		Assert.True(RunUntil(() => (task = UnityEngine.Object.FindObjectsOfType<TaskListItemController>().FirstOrDefault(t => t.readyContainer.activeSelf)) != null, 120));
+		task.SendMessage("OnClick");
+		TaskDetailPopupController detail = Find<TaskDetailPopupController>();
+		Assert.True(RunUntil(() => detail.championController.selectedChampions != null, 120));
+		return detail;
+	}
 }
