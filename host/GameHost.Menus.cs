@@ -115,7 +115,7 @@ public static partial class GameHost
 				requirements.reqPrefab.reqItems[i] = Part<PreBattleLockItem>(requirements.reqPrefab.transform);
 			}
 		}
-		// ChampionSelectorPopupScene
+		// ChampionSelectorPopupScene (also issue 17's, in GameHost.Champions.cs; the merge keeps one)
 		ChampionSelectorPopupController selector = controller.GetComponent<ChampionSelectorPopupController>();
 		if (selector != null)
 		{

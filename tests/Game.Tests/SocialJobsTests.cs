@@ -29,8 +29,12 @@ public class SocialJobsTests : StartedGame
 		Assert.True(RunUntil(() => inbox.acceptAllButton.isEnabled, 600));
 		InboxListItemController message = Assert.Single(UnityEngine.Object.FindObjectsOfType<InboxListItemController>());
 		Assert.Equal("WELCOME", message.currentInboxRecord.id);
+		Assert.False(inbox.acceptButton.isEnabled);
 
-		inbox.OnAcceptAll();
+		// The message chosen, then accepted.
+		message.SendMessage("OnClick");
+		Assert.True(inbox.acceptButton.isEnabled);
+		inbox.OnAcceptSingle();
 		Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && InboxManager.instance.inbox.messages != null, 600));
 		Assert.Empty(InboxManager.instance.inbox.messages);
 		Assert.Equal(softCurrency + Player.WelcomeGift, UserProfileManager.instance.userProfile.softCurrencyAmount);
