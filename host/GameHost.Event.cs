@@ -102,16 +102,6 @@ public static partial class GameHost
 	}
 
 	/// <summary>
-	/// An object of the scene's prefabs, asleep outside it.
-	/// </summary>
-	static Transform Asleep(GameObject root)
-	{
-		Transform prefabs = Part<Transform>(root.transform);
-		prefabs.gameObject.SetActive(false);
-		return prefabs;
-	}
-
-	/// <summary>
 	/// A row's reward slots, buttons that open the reward's popup.
 	/// </summary>
 	static void RewardSlots(Transform parent, List<RewardDisplayController> slots)

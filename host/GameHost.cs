@@ -253,6 +253,7 @@ public static partial class GameHost
 			}
 		}
 		BuildEvent(root, controller);
+		BuildMenus(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
@@ -278,6 +279,7 @@ public static partial class GameHost
 	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
+		Engine.RegisterAssetMaker(PortraitDetails);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
@@ -292,17 +294,25 @@ public static partial class GameHost
 	{
 		T list = new GameObject("Table", typeof(Camera), typeof(BoxCollider), typeof(T)).GetComponent<T>();
 		list.transform.SetParent(controller.transform);
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
-		prefabs.transform.SetParent(root.transform);
 		// Asleep before its scripts are added, so they wake only in the list's rows.
 		list.listItemPrefab = new GameObject("Row").transform;
-		list.listItemPrefab.SetParent(prefabs.transform);
+		list.listItemPrefab.SetParent(Asleep(root));
 		foreach (Type script in row)
 		{
 			list.listItemPrefab.gameObject.AddComponent(script);
 		}
 		return list;
+	}
+
+	/// <summary>
+	/// An inactive object of the scene holding its prefabs asleep, as assets outside it.
+	/// </summary>
+	public static Transform Asleep(GameObject root)
+	{
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		prefabs.transform.SetParent(root.transform);
+		return prefabs.transform;
 	}
 
 	/// <summary>

@@ -80,7 +80,6 @@ public class MenuJobsTests : StartedGame
 		};
 		GameServer.profile.tutorialsViewed = new[] { MainMenuController.dynamicTutorialId };
 		RestartGame();
-		Engine.RegisterScene(SceneRegistry.TrophyScene.ToString(), TrophyScene);
 
 		// From the player's profile.
 		Find<MainMenuController>().OnUserProfileButton();
@@ -119,7 +118,6 @@ public class MenuJobsTests : StartedGame
 	public void TheEnemyCollectionListsTheSeenEnemiesOfEachSideAndShowsOne()
 	{
 		StartGame();
-		Engine.RegisterScene(SceneRegistry.EnemyCollectionScene.ToString(), EnemyCollectionScene);
 		// A battle's answer brings the enemies met.
 		UserProfileManager.instance.UpdateUserProfile(new UserProfile { enemiesCollection = new[] { "E_TROOPER", "E_REBEL" } });
 
@@ -187,10 +185,33 @@ public class MenuJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void TheSettingsSoundAndVibrationChoicesAreKeptAfterARestart()
+	{
+		StartGame();
+		Find<MainMenuController>().OnSettingsButton();
+		AudioVibrationController choices = Find<AudioVibrationController>();
+		// A new player's settings: everything on.
+		Assert.True(RunUntil(() => choices.musicToggle.value && choices.vibrationToggle.value, 60));
+
+		choices.OnMusicOnOff();
+		choices.OnVibrationOnOff();
+		Assert.Equal(0f, AudioManager.instance.MusicVolume);
+
+		RestartGame();
+		Find<MainMenuController>().OnSettingsButton();
+		choices = Find<AudioVibrationController>();
+		// Read back once online: the sounds still on, the music and the vibration off.
+		Assert.True(RunUntil(() => choices.audioToggle.value, 60));
+		Assert.False(choices.musicToggle.value);
+		Assert.False(choices.vibrationToggle.value);
+		Assert.False(VibrationManager.instance.IsEnabled);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TheCreditsShowTheDataModelsPagesThenGoBack()
 	{
 		StartGame();
-		Engine.RegisterScene(SceneRegistry.AlvaLorScene.ToString(), CreditsScene);
 		Find<MainMenuController>().OnSettingsButton();
 		Press(Find<SettingsPopUpController>(), p => p.OnCreditsButton());
 		Assert.True(RunUntil(() => Shown(SceneRegistry.AlvaLorScene), 300));
@@ -213,81 +234,101 @@ public class MenuJobsTests : StartedGame
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void ATaskIsBegunWithAChampionChosenFromItsSlotAndThenShowsItsAccelerators()
+	{
+		StartGame();
+		TasksPlayer(new ChampionInstance { id = "CI_1", championId = "HL0001", rarityId = "HL0001_R1", xp = 0 });
+		TaskDetailPopupController detail = OpenTask();
+		TaskDM task = ClientDataModel.current.tasksDM["TASK_01"];
+		Assert.False(detail.beginButton.isEnabled);
+
+		// The empty slot opens the champions of the task's side; the one tapped fills it.
+		Press(detail, p => p.championController.championSlots[0].OnClickHero());
+		ChampionSelectorPopupController selector = Find<ChampionSelectorPopupController>();
+		ChampionListItemController cell = null;
+		Assert.True(RunUntil(() => (cell = selector.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
+		Press(selector, p => cell.OnChampClicked());
+		Assert.True(RunUntil(() => detail.beginButton.isEnabled && UnityEngine.Object.FindObjectOfType<ChampionSelectorPopupController>() == null, 300));
+
+		// Begun on the server, which takes its price: the task runs.
+		int softCurrency = GameServer.profile.currencies[task.currencyId];
+		detail.OnBeginTask();
+		Assert.True(RunUntil(() => task.progress.status == TaskProgress.TaskStatus.IN_PROGRESS && detail.inProgressContainer.activeSelf, 600));
+		Assert.Equal("CI_1", GameServer.profile.tasks["TASK_01"].champions[0].championId);
+		Assert.Equal(softCurrency - task.amount, GameServer.profile.currencies[task.currencyId]);
+
+		// Its accelerators: none held, so each is offered at its price.
+		detail.OpenAcceleratorPopup();
+		TaskAcceleratorPopupController accelerators = Find<TaskAcceleratorPopupController>();
+		Assert.True(RunUntil(() => accelerators.table.GetListItemInstances().Count == 1, 120));
+		TaskAcceleratorListItemController row = accelerators.table.GetListItemInstances()[0].GetComponent<TaskAcceleratorListItemController>();
+		Assert.True(row.purchaseContainer.activeSelf);
+		AcceleratorDM accelerator = ClientDataModel.current.acceleratorsDM["TASK_ACC_1H"];
+		Assert.Equal(accelerator.price.ToString(), row.purchaseLabel.text);
+
+		// Tapped: bought once confirmed, and used on the task.
+		Press(accelerators, p => row.SendMessage("OnClick"));
+		TaskAcceleratorPurchaseConfirmationPopupController confirmation = Find<TaskAcceleratorPurchaseConfirmationPopupController>();
+		Assert.True(RunUntil(() => confirmation.amountLabel.text == accelerator.price.ToString(), 60));
+		Press(confirmation, p => p.OnRightButton());
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM is TaskAcceleratorPopupController.Model, 300));
+		Assert.Equal(accelerator.shortDescription, accelerators.timeReducedLabel.text);
+		Engine.RunFrames(120);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ATasksSlotNoChampionCanFillShowsWhatItAsksFor()
+	{
+		StartGame();
+		// Only a champion of the other side.
+		TasksPlayer(new ChampionInstance { id = "CI_1", championId = "HD0001", rarityId = "HD0001_R1", xp = 0 });
+		TaskDetailPopupController detail = OpenTask();
+
+		Press(detail, p => p.championController.championSlots[0].OnClickHero());
+		TaskChampionRequirementsPopupController requirements = Find<TaskChampionRequirementsPopupController>();
+		TaskChampionRequirementsPopupController.Model model = Assert.IsType<TaskChampionRequirementsPopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal(new[] { -1 }, model.reqFlags);
+		// The slot's item: its level and rarity, neither met.
+		TaskChampionRequirementsListItemController item = null;
+		Assert.True(RunUntil(() => (item = requirements.prefabContainer.GetComponentInChildren<TaskChampionRequirementsListItemController>()) != null, 60));
+		PreBattleLockItem[] lines = item.reqItems.Where(l => l.gameObject.activeSelf).ToArray();
+		Assert.Equal(2, lines.Length);
+		Assert.False(lines[0].completedContainer.activeSelf);
+		Assert.False(lines[1].completedContainer.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	/// <summary>
-	/// A screen's root as the host builds it, with what its prefabs hold beyond blank references: the
-	/// lists' rows and the credits' entries, kept under an inactive object of the scene (assets outside
-	/// it); labels with their localized formats.
+	/// The server's player made one of the rank the tasks open at, past the tasks' tutorial, holding
+	/// the champion; the game started again, through the promotion for players with champions to the home.
 	/// </summary>
-	static T Root<T>(GameObject root, out Transform prefabs) where T : Component
+	void TasksPlayer(ChampionInstance champion)
 	{
-		prefabs = new GameObject("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		prefabs.SetParent(root.transform);
-		return Part<T>(root.transform);
+		GameServer.profile.basicUserData.playerRankPoints = 100000;
+		GameServer.profile.tutorialsViewed = new[] { "DT_Task" };
+		GameServer.profile.champions = new Dictionary<string, ChampionInstance> { { champion.id, champion } };
+		Engine.Reset();
+		ClientDataModel.current = null;
+		GameHost.Start(player);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
+		Find<PromotionSceneController>().OnNextButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 300));
 	}
 
-	static T Part<T>(Transform parent) where T : Component
+	/// <summary>
+	/// The task's detail, from the home's tasks button and the task's tap.
+	/// </summary>
+	static TaskDetailPopupController OpenTask()
 	{
-		GameObject part = new GameObject(typeof(T).Name);
-		part.transform.SetParent(parent);
-		return part.AddComponent<T>();
-	}
-
-	static ScrollableList List(Transform parent, Component row)
-	{
-		ScrollableList list = Part<ScrollableList>(parent);
-		list.listItemPrefab = row.transform;
-		return list;
-	}
-
-	static UILabel Label(Transform parent, string format)
-	{
-		UILabel label = Part<UILabel>(parent);
-		label.text = format;
-		return label;
-	}
-
-	static void TrophyScene(GameObject root)
-	{
-		Transform prefabs;
-		TrophyController trophies = Root<TrophyController>(root, out prefabs);
-		trophies.amountLabel = Label(trophies.transform, "{0}/{1}");
-		TrophyListItem row = Part<TrophyListItem>(prefabs);
-		row.items = new[] { TrophySlot(), TrophySlot() };
-		trophies.table = List(trophies.transform, row);
-		trophies.buttonTable = List(trophies.transform, Part<TrophyFilterButton>(prefabs));
-	}
-
-	static TrophyListItem.ItemData TrophySlot()
-	{
-		return new TrophyListItem.ItemData { achievementRewardList = new AchievementRewardController[0], rewardIconContainer = new Transform[0] };
-	}
-
-	static void EnemyCollectionScene(GameObject root)
-	{
-		Transform prefabs;
-		EnemyCollectionController enemies = Root<EnemyCollectionController>(root, out prefabs);
-		enemies.lightSideCounter = Label(enemies.transform, "{0}/{1}");
-		enemies.darkSideCounter = Label(enemies.transform, "{0}/{1}");
-		EnemyCollectionItemSetController row = Part<EnemyCollectionItemSetController>(prefabs);
-		for (int i = 0; i < 4; i++)
-		{
-			row.items.Add(Part<EnemyCollectionItemController>(row.transform));
-		}
-		enemies.table = List(enemies.transform, row);
-	}
-
-	static void CreditsScene(GameObject root)
-	{
-		Transform prefabs;
-		AlvaLor.EndingCreditsRenderer credits = Root<AlvaLor.EndingCreditsRenderer>(root, out prefabs);
-		credits.fadeEntryCurve = AnimationCurve.Linear(0, 0, 1, 1);
-		AlvaLor.SimpleEntry page = Part<AlvaLor.SimpleEntry>(prefabs);
-		page.entryContainer = page.gameObject.AddComponent<UIWidget>();
-		credits.fadeInOutEntriesPrefab = page;
-		AlvaLor.ScrollDownEntry section = Part<AlvaLor.ScrollDownEntry>(prefabs);
-		section.entryContainer = section.gameObject.AddComponent<UIWidget>();
-		credits.scrollObjectsContainerPrefab = section;
-		credits.scrollObjectsItemPrefab = Part<AlvaLor.ScrollDownItem>(prefabs);
+		Find<MainMenuController>().OnTasksButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.TasksScene), 600));
+		TaskListItemController task = null;
+		Assert.True(RunUntil(() => (task = UnityEngine.Object.FindObjectsOfType<TaskListItemController>().FirstOrDefault(t => t.readyContainer.activeSelf)) != null, 120));
+		task.SendMessage("OnClick");
+		TaskDetailPopupController detail = Find<TaskDetailPopupController>();
+		Assert.True(RunUntil(() => detail.championController.selectedChampions != null, 120));
+		return detail;
 	}
 }
