@@ -224,14 +224,15 @@ public static class Calls
 		ClientDataModel model = player.dataModel.model;
 		StoreOfferDM offer;
 		RewardItem[] rewards = new RewardItem[0];
+		List<string> duplicates = new List<string>();
 		if (model != null && model.storeDM != null && model.storeDM.TryGetValue(request.id, out offer))
 		{
 			player.Spend(request.currencyId, offer.GetPriceFromCurrency(request.currencyId));
-			rewards = player.Reward(offer.rewardSetId);
+			rewards = player.Reward(offer.rewardSetId, duplicates);
 			player.Bought(offer.id, 0);
 		}
 		BankBuyOfferResponse response = Profile<BankBuyOfferResponse>(player);
-		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
+		response.payload = new BankBuyOfferResponseObject(rewards, duplicates.ToArray());
 		return response;
 	}
 
@@ -244,6 +245,7 @@ public static class Calls
 		ClientDataModel model = player.dataModel.model;
 		DailyStoreOfferDM offer;
 		RewardItem[] rewards = new RewardItem[0];
+		List<string> duplicates = new List<string>();
 		if (model != null && model.dailyStoreDM != null && model.dailyStoreDM.TryGetValue(request.id, out offer))
 		{
 			Purchase purchase;
@@ -251,11 +253,11 @@ public static class Calls
 			{
 				throw new CallError(ErrorCode.API, "Offer " + offer.id + " is cooling down");
 			}
-			rewards = player.Reward(offer.rewardSetId);
+			rewards = player.Reward(offer.rewardSetId, duplicates);
 			player.Bought(offer.id, Player.Now + offer.cooldownTime * 1000L);
 		}
 		BankBuyFreeOfferResponse response = Profile<BankBuyFreeOfferResponse>(player);
-		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
+		response.payload = new BankBuyOfferResponseObject(rewards, duplicates.ToArray());
 		return response;
 	}
 
@@ -367,17 +369,7 @@ public static class Calls
 		}
 		ChampionRarityDM rarity = Row(model.championRaritiesDM, championDM.starting_championRarityId);
 		player.Spend(championDM.badge_currencyId, rarity.badgesCost);
-
-		ChampionInstance champion = new ChampionInstance();
-		champion.id = "CI_" + championDM.id;
-		champion.championId = championDM.id;
-		champion.rarityId = rarity.id;
-		champion.xp = 0;
-		champion.luck = championDM.baseLuck;
-		champion.currentMaxLevel = rarity.baseMaxLevel;
-		champion.unlockedPerks = new Dictionary<string, PerkList>();
-		champion.lastUpdatedTs = Player.Now;
-		player.profile.champions[champion.id] = champion;
+		player.Hire(championDM);
 		return Profile<DefaultResponse>(player);
 	}
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
+using LCD.Bank;
 
 /// <summary>
 /// Makes the data model in its plainest working form, the one the game ships: datamodel.bytes (the
@@ -18,7 +19,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -234,7 +235,8 @@ public static class DataModelMaker
 			});
 		}
 		string badge = id + "_BADGE";
-		Add(dm.currenciesDM, badge, new CurrencyDM { id = badge });
+		// The badges' how to get leads to the store's offers that give them.
+		Add(dm.currenciesDM, badge, new CurrencyDM { id = badge, showHowToGet = true });
 		Add(dm.championsDM, id, new ChampionDM
 		{
 			id = id,
@@ -259,7 +261,8 @@ public static class DataModelMaker
 			championRarityIds = rarities,
 			badge_currencyId = badge,
 			starting_championRarityId = rarities[0],
-			affinity_TowerClass = TowerClass.RANGE
+			affinity_TowerClass = TowerClass.RANGE,
+			duplicateConversionBadges = 5
 		});
 	}
 
@@ -482,6 +485,44 @@ public static class DataModelMaker
 			assetName = "Store/DailyFree.prefab"
 		});
 		HeroOffer(dm);
+		ChampionOffer(dm);
+		HardCurrencyPacks(dm);
+	}
+
+	/// <summary>
+	/// A store offer of the hero tab that gives the light side's champion, for the hard currency: the
+	/// champion is revealed, or, held already, the badges it turns into.
+	/// </summary>
+	static void ChampionOffer(ClientDataModel dm)
+	{
+		Add(dm.storeRewardsDM, "SO_HIRE_HL0001_RS", new RewardSetDM { id = "SO_HIRE_HL0001_RS", rewardItems = new[] { new RewardItem { rewardId = "HL0001", rewardType = RewardType.CHAMPION, rewardAmount = 1 } } });
+		Add(dm.storeDM, "SO_HIRE_HL0001", new StoreOfferDM
+		{
+			id = "SO_HIRE_HL0001",
+			rewardSetId = "SO_HIRE_HL0001_RS",
+			offerCategory = OfferCategory.HERO,
+			forceSide = ForceSide.NONE,
+			sortIndex = 1,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = "Store/PackHire.prefab",
+			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 40 } }
+		});
+	}
+
+	/// <summary>
+	/// The hard currency's packs, one for each bundle the platform's bank sells, by its sku.
+	/// </summary>
+	static void HardCurrencyPacks(ClientDataModel dm)
+	{
+		VCBundle.GetAsList((bundles, error) =>
+		{
+			for (int i = 0; i < bundles.Count; i++)
+			{
+				Add(dm.hardCurrencyStoreDM, bundles[i].sku, new HardCurrencyOfferDM(bundles[i].sku, "Store/" + bundles[i].sku + ".prefab", 0, i + 1));
+			}
+		});
 	}
 
 	/// <summary>

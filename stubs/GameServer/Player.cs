@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the one player it keeps.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The one player the server keeps in memory: the profile made at the first login, the inbox, the
@@ -164,23 +165,55 @@ public class Player
 	}
 
 	/// <summary>
-	/// Gives the currencies of a store reward set, and hands its rewards.
+	/// Gives the currencies and champions of a store reward set, and hands its rewards; a champion held
+	/// already is given as its badges instead, and told among the duplicates rather than the rewards.
 	/// </summary>
-	public RewardItem[] Reward(string rewardSetId)
+	public RewardItem[] Reward(string rewardSetId, List<string> duplicates)
 	{
 		RewardSetDM rewards;
 		if (rewardSetId == null || dataModel.model.storeRewardsDM == null || !dataModel.model.storeRewardsDM.TryGetValue(rewardSetId, out rewards))
 		{
 			return new RewardItem[0];
 		}
+		List<RewardItem> given = new List<RewardItem>();
 		foreach (RewardItem reward in rewards.rewardItems)
 		{
 			if (reward.rewardType == RewardType.CURRENCY)
 			{
 				Add(reward.rewardId, reward.rewardAmount);
 			}
+			ChampionDM champion;
+			if (reward.rewardType == RewardType.CHAMPION && dataModel.model.championsDM.TryGetValue(reward.rewardId, out champion))
+			{
+				if (profile.champions.Values.Any(c => c.championId == champion.id))
+				{
+					Add(champion.badge_currencyId, champion.duplicateConversionBadges);
+					duplicates.Add(champion.id);
+					continue;
+				}
+				Hire(champion);
+			}
+			given.Add(reward);
 		}
-		return rewards.rewardItems;
+		return given.ToArray();
+	}
+
+	/// <summary>
+	/// Adds a champion to the player's champions, at its starting rarity.
+	/// </summary>
+	public void Hire(ChampionDM championDM)
+	{
+		ChampionRarityDM rarity = dataModel.model.championRaritiesDM[championDM.starting_championRarityId];
+		ChampionInstance champion = new ChampionInstance();
+		champion.id = "CI_" + championDM.id;
+		champion.championId = championDM.id;
+		champion.rarityId = rarity.id;
+		champion.xp = 0;
+		champion.luck = championDM.baseLuck;
+		champion.currentMaxLevel = rarity.baseMaxLevel;
+		champion.unlockedPerks = new Dictionary<string, PerkList>();
+		champion.lastUpdatedTs = Now;
+		profile.champions[champion.id] = champion;
 	}
 
 	/// <summary>

@@ -4,26 +4,33 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using LCD.Bank;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The store's jobs, and the revive after a lost mission, on the shipped data model with the
 /// server's stand-in: the game boots, goes online and reaches the home screen, whose buttons and
-/// banners lead on. The store's list items, the banners' list, a mission's map and a champion's
-/// model are art packed with the game (a prefab each, with its script); scenes hold what their
-/// prefabs would.
+/// banners lead on, through the host's scenes and its offers' list items. The banners' list, a
+/// mission's map and a champion's model are art packed here (a prefab each, with its script).
 /// </summary>
 public class StoreJobsTests : IDisposable
 {
 	const string BadgePack = "SO_BADGES";
 	const string DailyOffer = "DO_DAILY";
 	const string Badge = "HL0001_BADGE";
+	// The hero tab's offer of the light side's champion, and its price in the hard currency.
+	const string ChampionOffer = "SO_HIRE_HL0001";
+	const string Champion = "HL0001";
+	const int ChampionPrice = 40;
 	// The badge pack's prices, its badges, and the price of the daily offer's cooldown skip.
 	const int AscPrice = 30;
 	const int SoftPrice = 300;
 	const int Badges = 10;
 	const int SkipPrice = 50;
+	// The soft currency pack's amount and its price in the hard currency.
+	const int ScrapsPack = 500;
+	const int ScrapsPrice = 20;
 	// The first world's light-side mission, and its revive: lives given back for its price.
 	const string Mission = "C01W01M01";
 	const int RevivePrice = 10;
@@ -46,11 +53,6 @@ public class StoreJobsTests : IDisposable
 
 		GameHost.Start(player);
 		Engine.RegisterScene(SceneRegistry.PlanetSelectionScene.ToString(), BuildHome);
-		Engine.RegisterScene(SceneRegistry.StoreScene.ToString(), BuildStore);
-		Engine.RegisterScene(SceneRegistry.StorePopupScene.ToString(), BuildStorePopup);
-		Engine.RegisterAsset("Store/PackSpecial", Prefab("PackSpecial", typeof(PrefabProxy), typeof(NormalStoreListItemController)));
-		Engine.RegisterAsset("Store/DailyFree", Prefab("DailyFree", typeof(PrefabProxy), typeof(DailyStoreListItemController)));
-		Engine.RegisterAsset("Store/PackHero", Prefab("PackHero", typeof(PrefabProxy), typeof(NormalStoreListItemController)));
 		Assert.True(Wait(HomeShown, 3000));
 	}
 
@@ -73,8 +75,13 @@ public class StoreJobsTests : IDisposable
 		Assert.Equal(new[] { BadgePack, DailyOffer }, special.Select(i => i.offerDM.baseId));
 		Assert.IsType<NormalStoreListItemController>(special[0]);
 		Assert.IsType<DailyStoreListItemController>(special[1]);
-		Assert.Equal(new[] { "SO_HL0001" }, Items(store.heroTable).Select(i => i.offerDM.baseId));
+		Assert.Equal(new[] { ChampionOffer, "SO_HL0001" }, Items(store.heroTable).Select(i => i.offerDM.baseId));
 		Assert.Empty(Items(store.itemTable));
+
+		// The hero tab's button shows its table alone.
+		store.OnHeroButton();
+		Assert.True(store.heroTable.camera.gameObject.activeSelf);
+		Assert.False(store.specialTable.camera.gameObject.activeSelf);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -99,6 +106,10 @@ public class StoreJobsTests : IDisposable
 		Assert.Equal(asc - AscPrice, profile.hardCurrentyAmount);
 		Assert.Equal(Badges, profile.currencies[Badge]);
 		Assert.Equal(asc - AscPrice, GameServer.profile.currencies[Asc]);
+
+		// The pods open, and the store comes back with the results: a row for the badges.
+		GachaResultsListItemController row = Assert.Single(Results<GachaResultsListItemController>());
+		Assert.Equal(Badges.ToString(), row.rewardAmountLabel.text);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -108,24 +119,38 @@ public class StoreJobsTests : IDisposable
 		UserProfile profile = UserProfileManager.instance.userProfile;
 		int asc = WalletBalance();
 		int soft = profile.softCurrencyAmount;
-		StoreOfferDM pack = ClientDataModel.current.storeDM[BadgePack];
+		StoreController store = OpenStore();
 
-		Assert.Equal(IAPManager.Result.Success, Buy(pack, Soft));
+		// The pack's popup lists its reward; its second price is the soft currency's.
+		Items(store.specialTable)[0].OnClickAction();
+		StorePopupController popup = Shown<StorePopupController>();
+		Assert.EndsWith("x" + Badges, Assert.Single(popup.GetComponentsInChildren<StorePopupListItemController>()).rewardLabel.text);
+		popup.OnLeftButton();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		Assert.Single(Results<GachaResultsListItemController>());
 		Assert.Equal(soft - SoftPrice, profile.softCurrencyAmount);
 		Assert.Equal(Badges, profile.currencies[Badge]);
 		Assert.Equal(asc, profile.hardCurrentyAmount);
-		Assert.Equal(Badge, Assert.Single(IAPManager.instance.currentResponse.rewardItems).rewardId);
 
 		// One short of the price: nothing is bought, and the not-enough popup leads to the soft
-		// currency's purchase popup.
+		// currency's purchase popup, whose pack is bought with the hard currency.
 		profile.softCurrencyAmount = SoftPrice - 1;
-		Assert.Equal(IAPManager.Result.Error, Buy(pack, Soft));
+		store = ShownStore();
+		Items(store.specialTable)[0].OnClickAction();
+		Shown<StorePopupController>().OnLeftButton();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		Shown<PopupController>().OnRightButton();
+		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
+		Assert.Equal(OfferCategory.SOFT_CURRENCY, ((CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM).offerCategory);
 		Assert.Equal(soft - SoftPrice, GameServer.profile.currencies[Soft]);
 		Assert.Equal(Badges, GameServer.profile.currencies[Badge]);
-		Shown<PopupController>().OnRightButton();
-		Assert.True(Wait(() => PopupManager.CurrentPopupDM is CurrencyPurchasePopupController.Model));
-		Assert.Equal(OfferCategory.SOFT_CURRENCY, ((CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM).offerCategory);
-		Shown<CurrencyPurchasePopupController>();
+		CurrencyPurchasePopupListItemController scraps = Row<CurrencyPurchasePopupSoftCurrencyController>(purchase);
+		scraps.OnClickAction();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null));
+		// The profile comes back as the server holds it.
+		Assert.Equal(soft - SoftPrice + ScrapsPack, profile.softCurrencyAmount);
+		Assert.Equal(asc - ScrapsPrice, profile.hardCurrentyAmount);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -134,10 +159,14 @@ public class StoreJobsTests : IDisposable
 	{
 		UserProfile profile = UserProfileManager.instance.userProfile;
 		StoreController store = OpenStore();
-		// The free offer taken, as the store takes it: it cools down for a day.
-		Assert.Equal(IAPManager.Result.Success, Buy(ClientDataModel.current.dailyStoreDM[DailyOffer], null));
+		// The free offer taken: it cools down for a day.
+		Items(store.specialTable)[1].OnClickAction();
+		Shown<StorePopupController>().OnRightButton();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		Assert.Single(Results<GachaResultsListItemController>());
 		int soft = profile.softCurrencyAmount;
 
+		store = ShownStore();
 		Items(store.specialTable)[1].OnClickAction();
 		StorePopupController popup = Shown<StorePopupController>();
 		Assert.True(popup.timerContainer.activeSelf);
@@ -152,6 +181,75 @@ public class StoreJobsTests : IDisposable
 		Assert.True(Wait(() => popup.rightButton.activeSelf));
 		Assert.False(popup.timerContainer.activeSelf);
 		Assert.Equal(soft - SkipPrice, profile.softCurrencyAmount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void AChampionBoughtIsRevealedAndBoughtAgainIsRevealedAsItsBadges()
+	{
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		int asc = WalletBalance();
+		int badges = profile.currencies.ContainsKey(Badge) ? profile.currencies[Badge] : 0;
+		ChampionDM champion = ClientDataModel.current.championsDM[Champion];
+
+		// After the pods, the champion's reveal; the results show its card.
+		OpenStore();
+		BuyChampion();
+		GachaChampionResultsController reveal = Revealed<GachaChampionResultsController>();
+		Assert.Equal(champion.name, reveal.nameLabel.text);
+		reveal.OnContinueButton();
+		Assert.Single(Results<GachaResultsChampionListItemController>());
+		Assert.Single(profile.champions.Values, c => c.championId == Champion);
+		Assert.Equal(asc - ChampionPrice, profile.hardCurrentyAmount);
+
+		// Held already, it comes as its badges.
+		BuyChampion();
+		GachaBadgeResultsController duplicate = Revealed<GachaBadgeResultsController>();
+		Assert.Equal(champion.duplicateConversionBadges.ToString(), duplicate.quantityLabel.text);
+		duplicate.OnBackButton();
+		Assert.Empty(Results<GachaResultsChampionListItemController>());
+		Assert.Single(profile.champions.Values, c => c.championId == Champion);
+		Assert.Equal(badges + champion.duplicateConversionBadges, profile.currencies[Badge]);
+		Assert.Equal(asc - 2 * ChampionPrice, profile.hardCurrentyAmount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void APlayerShortOfTheHardCurrencyIsShownTheBanksPacksWhichStayUnpaidUnlessHePays()
+	{
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		const int held = ChampionPrice - 1;
+		const int paid = held + 100;
+		profile.hardCurrentyAmount = held;
+		int reports = CreditReports();
+
+		// The not-enough notice leads to the hard currency's packs, one for each of the bank's bundles.
+		StoreController store = OpenStore();
+		store.OnHeroButton();
+		Items(store.heroTable)[0].OnClickAction();
+		Shown<StorePopupController>().OnRightButton();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		Shown<PopupController>().OnRightButton();
+		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
+		Assert.True(Wait(() => purchase.table.GetListItemInstances().Count == 2, 120));
+		CurrencyPurchasePopupHardCurrencyController pack = purchase.table.GetListItemInstances()[0].GetComponent<CurrencyPurchasePopupHardCurrencyController>();
+		Assert.Equal("$0.99", pack.priceLabels[0].text);
+
+		// The store answers unpaid: nothing changes and the popup stays.
+		pack.OnClickAction();
+		Engine.RunFrames(30);
+		Assert.Equal(held, profile.hardCurrentyAmount);
+		Assert.Equal(reports, CreditReports());
+		Assert.False(LoadingPopupManager.ShouldBlockInput);
+		Assert.Same(purchase, Shown<CurrencyPurchasePopupController>());
+
+		// Paid, the wallet's balance is the player's, and the popup closes.
+		VCBundle.TestHook_CompleteNextPurchase(paid);
+		pack.OnClickAction();
+		Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null));
+		Assert.Equal(paid, profile.hardCurrentyAmount);
+		Assert.Equal(reports + 1, CreditReports());
+		Assert.False(LoadingPopupManager.ShouldBlockInput);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -333,27 +431,85 @@ public class StoreJobsTests : IDisposable
 	}
 
 	/// <summary>
-	/// Waits for a popup to be shown and ready for taps.
+	/// Waits for a popup of the type (not of a type derived from it) to be shown and ready for taps.
 	/// </summary>
 	static T Shown<T>() where T : PopupController
 	{
 		T popup = null;
-		Assert.True(Wait(() => (popup = UnityEngine.Object.FindObjectOfType<T>()) != null
+		Assert.True(Wait(() => (popup = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetType() == typeof(T))) != null
 			&& (popup.mainPopUpSlider == null || popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition), 300));
 		return popup;
 	}
 
 	/// <summary>
-	/// Opens the store from the home screen's button and waits for its tables.
+	/// Opens the store from the home screen's button.
 	/// </summary>
 	static StoreController OpenStore()
 	{
 		UnityEngine.Object.FindObjectOfType<MainMenuController>().OnStoreButton();
-		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.StoreScene.ToString() && !SceneTransitionManager.isInTransition, 600));
+		return ShownStore();
+	}
+
+	/// <summary>
+	/// Waits for the store and its tables.
+	/// </summary>
+	static StoreController ShownStore()
+	{
+		Assert.True(Wait(() => SceneTransitionManager.CurrentSceneDM is StoreController.Model && !SceneTransitionManager.isInTransition, 600));
 		StoreController store = UnityEngine.Object.FindObjectOfType<StoreController>();
 		// One item a frame.
 		Wait(() => Items(store.specialTable).Length == 2, 60);
 		return store;
+	}
+
+	/// <summary>
+	/// Buys the champion from the store's hero tab for the hard currency.
+	/// </summary>
+	static void BuyChampion()
+	{
+		StoreController store = ShownStore();
+		store.OnHeroButton();
+		Items(store.heroTable)[0].OnClickAction();
+		Shown<StorePopupController>().OnRightButton();
+		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+	}
+
+	/// <summary>
+	/// Waits for a reveal after the pods.
+	/// </summary>
+	static T Revealed<T>() where T : SceneController
+	{
+		T reveal = null;
+		Assert.True(Wait(() => (reveal = UnityEngine.Object.FindObjectOfType<T>()) != null && !SceneTransitionManager.isInTransition));
+		return reveal;
+	}
+
+	static int CreditReports()
+	{
+		return LCD.LCDSDK.PendingEvents.Count(e => e.eventId == "BUYCREDITS");
+	}
+
+	/// <summary>
+	/// Waits for the store to come back from the pods with the purchase's results, and closes them: their rows
+	/// (or, of T, their champions' cards).
+	/// </summary>
+	static T[] Results<T>() where T : Component
+	{
+		GachaResultsPopupController results = Shown<GachaResultsPopupController>();
+		Assert.IsType<StoreController.Model>(SceneTransitionManager.CurrentSceneDM);
+		T[] rows = results.GetComponentsInChildren<T>();
+		results.OnRightButton();
+		Assert.True(Wait(() => PopupManager.PopupCount == 0));
+		return rows;
+	}
+
+	/// <summary>
+	/// The currency purchase popup's only row, once its list has it.
+	/// </summary>
+	static T Row<T>(CurrencyPurchasePopupController popup) where T : CurrencyPurchasePopupListItemController
+	{
+		Assert.True(Wait(() => popup.table.GetListItemInstances().Count > 0, 120));
+		return Assert.IsType<T>(Assert.Single(popup.table.GetListItemInstances()).GetComponent<CurrencyPurchasePopupListItemController>());
 	}
 
 	static StoreListItemController[] Items(StoreController.OfferTable table)
@@ -421,44 +577,6 @@ public class StoreJobsTests : IDisposable
 		icons.heroIconSelectorPrefab = new GameObject("heroIcon", typeof(HeroIconSelector));
 		icons.heroIconSelectorPrefab.transform.SetParent(prefabs);
 		ui.normalUISpecificStuff.heroIconSelectorUIManager = icons;
-	}
-
-	/// <summary>
-	/// The store scene, whose tables lay their items out.
-	/// </summary>
-	static void BuildStore(GameObject root)
-	{
-		GameHost.Build(SceneRegistry.StoreScene, root);
-		StoreController store = root.GetComponentInChildren<StoreController>(true);
-		store.specialTable.container = Table(store.transform);
-		store.heroTable.container = Table(store.transform);
-		store.itemTable.container = Table(store.transform);
-	}
-
-	/// <summary>
-	/// The store's popup: its contents' camera with its viewport, and the prefabs of its lists' items
-	/// (kept under an inactive object, as assets outside the scene).
-	/// </summary>
-	static void BuildStorePopup(GameObject root)
-	{
-		GameHost.Build(SceneRegistry.StorePopupScene, root);
-		StorePopupController popup = root.GetComponentInChildren<StorePopupController>(true);
-		popup.contentCamera = new GameObject("contentCamera", typeof(Camera), typeof(UIDraggableCamera), typeof(ScrollableListViewport)).GetComponent<UIDraggableCamera>();
-		popup.contentCamera.transform.SetParent(popup.transform);
-		Transform prefabs = new GameObject("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		prefabs.SetParent(root.transform);
-		popup.gachaPackList.prefab = new GameObject("gachaItem", typeof(StorePopupListItemController)).GetComponent<StorePopupListItemController>();
-		popup.gachaPackList.prefab.transform.SetParent(prefabs);
-		popup.rewardPackList.prefab = new GameObject("rewardItem", typeof(StorePopupListItemController)).GetComponent<StorePopupListItemController>();
-		popup.rewardPackList.prefab.transform.SetParent(prefabs);
-	}
-
-	static GameObject Table(Transform parent)
-	{
-		GameObject table = new GameObject("container", typeof(UITable));
-		table.transform.SetParent(parent);
-		return table;
 	}
 
 	/// <summary>

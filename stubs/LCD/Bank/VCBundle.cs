@@ -1,4 +1,4 @@
-// Stand-in for the LCD platform SDK's LCD.Bank.VCBundle (a store bundle of hard currency): with no store reachable, the catalogue cannot be fetched and every purchase fails unpaid, unless a test completes one through its test hook.
+// Stand-in for the LCD platform SDK's LCD.Bank.VCBundle (a store bundle of hard currency): the bank lists its bundles for the game, and with no store reachable every purchase fails unpaid, unless a test completes one through its test hook.
 using System.Collections.Generic;
 
 namespace LCD.Bank
@@ -13,6 +13,15 @@ namespace LCD.Bank
 		/// The wallet balance a test has set for the next purchase to complete with; null while none is set.
 		/// </summary>
 		static int? testCompletedPurchaseBalance;
+
+		/// <summary>
+		/// The bundles the bank holds for the game.
+		/// </summary>
+		static readonly VCBundle[] bundles =
+		{
+			new VCBundle( "ASC_PACK_S", "Pack of 100", 100, 0.99, "$0.99" ),
+			new VCBundle( "ASC_PACK_L", "Pack of 550", 550, 4.99, "$4.99" )
+		};
 
 		public string sku;
 		public string title;
@@ -32,10 +41,13 @@ namespace LCD.Bank
 			this.displayPrice = displayPrice;
 		}
 
+		/// <summary>
+		/// Lists the bank's bundles.
+		/// </summary>
 		public static void GetAsList( ListCallback callback )
 		{
 			if( callback != null )
-				callback( null, LCDError.NetworkUnreachable( "VCBundle.GetAsList" ) );
+				callback( new List<VCBundle>( bundles ), null );
 		}
 
 		/// <summary>
