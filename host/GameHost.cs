@@ -253,6 +253,7 @@ public static partial class GameHost
 			}
 		}
 		BuildStore(root, controller);
+		BuildInventory(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
