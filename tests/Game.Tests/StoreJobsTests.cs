@@ -224,11 +224,8 @@ public class StoreJobsTests : IDisposable
 		int reports = CreditReports();
 
 		// The not-enough notice leads to the hard currency's packs, one for each of the bank's bundles.
-		StoreController store = OpenStore();
-		store.OnHeroButton();
-		Items(store.heroTable)[0].OnClickAction();
-		Shown<StorePopupController>().OnRightButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		OpenStore();
+		BuyChampion();
 		Shown<PopupController>().OnRightButton();
 		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
 		Assert.True(Wait(() => purchase.table.GetListItemInstances().Count == 2, 120));
@@ -406,17 +403,6 @@ public class StoreJobsTests : IDisposable
 	{
 		yield return routine;
 		then();
-	}
-
-	/// <summary>
-	/// Buys an offer as the store's purchase does.
-	/// </summary>
-	static IAPManager.Result? Buy(BaseOfferDM offer, string currencyId)
-	{
-		IAPManager.Result? result = null;
-		IAPManager.instance.PurchaseItem(offer, currencyId, r => result = r);
-		Assert.True(Wait(() => result.HasValue));
-		return result;
 	}
 
 	/// <summary>
