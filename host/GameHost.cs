@@ -254,6 +254,8 @@ public static partial class GameHost
 		}
 		BuildEvent(root, controller);
 		BuildMenus(root, controller);
+		BuildStore(root, controller);
+		BuildInventory(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
@@ -280,6 +282,7 @@ public static partial class GameHost
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		Engine.RegisterAssetMaker(PortraitDetails);
+		Engine.RegisterAssetMaker(StoreItem);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
