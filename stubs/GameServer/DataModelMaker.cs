@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -186,7 +186,12 @@ public static class DataModelMaker
 					targetsAmount = 1,
 					bulletSpeed = 10,
 					accuracy = 1,
-					icon = "tower_" + towerClass.ToString().ToLowerInvariant()
+					icon = "tower_" + towerClass.ToString().ToLowerInvariant(),
+					// Its model on each faction's side.
+					republicAssetName = "Towers/" + id + level + "_" + Faction.REPUBLIC + ".prefab",
+					separatistsAssetName = "Towers/" + id + level + "_" + Faction.SEPARATISTS + ".prefab",
+					rebelsAssetName = "Towers/" + id + level + "_" + Faction.REBELS + ".prefab",
+					empireAssetName = "Towers/" + id + level + "_" + Faction.EMPIRE + ".prefab"
 				});
 				if (level > 1)
 				{
@@ -308,11 +313,13 @@ public static class DataModelMaker
 	/// TUTORIA01, where the tutorial starts, and its dark-side mission TUTORIA02), and the first
 	/// world of the home screen, which hides the tutorial's, with a mission on each side. Each
 	/// mission has two waves of one subwave.
+	/// A second world follows the first, for the stage screen's next and previous planet.
 	/// </summary>
 	static void World(ClientDataModel dm)
 	{
 		World(dm, "TUTW01", 0, "TUTORIA01", "TUTORIA02", null);
 		World(dm, "C01W01", 1, "C01W01M01", "C01W01M02", "TUTW01");
+		World(dm, "C01W02", 2, "C01W02M01", "C01W02M02", "C01W01");
 	}
 
 	static void World(ClientDataModel dm, string worldId, int order, string lightMissionId, string darkMissionId, string prerequisite)
@@ -323,6 +330,8 @@ public static class DataModelMaker
 			planetIndex = order.ToString(),
 			planetOrder = order,
 			forceSide = ForceSide.NONE,
+			// Open to play once its prerequisite is won, rather than coming soon.
+			playable = true,
 			lightSide_Faction = Faction.REBELS,
 			darkSide_Faction = Faction.EMPIRE,
 			missionDefs = new[] { new MissionDef { lightSide_missionId = lightMissionId, darkSide_missionId = darkMissionId } },

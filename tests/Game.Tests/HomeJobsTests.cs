@@ -69,12 +69,16 @@ public class HomeJobsTests : StartedGame
 		StartGameWithTheTutorialsWorldWon();
 
 		// The tutorial's world is not listed: the live event's row, then the first world's, open, with
-		// its stars.
-		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>().Length);
+		// its stars, then the second world's, locked until the first is won.
+		PlanetSelectionListItemController[] rows = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>();
+		Assert.Equal(3, rows.Length);
 		PlanetSelectionListItemController planet = FirstWorldsRow();
 		WorldDM world = ClientDataModel.current.worldsDM["C01W01"];
 		Assert.True(planet.unlockedContainer.activeSelf);
 		Assert.Equal(string.Format("[ffd800]0[-] / {0}", MissionUtils.TotalStarsInWorld(world)), planet.progressLabel.text);
+		PlanetSelectionListItemController second = rows.Single(r => r.nameLabel.text == ClientDataModel.current.worldsDM["C01W02"].name);
+		Assert.True(second.lockedContainer.activeSelf);
+		Assert.False(second.comingSoonContainer.activeSelf);
 
 		StageSelectionController.Model model = LandOnTheFirstWorld();
 		Assert.Same(world, model.worldDM);
