@@ -252,6 +252,7 @@ public static partial class GameHost
 				taskDetail.championController.championSlots[i].transform.SetParent(taskDetail.championController.transform);
 			}
 		}
+		BuildHome(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{

@@ -87,6 +87,33 @@ public class HomeJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void TheHudsCurrenciesAndEnergyOpenTheirPurchasePopupsAndTheBannersAreListed()
+	{
+		StartGame();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+
+		// The banners' list holds the data model's banners; the energy shows the player's and its cap.
+		PromoBannerListController banners = Find<PromoBannerListController>();
+		Assert.True(RunUntil(() => banners.table.GetListItemInstances().Count == ClientDataModel.current.promoBannersDM.Count, 60));
+		EnergyIndicatorController energy = Find<EnergyIndicatorController>();
+		Assert.Equal(profile.currentMissionEnergy.ToString(), energy.energyLabel.text);
+		Assert.Equal(profile.maxMissionEnergy.ToString(), energy.maxEnergyLabel.text);
+
+		// Each widget's tap opens the purchase popup of its currency.
+		Action[] taps = { Find<HardCurrencyAmountController>().OnItemClicked, Find<SoftCurrencyAmountController>().OnSoftCurrencyClicked, energy.OnButtonClick };
+		OfferCategory[] categories = { OfferCategory.HARD_CURRENCY, OfferCategory.SOFT_CURRENCY, OfferCategory.ENERGY };
+		for (int i = 0; i < taps.Length; i++)
+		{
+			taps[i]();
+			CurrencyPurchasePopupController popup = Find<CurrencyPurchasePopupController>();
+			Assert.Equal(categories[i], Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM).offerCategory);
+			Press(popup, p => p.OnDismissButton());
+			Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 120));
+		}
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void AnOpenMissionOpensItsPreBattleAndALockedOneWhatItWaitsFor()
 	{
 		StartGameWithTheTutorialsWorldWon();
