@@ -167,9 +167,9 @@ public static partial class GameHost
 			// The worlds' list and its row, a planet with its click sound.
 			planets.table = List<AnimatedScrollableList>(root, controller, typeof(PlanetSelectionListItemController), typeof(UIPlaySound));
 		}
-		if (controller.GetComponent<ChampionSelectorController>() != null)
+		if (controller.GetComponent<ChampionSelectorController>() != null || controller.GetComponent<ChampionPerksController>() != null)
 		{
-			// The screen's NGUI camera, whose background takes the mission's side's colour.
+			// The screen's NGUI camera, whose background takes the side's colour.
 			new GameObject("UICamera", typeof(Camera), typeof(UICamera)).transform.SetParent(root.transform);
 		}
 		PreBattlePopupController preBattle = controller.GetComponent<PreBattlePopupController>();
@@ -253,6 +253,7 @@ public static partial class GameHost
 			}
 		}
 		BuildHome(root, controller);
+		BuildChampions(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
@@ -278,6 +279,7 @@ public static partial class GameHost
 	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
+		Engine.RegisterAssetMaker(PortraitAsset);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));

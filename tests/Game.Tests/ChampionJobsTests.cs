@@ -1,56 +1,23 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Threading;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 using Xunit;
 using CurrentState = ChampionCollectionController.Structs.CurrentState;
-using ChampionInfo = ChampionCollectionController.Structs.ChampionInfo;
 
 /// <summary>
-/// The champion screens' jobs as the player does them, on the shipped data model, against the
-/// server's stand-in: the game boots and goes online to the home screen; the player's holdings are
-/// set on the server and reach the game as a login brings them; each job runs from its screen's
-/// button to the server and back to the profile the screens show.
+/// The champion screens' jobs as the player does them in the started game, from the home's
+/// champions button: the player's holdings are set on the server and reach the game as a login
+/// brings them; each job runs from its screen's button to the server and back to the profile the
+/// screens show.
 /// </summary>
-public class ChampionJobsTests : IDisposable
+public class ChampionJobsTests : StartedGame
 {
-	const string ChampionId = "HL0001";
+	internal const string ChampionId = "HL0001";
 	const string Badges = "HL0001_BADGE";
 	const string XpItem = "XP_SMALL";
-
-	readonly string serverUrl = AppConfig.serverUrl;
-	readonly bool skipTutorial = AppConfig.skipTutorial;
-	readonly string player = Path.Combine(Path.GetTempPath(), "champion-jobs-" + Guid.NewGuid().ToString("N"));
-
-	public ChampionJobsTests()
-	{
-		Engine.Reset();
-		// A program that starts holds no data model yet: the boot reads the shipped one.
-		ClientDataModel.current = null;
-		GoOnline(player);
-		RegisterPopup<PerkTreePopUpController>(SceneRegistry.PerkTreePopUpScene, (popup, prefabs) =>
-		{
-			popup.table = Table(popup.transform, prefabs, typeof(PerkRowItemController));
-		});
-		RegisterPopup<UseXpItemsPopUpController>(SceneRegistry.UseXpItemsPopUpScene, (popup, prefabs) =>
-		{
-			popup.table = Table(popup.transform, prefabs, typeof(UseItemGroupItemController));
-			GameObject item = new GameObject("Item", typeof(UseItemListItemController));
-			item.transform.SetParent(popup.table.listItemPrefab);
-			popup.table.listItemPrefab.GetComponent<UseItemGroupItemController>().items = new List<UseItemListItemController> { item.GetComponent<UseItemListItemController>() };
-		});
-	}
-
-	public void Dispose()
-	{
-		GameServer.Stop();
-		AppConfig.serverUrl = serverUrl;
-		AppConfig.skipTutorial = skipTutorial;
-		Engine.Reset();
-		Directory.Delete(player, true);
-	}
 
 	/// <summary>
 	/// Starts the server's stand-in and the game, for a player past the tutorial, and waits for the
@@ -95,7 +62,7 @@ public class ChampionJobsTests : IDisposable
 	/// <summary>
 	/// The player, on the server, holds the champion at its first rarity.
 	/// </summary>
-	static void HoldTheChampion()
+	internal static ChampionInstance HoldTheChampion()
 	{
 		ChampionInstance champion = new ChampionInstance();
 		champion.id = "CI_" + ChampionId;
@@ -106,6 +73,221 @@ public class ChampionJobsTests : IDisposable
 		champion.currentMaxLevel = 5;
 		champion.unlockedPerks = new Dictionary<string, PerkList>();
 		GameServer.profile.champions[champion.id] = champion;
+		return champion;
+	}
+
+	/// <summary>
+	/// From home, the champions' collection, as its button opens it.
+	/// </summary>
+	static ChampionCollectionSceneController OpenTheCollection()
+	{
+		Find<MainMenuController>().OnChampionsCollectionButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionCollectionScene), 600));
+		return Find<ChampionCollectionSceneController>();
+	}
+
+	/// <summary>
+	/// The collection's slot of the champion, tapped: its details popup, slid in.
+	/// </summary>
+	static ChampionCollectionDetailsPopUpController TapTheChampion()
+	{
+		ChampionCollectionListItemDetailsController slot = null;
+		Assert.True(RunUntil(() => (slot = UnityEngine.Object.FindObjectsOfType<ChampionCollectionListItemDetailsController>()
+			.FirstOrDefault(s => s.championInfo != null && s.championInfo.championDM.id == ChampionId)) != null, 60));
+		slot.heroClickButton.SendMessage("OnClick");
+		return SlidIn<ChampionCollectionDetailsPopUpController>();
+	}
+
+	/// <summary>
+	/// A popup once it has slid in, ready for taps.
+	/// </summary>
+	static T SlidIn<T>() where T : PopupController
+	{
+		T popup = Find<T>();
+		Assert.True(RunUntil(() => popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition, 120));
+		return popup;
+	}
+
+	/// <summary>
+	/// From home, the held champion's perk tree of its first rarity, as the collection's details, the
+	/// perks screen and its rarity's item open it.
+	/// </summary>
+	static PerkTreePopUpController OpenThePerkTree(out ChampionPerksController perks)
+	{
+		OpenTheCollection();
+		TapTheChampion().OnChampionPerksButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionPerksScene), 600));
+		perks = Find<ChampionPerksController>();
+		// The first rarity is the champion's, the second the next to unlock, a third none.
+		Assert.True(perks.rarityPerksItems[0].unlockedContainer.activeSelf);
+		Assert.True(perks.rarityPerksItems[1].lockedContainer.activeSelf);
+		Assert.True(perks.rarityPerksItems[2].comingSoonContainer.activeSelf);
+		perks.rarityPerksItems[0].OnUnlockedClick();
+		return SlidIn<PerkTreePopUpController>();
+	}
+
+	/// <summary>
+	/// Whether the collection's row shows these champions in its slots, in this order (null for a
+	/// slot left empty).
+	/// </summary>
+	static bool Shows(params string[] champions)
+	{
+		ChampionCollectionListItemController row = UnityEngine.Object.FindObjectOfType<ChampionCollectionListItemController>();
+		return row != null && row.items.Select(i => i.mainContainer.activeSelf ? i.championInfo.championDM.id : null).SequenceEqual(champions);
+	}
+
+	[Fact]
+	public void AChampionIsHiredFromTheCollectionWithItsBadgesThenPromotedAndItsLuckRaised()
+	{
+		StartGame();
+		// Hiring costs 10 badges, the promotion 20, a luck raise 5.
+		GameServer.profile.currencies[Badges] = 35;
+		LogInAgain();
+		int champions = ClientDataModel.current.championsDM.Count;
+
+		// The collection lists every champion, none held; the champion's slot opens its details.
+		ChampionCollectionSceneController collection = OpenTheCollection();
+		Assert.Equal("0/" + champions, collection.heroCounter.text);
+		ChampionCollectionDetailsPopUpController details = TapTheChampion();
+		Assert.Equal(CurrentState.ReadyToHire, details.currentState);
+		details.OnHireButton();
+
+		Assert.True(RunUntil(() => Shown(SceneRegistry.GachaChampionResultsScene), 600));
+		ChampionInstance champion = Assert.Single(profile.champions.Values);
+		Assert.Equal(ChampionId, champion.championId);
+		Assert.Equal(1, champion.rarityLevel);
+		Assert.Equal(25, profile.currencies[Badges]);
+
+		// Back in the collection, the hired champion's details: promoted to its second and last
+		// rarity, then its luck raised.
+		Find<GachaChampionResultsController>().OnContinueButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionCollectionScene), 600));
+		details = SlidIn<ChampionCollectionDetailsPopUpController>();
+		Assert.Equal("1/" + champions, Find<ChampionCollectionSceneController>().heroCounter.text);
+		Assert.Equal(CurrentState.ReadyToPromote, details.currentState);
+		details.OnPromoteButton();
+		Assert.True(RunUntil(() => details.currentState == CurrentState.Full, 600));
+		Assert.Equal(2, profile.champions[champion.id].rarityLevel);
+		Assert.Equal(10, profile.champions[champion.id].currentMaxLevel);
+		Assert.Equal(5, profile.currencies[Badges]);
+
+		// The promotion's effect holds the input until it ends.
+		Assert.True(RunUntil(() => !UICamera.IsBlockingInput(), 120));
+		details.OnIncreaseLuckNormalButton();
+		Assert.True(RunUntil(() => details.heroStatsContent.luckIncreasedIcon.activeSelf, 600));
+		Assert.Equal(0.05f, profile.champions[champion.id].luck);
+		Assert.Same(profile.champions[champion.id], details.popUpModel.currentHero.championInstance);
+		Assert.Equal(0, profile.currencies[Badges]);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheCollectionsSortButtonGoesThroughItsSortsAndBackToTheFirst()
+	{
+		StartGame();
+		ChampionCollectionSceneController collection = OpenTheCollection();
+		// No champion has a notification: the sort by them is left out. The first sort, by hire
+		// then name, lists both champions on a row, a slot left empty.
+		Assert.DoesNotContain(collection.sortConfigs, c => c.name == "heroCollectionSort_notification");
+		Assert.True(RunUntil(() => Shows("HD0001", "HL0001", null), 60));
+
+		// By side: the light side's first.
+		collection.OnSortButton();
+		Assert.Equal(AppLocalization.instance.Get(collection.sortConfigs[1].name), collection.sortLabel.text);
+		Assert.True(RunUntil(() => Shows("HL0001", "HD0001", null), 60));
+		collection.OnSortButton();
+		Assert.Equal(AppLocalization.instance.Get(collection.sortConfigs[0].name), collection.sortLabel.text);
+		Assert.True(RunUntil(() => Shows("HD0001", "HL0001", null), 60));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void APerkIsBoughtForItsPriceAndTheTreeShowsItUnlocked()
+	{
+		StartGame();
+		HoldTheChampion();
+		LogInAgain();
+		ChampionInstance champion = profile.champions["CI_" + ChampionId];
+		int softCurrency = profile.softCurrencyAmount;
+		ChampionPerksController perks;
+
+		// The tree's row holds the rarity's one perk, not yet bought; the player taps it, then buy.
+		PerkTreePopUpController tree = OpenThePerkTree(out perks);
+		PerkRowItemController row = Find<PerkRowItemController>();
+		PerkDM perk = ClientDataModel.current.perksDM["P_ARMOR"];
+		Assert.Equal(perk.id, row.leftPerkItemController.perkId);
+		Assert.False(row.rightPerkItemController.gameObject.activeSelf);
+		Assert.True(row.leftPerkItemController.notBoughtIcon.activeSelf);
+		row.leftPerkItemController.OnButtonClick();
+		PerkDescriptionPanelController panel = tree.perkDescriptionPanelController;
+		Assert.True(panel.buyButton.isEnabled);
+		panel.OnBuyButton();
+
+		Assert.True(RunUntil(() => row.leftPerkItemController.boughtIcon.activeSelf, 600));
+		Assert.True(profile.champions[champion.id].IsPerkUnlocked(perk, champion.championRarityDM));
+		Assert.Equal(softCurrency - 100, profile.softCurrencyAmount);
+		Assert.False(panel.buyButton.gameObject.activeSelf);
+		Assert.Equal(1f, perks.rarityPerksItems[0].unlockedBar.fillAmount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void APerkThePlayerCannotPayForOffersSoftCurrencyAndStaysLocked()
+	{
+		StartGame();
+		ChampionInstance champion = HoldTheChampion();
+		GameServer.profile.currencies[KnownCurrency.softCurrency.ToString()] = 99;
+		LogInAgain();
+		int updates = 0;
+		UserProfileManager.instance.Updated += p => updates++;
+		ChampionPerksController perks;
+
+		PerkTreePopUpController tree = OpenThePerkTree(out perks);
+		PerkDM perk = ClientDataModel.current.perksDM["P_ARMOR"];
+		Find<PerkRowItemController>().leftPerkItemController.OnButtonClick();
+		tree.perkDescriptionPanelController.OnBuyButton();
+
+		// Short of the price: no call; the player is told, and the OK offers soft currency.
+		Assert.False(RunUntil(() => updates > 0, 60));
+		Assert.False(GameServer.profile.champions[champion.id].IsPerkUnlocked(perk, champion.championRarityDM));
+		Assert.True(tree.perkDescriptionPanelController.buyButton.isEnabled);
+		PopupDataModel notEnough = PopupManager.CurrentPopupDM;
+		Assert.Equal(AppLocalization.instance.Get("Popup_NotEnoughSoftCurrency_title"), notEnough.title);
+		notEnough.rightAction();
+		CurrencyPurchasePopupController.Model offer = Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal(OfferCategory.SOFT_CURRENCY, offer.offerCategory);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void XpItemsUsedOnAChampionAreSentWhenThePopupClosesAndTheChampionKeepsTheirXp()
+	{
+		StartGame();
+		HoldTheChampion();
+		GameServer.profile.currencies[XpItem] = 3;
+		LogInAgain();
+		int updates = 0;
+		UserProfileManager.instance.Updated += p => updates++;
+
+		// The champion's details open the xp items the player holds; one is used twice.
+		OpenTheCollection();
+		TapTheChampion().ShowItemUsePopUp();
+		UseXpItemsPopUpController popup = SlidIn<UseXpItemsPopUpController>();
+		UseItemListItemController item = Find<UseItemListItemController>();
+		Assert.Equal("3", item.amountLabel.text);
+		item.OnItemUse();
+		item.OnItemUse();
+		Assert.True(RunUntil(() => profile.currencies[XpItem] == 1, 60));
+		Assert.Equal(0, updates);
+
+		// Closing sends the uses; the champion keeps the xp the server gives: 50 an item, level 2.
+		popup.OnDismissButton();
+		Assert.True(RunUntil(() => updates == 1, 600));
+		ChampionInstance champion = profile.champions["CI_" + ChampionId];
+		Assert.Equal(100, champion.xp);
+		Assert.Equal(2, champion.level);
+		Assert.Equal(1, profile.currencies[XpItem]);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	/// <summary>
@@ -154,134 +336,5 @@ public class ChampionJobsTests : IDisposable
 		row.transform.SetParent(prefabs);
 		table.GetComponent<ScrollableList>().listItemPrefab = row.transform;
 		return table.GetComponent<ScrollableList>();
-	}
-
-	[Fact]
-	public void AChampionIsHiredWithItsBadgesThenPromotedAndItsLuckRaised()
-	{
-		// Hiring costs 10 badges, the promotion 20, a luck raise 5.
-		GameServer.profile.currencies[Badges] = 35;
-		LogInAgain();
-		ChampionDM championDM = ClientDataModel.current.championsDM[ChampionId];
-
-		// The collection opens the champion's details; the popup's hire button.
-		ChampionCollectionDetailsPopUpController details = Show<ChampionCollectionDetailsPopUpController>(
-			PopupDataModel.ChampionDetails(new ChampionInfo { championDM = championDM }, new ChampionCollectionController.Structs.ColorsConfig(), null));
-		Assert.Equal(CurrentState.ReadyToHire, details.currentState);
-		details.OnHireButton();
-
-		Assert.True(Run(() => Engine.CurrentScene == SceneRegistry.GachaChampionResultsScene.ToString() && !SceneTransitionManager.isInTransition));
-		ChampionInstance champion = Assert.Single(profile.champions.Values);
-		Assert.Equal(ChampionId, champion.championId);
-		Assert.Equal(1, champion.rarityLevel);
-		Assert.Equal(25, profile.currencies[Badges]);
-
-		// The hired champion's details: promoted to its second and last rarity, then its luck raised.
-		details = Show<ChampionCollectionDetailsPopUpController>(
-			PopupDataModel.ChampionDetails(new ChampionInfo { championDM = championDM, championInstance = champion }, new ChampionCollectionController.Structs.ColorsConfig(), null));
-		Assert.Equal(CurrentState.ReadyToPromote, details.currentState);
-		details.OnPromoteButton();
-		Assert.True(Run(() => details.currentState == CurrentState.Full));
-		Assert.Equal(2, profile.champions[champion.id].rarityLevel);
-		Assert.Equal(10, profile.champions[champion.id].currentMaxLevel);
-		Assert.Equal(5, profile.currencies[Badges]);
-
-		details.OnIncreaseLuckNormalButton();
-		Assert.True(Run(() => details.heroStatsContent.luckIncreasedIcon.activeSelf));
-		Assert.Equal(0.05f, profile.champions[champion.id].luck);
-		Assert.Same(profile.champions[champion.id], details.popUpModel.currentHero.championInstance);
-		Assert.Equal(0, profile.currencies[Badges]);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void APerkIsBoughtForItsPriceAndTheTreeShowsItUnlocked()
-	{
-		HoldTheChampion();
-		LogInAgain();
-		ChampionInstance champion = profile.champions["CI_" + ChampionId];
-		int softCurrency = profile.softCurrencyAmount;
-		bool updated = false;
-
-		// The champion's perk screen opens the first rarity's tree; the player taps its perk, then buy.
-		PerkTreePopUpController tree = Show<PerkTreePopUpController>(new PerkTreePopUpController.Model
-		{
-			scene = SceneRegistry.PerkTreePopUpScene,
-			championInstance = champion,
-			championRarityDM = champion.championRarityDM,
-			onUpdatedPerksCb = () => updated = true
-		});
-		PerkDM perk = ClientDataModel.current.perksDM["P_ARMOR"];
-		tree.ShowPerkDesctription(perk);
-		PerkDescriptionPanelController panel = tree.perkDescriptionPanelController;
-		Assert.True(panel.buyButton.isEnabled);
-		panel.OnBuyButton();
-
-		Assert.True(Run(() => updated));
-		Assert.True(profile.champions[champion.id].IsPerkUnlocked(perk, champion.championRarityDM));
-		Assert.Equal(softCurrency - 100, profile.softCurrencyAmount);
-		Assert.False(panel.buyButton.gameObject.activeSelf);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void APerkThePlayerCannotPayForOffersSoftCurrencyAndStaysLocked()
-	{
-		HoldTheChampion();
-		GameServer.profile.currencies[KnownCurrency.softCurrency.ToString()] = 99;
-		LogInAgain();
-		ChampionInstance champion = profile.champions["CI_" + ChampionId];
-		int updates = 0;
-		UserProfileManager.instance.Updated += p => updates++;
-
-		PerkTreePopUpController tree = Show<PerkTreePopUpController>(new PerkTreePopUpController.Model
-		{
-			scene = SceneRegistry.PerkTreePopUpScene,
-			championInstance = champion,
-			championRarityDM = champion.championRarityDM
-		});
-		PerkDM perk = ClientDataModel.current.perksDM["P_ARMOR"];
-		tree.ShowPerkDesctription(perk);
-		tree.perkDescriptionPanelController.OnBuyButton();
-
-		// Short of the price: no call; the player is told, and the OK offers soft currency.
-		Assert.False(Run(() => updates > 0, 60));
-		Assert.False(GameServer.profile.champions[champion.id].IsPerkUnlocked(perk, champion.championRarityDM));
-		Assert.True(tree.perkDescriptionPanelController.buyButton.isEnabled);
-		PopupDataModel notEnough = PopupManager.CurrentPopupDM;
-		Assert.Equal(AppLocalization.instance.Get("Popup_NotEnoughSoftCurrency_title"), notEnough.title);
-		notEnough.rightAction();
-		CurrencyPurchasePopupController.Model offer = Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM);
-		Assert.Equal(OfferCategory.SOFT_CURRENCY, offer.offerCategory);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void XpItemsUsedOnAChampionAreSentWhenThePopupClosesAndTheChampionKeepsTheirXp()
-	{
-		HoldTheChampion();
-		GameServer.profile.currencies[XpItem] = 3;
-		LogInAgain();
-		int uses = 0;
-		int updates = 0;
-		UserProfileManager.instance.Updated += p => updates++;
-
-		// The champion's details open the xp items of the champion; the player uses one twice.
-		UseXpItemsPopUpController popup = Show<UseXpItemsPopUpController>(PopupDataModel.UseChampionXpItemsModel(ChampionId, () => uses++));
-		UseItemListItemController item = popup.GetComponentInChildren<UseItemListItemController>();
-		item.OnItemUse();
-		item.OnItemUse();
-		Assert.True(Run(() => uses == 2));
-		Assert.Equal(1, profile.currencies[XpItem]);
-		Assert.Equal(0, updates);
-
-		// Closing sends the uses; the champion keeps the xp the server gives: 50 an item, level 2.
-		popup.OnDismissButton();
-		Assert.True(Run(() => updates == 1));
-		ChampionInstance champion = profile.champions["CI_" + ChampionId];
-		Assert.Equal(100, champion.xp);
-		Assert.Equal(2, champion.level);
-		Assert.Equal(1, profile.currencies[XpItem]);
-		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -24,6 +24,30 @@ public class PreBattleJobsTests : StartedGame
 		}
 	}
 
+	/// <summary>
+	/// The game started again for a player who now holds a champion: the day's promotion shows
+	/// first, and its next button goes home.
+	/// </summary>
+	void RestartPastThePromotion()
+	{
+		Engine.Reset();
+		ClientDataModel.current = null;
+		GameHost.Start(player);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
+		Find<PromotionSceneController>().OnNextButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
+	}
+
+	/// <summary>
+	/// On the server, the player holds the first champion, on the light side's deck.
+	/// </summary>
+	static ChampionInstance HoldTheChampionOnTheDeck()
+	{
+		ChampionInstance champion = ChampionJobsTests.HoldTheChampion();
+		GameServer.profile.decks.lightSide = new[] { champion.id };
+		return champion;
+	}
+
 	[Fact]
 	public void BackFromTheFirstMissionTheRatePromptAsksAndAskMeLaterMarksItsStepViewed()
 	{
@@ -125,6 +149,129 @@ public class PreBattleJobsTests : StartedGame
 		Find<PreBattlePopupController>();
 		PreBattlePopupController.Model reopened = Assert.IsType<PreBattlePopupController.Model>(PopupManager.CurrentPopupDM);
 		Assert.Equal("C01W01M01", reopened.missionDM.id);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ADifficultyIsChosenOnItsSlotAndTheMissionKeepsItWhileALockedOneStaysShut()
+	{
+		StartGame();
+		WinTheFirstMission();
+		// Three stars at the first difficulty open the second; the third stays locked.
+		GameServer.profile.missions["C01W01M01"].starsAmount = StarsAmount.THREE;
+		RestartGame();
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+
+		// The highest open difficulty is the one chosen.
+		PreBattleDifficultyController[] slots = preBattle.difficultySlots;
+		Assert.True(RunUntil(() => slots[1].isSelected, 60));
+		Assert.True(slots[0].button.isEnabled && slots[1].button.isEnabled);
+		Assert.False(slots[2].button.isEnabled);
+		Assert.True(slots[2].locked.activeSelf);
+
+		// The player opens the difficulties, taps the first and changes to it.
+		Press(preBattle, p => p.OnDifficultyButton());
+		slots[0].SendMessage("OnClick");
+		Assert.True(slots[0].isSelected && !slots[1].isSelected);
+		preBattle.OnChangeDifficultyButton();
+
+		// The deck's edit hands the mission on at that difficulty.
+		preBattle.OnEditDeckButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionSelectorScene), 600));
+		StageSelectionController.Model model = Assert.IsType<StageSelectionController.Model>(SceneTransitionManager.CurrentSceneDM);
+		Assert.Equal(1, model.preBattleModel.difficulty);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheTopLeaderboardListsThePlayersScoreOnAWonMission()
+	{
+		StartGame();
+		WinTheFirstMission();
+		GameServer.profile.missions["C01W01M01"].score = 1500;
+		RestartGame();
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+
+		// The world's boards came as the player landed on it: the top one holds the player, first.
+		Press(preBattle, p => p.OnTopLeaderboardButton());
+		PreBattleLeaderboardController leaderboard = preBattle.leaderboardController;
+		Assert.Equal(PreBattleLeaderboardController.Tab.TOP, leaderboard.currentTab);
+		PreBattleLeaderboardListItemController row = null;
+		Assert.True(RunUntil(() => (row = leaderboard.topTable.GetComponentInChildren<PreBattleLeaderboardListItemController>()) != null, 60));
+		Assert.Single(leaderboard.topTable.GetListItemInstances());
+		Assert.True(row.firstPositionContainer.activeSelf);
+		// No friend has played it.
+		Assert.Empty(leaderboard.friendsTable.GetListItemInstances());
+		Assert.True(leaderboard.noFriendsContainer.activeSelf);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheDecksChampionShowsItsPortraitAndATapItsDetails()
+	{
+		StartGame();
+		WinTheFirstMission();
+		HoldTheChampionOnTheDeck();
+		RestartPastThePromotion();
+		ChampionInstance champion = UserProfileManager.instance.userProfile.champions["CI_" + ChampionJobsTests.ChampionId];
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+
+		// The deck's first slot holds the champion's portrait, with its attack and hit points.
+		Press(preBattle, p => p.OnContinueButton());
+		CharacterSelectionSlot slot = preBattle.championSlots[0];
+		PortraitDetailsManager portrait = null;
+		Assert.True(RunUntil(() => (portrait = slot.selectedChampionView.characterContainer.GetComponentInChildren<PortraitDetailsManager>()) != null, 120));
+		Assert.True(slot.selectedChampionView.gameObject.activeSelf);
+		Assert.Equal(champion.attack.ToString(), portrait.milleniumStats.attackLabel.text);
+		Assert.Equal(champion.hp.ToString(), portrait.milleniumStats.hpLabel.text);
+
+		// Its tap shows the champion's details.
+		slot.OnClickHero();
+		Assert.True(RunUntil(() => preBattle.championSlider.currentState == AnimatedSlideWithOffset.CurrentState.End, 120));
+		Assert.Equal(champion.championDM.name, preBattle.championHelp.nameLabel.text);
+		Assert.Equal(champion.skillDM.name, preBattle.championHelp.skillNameLabel.text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheSelectorsEmptySlotListsTheSidesChampionsAndTheOneChosenJoinsTheDeck()
+	{
+		StartGame();
+		WinTheFirstMission();
+		ChampionJobsTests.HoldTheChampion();
+		RestartPastThePromotion();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+		// With an empty deck, the mission can't start.
+		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
+		Press(preBattle, p => Assert.False(p.startButton.isEnabled));
+		preBattle.OnEditDeckButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ChampionSelectorScene), 600));
+		ChampionSelectorController selector = Find<ChampionSelectorController>();
+
+		// One slot the player may fill, two locked; a slot for each tower class.
+		CharacterSelectionSlot[] slots = selector.championSlots;
+		Assert.True(RunUntil(() => slots[0].addChampionViewGameObject.activeSelf, 60));
+		Assert.True(slots[1].lockedView.gameObject.activeSelf && slots[2].lockedView.gameObject.activeSelf);
+		Assert.All(selector.towerSlots, t => Assert.Equal(ClientDataModel.current.baseTowers[t.towerClass].towerClassName, t.typeNameLabel.text));
+
+		// The empty slot lists the light side's champions, a row of them; the player picks the
+		// champion and confirms.
+		slots[0].OnClickHero();
+		ChampionSelectorPopupController popup = Find<ChampionSelectorPopupController>();
+		ChampionListItemController cell = null;
+		Assert.True(RunUntil(() => (cell = popup.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
+		Assert.Single(popup.GetComponentsInChildren<ChampionListItemController>(), c => c.container.activeSelf);
+		cell.OnChampClicked();
+		Assert.True(cell.selectedContainer.activeSelf);
+		Press(popup, p => p.OnConfirm());
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 120));
+
+		// The champion is on the deck and in its slot; back, the mission can start.
+		Assert.Equal(new[] { "CI_" + ChampionJobsTests.ChampionId }, profile.currentDeck(ForceSide.LIGHT_SIDE).Keys);
+		Assert.True(slots[0].selectedChampionView.gameObject.activeSelf);
+		selector.OnBackButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StageSelectionScene), 600));
+		Press(Find<PreBattlePopupController>(), p => Assert.True(p.startButton.isEnabled));
 		Assert.Empty(Engine.Exceptions);
 	}
 }
