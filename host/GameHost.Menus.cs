@@ -115,27 +115,6 @@ public static partial class GameHost
 				requirements.reqPrefab.reqItems[i] = Part<PreBattleLockItem>(requirements.reqPrefab.transform);
 			}
 		}
-		// ChampionSelectorPopupScene (also issue 17's, in GameHost.Champions.cs; the merge keeps one)
-		ChampionSelectorPopupController selector = controller.GetComponent<ChampionSelectorPopupController>();
-		if (selector != null)
-		{
-			// The champions' list and its row, three champions a row, each a cell of its prefab.
-			selector.table = List<ScrollableList>(root, controller, typeof(ChampionListRowController), typeof(UIDragCamera));
-			selector.table.listItemPrefab.GetComponent<ChampionListRowController>().championListItemPrefab = Part<ChampionListItemController>(Asleep(root)).gameObject;
-		}
-	}
-
-	/// <summary>
-	/// PortraitDetails (the pre-battle's too, issue 17; the merge keeps one): a champion's portrait
-	/// card for an image type, a packed prefab whose labels the engine fills.
-	/// </summary>
-	static UnityEngine.Object PortraitDetails(string path, Type type)
-	{
-		if (!path.StartsWith(PortraitDetailsManager.prefabsPath))
-		{
-			return null;
-		}
-		return Prefab(path.Substring(PortraitDetailsManager.prefabsPath.Length)).AddComponent<PortraitDetailsManager>().gameObject;
 	}
 
 	/// <summary>

@@ -69,16 +69,47 @@ public class HomeJobsTests : StartedGame
 		StartGameWithTheTutorialsWorldWon();
 
 		// The tutorial's world is not listed: the live event's row, then the first world's, open, with
-		// its stars.
-		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>().Length);
+		// its stars, then the second world's, locked until the first is won.
+		PlanetSelectionListItemController[] rows = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>();
+		Assert.Equal(3, rows.Length);
 		PlanetSelectionListItemController planet = FirstWorldsRow();
 		WorldDM world = ClientDataModel.current.worldsDM["C01W01"];
 		Assert.True(planet.unlockedContainer.activeSelf);
 		Assert.Equal(string.Format("[ffd800]0[-] / {0}", MissionUtils.TotalStarsInWorld(world)), planet.progressLabel.text);
+		PlanetSelectionListItemController second = rows.Single(r => r.nameLabel.text == ClientDataModel.current.worldsDM["C01W02"].name);
+		Assert.True(second.lockedContainer.activeSelf);
+		Assert.False(second.comingSoonContainer.activeSelf);
 
 		StageSelectionController.Model model = LandOnTheFirstWorld();
 		Assert.Same(world, model.worldDM);
 		Assert.Null(model.preBattleModel);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheHudsCurrenciesAndEnergyOpenTheirPurchasePopupsAndTheBannersAreListed()
+	{
+		StartGame();
+		UserProfile profile = UserProfileManager.instance.userProfile;
+
+		// The banners' list holds the data model's banners; the energy shows the player's and its cap.
+		PromoBannerListController banners = Find<PromoBannerListController>();
+		Assert.True(RunUntil(() => banners.table.GetListItemInstances().Count == ClientDataModel.current.promoBannersDM.Count, 60));
+		EnergyIndicatorController energy = Find<EnergyIndicatorController>();
+		Assert.Equal(profile.currentMissionEnergy.ToString(), energy.energyLabel.text);
+		Assert.Equal(profile.maxMissionEnergy.ToString(), energy.maxEnergyLabel.text);
+
+		// Each widget's tap opens the purchase popup of its currency.
+		Action[] taps = { Find<HardCurrencyAmountController>().OnItemClicked, Find<SoftCurrencyAmountController>().OnSoftCurrencyClicked, energy.OnButtonClick };
+		OfferCategory[] categories = { OfferCategory.HARD_CURRENCY, OfferCategory.SOFT_CURRENCY, OfferCategory.ENERGY };
+		for (int i = 0; i < taps.Length; i++)
+		{
+			taps[i]();
+			CurrencyPurchasePopupController popup = Find<CurrencyPurchasePopupController>();
+			Assert.Equal(categories[i], Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM).offerCategory);
+			Press(popup, p => p.OnDismissButton());
+			Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 120));
+		}
 		Assert.Empty(Engine.Exceptions);
 	}
 

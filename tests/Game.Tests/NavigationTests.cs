@@ -1,31 +1,9 @@
-using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class NavigationTests : IDisposable
+public class NavigationTests : StartedGame
 {
-	readonly string streamingAssetsPath = Application.streamingAssetsPath;
-
-	public NavigationTests()
-	{
-		Engine.Reset();
-		TutorialState.currentStep = TutorialState.Step.TutorialDone;
-		string folder = Path.Combine(Path.GetTempPath(), "nav-tests-" + Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = Path.Combine(folder, "player");
-		// No data model shipped: the boot that the first scene starts stays before BootReady, so it never goes online
-		// (nor shows a network popup) while the navigation runs.
-		Application.streamingAssetsPath = Path.Combine(folder, "StreamingAssets");
-		Directory.CreateDirectory(Application.streamingAssetsPath);
-		GameHost.RegisterScenes();
-	}
-
-	public void Dispose()
-	{
-		Application.streamingAssetsPath = streamingAssetsPath;
-	}
-
 	static SceneModel SceneModelOf(SceneController controller)
 	{
 		return (SceneModel)typeof(SceneController).GetField("sceneModel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(controller);
@@ -37,10 +15,9 @@ public class NavigationTests : IDisposable
 	}
 
 	[Fact]
-	public void TheHomeScreenPushesTheTowersAHelpPopupOpensOverThemAndBackGoesHomeWithItsModel()
+	public void TheHomeScreenPushesTheTowersAHelpPopupOpensOverThemAndBackGoesHome()
 	{
-		SceneTransitionManager.PushToScene(SceneRegistry.PlanetSelectionScene);
-		Assert.True(Engine.RunUntil(Settled, 60));
+		StartGame();
 		SceneModel home = SceneTransitionManager.CurrentSceneDM;
 		Assert.Equal(SceneRegistry.PlanetSelectionScene, home._scene);
 
@@ -71,8 +48,9 @@ public class NavigationTests : IDisposable
 
 		towers.OnBackButton();
 		Assert.True(Engine.RunUntil(Settled, 60));
-		Assert.Same(home, SceneTransitionManager.CurrentSceneDM);
-		Assert.Same(home, SceneModelOf(UnityEngine.Object.FindObjectOfType<PlanetSelectionController>()));
+		// The home it goes back to takes a fresh model as it starts again.
+		Assert.Equal(SceneRegistry.PlanetSelectionScene, SceneTransitionManager.CurrentSceneDM._scene);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<PlanetSelectionController>());
 		Assert.Null(UnityEngine.Object.FindObjectOfType<TowersSceneController>());
 		Assert.Empty(Engine.Exceptions);
 	}

@@ -52,7 +52,6 @@ public class StoreJobsTests : IDisposable
 		AppConfig.skipTutorial = true;
 
 		GameHost.Start(player);
-		Engine.RegisterScene(SceneRegistry.PlanetSelectionScene.ToString(), BuildHome);
 		Assert.True(Wait(HomeShown, 3000));
 	}
 
@@ -513,25 +512,6 @@ public class StoreJobsTests : IDisposable
 			Thread.Sleep(2);
 			return condition();
 		}, frames);
-	}
-
-	/// <summary>
-	/// The home screen, with its promotion banners: a list scrolling across, whose items are a
-	/// banner's prefab (kept under an inactive object, as assets outside the scene).
-	/// </summary>
-	static void BuildHome(GameObject root)
-	{
-		GameHost.Build(SceneRegistry.PlanetSelectionScene, root);
-		PromoBannerListController banners = new GameObject("PromoBanners", typeof(PromoBannerListController)).GetComponent<PromoBannerListController>();
-		banners.transform.SetParent(root.transform);
-		banners.table = new GameObject("table", typeof(Camera), typeof(PromoBannerScrollableList)).GetComponent<PromoBannerScrollableList>();
-		banners.table.transform.SetParent(banners.transform);
-		banners.table._orientation = ScrollableList.Orientation.Horizontal;
-		Transform prefabs = new GameObject("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		prefabs.SetParent(root.transform);
-		banners.table.listItemPrefab = new GameObject("banner", typeof(PromoBannerListItemController)).transform;
-		banners.table.listItemPrefab.SetParent(prefabs);
 	}
 
 	/// <summary>
