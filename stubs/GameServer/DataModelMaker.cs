@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -371,10 +371,11 @@ public static class DataModelMaker
 		Add(dm.missionsDM, id, mission);
 		Add(dm.towersUnlockedByMissionDM, id, new TowersUnlockedByMissionDM { missionId = id, towerIds = dm.towersDM.Values.Where(t => string.IsNullOrEmpty(t.required_TowerId)).Select(t => t.id).ToArray() });
 		Add(dm.missionDifficultiesDM, id, new MissionDifficultyDM { missionId = id, enemyLevels = new[] { 1, 2, 3 } });
+		// A day's raids are enough for the multi-raid's tickets, so both the single and the multi-raid can be used.
 		Add(dm.missionsInfoDM, id, new MissionInfoDM
 		{
 			missionId = id,
-			info = new[] { 1, 2, 3 }.Select(difficulty => Filled(new MissionInfoObjectDM { difficulty = difficulty, energyCost = 5, raidDailyLimit = 3, preset_TowerClass = TowerClass.RANGE })).ToArray()
+			info = new[] { 1, 2, 3 }.Select(difficulty => Filled(new MissionInfoObjectDM { difficulty = difficulty, energyCost = 5, raidDailyLimit = 10, preset_TowerClass = TowerClass.RANGE })).ToArray()
 		});
 	}
 
