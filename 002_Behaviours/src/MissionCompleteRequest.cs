@@ -21,6 +21,7 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 	private Dictionary<string, UpgradedTowerSpots> _upgradedTowerSpots;
 	private int _coinsForEarlyWaves;
 	private List<KillerEnemies> _killerEnemies;
+	private int _difficulty;
 
 	public Isset __isset;
 
@@ -194,6 +195,22 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		{
 			this.__isset.killerEnemies = true;
 			this._killerEnemies = value;
+		}
+	}
+
+	/// <summary>
+	/// The difficulty the mission was played at.
+	/// </summary>
+	public int difficulty
+	{
+		get
+		{
+			return this._difficulty;
+		}
+		set
+		{
+			this.__isset.difficulty = true;
+			this._difficulty = value;
 		}
 	}
 
@@ -444,6 +461,16 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
+				case 14:
+					if (field.Type == TType.I32)
+					{
+						this.difficulty = iprot.ReadI32();
+					}
+					else
+					{
+						TProtocolUtil.Skip(iprot, field.Type);
+					}
+					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -624,6 +651,15 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
 		}
+		if (this.__isset.difficulty)
+		{
+			field.Name = "difficulty";
+			field.Type = TType.I32;
+			field.ID = 14;
+			oprot.WriteFieldBegin(field);
+			oprot.WriteI32(this.difficulty);
+			oprot.WriteFieldEnd();
+		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -644,5 +680,6 @@ public class MissionCompleteRequest : TAbstractBase, TBase
 		public bool upgradedTowerSpots;
 		public bool coinsForEarlyWaves;
 		public bool killerEnemies;
+		public bool difficulty;
 	}
 }

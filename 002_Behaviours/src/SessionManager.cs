@@ -270,8 +270,9 @@ public class SessionManager : Singleton<SessionManager>
 	}
 
 	/// <summary>
-	/// Reports the end of a mission. The callback comes no sooner than minLoadingTime seconds after
-	/// the call, so the ending's loading shows for that long at least.
+	/// Reports the end of a mission, at the difficulty of the battle being played (the first outside a
+	/// battle). The callback comes no sooner than minLoadingTime seconds after the call, so the
+	/// ending's loading shows for that long at least.
 	/// </summary>
 	public void EndMission(string missionId, MissionResult result, Dictionary<string, HeroKills> heroKills, Dictionary<TowerClass, TowerKills> towerKills,
 		List<string> seenEnemies, int lives, List<TowerPlacement> towerPlacements, List<TowerPlacement> towerSales, Dictionary<string, int> spawnedEnemies,
@@ -292,6 +293,8 @@ public class SessionManager : Singleton<SessionManager>
 		request.upgradedTowerSpots = upgradedTowerSpots;
 		request.coinsForEarlyWaves = coinsForEarlyWaves;
 		request.killerEnemies = killerEnemies;
+		MissionController battle = DisposableSingleton<MissionController>.instance;
+		request.difficulty = battle == null ? 1 : battle.difficulty;
 		Call call = MakeCall<MissionCompleteResponse>("EndMission", request, Handled(cb), false);
 		call.minDuration = minLoadingTime;
 		Enqueue(call);

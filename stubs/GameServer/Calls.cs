@@ -19,18 +19,18 @@ public static class Calls
 		{ "EndTutorial", delegate(Player p, byte[] b) { p.profile.basicUserData.tutorialEnded = true; return Profile<DefaultResponse>(p); } },
 		{ "ChangeName", ChangeName },
 		{ "MarkTutorialAsViewed", delegate(Player p, byte[] b) { TutorialMarkAsViewedRequest r = Read<TutorialMarkAsViewedRequest>(b); p.profile.tutorialsViewed = p.profile.tutorialsViewed.Union(r.ids ?? new string[0]).ToArray(); return Profile<DefaultResponse>(p); } },
-		{ "UnlockHeroSlot", delegate(Player p, byte[] b) { p.profile.basicUserData.championSlots = p.profile.basicUserData.championSlots + 1; return Profile<DefaultResponse>(p); } },
+		{ "UnlockHeroSlot", UnlockHeroSlot },
 		{ "GetUser", GetUser },
 		{ "LogoutFromFacebook", Acknowledge },
-		{ "GetLCDUserAccount", delegate(Player p, byte[] b) { UserGetAccountResponse r = Profile<UserGetAccountResponse>(p); r.payload = Linked(p); return r; } },
-		{ "NotifyUpgradedGuestAccountUsingFacebook", delegate(Player p, byte[] b) { SocialUpgradeFacebookAccountResponse r = Profile<SocialUpgradeFacebookAccountResponse>(p); r.payload = Linked(p); return r; } },
+		{ "GetLCDUserAccount", delegate(Player p, byte[] b) { UserGetAccountResponse r = Profile<UserGetAccountResponse>(p); r.payload = Account(p); return r; } },
+		{ "NotifyUpgradedGuestAccountUsingFacebook", delegate(Player p, byte[] b) { SocialUpgradeFacebookAccountResponse r = Profile<SocialUpgradeFacebookAccountResponse>(p); r.payload = Account(p); return r; } },
 		{ "LoadLCDUserAccount", delegate(Player p, byte[] b) { UserLoadAccountResponse r = Profile<UserLoadAccountResponse>(p); r.payload = p.profile.basicUserData._id.ToString(); return r; } },
-		{ "PutLCDUserAccount", Acknowledge },
+		{ "PutLCDUserAccount", delegate(Player p, byte[] b) { p.profile.basicUserData.isGuest = false; return Profile<DefaultResponse>(p); } },
 
 		// Inbox and friends
 		{ "GetInbox", GetInbox },
 		{ "AcceptRequest", AcceptRequest },
-		{ "GetFacebookPlayingFriends", delegate(Player p, byte[] b) { SocialGetPlayingFriendsResponse r = Profile<SocialGetPlayingFriendsResponse>(p); r.payload = new FriendData[0]; return r; } },
+		{ "GetFacebookPlayingFriends", delegate(Player p, byte[] b) { SocialGetPlayingFriendsResponse r = Profile<SocialGetPlayingFriendsResponse>(p); r.payload = p.friends.Select(f => new FriendData { userId = f.Key, name = f.Value.name }).ToArray(); return r; } },
 		{ "AkkForEnergyRequest", Acknowledge },
 		{ "SocialSendEnergyRequest", Acknowledge },
 
@@ -54,15 +54,15 @@ public static class Calls
 		{ "EndMission", EndMission },
 		{ "MissionRevive", MissionRevive },
 		{ "MissionRaid", MissionRaid },
-		{ "MissionRaidRefresh", Acknowledge },
+		{ "MissionRaidRefresh", MissionRaidRefresh },
 		{ "GetWorldRankings", GetWorldRankings },
 
 		// Tasks
 		{ "BeginTask", BeginTask },
 		{ "CancelTask", delegate(Player p, byte[] b) { p.profile.tasks.Remove(Read<TaskCancelRequest>(b).taskId); return Profile<DefaultResponse>(p); } },
-		{ "AccelerateTask", Acknowledge },
-		{ "ClaimTask", delegate(Player p, byte[] b) { p.profile.tasks.Remove(Read<TaskClaimRequest>(b).taskId); TaskClaimResponse r = Profile<TaskClaimResponse>(p); r.payload = new RewardItem[0]; return r; } },
-		{ "EndTaskTutorial", Acknowledge },
+		{ "AccelerateTask", AccelerateTask },
+		{ "ClaimTask", ClaimTask },
+		{ "EndTaskTutorial", EndTaskTutorial },
 
 		// Events
 		{ "EventLand", EventLand },
@@ -75,7 +75,7 @@ public static class Calls
 		{ "EventHistoricalResults", EventHistoricalResults },
 		{ "ArenaHistoricalResults", delegate(Player p, byte[] b) { ArenaGetHistoricalResultResponse r = Profile<ArenaGetHistoricalResultResponse>(p); r.payload = new EventHistoricalResult[0]; return r; } },
 		{ "EventLastDayRewards", EventLastDayRewards },
-		{ "EventChallengeComplete", delegate(Player p, byte[] b) { EventChallengeCompleteResponse r = Profile<EventChallengeCompleteResponse>(p); r.payload = new EventChallengeCompleteResponseObject(); return r; } },
+		{ "EventChallengeComplete", EventChallengeComplete },
 		{ "EventArenaComplete", delegate(Player p, byte[] b) { ArenaCompleteResponse r = Profile<ArenaCompleteResponse>(p); r.payload = new ArenaCompleteResponseObject(); return r; } },
 	};
 
@@ -135,10 +135,14 @@ public static class Calls
 		}
 	}
 
-	static UserGetAccountResponseObject Linked(Player player)
+	/// <summary>
+	/// The player's account as a Facebook sign-in finds it: a guest's is not linked, so the player
+	/// may link it (PutLCDUserAccount); a linked one is already linked.
+	/// </summary>
+	static UserGetAccountResponseObject Account(Player player)
 	{
 		UserGetAccountResponseObject account = new UserGetAccountResponseObject();
-		account.status = GetAccountResponseStatus.LINKED;
+		account.status = player.profile.basicUserData.isGuest ? GetAccountResponseStatus.ASK_LINK : GetAccountResponseStatus.ALREADY_LINKED;
 		account.previousAccountName = player.profile.basicUserData.name;
 		return account;
 	}
@@ -155,22 +159,43 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// A player's public data: the player's own, or the one other player the server knows (a friend).
+	/// Takes the hard currency price of the player's next champion slot (the second's, then the
+	/// third's) and adds it; there is none past the third.
+	/// </summary>
+	static TBase UnlockHeroSlot(Player player, byte[] body)
+	{
+		GeneralConfigDM config = Model(player).generalConfigDM;
+		BasicUserData user = player.profile.basicUserData;
+		int[] prices = { config.heroSecondSlotPrice, config.heroThirdSlotPrice };
+		if (user.championSlots < 1 || user.championSlots > prices.Length)
+		{
+			throw new CallError(ErrorCode.API, "No champion slot to unlock after " + user.championSlots);
+		}
+		player.Spend(KnownCurrency.asc.ToString(), prices[user.championSlots - 1]);
+		user.championSlots = user.championSlots + 1;
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// A player's public data: the player's own, or a friend's; another id is refused.
 	/// </summary>
 	static TBase GetUser(Player player, byte[] body)
 	{
 		string userId = Read<UserGetRequest>(body).userId;
 		UserGetResponse response = Profile<UserGetResponse>(player);
-		response.payload = new User();
 		if (userId == player.profile.basicUserData._id.ToString())
 		{
+			response.payload = new User();
 			response.payload.name = player.profile.basicUserData.name;
 			response.payload.rankPoints = player.profile.basicUserData.playerRankPoints;
 		}
-		else if (userId == Player.FriendId)
+		else if (userId == null || !player.friends.TryGetValue(userId, out User friend))
 		{
-			response.payload.name = Player.FriendName;
-			response.payload.rankPoints = Player.FriendRankPoints;
+			throw new CallError(ErrorCode.API, "No user " + userId);
+		}
+		else
+		{
+			response.payload = friend;
 		}
 		return response;
 	}
@@ -216,64 +241,64 @@ public static class Calls
 
 	/// <summary>
 	/// Takes the offer's price in the chosen currency (as the data model gives it), gives the
-	/// currencies of its reward set and counts the purchase.
+	/// currencies of its reward set and counts the purchase. An offer the data model lacks, or a
+	/// currency the offer is not sold for, is refused.
 	/// </summary>
 	static TBase BuyOffer(Player player, byte[] body)
 	{
 		BankBuyOfferRequest request = Read<BankBuyOfferRequest>(body);
-		ClientDataModel model = player.dataModel.model;
-		StoreOfferDM offer;
-		RewardItem[] rewards = new RewardItem[0];
-		if (model != null && model.storeDM != null && model.storeDM.TryGetValue(request.id, out offer))
+		ClientDataModel model = Model(player);
+		StoreOfferDM offer = Row(model.storeDM, request.id);
+		if (offer.currencyAlternatives == null || !offer.currencyAlternatives.Any(a => a.currencyId == request.currencyId))
 		{
-			player.Spend(request.currencyId, offer.GetPriceFromCurrency(request.currencyId));
-			rewards = player.Reward(offer.rewardSetId);
-			player.Bought(offer.id, 0);
+			throw new CallError(ErrorCode.API, "Offer " + offer.id + " is not sold for " + request.currencyId);
 		}
+		player.Spend(request.currencyId, offer.GetPriceFromCurrency(request.currencyId));
+		RewardItem[] rewards = player.Reward(model.storeRewardsDM, offer.rewardSetId);
+		player.Bought(offer.id, 0);
 		BankBuyOfferResponse response = Profile<BankBuyOfferResponse>(player);
 		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
 		return response;
 	}
 
 	/// <summary>
-	/// Gives a free daily offer's rewards; the offer comes back after its cooldown (in seconds).
+	/// Gives a free daily offer's rewards; the offer comes back after its cooldown (in seconds). An
+	/// offer the data model lacks is refused.
 	/// </summary>
 	static TBase BuyDailyOffer(Player player, byte[] body)
 	{
 		BankBuyFreeOfferRequest request = Read<BankBuyFreeOfferRequest>(body);
-		ClientDataModel model = player.dataModel.model;
-		DailyStoreOfferDM offer;
-		RewardItem[] rewards = new RewardItem[0];
-		if (model != null && model.dailyStoreDM != null && model.dailyStoreDM.TryGetValue(request.id, out offer))
+		ClientDataModel model = Model(player);
+		DailyStoreOfferDM offer = Row(model.dailyStoreDM, request.id);
+		Purchase purchase;
+		if (player.profile.purchases.TryGetValue(offer.id, out purchase) && purchase.nextAvailabilityTs > Player.Now)
 		{
-			Purchase purchase;
-			if (player.profile.purchases.TryGetValue(offer.id, out purchase) && purchase.nextAvailabilityTs > Player.Now)
-			{
-				throw new CallError(ErrorCode.API, "Offer " + offer.id + " is cooling down");
-			}
-			rewards = player.Reward(offer.rewardSetId);
-			player.Bought(offer.id, Player.Now + offer.cooldownTime * 1000L);
+			throw new CallError(ErrorCode.API, "Offer " + offer.id + " is cooling down");
 		}
+		RewardItem[] rewards = player.Reward(model.storeRewardsDM, offer.rewardSetId);
+		player.Bought(offer.id, Player.Now + offer.cooldownTime * 1000L);
 		BankBuyFreeOfferResponse response = Profile<BankBuyFreeOfferResponse>(player);
 		response.payload = new BankBuyOfferResponseObject(rewards, new string[0]);
 		return response;
 	}
 
 	/// <summary>
-	/// Ends a daily offer's cooldown for the offer's cooldown price.
+	/// Ends a daily offer's cooldown for the offer's cooldown price. An offer or a price currency the
+	/// data model lacks, or an offer not taken, is refused.
 	/// </summary>
 	static TBase CooldownDailyOffer(Player player, byte[] body)
 	{
 		BankRefreshFreeOfferRequest request = Read<BankRefreshFreeOfferRequest>(body);
-		ClientDataModel model = player.dataModel.model;
-		DailyStoreOfferDM offer;
+		ClientDataModel model = Model(player);
+		DailyStoreOfferDM offer = Row(model.dailyStoreDM, request.id);
+		Row(model.currenciesDM, offer.currencyId);
 		Purchase purchase;
-		if (model != null && model.dailyStoreDM != null && model.dailyStoreDM.TryGetValue(request.id, out offer)
-			&& player.profile.purchases.TryGetValue(offer.id, out purchase))
+		if (!player.profile.purchases.TryGetValue(offer.id, out purchase))
 		{
-			player.Spend(offer.currencyId, offer.amount);
-			purchase.nextAvailabilityTs = 0;
+			throw new CallError(ErrorCode.API, "Offer " + offer.id + " is not cooling down");
 		}
+		player.Spend(offer.currencyId, offer.amount);
+		purchase.nextAvailabilityTs = 0;
 		return Profile<DefaultResponse>(player);
 	}
 
@@ -314,6 +339,87 @@ public static class Calls
 		task.champions = request.slots;
 		task.endTs = Player.Now + taskDM.durationSeconds * 1000L;
 		player.profile.tasks[task.taskId] = task;
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// A task of the player's, begun: one the player has not begun is refused.
+	/// </summary>
+	static Task BegunTask(Player player, string taskId)
+	{
+		Task task;
+		if (taskId == null || !player.profile.tasks.TryGetValue(taskId, out task) || task.endTs == 0)
+		{
+			throw new CallError(ErrorCode.API, "Task not begun: " + taskId);
+		}
+		return task;
+	}
+
+	/// <summary>
+	/// Ends a task that has ended: its champions are free again and it is claimed now. A completed
+	/// one gives its reward set and counts, an expired one only counts; a failed one is dropped. A
+	/// task claimed as completed or expired before its end is refused.
+	/// </summary>
+	static TBase ClaimTask(Player player, byte[] body)
+	{
+		TaskClaimRequest request = Read<TaskClaimRequest>(body);
+		Task task = BegunTask(player, request.taskId);
+		TaskClaimResponse response = Profile<TaskClaimResponse>(player);
+		response.payload = new RewardItem[0];
+		if (request.status == TaskClaimStatus.FAILED)
+		{
+			player.profile.tasks.Remove(task.taskId);
+			return response;
+		}
+		if (task.endTs > Player.Now)
+		{
+			throw new CallError(ErrorCode.API, "Task " + task.taskId + " has not ended");
+		}
+		if (request.status == TaskClaimStatus.COMPLETED)
+		{
+			ClientDataModel model = Model(player);
+			response.payload = player.Reward(model.taskRewardSetsDM, Row(model.tasksDM, task.taskId).guaranteed_RewardSetId);
+		}
+		task.champions = new TaskChampionSlot[0];
+		task.claimTs = Player.Now;
+		task.timesCompleted = task.timesCompleted + 1;
+		return response;
+	}
+
+	/// <summary>
+	/// Shortens a task in progress by the accelerator's time (to its end at most): one the player
+	/// holds is used, else its price is taken.
+	/// </summary>
+	static TBase AccelerateTask(Player player, byte[] body)
+	{
+		TaskAccelerateRequest request = Read<TaskAccelerateRequest>(body);
+		Task task = BegunTask(player, request.taskId);
+		AcceleratorDM accelerator = Row(Model(player).acceleratorsDM, request.acceleratorId);
+		long now = Player.Now;
+		if (task.endTs <= now)
+		{
+			throw new CallError(ErrorCode.API, "Task " + task.taskId + " is not in progress");
+		}
+		if (player.Amount(accelerator.id) > 0)
+		{
+			player.Add(accelerator.id, -1);
+		}
+		else
+		{
+			player.Spend(accelerator.currencyId, accelerator.price);
+		}
+		task.endTs = Math.Max(now, task.endTs - accelerator.timeReducedInMin * 60 * 1000L);
+		return Profile<DefaultResponse>(player);
+	}
+
+	/// <summary>
+	/// The task tutorial's end gives the tutorial's reward set.
+	/// </summary>
+	static TBase EndTaskTutorial(Player player, byte[] body)
+	{
+		Read<TaskEndTutorialRequest>(body);
+		ClientDataModel model = Model(player);
+		player.Reward(model.taskRewardSetsDM, model.generalConfigDM.firstTaskTutorial_RewardSetId);
 		return Profile<DefaultResponse>(player);
 	}
 
@@ -508,12 +614,30 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// Records a won mission's progress (stars from the lives left, against the mission's thresholds;
-	/// the best score kept) and the enemies seen.
+	/// Ends a mission played at the request's difficulty: takes the mission's energy at that
+	/// difficulty and records the enemies seen. A win gives the difficulty's reward set, and its first
+	/// clear's while the difficulty has not been won, and records the progress: the stars from the
+	/// lives left against the mission's thresholds, the difficulty reached (a higher one starts its
+	/// stars again) and the best score. Without a data model only the progress is recorded, with every
+	/// star; a mission or a difficulty the data model lacks is refused.
 	/// </summary>
 	static TBase EndMission(Player player, byte[] body)
 	{
 		MissionCompleteRequest request = Read<MissionCompleteRequest>(body);
+		int difficulty = Math.Max(1, request.difficulty);
+		ClientDataModel model = player.dataModel.model;
+		MissionDM mission = null;
+		MissionInfoObjectDM info = null;
+		if (model != null)
+		{
+			mission = Row(model.missionsDM, request.missionId);
+			info = Row(model.missionsInfoDM, mission.id).info.FirstOrDefault(i => i.difficulty == difficulty);
+			if (info == null)
+			{
+				throw new CallError(ErrorCode.API, "No difficulty " + difficulty + " for " + mission.id);
+			}
+			player.SpendEnergy(info.energyCost);
+		}
 		player.revives = 0;
 		if (request.seenEnemies != null)
 		{
@@ -521,25 +645,35 @@ public static class Calls
 		}
 		if (request.result == MissionResult.WIN)
 		{
-			int stars = 3;
-			ClientDataModel model = player.dataModel.model;
-			MissionDM mission;
-			if (model != null && model.missionsDM != null && model.missionsDM.TryGetValue(request.missionId, out mission))
-			{
-				stars = 1 + (request.lives > mission.twoStarsRatingCondition ? 1 : 0) + (request.lives > mission.threeStarsRatingCondition ? 1 : 0);
-			}
+			int stars = mission == null ? 3 : 1 + (request.lives > mission.twoStarsRatingCondition ? 1 : 0) + (request.lives > mission.threeStarsRatingCondition ? 1 : 0);
 			MissionProgress progress;
-			if (!player.profile.missions.TryGetValue(request.missionId, out progress))
+			player.profile.missions.TryGetValue(request.missionId, out progress);
+			if (info != null)
+			{
+				player.Reward(model.missionRewardSetsDM, info.rewardSetId);
+				if (progress == null || progress.difficulty < difficulty)
+				{
+					player.Reward(model.missionRewardSetsDM, info.firstTimeClear_RewardSetId);
+				}
+			}
+			if (progress == null)
 			{
 				progress = new MissionProgress();
 				progress.id = request.missionId;
-				progress.difficulty = 1;
+				progress.difficulty = 0;
 				progress.score = 0;
-				progress.starsAmount = (StarsAmount)0;
 				player.profile.missions[request.missionId] = progress;
 			}
+			if (progress.difficulty < difficulty)
+			{
+				progress.difficulty = difficulty;
+				progress.starsAmount = StarsAmount.ONE;
+			}
+			if (progress.difficulty == difficulty)
+			{
+				progress.starsAmount = (StarsAmount)Math.Max((int)progress.starsAmount, stars - 1);
+			}
 			progress.score = Math.Max(progress.score, request.lives);
-			progress.starsAmount = (StarsAmount)Math.Max((int)progress.starsAmount, stars - 1);
 		}
 
 		MissionCompletePayload payload = new MissionCompletePayload();
@@ -577,19 +711,69 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// Takes the raid tickets (the data model names their currency); a raid gives no rewards here.
+	/// Raids a won mission at a difficulty once a ticket: takes the tickets (the data model names
+	/// their currency) and the difficulty's energy for each, gives the difficulty's reward set and raid
+	/// reward set for each, and counts the raids of the period (which starts at its first raid). Raids
+	/// past the difficulty's daily limit are refused.
 	/// </summary>
 	static TBase MissionRaid(Player player, byte[] body)
 	{
 		MissionRaidRequest request = Read<MissionRaidRequest>(body);
-		ClientDataModel model = player.dataModel.model;
-		if (model != null && model.missionsControlVarsDM != null)
+		ClientDataModel model = Model(player);
+		MissionInfoObjectDM info = Row(model.missionsInfoDM, request.missionId).info.FirstOrDefault(i => i.difficulty == request.difficulty);
+		MissionProgress progress;
+		if (info == null || request.tickets < 1 || !player.profile.missions.TryGetValue(request.missionId, out progress))
 		{
-			player.Spend(model.missionsControlVarsDM.missionRaid_CurrencyId, request.tickets);
+			throw new CallError(ErrorCode.API, "No raid of " + request.missionId + " at difficulty " + request.difficulty);
 		}
+		if (progress.raided == null)
+		{
+			progress.raided = new Dictionary<string, MissionRaid>();
+		}
+		long now = Player.Now;
+		MissionRaid raids;
+		if (!progress.raided.TryGetValue(request.difficulty.ToString(), out raids) || raids.firstTs + model.missionsControlVarsDM.missionRaidPeriodInHours * 3600 * 1000 < now)
+		{
+			raids = new MissionRaid { firstTs = now, times = 0 };
+		}
+		if (raids.times + request.tickets > info.raidDailyLimit)
+		{
+			throw new CallError(ErrorCode.API, "No raids left of " + request.missionId + " at difficulty " + request.difficulty);
+		}
+		player.Spend(model.missionsControlVarsDM.missionRaid_CurrencyId, request.tickets);
+		player.SpendEnergy(info.energyCost * request.tickets);
+		List<RewardItem> rewards = new List<RewardItem>();
+		for (int i = 0; i < request.tickets; i++)
+		{
+			rewards.AddRange(player.Reward(model.missionRewardSetsDM, info.rewardSetId));
+			rewards.AddRange(player.Reward(model.missionRewardSetsDM, info.raidXP_RewardSetId));
+		}
+		raids.times = raids.times + request.tickets;
+		progress.raided[request.difficulty.ToString()] = raids;
 		MissionRaidResponse response = Profile<MissionRaidResponse>(player);
-		response.payload = new RewardItem[0];
+		response.payload = rewards.GroupBy(r => new { r.rewardId, r.rewardType })
+			.Select(g => new RewardItem { rewardId = g.Key.rewardId, rewardType = g.Key.rewardType, rewardAmount = g.Sum(r => r.rewardAmount) }).ToArray();
 		return response;
+	}
+
+	/// <summary>
+	/// Takes the raid refresh's price and starts the mission's raids at the difficulty again.
+	/// </summary>
+	static TBase MissionRaidRefresh(Player player, byte[] body)
+	{
+		MissionRaidRefreshRequest request = Read<MissionRaidRefreshRequest>(body);
+		MissionsControlVarsDM vars = Model(player).missionsControlVarsDM;
+		MissionProgress progress;
+		if (!player.profile.missions.TryGetValue(request.missionId, out progress))
+		{
+			throw new CallError(ErrorCode.API, "No raids of " + request.missionId);
+		}
+		player.Spend(vars.missionRaidRefresh_CurrencyId, vars.missionRaidRefreshCurrencyAmount);
+		if (progress.raided != null)
+		{
+			progress.raided.Remove(request.difficulty.ToString());
+		}
+		return Profile<DefaultResponse>(player);
 	}
 
 	/// <summary>
@@ -600,7 +784,7 @@ public static class Calls
 	{
 		string worldId = Read<RankingWorldRankingsRequest>(body).worldId;
 		BasicUserData user = player.profile.basicUserData;
-		WorldDM world = player.dataModel.model.worldsDM.TryGetValue(worldId);
+		WorldDM world = Model(player).worldsDM.TryGetValue(worldId);
 		List<MissionLeaderboard> top = new List<MissionLeaderboard>();
 		if (world != null)
 		{
@@ -634,17 +818,10 @@ public static class Calls
 	{
 		string eventId = Read<EventLandRequest>(body).eventId;
 		ChallengeEventBasicData data = new ChallengeEventBasicData();
-		List<EventDayDM> days = EventDays(player, eventId);
-		EventDayDM today = days.FirstOrDefault(d => DayStarted(player, d, days) && !DayEnded(player, d, days));
+		EventDayDM today = Today(player, eventId);
 		data.dayId = today == null ? null : today.id;
 		data.currentBracket = (int)Bracket.BRONZE;
-		data.currentChallenges = new Dictionary<ChallengeDifficulty, string>();
-		ChallengeDifficulty[] difficulties = (ChallengeDifficulty[])Enum.GetValues(typeof(ChallengeDifficulty));
-		string[] challenges = player.dataModel.model.challengesDM.Keys.OrderBy(id => id).ToArray();
-		for (int i = 0; i < challenges.Length && i < difficulties.Length; i++)
-		{
-			data.currentChallenges[difficulties[i]] = challenges[i];
-		}
+		data.currentChallenges = Challenges(player);
 		data.frenzyEndTs = 0;
 		data.frenzyMultiplier = 1;
 		EventLandResponse response = Profile<EventLandResponse>(player);
@@ -653,15 +830,62 @@ public static class Calls
 	}
 
 	/// <summary>
+	/// The event's challenges, one per difficulty: the data model's in the order of their ids.
+	/// </summary>
+	static Dictionary<ChallengeDifficulty, string> Challenges(Player player)
+	{
+		Dictionary<ChallengeDifficulty, string> challenges = new Dictionary<ChallengeDifficulty, string>();
+		ChallengeDifficulty[] difficulties = (ChallengeDifficulty[])Enum.GetValues(typeof(ChallengeDifficulty));
+		string[] ids = Model(player).challengesDM.Keys.OrderBy(id => id).ToArray();
+		for (int i = 0; i < ids.Length && i < difficulties.Length; i++)
+		{
+			challenges[difficulties[i]] = ids[i];
+		}
+		return challenges;
+	}
+
+	/// <summary>
+	/// A challenge's end: a won one adds its points, times its difficulty's multiplier, to the
+	/// player's points of the event's day that is on. A challenge the data model lacks, or one
+	/// ended when no day of the event is on, is refused.
+	/// </summary>
+	static TBase EventChallengeComplete(Player player, byte[] body)
+	{
+		EventChallengeCompleteRequest request = Read<EventChallengeCompleteRequest>(body);
+		ClientDataModel model = Model(player);
+		ChallengeDM challenge = Row(model.challengesDM, request.challengeId);
+		EventDayDM today = Today(player, request.eventId);
+		if (today == null)
+		{
+			throw new CallError(ErrorCode.OutOfEventChallengeComplete, "No day of " + request.eventId + " is on");
+		}
+		if (request.result == MissionResult.WIN)
+		{
+			float points = challenge.points;
+			KeyValuePair<ChallengeDifficulty, string> slot = Challenges(player).FirstOrDefault(c => c.Value == challenge.id);
+			EventPointsDifficultyMultiplierDM multiplier;
+			if (slot.Value != null && model.eventPointsDifficultyMultipliersDM.TryGetValue((int)slot.Key, out multiplier))
+			{
+				points *= multiplier.multiplier;
+			}
+			player.eventPoints[today.id] = player.eventPoints.TryGetValue(today.id) + (int)points;
+		}
+		EventChallengeCompleteResponse response = Profile<EventChallengeCompleteResponse>(player);
+		response.payload = new EventChallengeCompleteResponseObject();
+		return response;
+	}
+
+	/// <summary>
 	/// The day's board: the server knows no other player, so the player alone, first, with the
-	/// points it holds (none: event battles are not played here).
+	/// points won on the day that is on.
 	/// </summary>
 	static TBase EventGetDailyLeaderboard(Player player, byte[] body)
 	{
-		Read<EventGetDailyLeaderboardRequest>(body);
+		EventDayDM today = Today(player, Read<EventGetDailyLeaderboardRequest>(body).eventId);
 		BasicUserData user = player.profile.basicUserData;
 		EventGetDailyLeaderboardResponse response = Profile<EventGetDailyLeaderboardResponse>(player);
-		response.payload = new[] { new UserScore { userId = user._id.ToString(), name = user.name, score = 0, rankPosition = 1 } };
+		int points = today == null ? 0 : player.eventPoints.TryGetValue(today.id);
+		response.payload = new[] { new UserScore { userId = user._id.ToString(), name = user.name, score = points, rankPosition = 1 } };
 		return response;
 	}
 
@@ -673,7 +897,7 @@ public static class Calls
 		List<EventDayDM> days = EventDays(player, Read<EventGetHistoricalResultRequest>(body).eventId);
 		EventGetHistoricalResultResponse response = Profile<EventGetHistoricalResultResponse>(player);
 		response.payload = days.Where(d => DayEnded(player, d, days))
-			.Select(d => new ChallengeHistoricalResult { dayId = d.id, ranking = 1, points = 0, bracket = Bracket.BRONZE }).ToArray();
+			.Select(d => new ChallengeHistoricalResult { dayId = d.id, ranking = 1, points = player.eventPoints.TryGetValue(d.id), bracket = Bracket.BRONZE }).ToArray();
 		return response;
 	}
 
@@ -685,7 +909,7 @@ public static class Calls
 	static TBase EventLastDayRewards(Player player, byte[] body)
 	{
 		string dayId = Read<EventGetLastDayRewardsRequest>(body).dayId;
-		ClientDataModel model = player.dataModel.model;
+		ClientDataModel model = Model(player);
 		EventGetLastDayRewardsResponse response = Profile<EventGetLastDayRewardsResponse>(player);
 		EventDayDM day = model.eventDaysDM.TryGetValue(dayId);
 		if (day == null || !DayEnded(player, day, EventDays(player, day.eventId)))
@@ -717,7 +941,16 @@ public static class Calls
 	/// </summary>
 	static List<EventDayDM> EventDays(Player player, string eventId)
 	{
-		return player.dataModel.model.eventDaysDM.Values.Where(d => d.eventId == eventId).OrderBy(d => d.order).ToList();
+		return Model(player).eventDaysDM.Values.Where(d => d.eventId == eventId).OrderBy(d => d.order).ToList();
+	}
+
+	/// <summary>
+	/// The event's day that is on now, or null.
+	/// </summary>
+	static EventDayDM Today(Player player, string eventId)
+	{
+		List<EventDayDM> days = EventDays(player, eventId);
+		return days.FirstOrDefault(d => DayStarted(player, d, days) && !DayEnded(player, d, days));
 	}
 
 	static long DayStartTs(Player player, EventDayDM day, List<EventDayDM> days, int offset)

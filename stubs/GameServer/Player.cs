@@ -1,30 +1,36 @@
 // Stand-in for the game's server: the one player it keeps.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// The one player the server keeps in memory: the profile made at the first login, the inbox, the
-/// event days whose rewards it has collected, and the session id of the last login.
+/// friends, the event days whose rewards it has collected and the points of each day, and the
+/// session id of the last login.
 /// </summary>
 public class Player
 {
 	public const int StartingSoftCurrency = 1000;
-	public const int StartingHardCurrency = 100;
+	/// <summary>
+	/// The hard currency is the platform wallet's, whose amount the client keeps: a new player holds none.
+	/// </summary>
+	public const int StartingHardCurrency = 0;
 	public const int StartingEnergy = 30;
 	public const int WelcomeGift = 50;
-
-	/// <summary>
-	/// The one other player the server knows: a friend, whose public data GetUser hands.
-	/// </summary>
-	public const string FriendId = "2000001";
-	public const string FriendName = "Friend";
-	public const int FriendRankPoints = 150;
 
 	public readonly DataModelSource dataModel;
 	public UserProfile profile;
 	public string sessionId;
 	public Inbox inbox;
+	/// <summary>
+	/// The other players the server knows as the player's friends, by user id, with their public data.
+	/// </summary>
+	public readonly Dictionary<string, User> friends = new Dictionary<string, User>();
 	public readonly HashSet<string> claimedEventDays = new HashSet<string>();
+	/// <summary>
+	/// The event points the player has won on each event day, by day id.
+	/// </summary>
+	public readonly Dictionary<string, int> eventPoints = new Dictionary<string, int>();
 	/// <summary>
 	/// The revives taken in the mission being played.
 	/// </summary>
@@ -164,12 +170,12 @@ public class Player
 	}
 
 	/// <summary>
-	/// Gives the currencies of a store reward set, and hands its rewards.
+	/// Gives the currencies of a reward set of the table (none when it lacks the set), and hands its rewards.
 	/// </summary>
-	public RewardItem[] Reward(string rewardSetId)
+	public RewardItem[] Reward(Dictionary<string, RewardSetDM> table, string rewardSetId)
 	{
 		RewardSetDM rewards;
-		if (rewardSetId == null || dataModel.model.storeRewardsDM == null || !dataModel.model.storeRewardsDM.TryGetValue(rewardSetId, out rewards))
+		if (rewardSetId == null || table == null || !table.TryGetValue(rewardSetId, out rewards))
 		{
 			return new RewardItem[0];
 		}
@@ -181,6 +187,32 @@ public class Player
 			}
 		}
 		return rewards.rewardItems;
+	}
+
+	/// <summary>
+	/// Takes a mission's energy, after adding the points recharged since the last refill as the client
+	/// counts them (one a period, up to the player's rank's cap); a player who has less is refused.
+	/// </summary>
+	public void SpendEnergy(int cost)
+	{
+		ClientDataModel model = dataModel.model;
+		BasicUserData user = profile.basicUserData;
+		string energy = KnownCurrency.playingEnergy.ToString();
+		long period = model.generalConfigDM.missionEnergyReplenishRate;
+		int cap = model.playerRankRequirementsDM.Values.Where(r => r.cumulativePlayerRankXP <= user.playerRankPoints).OrderBy(r => r.cumulativePlayerRankXP).Select(r => r.maxEnergyCap).LastOrDefault();
+		long now = Now;
+		if (Amount(energy) >= cap || period <= 0)
+		{
+			// A full bar does not recharge: the next refill is counted from now.
+			user.lastEnergyRefilledTs = now;
+		}
+		else
+		{
+			long recharges = (now - user.lastEnergyRefilledTs) / period;
+			user.lastEnergyRefilledTs = user.lastEnergyRefilledTs + recharges * period;
+			profile.currencies[energy] = (int)Math.Min(cap, Amount(energy) + recharges);
+		}
+		Spend(energy, cost);
 	}
 
 	/// <summary>

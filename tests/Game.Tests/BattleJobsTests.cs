@@ -231,9 +231,12 @@ public class BattleJobsTests
 	{
 		ClientDataModel dataModel = ClientDataModel.current;
 		string serverUrl = AppConfig.serverUrl;
-		// The server with no data model of its own: the battle's small one stays the game's.
+		// The server with the battle's small data model (its file holds an info), of the version the game holds: it stays the game's.
 		string serverData = Path.Combine(Path.GetTempPath(), "battle-server-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(serverData);
+		dataModel.infoDM = new DataModelInfo();
+		File.WriteAllBytes(Path.Combine(serverData, DataModelFile.DataModelFileName), ThriftUtility.SerializeBinary(dataModel));
+		File.WriteAllBytes(Path.Combine(serverData, DataModelFile.ConfigFileName), ThriftUtility.SerializeBinary(new ConnectDataModel()));
 		LoopbackServer.Start(serverData);
 		try
 		{
@@ -264,6 +267,10 @@ public class BattleJobsTests
 			MissionProgress progress = UserProfileManager.instance.userProfile.missions[BattleTests.MissionId];
 			Assert.Equal(StarsAmount.THREE, progress.starsAmount);
 			Assert.Contains(BattleTests.EnemyId, UserProfileManager.instance.userProfile.enemiesCollection);
+			// The server gave the difficulty's reward set and, on this first win, its first clear's (the same set), and took its energy.
+			MissionInfoObjectDM info = dataModel.missionsInfoDM[BattleTests.MissionId].info[0];
+			Assert.Equal(2 * dataModel.missionRewardSetsDM[info.rewardSetId].rewardItems[0].rewardAmount, UserProfileManager.instance.userProfile.currencies["PARTS"]);
+			Assert.Equal(Player.StartingEnergy - info.energyCost, GameServer.profile.currencies[KnownCurrency.playingEnergy.ToString()]);
 			Assert.Empty(Engine.Exceptions);
 		}
 		finally

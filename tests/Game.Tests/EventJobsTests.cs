@@ -179,10 +179,14 @@ public class EventJobsTests : IDisposable
 	[Fact]
 	public void TheCentreShowsTheDaysRankAndTheLeaderboardThePastDaysResultsAndTheirRewards()
 	{
+		// The day's challenge won, as its battle's end reports it: its points are the day's.
+		Error error = new Error();
+		SessionManager.instance.EventChallengeComplete(EventId, ChallengeId, MissionResult.WIN, null, null, null, null, null, null, false, 0, (e, response) => error = e);
+		Assert.True(Run(() => error == null));
 		GoToTheCentre();
 		EventCenterCurrentResults current = UnityEngine.Object.FindObjectOfType<EventCenterCurrentResults>();
 		Assert.True(Run(() => current.position.text == "1"));
-		Assert.Equal("0", current.points.text);
+		Assert.Equal(ClientDataModel.current.challengesDM[ChallengeId].points.ToString(), current.points.text);
 		Assert.Equal(AppLocalization.instance.Get("Bracket_0"), current.tier.text);
 
 		current.GotToResult();

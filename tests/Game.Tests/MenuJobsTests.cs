@@ -48,6 +48,34 @@ public class MenuJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void AnEndedTaskIsClaimedFromItsDetailForItsRewardsWhichItsResultsShow()
+	{
+		StartGame();
+		// On the server, a player of a rank the tasks are open to, whose task has ended.
+		GameServer.profile.basicUserData.playerRankPoints = 1000;
+		GameServer.profile.tasks["TASK_01"] = new Task { taskId = "TASK_01", champions = new TaskChampionSlot[0], endTs = TimeUtility.ServerTs - 1000 };
+		RestartGame();
+		string soft = KnownCurrency.softCurrency.ToString();
+		int before = GameServer.profile.currencies[soft];
+
+		Find<MainMenuController>().OnTasksButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.TasksScene), 600));
+		Find<TasksSceneController>().OnCompletedClick();
+		Find<TaskListItemController>().SendMessage("OnClick");
+		TaskDetailPopupController detail = Find<TaskDetailPopupController>();
+		Press(detail, d => d.OnClaimTask());
+
+		// The results show the task's reward set, which the server gave; the task is claimed.
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM is GachaResultsPopupController.Model && PopupManager.PopupCount == 1, 600));
+		RewardItem[] rewards = ClientDataModel.current.taskRewardSetsDM[ClientDataModel.current.tasksDM["TASK_01"].guaranteed_RewardSetId].rewardItems;
+		Assert.Equal(rewards, ((GachaResultsPopupController.Model)PopupManager.CurrentPopupDM).rewards, (a, b) => a.rewardId == b.rewardId && a.rewardAmount == b.rewardAmount);
+		Assert.Equal(before + rewards.Single().rewardAmount, GameServer.profile.currencies[soft]);
+		Assert.Equal(1, GameServer.profile.tasks["TASK_01"].timesCompleted);
+		Find<GachaResultsPopupController>();
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void SkippingTheOpeningCrawlKeepsItSeenAndGoesHome()
 	{
 		StartGame();

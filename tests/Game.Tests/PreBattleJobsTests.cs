@@ -64,7 +64,11 @@ public class PreBattleJobsTests : StartedGame
 		raid.OnButton1Ticket();
 
 		Find<GachaResultsPopupController>();
+		// The mission's reward set, counted as one raid of the day's; the ticket and the energy taken.
+		Assert.Equal("XP_SMALL", Assert.Single(Assert.IsType<GachaResultsPopupController.Model>(PopupManager.CurrentPopupDM).rewards).rewardId);
+		Assert.Equal(1, GameServer.profile.missions["C01W01M01"].raided["1"].times);
 		Assert.Equal(2, GameServer.profile.currencies["RAID_TICKET"]);
+		Assert.Equal(Player.StartingEnergy - ClientDataModel.current.missionsInfoDM["C01W01M01"].info[0].energyCost, GameServer.profile.currencies[KnownCurrency.playingEnergy.ToString()]);
 		Assert.True(RunUntil(() => profile.raidTickets == 2, 60));
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -78,6 +82,7 @@ public class PreBattleJobsTests : StartedGame
 		UserProfile profile = UserProfileManager.instance.userProfile;
 		GeneralConfigDM config = ClientDataModel.current.generalConfigDM;
 		profile.hardCurrentyAmount = config.heroSecondSlotPrice + 50;
+		GameServer.profile.currencies[KnownCurrency.asc.ToString()] = profile.hardCurrentyAmount;
 		PreBattlePopupController preBattle = HomeJobsTests.SelectTheFirstMission();
 		Assert.Equal(1, profile.heroSlots);
 
@@ -91,6 +96,7 @@ public class PreBattleJobsTests : StartedGame
 		Press(confirm, p => p.OnRightButton());
 		Assert.True(RunUntil(() => profile.hardCurrentyAmount == 50, 600));
 		Assert.Equal(2, GameServer.profile.basicUserData.championSlots);
+		Assert.Equal(50, GameServer.profile.currencies[KnownCurrency.asc.ToString()]);
 		Assert.True(RunUntil(() => UserProfileManager.instance.userProfile.heroSlots == 2, 60));
 
 		// The third slot costs more than is left: the player is told, the server is not asked.

@@ -18,6 +18,9 @@ public class SocialJobsTests : IDisposable
 	const string WorldId = "C01W01";
 	const string MissionId = "C01W01M01";
 	const int Lives = 3;
+	const string FriendId = "2000001";
+	const string FriendName = "Friend";
+	const int FriendRankPoints = 150;
 
 	readonly string serverUrl = AppConfig.serverUrl;
 	readonly bool skipTutorial = AppConfig.skipTutorial;
@@ -109,7 +112,8 @@ public class SocialJobsTests : IDisposable
 	[Fact]
 	public void AFriendsRowOpensTheFriendsProfileAsTheServerHandsIt()
 	{
-		// A row of the friends list, with one slot holding the friend the server knows.
+		// A row of the friends list, with one slot holding a friend the server knows as the player's.
+		GameServer.Player.friends[FriendId] = new User { name = FriendName, rankPoints = FriendRankPoints };
 		SelectableUserItemController friends = new GameObject("FriendRow").AddComponent<SelectableUserItemController>();
 		GameObject slot = Child(friends.gameObject, "Slot");
 		UIButton profileButton = Child(slot, "ProfileButton").AddComponent<UIButton>();
@@ -130,18 +134,18 @@ public class SocialJobsTests : IDisposable
 				}
 			}
 		};
-		friends.Configure(1, 0, new FriendData { userId = Player.FriendId, name = Player.FriendName, lastTimeTs = 0 },
+		friends.Configure(1, 0, new FriendData { userId = FriendId, name = FriendName, lastTimeTs = 0 },
 			AskAndSendLivesPopUpController.ItemType.Energy, false);
 		Engine.RunFrames(1);
-		Assert.Equal(Player.FriendName, friends.items[0].userNameLabel.text);
+		Assert.Equal(FriendName, friends.items[0].userNameLabel.text);
 
 		profileButton.SendMessage("OnClick");
 		UserProfilePopUpController profile = null;
 		Assert.True(Run(() => (profile = UnityEngine.Object.FindObjectOfType<UserProfilePopUpController>()) != null && profile.userNameLabel.text != ""));
 		UserProfilePopUpController.Model model = Assert.IsType<UserProfilePopUpController.Model>(PopupManager.CurrentPopupDM);
-		Assert.Equal(Player.FriendId, model.userId);
-		Assert.Equal(Player.FriendRankPoints, model.user.rankPoints);
-		Assert.Equal(Player.FriendName, profile.userNameLabel.text);
+		Assert.Equal(FriendId, model.userId);
+		Assert.Equal(FriendRankPoints, model.user.rankPoints);
+		Assert.Equal(FriendName, profile.userNameLabel.text);
 		// Another player's profile: the player's own unlocks stay hidden.
 		Assert.False(profile.bottomContainer.activeSelf);
 		Assert.Empty(Engine.Exceptions);

@@ -322,12 +322,13 @@ public class StoreJobsTests : IDisposable
 	}
 
 	/// <summary>
-	/// The game keeps the hard currency's balance itself, as the platform's wallet gives it (the
-	/// stand-in's is not reachable): here, what the server holds.
+	/// The game keeps the hard currency's balance itself, as the platform's wallet gives it, and the
+	/// server takes prices from the wallet (the stand-in's is not reachable): here a hundred, on both sides.
 	/// </summary>
 	static int WalletBalance()
 	{
-		int balance = GameServer.profile.currencies[Asc];
+		const int balance = 100;
+		GameServer.profile.currencies[Asc] = balance;
 		UserProfileManager.instance.userProfile.hardCurrentyAmount = balance;
 		return balance;
 	}
