@@ -50,6 +50,7 @@ public class EventJobsTests : StartedGame
 	[Fact]
 	public void TheCentreShowsTheDayAndGoesToTheBoardWithTheDaysChallenge()
 	{
+		StartGame();
 		EventCenterController centre = GoToTheCentre();
 		Assert.True(centre.eventOnContainer.activeSelf);
 		Assert.False(centre.eventOffContainer.activeSelf);
@@ -75,6 +76,7 @@ public class EventJobsTests : StartedGame
 	[Fact]
 	public void TheCentresHelpShowsTheEventsPagesAndItsChampionEntryOpensTheOffer()
 	{
+		StartGame();
 		EventCenterController centre = GoToTheCentre();
 		centre.GotToEventHelp();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.EventHowToPlayScene), 600));
@@ -98,6 +100,7 @@ public class EventJobsTests : StartedGame
 	[Fact]
 	public void TheRewardsCatalogueShowsTheDaysBracketTiersAndPointsLevelsAndARewardsPopup()
 	{
+		StartGame();
 		GoToTheCentre();
 		Find<EventCenterRewardButtonController>().GotToRewardScene();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.EventRewardScene), 600));
@@ -134,10 +137,15 @@ public class EventJobsTests : StartedGame
 	[Fact]
 	public void TheCentreShowsTheDaysRankAndTheLeaderboardThePastDaysResultsAndTheirRewards()
 	{
+		// The day's challenge won, as its battle's end reports it: its points are the day's.
+		StartGame();
+		Error error = new Error();
+		SessionManager.instance.EventChallengeComplete(EventId, ChallengeId, MissionResult.WIN, null, null, null, null, null, null, false, 0, (e, response) => error = e);
+		Assert.True(Run(() => error == null));
 		GoToTheCentre();
 		EventCenterCurrentResults current = Find<EventCenterCurrentResults>();
 		Assert.True(RunUntil(() => current.position.text == "1", 600));
-		Assert.Equal("0", current.points.text);
+		Assert.Equal(ClientDataModel.current.challengesDM[ChallengeId].points.ToString(), current.points.text);
 		Assert.Equal(AppLocalization.instance.Get("Bracket_0"), current.tier.text);
 
 		current.GotToResult();
@@ -222,12 +230,11 @@ public class EventJobsTests : StartedGame
 	}
 
 	/// <summary>
-	/// Enters the event and goes on from the previous day's rewards to the centre, closing the help
-	/// it shows on a first visit.
+	/// Enters the event from the started game and goes on from the previous day's rewards to the
+	/// centre, closing the help it shows on a first visit.
 	/// </summary>
 	EventCenterController GoToTheCentre()
 	{
-		StartGame();
 		EnterTheEvent();
 		Find<EventPreviousResultController>().GotToNextScene();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));

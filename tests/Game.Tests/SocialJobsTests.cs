@@ -12,6 +12,9 @@ public class SocialJobsTests : StartedGame
 	const string WorldId = "C01W01";
 	const string MissionId = "C01W01M01";
 	const int Lives = 3;
+	const string FriendId = "2000001";
+	const string FriendName = "Friend";
+	const int FriendRankPoints = 150;
 
 	[Fact]
 	public void TheHomeCountsTheNewPlayersInboxMessageAndAcceptingItGivesItsGift()
@@ -73,7 +76,8 @@ public class SocialJobsTests : StartedGame
 	{
 		// A friend who plays, as Facebook's friends and the server's players give it.
 		StartGame();
-		GameServer.Player.friends.Add(new FriendData { userId = Player.FriendId, name = Player.FriendName, fbId = "fb-friend", pictureUrl = "", lastTimeTs = 0 });
+		GameServer.Player.friends[FriendId] = new User { name = FriendName, rankPoints = FriendRankPoints };
+		GameServer.Player.facebookFriends.Add(new FriendData { userId = FriendId, name = FriendName, fbId = "fb-friend", pictureUrl = "", lastTimeTs = 0 });
 		// Logged in with Facebook, with the friends' permission, as the SDK's login leaves the profile.
 		UserProfileManager.instance.userProfile.socialData = new SocialData { facebookId = "fb-player", facebookAccessToken = "token", hasFacebookFriendsAccess = true };
 
@@ -81,7 +85,7 @@ public class SocialJobsTests : StartedGame
 		AskAndSendLivesPopUpController popup = Find<AskAndSendLivesPopUpController>();
 		SelectableUserItemController row = null;
 		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectOfType<SelectableUserItemController>()) != null
-			&& row.items[0].userNameLabel.text == Player.FriendName, 600));
+			&& row.items[0].userNameLabel.text == FriendName, 600));
 		Assert.False(popup.addMoreFriends.gameObject.activeSelf);
 		Assert.True(popup.selectAllButton.isEnabled);
 		Assert.False(popup.sendRequestButton.isEnabled);
@@ -95,9 +99,9 @@ public class SocialJobsTests : StartedGame
 		UserProfilePopUpController profile = null;
 		Assert.True(RunUntil(() => (profile = UnityEngine.Object.FindObjectOfType<UserProfilePopUpController>()) != null && profile.userNameLabel.text != "", 600));
 		UserProfilePopUpController.Model model = Assert.IsType<UserProfilePopUpController.Model>(PopupManager.CurrentPopupDM);
-		Assert.Equal(Player.FriendId, model.userId);
-		Assert.Equal(Player.FriendRankPoints, model.user.rankPoints);
-		Assert.Equal(Player.FriendName, profile.userNameLabel.text);
+		Assert.Equal(FriendId, model.userId);
+		Assert.Equal(FriendRankPoints, model.user.rankPoints);
+		Assert.Equal(FriendName, profile.userNameLabel.text);
 		// Another player's profile: the player's own unlocks stay hidden.
 		Assert.False(profile.bottomContainer.activeSelf);
 		Assert.Empty(Engine.Exceptions);
