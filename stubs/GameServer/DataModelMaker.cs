@@ -18,7 +18,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 7;
+	public const int Version = 8;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -66,6 +66,7 @@ public static class DataModelMaker
 		Credits(dm);
 		Revives(dm);
 		PromoBanners(dm);
+		Battles(dm);
 		return dm;
 	}
 
@@ -162,7 +163,8 @@ public static class DataModelMaker
 	}
 
 	/// <summary>
-	/// A base tower for each tower class and one upgrade of it.
+	/// A base tower for each tower class and one upgrade of it. Ranges, radii and speeds, here and in
+	/// the champions and enemies, are in the map's units (a map is about a thousand wide).
 	/// </summary>
 	static void Towers(ClientDataModel dm)
 	{
@@ -177,16 +179,22 @@ public static class DataModelMaker
 					towerType = towerClass == TowerClass.SPAWNER ? TowerType.SPAWNER : TowerType.RANGED,
 					towerClass = towerClass,
 					damage = 10 * level,
-					detectionRange = 3,
+					detectionRange = 200,
 					attackSpeed = 1,
-					buildCost = 70 * level,
-					sellPrice = 35 * level,
-					entityRadius = 0.5f,
+					buildCost = 50 * level,
+					sellPrice = 25 * level,
+					entityRadius = 20,
 					attackType = towerClass == TowerClass.ARTILLERY ? AttackType.ARTILLERY : AttackType.RANGE,
+					useAutoAttack = true,
 					targetsAmount = 1,
-					bulletSpeed = 10,
+					bulletSpeed = 600,
 					accuracy = 1,
-					icon = "tower_" + towerClass.ToString().ToLowerInvariant()
+					icon = "tower_" + towerClass.ToString().ToLowerInvariant(),
+					// A model for each faction.
+					republicAssetName = "Towers/" + id + level + "_" + Faction.REPUBLIC + ".prefab",
+					separatistsAssetName = "Towers/" + id + level + "_" + Faction.SEPARATISTS + ".prefab",
+					rebelsAssetName = "Towers/" + id + level + "_" + Faction.REBELS + ".prefab",
+					empireAssetName = "Towers/" + id + level + "_" + Faction.EMPIRE + ".prefab"
 				});
 				if (level > 1)
 				{
@@ -212,11 +220,11 @@ public static class DataModelMaker
 		Add(dm.championsLuckIncreaseDM, "L_1", new ChampionLuckIncreaseDM { minLuck = 0, luckIncrease = 0.05f, cost = 5 });
 		Add(dm.perksDM, "P_ARMOR", new PerkDM { id = "P_ARMOR", reqChampionLevel = 1, reqPlayerRank = 1, reqItems = new[] { new CurrencyAmount { currencyId = KnownCurrency.softCurrency.ToString(), amount = 100 } } });
 
-		Champion(dm, "HL0001", ForceSide.LIGHT_SIDE, Faction.REBELS, ChampionClass.WARRIOR);
-		Champion(dm, "HD0001", ForceSide.DARK_SIDE, Faction.EMPIRE, ChampionClass.SCOUNDREL);
+		Champion(dm, "HL0001", ForceSide.LIGHT_SIDE, Faction.REBELS, ChampionClass.WARRIOR, "S_BURN");
+		Champion(dm, "HD0001", ForceSide.DARK_SIDE, Faction.EMPIRE, ChampionClass.SCOUNDREL, "S_HEAL");
 	}
 
-	static void Champion(ClientDataModel dm, string id, ForceSide side, Faction faction, ChampionClass championClass)
+	static void Champion(ClientDataModel dm, string id, ForceSide side, Faction faction, ChampionClass championClass, string skillId)
 	{
 		string[] rarities = { id + "_R1", id + "_R2" };
 		for (int i = 0; i < rarities.Length; i++)
@@ -229,7 +237,7 @@ public static class DataModelMaker
 				badgesCost = 10 * (i + 1),
 				minDamage = 10 * (i + 1),
 				minHP = 100 * (i + 1),
-				skillId = "S_HEAL",
+				skillId = skillId,
 				perkIds = new[] { "P_ARMOR" }
 			});
 		}
@@ -245,14 +253,17 @@ public static class DataModelMaker
 			attackSpeed = 1,
 			criticalChance = 0.05f,
 			criticalDamage = 2,
-			movementSpeed = 2,
+			movementSpeed = 100,
+			// The skill's bar fills in ten seconds.
+			energyRegenerationRate = 0.1f,
 			respawnTime = 10,
-			detectionRange = 3,
-			entityRadius = 0.5f,
+			detectionRange = 100,
+			entityRadius = 15,
 			attackType = AttackType.MELEE,
+			useAutoAttack = true,
 			special_AttackType = AttackType.RANGE,
-			normalAttackBulletSpeed = 10,
-			specialAttackBulletSpeed = 10,
+			normalAttackBulletSpeed = 600,
+			specialAttackBulletSpeed = 600,
 			accuracy = 1,
 			assetName = "Champions/" + id + ".prefab",
 			portraitAssetName = id + "_portrait",
@@ -279,19 +290,20 @@ public static class DataModelMaker
 			id = id,
 			forceSide = side,
 			attackType = AttackType.RANGE,
+			useAutoAttack = true,
 			special_AttackType = AttackType.NONE,
 			minBaseHP = 50,
 			maxBaseHP = 200,
 			minDamage = 5,
 			maxDamage = 20,
 			attackSpeed = 1,
-			movementSpeed = 1,
+			movementSpeed = 60,
 			behaviourType = BehaviourType.NORMAL,
 			defensePointsTaken = 1,
-			detectionRange = 2,
+			detectionRange = 100,
 			coinDrop = 5,
-			entityRadius = 0.4f,
-			normalAttackBulletSpeed = 10,
+			entityRadius = 15,
+			normalAttackBulletSpeed = 600,
 			enemyType = EnemyType.CREEP,
 			baseXP = 1,
 			maxXP = 5,
@@ -357,8 +369,9 @@ public static class DataModelMaker
 			missionIndex = index,
 			startingCoins = 200,
 			defensePoints = 10,
-			twoStarsRatingCondition = 0.5f,
-			threeStarsRatingCondition = 0.9f,
+			// Stars by the lives left: two for more than half of them, three for all.
+			twoStarsRatingCondition = 5,
+			threeStarsRatingCondition = 9,
 			waveIds = waves,
 			mapAssetName = "Maps/" + id + ".prefab",
 			mapPreviewAssetName = "Maps/" + id + "_preview",
@@ -659,6 +672,46 @@ public static class DataModelMaker
 		Add(dm.promoBannersDM, "PB_SPECIAL", new PromoBannerDM { id = "PB_SPECIAL", indexOrder = 1, assetName = "Banners/PB_SPECIAL.prefab", offerCategory = OfferCategory.SPECIAL });
 		Add(dm.promoBannersDM, "PB_ASC", new PromoBannerDM { id = "PB_ASC", indexOrder = 2, assetName = "Banners/PB_ASC.prefab", offerCategory = OfferCategory.HARD_CURRENCY });
 		Add(dm.promoBannersDM, "PB_NEWS", new PromoBannerDM { id = "PB_NEWS", indexOrder = 3, assetName = "Banners/PB_NEWS.prefab", webViewURL = "https://example.com/news" });
+	}
+
+	/// <summary>
+	/// What battles read beyond their missions and entities: a stun and a burn (damage over time);
+	/// the light-side champion's skill, which burns every enemy; the towers' upgrades, which the first
+	/// world's light-side mission unlocks, and an element of its map that stuns everyone on the map
+	/// once tapped twice; and a mission that can be lost, the first world's dark-side one, with fewer
+	/// lives than its waves have enemies.
+	/// </summary>
+	static void Battles(ClientDataModel dm)
+	{
+		Add(dm.effectsDM, "E_STUN", new EffectDM { id = "E_STUN", effectType = EffectType.STUN_STATUS });
+		Add(dm.statusesDM, "STATUS_STUN", new StatusDM { id = "STATUS_STUN", duration = 2, effectId = "E_STUN" });
+		Add(dm.ammountsDM, "A_BURN", new AmountDM { id = "A_BURN", value = 30, amountType = AmountType.QUANTITY });
+		Add(dm.effectsDM, "E_BURN", new EffectDM { id = "E_BURN", effectType = EffectType.DOT_STATUS, amountIds = new[] { "A_BURN" } });
+		Add(dm.statusesDM, "STATUS_BURN", new StatusDM { id = "STATUS_BURN", duration = 3, effectId = "E_BURN" });
+
+		Add(dm.effectsDM, "E_APPLY_BURN", new EffectDM { id = "E_APPLY_BURN", effectType = EffectType.APPLY_STATUS, accuracy = 1, statusIds = new[] { "STATUS_BURN" } });
+		Add(dm.skillScopesDM, "SS_ENEMIES", new SkillScopeDM { id = "SS_ENEMIES", skillScopeType = SkillScopeType.GLOBAL, skillScopeTeam = SkillScopeTeam.OPPOSITE_TEAM });
+		Add(dm.skillsDM, "S_BURN", new SkillDM { id = "S_BURN", skillApplyMethod = SkillApplyMethod.AUTO, effectIds = new[] { "E_APPLY_BURN" }, skillTriggerId = "ST_MANUAL", skillScopeId = "SS_ENEMIES" });
+
+		// A map element is on no team: its skill reaches everyone on the map.
+		Add(dm.effectsDM, "E_APPLY_STUN", new EffectDM { id = "E_APPLY_STUN", effectType = EffectType.APPLY_STATUS, accuracy = 1, statusIds = new[] { "STATUS_STUN" } });
+		Add(dm.skillScopesDM, "SS_ALL", new SkillScopeDM { id = "SS_ALL", skillScopeType = SkillScopeType.GLOBAL, skillScopeTeam = SkillScopeTeam.ALL });
+		Add(dm.skillsDM, "S_STUN", new SkillDM { id = "S_STUN", skillApplyMethod = SkillApplyMethod.AUTO, effectIds = new[] { "E_APPLY_STUN" }, skillTriggerId = "ST_MANUAL", skillScopeId = "SS_ALL" });
+		dm.towersUnlockedByMissionDM["C01W01M01"].towerIds = dm.towersDM.Keys.ToArray();
+		Add(dm.interactiveElementsDM, "C01W01M01_IE1", new InteractiveElementDM
+		{
+			id = "C01W01M01_IE1",
+			assetName = "Maps/C01W01M01_IE1.prefab",
+			interactiveElementTrigger = InteractiveElementTrigger.TAP,
+			amount = 2,
+			skillId = "S_STUN",
+			timeToReload = 5
+		});
+
+		MissionDM lost = dm.missionsDM["C01W01M02"];
+		lost.defensePoints = 3;
+		lost.twoStarsRatingCondition = 1;
+		lost.threeStarsRatingCondition = 2;
 	}
 
 	static RewardItem Reward(string currencyId, int amount)
