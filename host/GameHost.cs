@@ -252,6 +252,7 @@ public static partial class GameHost
 				taskDetail.championController.championSlots[i].transform.SetParent(taskDetail.championController.transform);
 			}
 		}
+		BuildBattle(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
@@ -277,6 +278,7 @@ public static partial class GameHost
 	{
 		// A developer's slot the shipped scenes leave empty.
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
+		Engine.RegisterAssetMaker(BattleAsset);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));

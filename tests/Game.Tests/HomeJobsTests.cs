@@ -109,8 +109,6 @@ public class HomeJobsTests : StartedGame
 	public void TheStartButtonGoesToTheBattleWithTheMissionWhenTheEnergyIsThereElseToTheInventory()
 	{
 		StartGameWithTheTutorialsWorldWon();
-		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BattleTests.BuildMiniGameScene);
-		Engine.RegisterAsset("Maps/C01W01M01", BattleTests.Map());
 		// The inventory's screen is job 52's (its lists' rows beyond this job): its scene stays empty
 		// here, the push is what this job hands on.
 		Engine.RegisterScene(SceneRegistry.InventoryScene.ToString(), root => { });

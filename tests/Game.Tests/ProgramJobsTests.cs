@@ -211,7 +211,7 @@ public class ProgramJobsTests : StartedGame
 		Assert.Empty(ELANManager.ScheduledNotifications);
 
 		// In battle, going to the background pauses the battle too, until the player goes on.
-		StartBattle();
+		BattleTests.StartBattle("C01W01M01");
 		Engine.ApplicationPause(true);
 		Assert.True(MiniGameRealTime.instance.isInPause);
 		PopupController pause = Find<PopupController>();
@@ -266,7 +266,7 @@ public class ProgramJobsTests : StartedGame
 		StartGame();
 
 		// Out of sync with the server (a rule book's end call failed): a popup, then the start again.
-		StartBattle();
+		BattleTests.StartBattle("C01W01M01");
 		MiniGameManager.instance.GameFinished(ErrorCode.OutOfSync);
 		PopupController popup = Find<PopupController>();
 		Assert.Equal(PopupDataModel.OutOfSync(null).title, PopupManager.CurrentPopupDM.title);
@@ -277,30 +277,12 @@ public class ProgramJobsTests : StartedGame
 		Assert.Equal(InitializationManager.State.OnlineReady, InitializationManager.instance.CurrentState);
 
 		// The event ended while the battle ran: a popup, then home.
-		StartBattle();
+		BattleTests.StartBattle("C01W01M01");
 		MiniGameManager.instance.GameFinished(ErrorCode.OutOfEventChallengeComplete);
 		popup = Find<PopupController>();
 		Assert.Equal(AppLocalization.instance.Get("EC_Event_Ended"), PopupManager.CurrentPopupDM.title);
 		Press(popup, p => p.OnRightButton());
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 300));
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	bool battlePacked;
-
-	/// <summary>
-	/// The first world's light-side mission, as the pre-battle popup starts it: the battle's scene as
-	/// BattleTests builds it, with its map, which is art the game doesn't ship.
-	/// </summary>
-	void StartBattle()
-	{
-		if (!battlePacked)
-		{
-			Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BattleTests.BuildMiniGameScene);
-			Engine.RegisterAsset("Maps/C01W01M01", BattleTests.Map());
-			battlePacked = true;
-		}
-		MissionUtils.StartMission(ClientDataModel.current.missionsDM["C01W01M01"], 1);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
 	}
 }

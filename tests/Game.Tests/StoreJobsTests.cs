@@ -237,16 +237,10 @@ public class StoreJobsTests : IDisposable
 
 	/// <summary>
 	/// Starts the first world's light-side mission, as the stage screen does, with a champion in
-	/// the player's deck (a mission needs one), and waits for the battle's champion. The map and the
-	/// champion's model are art packed with the game.
+	/// the player's deck (a mission needs one), and waits for the battle's champion.
 	/// </summary>
 	static EscapeRuleBook StartBattle()
 	{
-		Engine.RegisterScene(SceneRegistry.MiniGameScene.ToString(), BuildBattle);
-		Engine.RegisterAsset("Maps/" + Mission, Map());
-		GameObject champion = Prefab("HL0001", typeof(Character3DAssetController));
-		new GameObject("Model", typeof(Animator)).transform.SetParent(champion.transform);
-		Engine.RegisterAsset("Champions/HL0001", champion);
 		UserProfileManager.instance.UpdateUserProfile(new UserProfile
 		{
 			champions = new Dictionary<string, ChampionInstance>
@@ -260,26 +254,6 @@ public class StoreJobsTests : IDisposable
 		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.MiniGameScene.ToString() && !SceneTransitionManager.isInTransition
 			&& UnityEngine.Object.FindObjectOfType<HeroEntity>() != null, 1200));
 		return (EscapeRuleBook)MiniGameManager.instance.ruleBook;
-	}
-
-	/// <summary>
-	/// The mission's map: 1000 x 600, one path straight across it, the champion's starting spot
-	/// beside it.
-	/// </summary>
-	static GameObject Map()
-	{
-		GameObject map = Prefab(Mission);
-		map.AddComponent<MapObject>().SetSize(1000, 600);
-		GameObject path = new GameObject("path0");
-		path.transform.SetParent(map.transform);
-		UniSplineComponent spline = path.AddComponent<UniSplineComponent>();
-		spline.uniSplineId = "path0";
-		spline.controlPoints = new List<Vector3> { new Vector3(0, 300, 0), new Vector3(500, 300, 0), new Vector3(1000, 300, 0) };
-		GameObject spot = new GameObject("heroSpot");
-		spot.transform.SetParent(map.transform);
-		spot.transform.position = new Vector3(500, 360, 0);
-		spot.AddComponent<HeroInitialSpot>();
-		return map;
 	}
 
 	/// <summary>
@@ -390,37 +364,6 @@ public class StoreJobsTests : IDisposable
 		prefabs.SetParent(root.transform);
 		banners.table.listItemPrefab = new GameObject("banner", typeof(PromoBannerListItemController)).transform;
 		banners.table.listItemPrefab.SetParent(prefabs);
-	}
-
-	/// <summary>
-	/// The battle's scene: the button that selects every champion on its UIButton, and the prefabs
-	/// of the wave markers, the characters' hp bars and the champions' icons (kept under an inactive
-	/// object, as assets outside the scene).
-	/// </summary>
-	static void BuildBattle(GameObject root)
-	{
-		GameHost.Build(SceneRegistry.MiniGameScene, root);
-		UIManager ui = root.GetComponentInChildren<UIManager>(true);
-		GameObject all = new GameObject("selectAllHeroesButton", typeof(UIButton));
-		all.transform.SetParent(ui.transform);
-		ui.normalUISpecificStuff.selectAllHeroesButton = all.AddComponent<SelectAllHeroesButtonBehaviour>();
-		Transform prefabs = new GameObject("Prefabs").transform;
-		prefabs.gameObject.SetActive(false);
-		prefabs.SetParent(root.transform);
-		GameObject marker = new GameObject("waveMarker", typeof(UIButton), typeof(WaveMarkerDisplay));
-		marker.transform.SetParent(prefabs);
-		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = marker.transform;
-		GameObject hpBar = new GameObject("hpBar", typeof(HpCharacterDisplayItem));
-		hpBar.transform.SetParent(prefabs);
-		GameObject foreground = new GameObject("foreground", typeof(MeshRenderer));
-		foreground.transform.SetParent(hpBar.transform);
-		hpBar.GetComponent<HpCharacterDisplayItem>().foreground = foreground.transform;
-		root.GetComponentInChildren<CharacterDisplayFactory>(true).HpCharacterDisplayPrefab = hpBar;
-		HeroIconSelectorUIManager icons = new GameObject("heroIcons", typeof(HeroIconSelectorUIManager)).GetComponent<HeroIconSelectorUIManager>();
-		icons.transform.SetParent(ui.transform);
-		icons.heroIconSelectorPrefab = new GameObject("heroIcon", typeof(HeroIconSelector));
-		icons.heroIconSelectorPrefab.transform.SetParent(prefabs);
-		ui.normalUISpecificStuff.heroIconSelectorUIManager = icons;
 	}
 
 	/// <summary>

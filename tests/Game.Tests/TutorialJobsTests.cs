@@ -170,4 +170,26 @@ public class TutorialJobsTests : StartedGame
 		Engine.RunFrames(60);
 		Assert.Empty(Engine.Exceptions);
 	}
+
+	[Fact]
+	public void ANewPlayerStartsInTheTutorialsFirstBattleWhoseWelcomeLeadsToItsFirstTowerSpot()
+	{
+		StartInTutorial(SceneRegistry.MiniGameScene);
+		Assert.Equal("TUTORIA01", MiniGameManager.instance.model.missionId);
+
+		// Once the mission starts, its welcome: its continue moves the tutorial on to its first tower
+		// spot, which an arrow points at.
+		string welcome = AppLocalization.instance.Get("UI_TutorialBegin_Welcome_Message_Title");
+		TutorialDialogPopupController popup = null;
+		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<TutorialDialogPopupController>().FirstOrDefault(p => p.title.text == welcome)) != null, 600));
+		Press(popup, p => p.OnRightButton());
+		Assert.True(RunUntil(() => TutorialState.currentStep == TutorialState.Step.MissionA_TapTowerSlot1, 120));
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<TutorialArrowDisplay>() != null, 60));
+
+		// Tapped, the spot opens its build menu and the tutorial goes on to the tower to build.
+		MissionController.instance.map.GetBuildableSpot("towerPoint1").OnTap();
+		Assert.Equal(TutorialState.Step.MissionA_BuildRangedTower1, TutorialState.currentStep);
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<BuildableSpotButtonTowerBuild>() != null, 60));
+		Assert.Empty(Engine.Exceptions);
+	}
 }

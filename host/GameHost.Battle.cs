@@ -1,0 +1,217 @@
+// The host's battle: the mini-game scene's parts beyond its managers, the results popup's parts, and the placeholders a
+// mission loads (its map, made from its data, and the models of its enemies, towers, champions and map elements).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+public static partial class GameHost
+{
+	/// <summary>
+	/// The placeholder map's plain size, in the map's units.
+	/// </summary>
+	const float MapWidth = 1024f;
+	const float MapHeight = 768f;
+
+	/// <summary>
+	/// The tower spots and the champions' starting spots each map holds.
+	/// </summary>
+	const int TowerSpots = 4;
+	const int HeroSpots = 3;
+
+	/// <summary>
+	/// Builds what the battle's scene and its results popup hold beyond blank references.
+	/// </summary>
+	static void BuildBattle(GameObject root, GameObject controller)
+	{
+		UIManager ui = root.GetComponentInChildren<UIManager>(true);
+		if (ui != null)
+		{
+			BuildMiniGame(root, ui);
+		}
+		MiniGameEndingPopUpController ending = controller.GetComponent<MiniGameEndingPopUpController>();
+		if (ending != null)
+		{
+			BuildEnding(root, ending);
+		}
+	}
+
+	/// <summary>
+	/// The battle's HUD and the prefabs it makes its markers, bars, icons and build menus of.
+	/// </summary>
+	static void BuildMiniGame(GameObject root, UIManager ui)
+	{
+		Transform prefabs = ScenePrefabs(root);
+		// The champions' buttons: select them all, and an icon for each with its skill's bar.
+		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager = Part<HeroIconSelectorUIManager>(ui.transform);
+		ui.normalUISpecificStuff.heroIconSelectorUIManager.heroIconSelectorPrefab = Button<HeroIconSelector>(prefabs).gameObject;
+		// A button for each enemy met for the first time.
+		ui.newEnemyUIManager = Part<NewEnemyUIManager>(ui.transform);
+		NewEnemyUIItem newEnemy = Button<NewEnemyUIItem>(prefabs);
+		newEnemy.gameObject.AddComponent<UIPanel>();
+		newEnemy.button = newEnemy.GetComponent<UIButton>();
+		ui.newEnemyUIManager.newEnemyUIItemPrefab = newEnemy.gameObject;
+		// A wave's marker, a button; a character's hp bar and its retreat timer.
+		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = Button<WaveMarkerDisplay>(prefabs).transform;
+		CharacterDisplayFactory displays = root.GetComponentInChildren<CharacterDisplayFactory>(true);
+		HpCharacterDisplayItem hpBar = Part<HpCharacterDisplayItem>(prefabs);
+		hpBar.foreground = Part<MeshRenderer>(hpBar.transform).transform;
+		displays.HpCharacterDisplayPrefab = hpBar.gameObject;
+		displays.TimerDisplayItemPrefab = Part<RetreatTimerController>(prefabs).gameObject;
+		// A build spot's menu: each of its prefabs a button with its script, the range indicator and the build mark.
+		BuildableSpotDisplayFactory factory = root.GetComponentInChildren<BuildableSpotDisplayFactory>(true);
+		foreach (FieldInfo field in typeof(BuildableSpotDisplayFactory).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+		{
+			GameObject prefab = Part<UIButton>(prefabs).gameObject;
+			field.SetValue(factory, field.FieldType == typeof(GameObject) ? (object)prefab : prefab.AddComponent(field.FieldType));
+		}
+		factory.rangeIndicatorPrefab.AddComponent<RangeDetectorPrefabComponent>();
+		factory.BuildableMark.AddComponent<PrefabProxy>();
+		// The mission's status, shown once the mission starts (UIManager hides it until then), holds the
+		// tutorial missions' scripts and a trigger for each step they handle, which calls their handler.
+		ui.missionStatusContainer = new GameObject("MissionStatus");
+		ui.missionStatusContainer.SetActive(false);
+		ui.missionStatusContainer.transform.SetParent(ui.transform);
+		GameObject tutorial = new GameObject("Tutorial", typeof(TutorialMissionAController), typeof(TutorialMissionBController));
+		tutorial.transform.SetParent(ui.missionStatusContainer.transform);
+		foreach (TutorialState.Step step in Enum.GetValues(typeof(TutorialState.Step)))
+		{
+			string name = step.ToString();
+			MonoBehaviour script = name.StartsWith("MissionB_") ? tutorial.GetComponent<TutorialMissionBController>() : (MonoBehaviour)tutorial.GetComponent<TutorialMissionAController>();
+			string handler = "On" + name.Replace("MissionA_", "").Replace("MissionB_", "");
+			if (script.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
+				TutorialUIController trigger = Part<TutorialUIController>(tutorial.transform);
+				trigger.step = step;
+				trigger.onStep.Add(new EventDelegate(script, handler));
+			}
+		}
+	}
+
+	/// <summary>
+	/// The results popup's animations, one after the other: the stars (a trigger for each count of
+	/// stars, none to three), the points (a hero's and a tower's), the trophies, the experience and the
+	/// rewards (a row of them).
+	/// </summary>
+	static void BuildEnding(GameObject root, MiniGameEndingPopUpController ending)
+	{
+		MiniGameEndingStarsController stars = Part<MiniGameEndingStarsController>(ending.transform);
+		stars.animatorTriggers = new[] { "Stars0", "Stars1", "Stars2", "Stars3" };
+		ending.stars = stars;
+		MiniGameEndingPointsController points = Part<MiniGameEndingPointsController>(ending.transform);
+		points.pointsLabels = new[] { Part<UILabel>(points.transform), Part<UILabel>(points.transform) };
+		points.pointsMultLabels = new[] { Part<UILabel>(points.transform), Part<UILabel>(points.transform) };
+		ending.points = points;
+		ending.extraPopups = Part<MiniGameEndingExtraPopupsController>(ending.transform);
+		ending.experience = Part<MiniGameEndingExperienceController>(ending.transform);
+		MiniGameEndingRewardsController rewards = Part<MiniGameEndingRewardsController>(ending.transform);
+		rewards.rewardPrefab = Part<MiniGameEndingRewardsListItemController>(ScenePrefabs(root));
+		rewards.maxRowItems = 5;
+		ending.rewards = rewards;
+	}
+
+	/// <summary>
+	/// An inactive object of a scene for the prefabs its scripts instantiate, as assets outside the scene.
+	/// </summary>
+	static Transform ScenePrefabs(GameObject root)
+	{
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		prefabs.transform.SetParent(root.transform);
+		return prefabs.transform;
+	}
+
+	/// <summary>
+	/// The placeholder of an asset a battle loads, found in the data model by its path: a mission's map,
+	/// an enemy's or a champion's model, a tower's model of a faction, or a map element; null for another path.
+	/// </summary>
+	static UnityEngine.Object BattleAsset(string path, Type type)
+	{
+		ClientDataModel dm = ClientDataModel.current;
+		if (dm == null)
+		{
+			return null;
+		}
+		MissionDM mission = dm.missionsDM.Values.FirstOrDefault(m => LoadPath(m.mapAssetName) == path);
+		if (mission != null)
+		{
+			return MissionMap(mission, dm);
+		}
+		if (dm.enemiesDM.Values.Any(e => LoadPath(e.assetName) == path) || dm.championsDM.Values.Any(c => LoadPath(c.assetName) == path))
+		{
+			// A character's model: its asset controller, which plays its animator.
+			GameObject character = Prefab(path);
+			character.AddComponent<Character3DAssetController>();
+			Part<Animator>(character.transform);
+			return character;
+		}
+		if (dm.towersDM.Values.Any(t => new[] { t.republicAssetName, t.separatistsAssetName, t.rebelsAssetName, t.empireAssetName }.Any(a => LoadPath(a) == path)))
+		{
+			GameObject tower = Prefab(path);
+			tower.AddComponent<Turret3DAssetController>();
+			return tower;
+		}
+		if (dm.interactiveElementsDM.Values.Any(e => LoadPath(e.assetName) == path))
+		{
+			// A map element: what sets it off and its animator.
+			GameObject element = Prefab(path);
+			element.AddComponent<IEActivator>().animators = new[] { element.AddComponent<Animator>() };
+			return element;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// An asset's name as the game loads it, without its extension.
+	/// </summary>
+	static string LoadPath(string assetName)
+	{
+		return string.IsNullOrEmpty(assetName) ? null : Path.ChangeExtension(assetName, null);
+	}
+
+	/// <summary>
+	/// A mission's map: each path its waves walk straight across it, one above the other; the tower
+	/// spots beside the first path, in turn below and above it; the champions' starting spots; the
+	/// interactive elements of the mission (those whose id starts with the mission's); and the
+	/// walkable area, all of it.
+	/// </summary>
+	static GameObject MissionMap(MissionDM mission, ClientDataModel dm)
+	{
+		GameObject map = Prefab(mission.id);
+		map.AddComponent<MapObject>().SetSize(MapWidth, MapHeight);
+		List<string> paths = mission.waveIds.Where(dm.wavesDM.ContainsKey).SelectMany(w => dm.wavesDM[w].subwaveIds)
+			.Where(dm.subWavesDM.ContainsKey).Select(s => dm.subWavesDM[s].pathName).Distinct().ToList();
+		for (int i = 0; i < paths.Count; i++)
+		{
+			float y = MapHeight * (i + 1) / (paths.Count + 1);
+			UniSplineComponent spline = Part<UniSplineComponent>(map.transform);
+			spline.name = spline.uniSplineId = paths[i];
+			spline.controlPoints = new List<Vector3> { new Vector3(0, y, 0), new Vector3(MapWidth / 2, y, 0), new Vector3(MapWidth, y, 0) };
+		}
+		float pathY = MapHeight / (paths.Count + 1);
+		for (int i = 0; i < TowerSpots; i++)
+		{
+			BuildableSpot spot = Part<BuildableSpot>(map.transform);
+			spot.name = "towerPoint" + i;
+			spot.transform.position = new Vector3(MapWidth * (i + 1) / (TowerSpots + 1), pathY + (i % 2 == 0 ? -80 : 80), 0);
+		}
+		for (int i = 0; i < HeroSpots; i++)
+		{
+			Part<HeroInitialSpot>(map.transform).transform.position = new Vector3(MapWidth * (i + 1) / (HeroSpots + 1), pathY + 160, 0);
+		}
+		foreach (InteractiveElementDM element in dm.interactiveElementsDM.Values.Where(e => e.id.StartsWith(mission.id + "_")))
+		{
+			InteractiveElementLoader loader = Part<InteractiveElementLoader>(map.transform);
+			loader.interactiveElementId = element.id;
+			loader.proxy = loader.gameObject.AddComponent<PrefabProxy>();
+			loader.transform.position = new Vector3(MapWidth / 2, pathY + 240, 0);
+		}
+		PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour navMesh = Part<PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour>(map.transform);
+		navMesh.GenerationInformation.CalculationGridSize = 50;
+		Part<PolygonCollider2D>(navMesh.transform).points = new[] { new Vector2(0, 0), new Vector2(MapWidth, 0), new Vector2(MapWidth, MapHeight), new Vector2(0, MapHeight) };
+		return map;
+	}
+}
