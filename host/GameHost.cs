@@ -258,6 +258,7 @@ public static partial class GameHost
 		BuildInventory(root, controller);
 		BuildHome(root, controller);
 		BuildChampions(root, controller);
+		BuildBattle(root, controller);
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{
@@ -285,6 +286,7 @@ public static partial class GameHost
 		Engine.LeaveEmpty(typeof(PrefabProxy), "debugPrefab");
 		Engine.RegisterAssetMaker(StoreItem);
 		Engine.RegisterAssetMaker(PortraitAsset);
+		Engine.RegisterAssetMaker(BattleAsset);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));
