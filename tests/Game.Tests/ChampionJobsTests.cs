@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using BridaFen.Common.Singleton;
 using UnityEngine;
 using Xunit;
 using CurrentState = ChampionCollectionController.Structs.CurrentState;
@@ -19,44 +16,19 @@ public class ChampionJobsTests : StartedGame
 	const string Badges = "HL0001_BADGE";
 	const string XpItem = "XP_SMALL";
 
-	/// <summary>
-	/// Starts the server's stand-in and the game, for a player past the tutorial, and waits for the
-	/// home screen with its inbox fetched: no call is left under way.
-	/// </summary>
-	internal static void GoOnline(string player)
-	{
-		LoopbackServer.Start();
-		AppConfig.skipTutorial = true;
-		GameHost.Start(player);
-		Assert.True(Run(() => Engine.CurrentScene == SceneRegistry.PlanetSelectionScene.ToString() && !SceneTransitionManager.isInTransition
-			&& Singleton<InboxManager>.instance.inbox != null, 6000));
-	}
-
-	internal static UserProfile profile
+	static UserProfile profile
 	{
 		get { return UserProfileManager.instance.userProfile; }
-	}
-
-	/// <summary>
-	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
-	/// </summary>
-	internal static bool Run(Func<bool> condition, int frames = 3000)
-	{
-		return Engine.RunUntil(() =>
-		{
-			Thread.Sleep(2);
-			return condition();
-		}, frames);
 	}
 
 	/// <summary>
 	/// The game logs in again (as when its session has expired): the login brings the player as the
 	/// server holds it.
 	/// </summary>
-	internal static void LogInAgain()
+	static void LogInAgain()
 	{
 		SessionManager.instance.Connect();
-		Assert.True(Run(() => SessionManager.instance.connectedState == SessionManager.ConnectedState.Connected));
+		Assert.True(RunUntil(() => SessionManager.instance.connectedState == SessionManager.ConnectedState.Connected, 600));
 	}
 
 	/// <summary>
@@ -288,53 +260,5 @@ public class ChampionJobsTests : StartedGame
 		Assert.Equal(2, champion.level);
 		Assert.Equal(1, profile.currencies[XpItem]);
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	/// <summary>
-	/// Opens a popup as the screens do and waits for it to be set up.
-	/// </summary>
-	internal static T Show<T>(PopupDataModel model) where T : PopupController
-	{
-		PopupManager.ShowPopup(model);
-		T popup = null;
-		Assert.True(Run(() => (popup = UnityEngine.Object.FindObjectOfType<T>()) != null, 60));
-		Engine.RunFrames(30);
-		Assert.Empty(Engine.Exceptions);
-		return popup;
-	}
-
-	/// <summary>
-	/// A popup whose prefab holds more than blank references (a list's rows), built as the host
-	/// builds a popup (its controller beside its own camera), with its slider coming in by itself
-	/// and its prefabs asleep under an inactive object.
-	/// </summary>
-	internal static void RegisterPopup<T>(SceneRegistry scene, Action<T, Transform> wire) where T : PopupController
-	{
-		Engine.RegisterScene(scene.ToString(), root =>
-		{
-			GameObject controller = new GameObject(typeof(T).Name);
-			controller.transform.SetParent(root.transform);
-			controller.AddComponent<Camera>();
-			T popup = controller.AddComponent<T>();
-			popup.mainPopUpSlider = controller.AddComponent<AnimatedSlideWithOffset>();
-			popup.mainPopUpSlider.autoStart = true;
-			Transform prefabs = new GameObject("Prefabs").transform;
-			prefabs.gameObject.SetActive(false);
-			prefabs.SetParent(root.transform);
-			wire(popup, prefabs);
-		});
-	}
-
-	/// <summary>
-	/// A list on its own camera, and its row prefab with the row's script.
-	/// </summary>
-	internal static ScrollableList Table(Transform parent, Transform prefabs, Type rowScript)
-	{
-		GameObject table = new GameObject("Table", typeof(Camera), typeof(ScrollableList));
-		table.transform.SetParent(parent);
-		GameObject row = new GameObject("Row", rowScript);
-		row.transform.SetParent(prefabs);
-		table.GetComponent<ScrollableList>().listItemPrefab = row.transform;
-		return table.GetComponent<ScrollableList>();
 	}
 }

@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -141,7 +139,7 @@ public class EventJobsTests : StartedGame
 		StartGame();
 		Error error = new Error();
 		SessionManager.instance.EventChallengeComplete(EventId, ChallengeId, MissionResult.WIN, null, null, null, null, null, null, false, 0, (e, response) => error = e);
-		Assert.True(Run(() => error == null));
+		Assert.True(RunUntil(() => error == null, 600));
 		GoToTheCentre();
 		EventCenterCurrentResults current = Find<EventCenterCurrentResults>();
 		Assert.True(RunUntil(() => current.position.text == "1", 600));
@@ -248,60 +246,5 @@ public class EventJobsTests : StartedGame
 		Assert.True(RunUntil(() => (help = UnityEngine.Object.FindObjectOfType<HowToPlayFirstTimeHelpPopUpController>()) != null, 600));
 		Press(help, h => h.OnRightButton());
 		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 600));
-	}
-
-	// The scene helpers below are the social jobs' tests' (SocialJobsTests), which build their own
-	// scenes' parts; the event's tests use the host's scenes.
-
-	/// <summary>
-	/// Frames at about Unity's pace, so the server and the worker threads keep up with them.
-	/// </summary>
-	internal static bool Run(Func<bool> condition, int frames = 3000)
-	{
-		return Engine.RunUntil(() =>
-		{
-			Thread.Sleep(2);
-			return condition();
-		}, frames);
-	}
-
-	internal static bool Settled(SceneRegistry scene)
-	{
-		return !SceneTransitionManager.isInTransition && SceneTransitionManager.CurrentSceneDM != null && SceneTransitionManager.CurrentSceneDM._scene == scene;
-	}
-
-	/// <summary>
-	/// Builds the scene as the host does, then adds what its art holds beyond blank references.
-	/// </summary>
-	internal static void Register(SceneRegistry scene, Action<GameObject> art)
-	{
-		Engine.RegisterScene(scene.ToString(), root =>
-		{
-			GameHost.Build(scene, root);
-			art(root);
-		});
-	}
-
-	internal static GameObject Child(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.SetParent(parent.transform);
-		return child;
-	}
-
-	/// <summary>
-	/// A prefab the scene refers to, asleep under an inactive object, so its clones wake.
-	/// </summary>
-	internal static GameObject Prefab(GameObject root, string name, Type component)
-	{
-		Transform prefabs = root.transform.Find("Prefabs");
-		if (prefabs == null)
-		{
-			prefabs = Child(root, "Prefabs").transform;
-			prefabs.gameObject.SetActive(false);
-		}
-		GameObject prefab = Child(prefabs.gameObject, name);
-		prefab.AddComponent(component);
-		return prefab;
 	}
 }

@@ -16,6 +16,7 @@ public abstract class StartedGame : IDisposable
 	readonly string serverUrl = AppConfig.serverUrl;
 	readonly bool skipTutorial = AppConfig.skipTutorial;
 	protected readonly string player = Path.Combine(Path.GetTempPath(), "started-game-" + Guid.NewGuid().ToString("N"));
+	protected readonly int port;
 
 	protected StartedGame()
 	{
@@ -23,7 +24,7 @@ public abstract class StartedGame : IDisposable
 		// A program that starts holds no data model yet, and the device no notification.
 		ClientDataModel.current = null;
 		ELANManager.CancelAllNotifications();
-		LoopbackServer.Start();
+		port = LoopbackServer.Start();
 		AppConfig.skipTutorial = true;
 	}
 

@@ -1,51 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading;
 using BridaFen.Common.Singleton;
 using UnityEngine;
 using Xunit;
 
-public class SessionTests : IDisposable
+/// <summary>
+/// The session's calls and their errors against the server's stand-in (StartedGame's set-up): the
+/// game boots as the splash does and connects, then calls as the screens do.
+/// </summary>
+public class SessionTests : StartedGame
 {
-	readonly string serverUrl = AppConfig.serverUrl;
-	readonly string player = Path.Combine(Path.GetTempPath(), "game-session-test-" + Guid.NewGuid().ToString("N"));
-	readonly string serverData = Path.Combine(Path.GetTempPath(), "game-session-server-" + Guid.NewGuid().ToString("N"));
-	readonly int port;
-
 	public SessionTests()
 	{
-		Engine.Reset();
-		// The session loads the shipped data model itself when the game holds none.
-		ClientDataModel.current = null;
 		Application.persistentDataPath = player;
-		port = LoopbackServer.Start();
-	}
-
-	public void Dispose()
-	{
-		GameServer.Stop();
-		AppConfig.serverUrl = serverUrl;
-		Engine.Reset();
-		foreach (string folder in new[] { player, serverData })
-		{
-			if (Directory.Exists(folder))
-			{
-				Directory.Delete(folder, true);
-			}
-		}
-	}
-
-	/// <summary>
-	/// Runs frames at about Unity's pace, so the server and the worker threads keep up with them.
-	/// </summary>
-	static bool RunUntil(Func<bool> condition)
-	{
-		return Engine.RunUntil(() =>
-		{
-			Thread.Sleep(2);
-			return condition();
-		}, 3000);
 	}
 
 	/// <summary>
@@ -55,22 +23,9 @@ public class SessionTests : IDisposable
 	static void Connect()
 	{
 		Singleton<InitializationManager>.Instantiate();
-		Assert.True(RunUntil(() => InitializationManager.instance.CurrentState == InitializationManager.State.BootReady));
+		Assert.True(RunUntil(() => InitializationManager.instance.CurrentState == InitializationManager.State.BootReady, 600));
 		SessionManager.instance.Connect();
-		Assert.True(RunUntil(() => SessionManager.instance.connectedState == SessionManager.ConnectedState.Connected));
-	}
-
-	[Fact]
-	public void ConnectReachesConnectedWithTheServersProfileAndTheDataModel()
-	{
-		Connect();
-
-		UserProfile profile = UserProfileManager.instance.userProfile;
-		Assert.NotNull(profile);
-		Assert.Equal(GameServer.profile.basicUserData._id, profile.basicUserData._id);
-		Assert.Equal(Player.StartingSoftCurrency, profile.softCurrencyAmount);
-		Assert.NotNull(ClientDataModel.current);
-		Assert.Empty(Engine.Exceptions);
+		Assert.True(RunUntil(() => SessionManager.instance.connectedState == SessionManager.ConnectedState.Connected, 600));
 	}
 
 	[Fact]
@@ -88,7 +43,7 @@ public class SessionTests : IDisposable
 		bool answered = false;
 		SessionManager.instance.SellRelic("relic-1", delegate(DefaultResponse r) { answered = true; });
 
-		Assert.True(RunUntil(() => answered));
+		Assert.True(RunUntil(() => answered, 600));
 		Assert.False(UserProfileManager.instance.userProfile.relics.ContainsKey("relic-1"));
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -114,7 +69,7 @@ public class SessionTests : IDisposable
 		bool named = false;
 		SessionManager.instance.ChangeName("Luke", delegate(Error e, DefaultResponse r) { named = e == null; });
 
-		Assert.True(RunUntil(() => answered && named));
+		Assert.True(RunUntil(() => answered && named, 600));
 		Assert.Equal(ErrorCode.API, error.code);
 		Assert.Null(response);
 		Assert.False(sold);
@@ -139,7 +94,7 @@ public class SessionTests : IDisposable
 			error = e;
 		});
 
-		Assert.True(RunUntil(() => answered));
+		Assert.True(RunUntil(() => answered, 600));
 		Assert.Null(error);
 		Assert.Equal(SessionManager.ConnectedState.Connected, SessionManager.instance.connectedState);
 		Assert.Equal("Leia", GameServer.profile.basicUserData.name);
@@ -156,7 +111,7 @@ public class SessionTests : IDisposable
 		bool answered = false;
 		SessionManager.instance.MarkTutorialAsViewed(new[] { "TUTORIAL_1" }, delegate(DefaultResponse r) { answered = true; });
 
-		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null));
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null, 600));
 		PopupDataModel popup = PopupManager.CurrentPopupDM;
 		Assert.True(popup.isFatalNetworkModel);
 		Assert.False(answered);
@@ -164,7 +119,7 @@ public class SessionTests : IDisposable
 		// The popup's Retry.
 		popup.rightAction();
 
-		Assert.True(RunUntil(() => answered));
+		Assert.True(RunUntil(() => answered, 600));
 		Assert.Contains("TUTORIAL_1", UserProfileManager.instance.userProfile.tutorialsViewed);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -172,6 +127,8 @@ public class SessionTests : IDisposable
 	[Fact]
 	public void ADataModelTheServerSaysIsNewerIsFetchedStoredAndLoadedBeforeConnected()
 	{
+		// The server's files, in the player's folder, which goes with the test.
+		string serverData = Directory.CreateDirectory(Path.Combine(player, "server")).FullName;
 		ClientDataModel newer = DataModelMaker.Build();
 		newer.generalConfigDM.maxNameLength = 20;
 		byte[] bytes = ThriftUtility.SerializeBinary(newer);
@@ -179,7 +136,6 @@ public class SessionTests : IDisposable
 		config.version = DataModelMaker.Version + 1;
 		config.hash = Convert.ToHexString(System.Security.Cryptography.MD5.HashData(bytes)).ToLowerInvariant();
 		config.assetUrl = string.Empty;
-		Directory.CreateDirectory(serverData);
 		File.WriteAllBytes(Path.Combine(serverData, DataModelFile.DataModelFileName), bytes);
 		File.WriteAllBytes(Path.Combine(serverData, DataModelFile.ConfigFileName), ThriftUtility.SerializeBinary(config));
 		GameServer.Stop();

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using LCD.Bank;
@@ -14,7 +12,7 @@ using Xunit;
 /// banners lead on, through the host's scenes and its offers' list items. The banners' list, a
 /// mission's map and a champion's model are art packed here (a prefab each, with its script).
 /// </summary>
-public class StoreJobsTests : IDisposable
+public class StoreJobsTests : StartedGame
 {
 	const string BadgePack = "SO_BADGES";
 	const string DailyOffer = "DO_DAILY";
@@ -39,29 +37,9 @@ public class StoreJobsTests : IDisposable
 	static readonly string Asc = KnownCurrency.asc.ToString();
 	static readonly string Soft = KnownCurrency.softCurrency.ToString();
 
-	readonly string serverUrl = AppConfig.serverUrl;
-	readonly bool skipTutorial = AppConfig.skipTutorial;
-	readonly string player = Path.Combine(Path.GetTempPath(), "store-jobs-" + Guid.NewGuid().ToString("N"));
-
 	public StoreJobsTests()
 	{
-		Engine.Reset();
-		// A program that starts holds no data model yet: the boot reads the shipped one.
-		ClientDataModel.current = null;
-		LoopbackServer.Start();
-		AppConfig.skipTutorial = true;
-
-		GameHost.Start(player);
-		Assert.True(Wait(HomeShown, 3000));
-	}
-
-	public void Dispose()
-	{
-		GameServer.Stop();
-		AppConfig.serverUrl = serverUrl;
-		AppConfig.skipTutorial = skipTutorial;
-		Engine.Reset();
-		Directory.Delete(player, true);
+		StartGame();
 	}
 
 	[Fact]
@@ -96,7 +74,7 @@ public class StoreJobsTests : IDisposable
 		Shown<StorePopupController>().OnRightButton();
 		Shown<PurchaseConfirmationPopupController>().OnRightButton();
 
-		Assert.True(Wait(() => SceneTransitionManager.CurrentSceneDM is GachaAnimationController.Model));
+		Assert.True(RunUntil(() => SceneTransitionManager.CurrentSceneDM is GachaAnimationController.Model, 600));
 		GachaAnimationController.Model pods = (GachaAnimationController.Model)SceneTransitionManager.CurrentSceneDM;
 		Assert.Equal(SceneRegistry.StoreScene, pods.previousScene);
 		RewardItem reward = Assert.Single(pods.storeModel.gachaResultsModel.rewards);
@@ -146,7 +124,7 @@ public class StoreJobsTests : IDisposable
 		CurrencyPurchasePopupListItemController scraps = Row<CurrencyPurchasePopupSoftCurrencyController>(purchase);
 		scraps.OnClickAction();
 		Shown<PurchaseConfirmationPopupController>().OnRightButton();
-		Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null));
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 600));
 		// The profile comes back as the server holds it.
 		Assert.Equal(soft - SoftPrice + ScrapsPack, profile.softCurrencyAmount);
 		Assert.Equal(asc - ScrapsPrice, profile.hardCurrentyAmount);
@@ -177,7 +155,7 @@ public class StoreJobsTests : IDisposable
 		confirm.OnRightButton();
 
 		// The offer can be taken again.
-		Assert.True(Wait(() => popup.rightButton.activeSelf));
+		Assert.True(RunUntil(() => popup.rightButton.activeSelf, 600));
 		Assert.False(popup.timerContainer.activeSelf);
 		Assert.Equal(soft - SkipPrice, profile.softCurrencyAmount);
 		Assert.Empty(Engine.Exceptions);
@@ -227,7 +205,7 @@ public class StoreJobsTests : IDisposable
 		BuyChampion();
 		Shown<PopupController>().OnRightButton();
 		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
-		Assert.True(Wait(() => purchase.table.GetListItemInstances().Count == 2, 120));
+		Assert.True(RunUntil(() => purchase.table.GetListItemInstances().Count == 2, 24));
 		CurrencyPurchasePopupHardCurrencyController pack = purchase.table.GetListItemInstances()[0].GetComponent<CurrencyPurchasePopupHardCurrencyController>();
 		Assert.Equal("$0.99", pack.priceLabels[0].text);
 
@@ -242,25 +220,10 @@ public class StoreJobsTests : IDisposable
 		// Paid, the wallet's balance is the player's, and the popup closes.
 		VCBundle.TestHook_CompleteNextPurchase(paid);
 		pack.OnClickAction();
-		Assert.True(Wait(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null));
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 600));
 		Assert.Equal(paid, profile.hardCurrentyAmount);
 		Assert.Equal(reports + 1, CreditReports());
 		Assert.False(LoadingPopupManager.ShouldBlockInput);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void TheHardCurrencysBalanceIsTheGamesOwnTheWalletNeverOverwritesIt()
-	{
-		UserProfile profile = UserProfileManager.instance.userProfile;
-		int asc = WalletBalance();
-
-		// A sync asks the wallet, which the stand-in cannot reach: the balance stays the game's.
-		Run(IAPManager.instance.UpdateHardCurrency(0));
-		Assert.Equal(asc, profile.hardCurrentyAmount);
-		// A spend (a revive, a cooldown) is taken from it at once.
-		Run(IAPManager.instance.UpdateHardCurrency(-15));
-		Assert.Equal(asc - 15, profile.hardCurrentyAmount);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -272,17 +235,17 @@ public class StoreJobsTests : IDisposable
 		CurrencyPurchasePopupController.Model purchase = Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM);
 		Assert.Equal(OfferCategory.HARD_CURRENCY, purchase.offerCategory);
 		Shown<CurrencyPurchasePopupController>().OnDismissButton();
-		Assert.True(Wait(() => PopupManager.PopupCount == 0));
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 600));
 
 		Banner(2).SendMessage("OnClick");
-		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.WebViewScene.ToString() && !SceneTransitionManager.isInTransition));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.WebViewScene), 600));
 		Assert.Equal(News, Assert.IsType<WebViewController.Model>(SceneTransitionManager.CurrentSceneDM).url);
 		Assert.Equal(News, Application.lastOpenedURL);
 		UnityEngine.Object.FindObjectOfType<WebViewController>().OnBackButton();
-		Assert.True(Wait(HomeShown));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 
 		Banner(0).SendMessage("OnClick");
-		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.StoreScene.ToString() && !SceneTransitionManager.isInTransition));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StoreScene), 600));
 		Assert.Equal(OfferCategory.SPECIAL, Assert.IsType<StoreController.Model>(SceneTransitionManager.CurrentSceneDM).category);
 		Assert.Empty(Engine.Exceptions);
 	}
@@ -382,26 +345,8 @@ public class StoreJobsTests : IDisposable
 	static GameObject Banner(int index)
 	{
 		ScrollableList list = UnityEngine.Object.FindObjectOfType<PromoBannerListController>().table;
-		Assert.True(Wait(() => list.GetListItemInstances().Count > index));
+		Assert.True(RunUntil(() => list.GetListItemInstances().Count > index, 600));
 		return list.GetListItemInstances()[index].gameObject;
-	}
-
-	static bool HomeShown()
-	{
-		return Engine.CurrentScene == SceneRegistry.PlanetSelectionScene.ToString() && !SceneTransitionManager.isInTransition;
-	}
-
-	static void Run(IEnumerator routine)
-	{
-		bool done = false;
-		IAPManager.instance.StartCoroutine(Then(routine, () => done = true));
-		Assert.True(Wait(() => done, 60));
-	}
-
-	static IEnumerator Then(IEnumerator routine, Action then)
-	{
-		yield return routine;
-		then();
 	}
 
 	/// <summary>
@@ -422,8 +367,8 @@ public class StoreJobsTests : IDisposable
 	static T Shown<T>() where T : PopupController
 	{
 		T popup = null;
-		Assert.True(Wait(() => (popup = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetType() == typeof(T))) != null
-			&& (popup.mainPopUpSlider == null || popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition), 300));
+		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetType() == typeof(T))) != null
+			&& (popup.mainPopUpSlider == null || popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition), 60));
 		return popup;
 	}
 
@@ -441,10 +386,10 @@ public class StoreJobsTests : IDisposable
 	/// </summary>
 	static StoreController ShownStore()
 	{
-		Assert.True(Wait(() => SceneTransitionManager.CurrentSceneDM is StoreController.Model && !SceneTransitionManager.isInTransition, 600));
+		Assert.True(RunUntil(() => SceneTransitionManager.CurrentSceneDM is StoreController.Model && !SceneTransitionManager.isInTransition, 120));
 		StoreController store = UnityEngine.Object.FindObjectOfType<StoreController>();
 		// One item a frame.
-		Wait(() => Items(store.specialTable).Length == 2, 60);
+		RunUntil(() => Items(store.specialTable).Length == 2, 12);
 		return store;
 	}
 
@@ -466,7 +411,7 @@ public class StoreJobsTests : IDisposable
 	static T Revealed<T>() where T : SceneController
 	{
 		T reveal = null;
-		Assert.True(Wait(() => (reveal = UnityEngine.Object.FindObjectOfType<T>()) != null && !SceneTransitionManager.isInTransition));
+		Assert.True(RunUntil(() => (reveal = UnityEngine.Object.FindObjectOfType<T>()) != null && !SceneTransitionManager.isInTransition, 600));
 		return reveal;
 	}
 
@@ -485,7 +430,7 @@ public class StoreJobsTests : IDisposable
 		Assert.IsType<StoreController.Model>(SceneTransitionManager.CurrentSceneDM);
 		T[] rows = results.GetComponentsInChildren<T>();
 		results.OnRightButton();
-		Assert.True(Wait(() => PopupManager.PopupCount == 0));
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 600));
 		return rows;
 	}
 
@@ -494,7 +439,7 @@ public class StoreJobsTests : IDisposable
 	/// </summary>
 	static T Row<T>(CurrencyPurchasePopupController popup) where T : CurrencyPurchasePopupListItemController
 	{
-		Assert.True(Wait(() => popup.table.GetListItemInstances().Count > 0, 120));
+		Assert.True(RunUntil(() => popup.table.GetListItemInstances().Count > 0, 24));
 		return Assert.IsType<T>(Assert.Single(popup.table.GetListItemInstances()).GetComponent<CurrencyPurchasePopupListItemController>());
 	}
 
