@@ -1,11 +1,12 @@
 using System;
 using System.Linq;
+using LeaderBoards;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The home's jobs as the player does them, in the started game: the worlds' list, a world's
-/// missions, the pre-battle popup and the start of the mission.
+/// missions and leaderboards, the pre-battle popup and the start of the mission.
 /// </summary>
 public class HomeJobsTests : StartedGame
 {
@@ -64,7 +65,7 @@ public class HomeJobsTests : StartedGame
 	}
 
 	[Fact]
-	public void TheHomeListsTheWorldsAndAnOpenWorldsRowLandsOnItsMissions()
+	public void TheHomeListsTheWorldsAndAnOpenWorldsRowLandsOnItsMissionsWhereAnOpenOneOpensItsPreBattleALockedOneWhatItWaitsForAndAWonOneItsLeaderboard()
 	{
 		StartGameWithTheTutorialsWorldWon();
 
@@ -83,6 +84,39 @@ public class HomeJobsTests : StartedGame
 		StageSelectionController.Model model = LandOnTheFirstWorld();
 		Assert.Same(world, model.worldDM);
 		Assert.Null(model.preBattleModel);
+		StageSelectionListItemController row = Find<StageSelectionListItemController>();
+
+		// The dark side's mission waits for the light side's.
+		row.darkSlot.OnClickAction();
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null, 60));
+		Assert.Equal(SceneRegistry.PreBattleLockMissionPopUp, PopupManager.CurrentPopupDM.scene);
+		PopupManager.ClearAllPopUps();
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 120));
+
+		row.lightSlot.OnClickAction();
+		Find<PreBattlePopupController>();
+		PreBattlePopupController.Model preBattle = Assert.IsType<PreBattlePopupController.Model>(PopupManager.CurrentPopupDM);
+		Assert.Equal("C01W01M01", preBattle.missionDM.id);
+		Assert.Equal("C01W01", preBattle.worldDM.id);
+		Assert.NotNull(preBattle.startMissionCb);
+		PopupManager.ClearAllPopUps();
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 120));
+
+		// The mission won with every life, as a battle's end reports it; back home, the landing fetches
+		// the world's leaderboards, with the player's own score.
+		bool won = false;
+		SessionManager.instance.EndMission("C01W01M01", MissionResult.WIN, null, null, null, 3, null, null, null, null, null, 0, null, 0f, response => won = true);
+		Assert.True(RunUntil(() => won, 600));
+		SceneTransitionManager.PopToScene(SceneRegistry.PlanetSelectionScene);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
+		LandOnTheFirstWorld();
+		string userId = UserProfileManager.instance.userProfile.basicUserData._id.ToString();
+		MissionLeaderboard top = null;
+		Assert.True(RunUntil(() => (top = FriendsMissions.GetMissionLeaderBoard("C01W01", "C01W01M01", LeaderboardType.TopUsers)) != null
+			&& top.scores[0].userId == userId, 600));
+		UserScoreSmall score = Assert.Single(top.scores);
+		Assert.Equal(3, score.score);
+		Assert.NotNull(UserAvatarsManager.GetUserAvatar(userId));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -110,29 +144,6 @@ public class HomeJobsTests : StartedGame
 			Press(popup, p => p.OnDismissButton());
 			Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 120));
 		}
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void AnOpenMissionOpensItsPreBattleAndALockedOneWhatItWaitsFor()
-	{
-		StartGameWithTheTutorialsWorldWon();
-		LandOnTheFirstWorld();
-		StageSelectionListItemController row = Find<StageSelectionListItemController>();
-
-		// The dark side's mission waits for the light side's.
-		row.darkSlot.OnClickAction();
-		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null, 60));
-		Assert.Equal(SceneRegistry.PreBattleLockMissionPopUp, PopupManager.CurrentPopupDM.scene);
-		PopupManager.ClearAllPopUps();
-		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 120));
-
-		row.lightSlot.OnClickAction();
-		PreBattlePopupController preBattle = Find<PreBattlePopupController>();
-		PreBattlePopupController.Model model = Assert.IsType<PreBattlePopupController.Model>(PopupManager.CurrentPopupDM);
-		Assert.Equal("C01W01M01", model.missionDM.id);
-		Assert.Equal("C01W01", model.worldDM.id);
-		Assert.NotNull(model.startMissionCb);
 		Assert.Empty(Engine.Exceptions);
 	}
 

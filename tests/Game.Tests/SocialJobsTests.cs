@@ -1,17 +1,12 @@
-using System.Linq;
-using LeaderBoards;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The inbox, the world leaderboards and the friends as a player meets them: the game started as the
+/// The inbox and the friends as a player meets them: the game started as the
 /// program starts it (StartedGame), then the screens' own buttons, on the host's scenes.
 /// </summary>
 public class SocialJobsTests : StartedGame
 {
-	const string WorldId = "C01W01";
-	const string MissionId = "C01W01M01";
-	const int Lives = 3;
 	const string FriendId = "2000001";
 	const string FriendName = "Friend";
 	const int FriendRankPoints = 150;
@@ -42,32 +37,6 @@ public class SocialJobsTests : StartedGame
 		Assert.Empty(InboxManager.instance.inbox.messages);
 		Assert.Equal(softCurrency + Player.WelcomeGift, UserProfileManager.instance.userProfile.softCurrencyAmount);
 		Assert.False(badge.activeSelf);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
-	public void LandingOnAPlanetFetchesItsLeaderboardsWithThePlayersOwnScore()
-	{
-		StartGame();
-		// The tutorial's mission opens the world; its first mission is won with every life left.
-		Win(TutorialHardcodeManager.firstTutorialMissionId);
-		Win(MissionId);
-		// Back home, as after the battle.
-		SceneTransitionManager.PopToScene(SceneRegistry.PlanetSelectionScene, new SceneModel());
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
-		PlanetSelectionListItemController row = null;
-		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>()
-			.FirstOrDefault(r => r.nameLabel.text == ClientDataModel.current.worldsDM[WorldId].name)) != null, 600));
-
-		row.OnClickAction();
-		string userId = UserProfileManager.instance.userProfile.basicUserData._id.ToString();
-		MissionLeaderboard top = null;
-		Assert.True(RunUntil(() => Shown(SceneRegistry.StageSelectionScene)
-			&& (top = FriendsMissions.GetMissionLeaderBoard(WorldId, MissionId, LeaderboardType.TopUsers)) != null && top.scores[0].userId == userId, 600));
-		UserScoreSmall score = Assert.Single(top.scores);
-		Assert.Equal(userId, score.userId);
-		Assert.Equal(Lives, score.score);
-		Assert.NotNull(UserAvatarsManager.GetUserAvatar(userId));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -105,15 +74,5 @@ public class SocialJobsTests : StartedGame
 		// Another player's profile: the player's own unlocks stay hidden.
 		Assert.False(profile.bottomContainer.activeSelf);
 		Assert.Empty(Engine.Exceptions);
-	}
-
-	/// <summary>
-	/// A mission won with every life, as a battle's end reports it.
-	/// </summary>
-	static void Win(string missionId)
-	{
-		bool won = false;
-		SessionManager.instance.EndMission(missionId, MissionResult.WIN, null, null, null, Lives, null, null, null, null, null, 0, null, 0f, response => won = true);
-		Assert.True(RunUntil(() => won, 600));
 	}
 }

@@ -90,7 +90,7 @@ public class TutorialJobsTests : StartedGame
 	}
 
 	[Fact]
-	public void ConnectingWithFacebookFromTheSettingsAndCancellingTheLoginLinksNothingAndKeepsTheSettingsOpen()
+	public void ConnectingWithFacebookFromTheSettingsOrTheFriendsButtonAndCancellingTheLoginLinksNothingAndOpensNoFriends()
 	{
 		StartGame();
 		Find<MainMenuController>().OnSettingsButton();
@@ -105,13 +105,10 @@ public class TutorialJobsTests : StartedGame
 		// Only the settings, still open.
 		Assert.Equal(1, PopupManager.PopupCount);
 		Assert.Equal(SceneRegistry.SettingsPopUpScene, PopupManager.CurrentPopupDM.scene);
-		Assert.Empty(Engine.Exceptions);
-	}
 
-	[Fact]
-	public void TheFriendsButtonSyncsFacebookFirstAndACancelledLoginOpensNoFriends()
-	{
-		StartGame();
+		// The settings closed, the friends button syncs Facebook first; cancelled, no friends open.
+		Press(settings, p => p.OnLeftButton());
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0 && UnityEngine.Object.FindObjectOfType<SettingsPopUpController>() == null, 300));
 		Find<MainMenuController>().OnFriensButton();
 		ConnectWithFacebook();
 
