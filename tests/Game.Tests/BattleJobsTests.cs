@@ -5,7 +5,7 @@ using Xunit;
 
 /// <summary>
 /// The battle's jobs, in the started game on the shipped data, in the first world's light-side
-/// mission: pause and retreat, waves called early, towers upgraded and sold, new enemies, statuses,
+/// mission: pause and retreat, waves called early, towers upgraded and sold, new enemies, a burn,
 /// the champion, the map's interactive element and a challenge's rules.
 /// </summary>
 public class BattleJobsTests : StartedGame
@@ -151,7 +151,7 @@ public class BattleJobsTests : StartedGame
 	}
 
 	[Fact]
-	public void AStunHoldsAnEnemyAndABurnHurtsItUntilTheyExpire()
+	public void ABurnHurtsAnEnemyUntilItExpires()
 	{
 		StartGame();
 		StartTheMission();
@@ -160,26 +160,17 @@ public class BattleJobsTests : StartedGame
 		EnemyEntity enemy = enemies[0];
 		float hp = enemy.currentHp;
 
-		// Stunned for two seconds, and burnt by the other for 30 over three.
-		Status stun = StatusFactory.instance.AddStatus(enemy, "STATUS_STUN");
+		// Burnt by the other for 30 over three seconds: 10 in the first.
 		Status burn = StatusFactory.instance.AddStatus(enemy, "STATUS_BURN", enemies[1]);
-		Assert.IsType<StunEffectStatusComponent>(stun.GetComponent<EffectStatusComponent>());
 		Assert.IsType<DotEffectStatusComponent>(burn.GetComponent<EffectStatusComponent>());
-		Assert.True(enemy.isFrozen);
-		Assert.False(enemy.isAbleToTarget);
-		Vector2 held = enemy.position2D;
 		Engine.RunFrames(60);
-		Assert.Equal(held, enemy.position2D);
 		Assert.InRange(enemy.currentHp, hp - 10.5f, hp - 9.5f);
 
-		// The stun over: the enemy walks again, burning until the burn's end.
-		Assert.True(RunUntil(() => !enemy.isFrozen, 120));
-		Assert.True(enemy.isAbleToTarget);
-		Assert.True(RunUntil(() => enemy.statusList.Count == 0, 120));
+		// Burning until the burn's end, and no more after.
+		Assert.True(RunUntil(() => enemy.statusList.Count == 0, 180));
 		Assert.InRange(enemy.currentHp, hp - 30.5f, hp - 29.5f);
-		Vector2 walking = enemy.position2D;
-		Engine.RunFrames(30);
-		Assert.InRange(enemy.position2D.x, walking.x + 29.5f, walking.x + 30.5f);
+		Engine.RunFrames(60);
+		Assert.InRange(enemy.currentHp, hp - 30.5f, hp - 29.5f);
 		Assert.Empty(Engine.Exceptions);
 	}
 

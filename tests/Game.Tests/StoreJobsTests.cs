@@ -261,8 +261,8 @@ public class StoreJobsTests : StartedGame
 		MiniGameManager.instance.GameFinished(MissionResult.LOSE);
 		Shown<RevivePopupController>().OnRightButton();
 
-		Assert.True(Wait(() => rules.currentLives == ReviveLives));
-		Assert.True(Wait(() => !MiniGameRealTime.instance.isInPause));
+		Assert.True(RunUntil(() => rules.currentLives == ReviveLives, 600));
+		Assert.True(RunUntil(() => !MiniGameRealTime.instance.isInPause, 600));
 		Assert.Equal(asc - RevivePrice, profile.hardCurrentyAmount);
 		Assert.Equal(asc - RevivePrice, GameServer.profile.currencies[Asc]);
 		Assert.Equal(0, PopupManager.PopupCount);
@@ -282,7 +282,7 @@ public class StoreJobsTests : StartedGame
 		// The not-enough notice first, then the purchase popup for the shortfall.
 		Shown<PopupController>().OnRightButton();
 
-		Assert.True(Wait(() => PopupManager.CurrentPopupDM is CurrencyPurchasePopupController.Model));
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM is CurrencyPurchasePopupController.Model, 600));
 		CurrencyPurchasePopupController.Model purchase = (CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM;
 		Assert.Equal(OfferCategory.HARD_CURRENCY, purchase.offerCategory);
 		Assert.Equal(lacking, purchase.minAmount);
@@ -307,9 +307,8 @@ public class StoreJobsTests : StartedGame
 			decks = new HeroDecks { lightSide = new[] { "C1" }, darkSide = new string[0] }
 		});
 
-		MissionUtils.StartMission(ClientDataModel.current.missionsDM[Mission], 1);
-		Assert.True(Wait(() => Engine.CurrentScene == SceneRegistry.MiniGameScene.ToString() && !SceneTransitionManager.isInTransition
-			&& UnityEngine.Object.FindObjectOfType<HeroEntity>() != null, 1200));
+		BattleTests.StartBattle(Mission);
+		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<HeroEntity>() != null, 240));
 		return (EscapeRuleBook)MiniGameManager.instance.ruleBook;
 	}
 
@@ -420,17 +419,5 @@ public class StoreJobsTests : StartedGame
 	static StoreListItemController[] Items(StoreController.OfferTable table)
 	{
 		return table.container.GetComponentsInChildren<StoreListItemController>();
-	}
-
-	/// <summary>
-	/// Frames at about Unity's pace, so that the server keeps up with them.
-	/// </summary>
-	static bool Wait(Func<bool> condition, int frames = 3000)
-	{
-		return Engine.RunUntil(() =>
-		{
-			Thread.Sleep(2);
-			return condition();
-		}, frames);
 	}
 }

@@ -171,8 +171,10 @@ public class TutorialJobsTests : StartedGame
 	[Fact]
 	public void ANewPlayerStartsInTheTutorialsFirstBattleWhoseWelcomeLeadsToItsFirstTowerSpot()
 	{
+		// The boot reaches online and pushes the tutorial's first mission.
 		StartInTutorial(SceneRegistry.MiniGameScene);
-		Assert.Equal("TUTORIA01", MiniGameManager.instance.model.missionId);
+		Assert.Equal(InitializationManager.State.OnlineReady, InitializationManager.instance.CurrentState);
+		Assert.Equal(TutorialHardcodeManager.firstTutorialMissionId, Assert.IsType<MiniGameSceneController.Model>(SceneTransitionManager.CurrentSceneDM).missionId);
 
 		// Once the mission starts, its welcome: its continue moves the tutorial on to its first tower
 		// spot, which an arrow points at.
