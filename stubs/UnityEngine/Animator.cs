@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Animator (Unity engine API): keeps its parameters and the state it was told to play, which plays
-// for one second of game time; with no controller there is no state machine, so triggers only set their parameter.
+// Stand-in for UnityEngine.Animator (Unity engine API): keeps its float parameters and the state it was told to play, which
+// plays for one second of game time; with no controller there is no state machine, so triggers and bools change nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,8 +7,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-		readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
-		readonly Dictionary<int, int> ints = new Dictionary<int, int>();
 		int stateHash;
 		string stateName;
 		float stateStart;
@@ -62,38 +60,14 @@ namespace UnityEngine
 
 		public void SetTrigger( string name )
 		{
-			bools[StringToHash( name )] = true;
-		}
-
-		public void SetTrigger( int id )
-		{
-			bools[id] = true;
-		}
-
-		public void ResetTrigger( string name )
-		{
-			bools[StringToHash( name )] = false;
 		}
 
 		public void SetBool( string name, bool value )
 		{
-			bools[StringToHash( name )] = value;
 		}
 
 		public void SetBool( int id, bool value )
 		{
-			bools[id] = value;
-		}
-
-		public bool GetBool( string name )
-		{
-			bool value;
-			return bools.TryGetValue( StringToHash( name ), out value ) && value;
-		}
-
-		public void SetFloat( string name, float value )
-		{
-			floats[StringToHash( name )] = value;
 		}
 
 		public void SetFloat( int id, float value )
@@ -112,24 +86,7 @@ namespace UnityEngine
 		/// </summary>
 		public AnimationInfo[] GetCurrentAnimationClipState( int layerIndex )
 		{
-			return new[] { new AnimationInfo { clip = new AnimationClip { length = StateLength }, weight = 1f } };
-		}
-
-		public float GetFloat( string name )
-		{
-			float value;
-			return floats.TryGetValue( StringToHash( name ), out value ) ? value : 0f;
-		}
-
-		public void SetInteger( string name, int value )
-		{
-			ints[StringToHash( name )] = value;
-		}
-
-		public int GetInteger( string name )
-		{
-			int value;
-			return ints.TryGetValue( StringToHash( name ), out value ) ? value : 0;
+			return new[] { new AnimationInfo { clip = new AnimationClip { length = StateLength } } };
 		}
 	}
 }

@@ -9,17 +9,7 @@ namespace UnityEngine
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
 
-		public int fullPathHash
-		{
-			get { return hash; }
-		}
-
 		public int nameHash
-		{
-			get { return hash; }
-		}
-
-		public int shortNameHash
 		{
 			get { return hash; }
 		}

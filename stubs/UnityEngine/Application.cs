@@ -34,16 +34,16 @@ namespace UnityEngine
 
 		public static int targetFrameRate { get; set; } = -1;
 
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		public static RuntimePlatform platform
 		{
 			get { return RuntimePlatform.Android; }
 		}
 
-		public static string version { get; set; } = "1.0";
+		public static string version { get; } = "1.0";
 
 		/// <summary>
 		/// The last URL the game asked to open; nothing is opened.

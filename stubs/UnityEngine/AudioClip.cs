@@ -3,6 +3,6 @@ namespace UnityEngine
 {
 	public sealed class AudioClip : Object
 	{
-		public float length { get; set; }
+		public float length { get; }
 	}
 }

@@ -18,33 +18,28 @@ namespace UnityEngine
 		public Vector3 center
 		{
 			get { return m_Center; }
-			set { m_Center = value; }
 		}
 
 		/// <summary>The whole size of the box: twice the extents.</summary>
 		public Vector3 size
 		{
 			get { return m_Extents * 2f; }
-			set { m_Extents = value * 0.5f; }
 		}
 
 		/// <summary>Half the size of the box.</summary>
 		public Vector3 extents
 		{
 			get { return m_Extents; }
-			set { m_Extents = value; }
 		}
 
 		public Vector3 min
 		{
 			get { return m_Center - m_Extents; }
-			set { SetMinMax(value, max); }
 		}
 
 		public Vector3 max
 		{
 			get { return m_Center + m_Extents; }
-			set { SetMinMax(min, value); }
 		}
 
 		public void SetMinMax(Vector3 min, Vector3 max)
@@ -57,34 +52,6 @@ namespace UnityEngine
 		public void Encapsulate(Vector3 point)
 		{
 			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
-		}
-
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
-		/// <summary>Grows the size by amount along each axis.</summary>
-		public void Expand(float amount)
-		{
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
-		/// <summary>True when the point is inside the box or on its faces.</summary>
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			return point.x >= lo.x && point.x <= hi.x
-				&& point.y >= lo.y && point.y <= hi.y
-				&& point.z >= lo.z && point.z <= hi.z;
 		}
 
 		/// <summary>True when the two boxes overlap or touch.</summary>
@@ -137,21 +104,6 @@ namespace UnityEngine
 			}
 			distance = near;
 			return near <= far;
-		}
-
-		public float SqrDistance(Vector3 point)
-		{
-			return (ClosestPoint(point) - point).sqrMagnitude;
-		}
-
-		public static bool operator ==(Bounds lhs, Bounds rhs)
-		{
-			return lhs.center == rhs.center && lhs.extents == rhs.extents;
-		}
-
-		public static bool operator !=(Bounds lhs, Bounds rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		public override bool Equals(object other)

@@ -25,7 +25,7 @@ namespace UnityEngine
 			hitInfo = new RaycastHit();
 			if( distance < 0f || distance > maxDistance )
 				return false;
-			hitInfo = new RaycastHit { collider = this, distance = distance, point = ray.GetPoint( distance ) };
+			hitInfo = new RaycastHit { collider = this, distance = distance };
 			return true;
 		}
 	}

@@ -36,52 +36,9 @@ namespace UnityEngine
 		/// <summary>Unity's yellow: (1, 0.92, 0.016, 1).</summary>
 		public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
 		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return r;
-					case 1: return g;
-					case 2: return b;
-					case 3: return a;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: r = value; break;
-					case 1: g = value; break;
-					case 2: b = value; break;
-					case 3: a = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-				}
-			}
-		}
-
-		/// <summary>The colour's luminance (0.299 r + 0.587 g + 0.114 b).</summary>
-		public float grayscale
-		{
-			get { return 0.299f * r + 0.587f * g + 0.114f * b; }
-		}
-
-		public float maxColorComponent
-		{
-			get { return Math.Max(Math.Max(r, g), b); }
-		}
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			return LerpUnclamped(a, b, Mathf.Clamp01(t));
-		}
 
 		public static Color LerpUnclamped(Color a, Color b, float t)
 		{
@@ -91,26 +48,6 @@ namespace UnityEngine
 		public static Color operator +(Color a, Color b)
 		{
 			return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
-		}
-
-		public static Color operator -(Color a, Color b)
-		{
-			return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a);
-		}
-
-		public static Color operator *(Color a, Color b)
-		{
-			return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		}
-
-		public static Color operator *(Color a, float b)
-		{
-			return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
-		}
-
-		public static Color operator *(float b, Color a)
-		{
-			return new Color(a.r * b, a.g * b, a.b * b, a.a * b);
 		}
 
 		public static Color operator /(Color a, float b)

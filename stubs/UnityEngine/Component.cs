@@ -44,12 +44,6 @@ namespace UnityEngine
 			get { return GetComponent<Collider>(); }
 		}
 
-		public string tag
-		{
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
 		public bool CompareTag( string other )
 		{
 			return owner.CompareTag( other );
@@ -58,11 +52,6 @@ namespace UnityEngine
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
-		}
-
-		public Component GetComponent( Type type )
-		{
-			return owner.GetComponent( type );
 		}
 
 		public T[] GetComponents<T>()
@@ -80,19 +69,9 @@ namespace UnityEngine
 			return owner.GetComponentsInChildren<T>( includeInactive );
 		}
 
-		public Component[] GetComponentsInChildren( Type type, bool includeInactive = false )
-		{
-			return owner.GetComponentsInChildren( type, includeInactive );
-		}
-
 		public T GetComponentInParent<T>()
 		{
 			return owner.GetComponentInParent<T>();
-		}
-
-		public T[] GetComponentsInParent<T>( bool includeInactive = false )
-		{
-			return owner.GetComponentsInParent<T>( includeInactive );
 		}
 
 		public void SendMessage( string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver )

@@ -5,19 +5,9 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild
-		{
-			get { return true; }
-		}
-
 		public static void Log( object message )
 		{
 			Console.WriteLine( message );
-		}
-
-		public static void Log( object message, Object context )
-		{
-			Log( message );
 		}
 
 		public static void LogWarning( object message )
@@ -25,33 +15,14 @@ namespace UnityEngine
 			Console.WriteLine( "Warning: " + message );
 		}
 
-		public static void LogWarning( object message, Object context )
-		{
-			LogWarning( message );
-		}
-
 		public static void LogError( object message )
 		{
 			Console.Error.WriteLine( "Error: " + message );
 		}
 
-		public static void LogError( object message, Object context )
-		{
-			LogError( message );
-		}
-
 		public static void LogException( Exception exception )
 		{
 			Console.Error.WriteLine( "Exception: " + exception );
-		}
-
-		public static void LogFormat( string format, params object[] args )
-		{
-			Log( string.Format( format, args ) );
-		}
-
-		public static void DrawLine( Vector3 start, Vector3 end, Color color = default( Color ), float duration = 0f )
-		{
 		}
 	}
 }

@@ -66,11 +66,6 @@ namespace UnityEngine
 			}
 		}
 
-		public Renderer renderer
-		{
-			get { return GetComponent<Renderer>(); }
-		}
-
 		public Camera camera
 		{
 			get { return GetComponent<Camera>(); }
@@ -147,11 +142,6 @@ namespace UnityEngine
 			return components.FirstOrDefault( c => !c.destroyed && type.IsInstanceOfType( c ) );
 		}
 
-		public Component GetComponent( string type )
-		{
-			return components.FirstOrDefault( c => !c.destroyed && c.GetType().Name == type );
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return components.Where( c => !c.destroyed && c is T ).Cast<T>().ToArray();
@@ -160,11 +150,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>( bool includeInactive = false )
 		{
 			return GetComponentsInChildren<T>( includeInactive ).FirstOrDefault();
-		}
-
-		public Component GetComponentInChildren( Type type, bool includeInactive = false )
-		{
-			return GetComponentsInChildren( type, includeInactive ).FirstOrDefault();
 		}
 
 		public T[] GetComponentsInChildren<T>( bool includeInactive = false )
@@ -199,14 +184,6 @@ namespace UnityEngine
 			return default( T );
 		}
 
-		public T[] GetComponentsInParent<T>( bool includeInactive = false )
-		{
-			List<T> found = new List<T>();
-			for( Transform t = ownTransform; t != null; t = t.parent )
-				found.AddRange( t.gameObject.GetComponents<T>() );
-			return found.ToArray();
-		}
-
 		public void SendMessage( string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver )
 		{
 			bool received = false;
@@ -238,14 +215,6 @@ namespace UnityEngine
 			if( path.Length == 1 )
 				return Engine.SceneObjects().FirstOrDefault( go => go.name == name && go.activeInHierarchy );
 			return null;
-		}
-
-		public static GameObject CreatePrimitive( PrimitiveType type )
-		{
-			GameObject go = new GameObject( type.ToString() );
-			go.AddComponent<MeshFilter>();
-			go.AddComponent<MeshRenderer>();
-			return go;
 		}
 	}
 }

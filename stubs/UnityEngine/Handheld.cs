@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Handheld (Unity engine API): the device's vibrator and movie player; nothing shakes or plays, the calls are counted and logged.
+// Stand-in for UnityEngine.Handheld (Unity engine API): the device's vibrator and movie player; nothing shakes or plays, the vibrations are counted and the calls logged.
 namespace UnityEngine
 {
 	public static class Handheld
@@ -7,11 +7,6 @@ namespace UnityEngine
 		/// How many times the game asked the device to vibrate.
 		/// </summary>
 		public static int vibrationCount { get; private set; }
-
-		/// <summary>
-		/// The last movie the game asked to play; nothing is shown.
-		/// </summary>
-		public static string lastMoviePath { get; private set; }
 
 		public static void Vibrate()
 		{
@@ -24,7 +19,6 @@ namespace UnityEngine
 		/// </summary>
 		public static bool PlayFullScreenMovie( string path, Color bgColor, FullScreenMovieControlMode controlMode )
 		{
-			lastMoviePath = path;
 			Debug.Log( "Handheld.PlayFullScreenMovie: " + path );
 			return true;
 		}

@@ -13,12 +13,6 @@ namespace UnityEngine
 		public int value
 		{
 			get { return m_Mask; }
-			set { m_Mask = value; }
-		}
-
-		public static implicit operator int(LayerMask mask)
-		{
-			return mask.m_Mask;
 		}
 
 		public static implicit operator LayerMask(int intVal)
@@ -57,19 +51,6 @@ namespace UnityEngine
 					}
 				}
 				return -1;
-			}
-		}
-
-		/// <summary>The name of a layer, or "" when it has none.</summary>
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer >= names.Length)
-			{
-				return "";
-			}
-			lock (sync)
-			{
-				return names[layer] ?? "";
 			}
 		}
 

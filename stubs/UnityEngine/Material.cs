@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Shader shader;
@@ -16,14 +14,6 @@ namespace UnityEngine
 		public Material( Shader shader )
 		{
 			this.shader = shader;
-		}
-
-		public Material( Material source )
-		{
-			shader = source.shader;
-			color = source.color;
-			mainTexture = source.mainTexture;
-			name = source.name;
 		}
 
 		/// <summary>
@@ -36,26 +26,15 @@ namespace UnityEngine
 
 		public void SetTexture( string propertyName, Texture texture )
 		{
-			textures[propertyName] = texture;
 			if( propertyName == "_MainTex" )
 				mainTexture = texture;
 		}
 
-		public Texture GetTexture( string propertyName )
-		{
-			Texture texture;
-			return textures.TryGetValue( propertyName, out texture ) ? texture : null;
-		}
-
+		/// <summary>
+		/// Nothing is drawn, so an offset changes nothing.
+		/// </summary>
 		public void SetTextureOffset( string propertyName, Vector2 offset )
 		{
-			offsets[propertyName] = offset;
-		}
-
-		public Vector2 GetTextureOffset( string propertyName )
-		{
-			Vector2 offset;
-			return offsets.TryGetValue( propertyName, out offset ) ? offset : Vector2.zero;
 		}
 
 		/// <summary>

@@ -6,8 +6,6 @@ namespace UnityEngine
 		Vector3[] meshVertices = new Vector3[0];
 
 		public int[] triangles = new int[0];
-		public Vector2[] uv = new Vector2[0];
-		public Vector3[] normals = new Vector3[0];
 		public Bounds bounds;
 
 		public Vector3[] vertices
@@ -24,7 +22,6 @@ namespace UnityEngine
 		{
 			meshVertices = new Vector3[0];
 			triangles = new int[0];
-			uv = new Vector2[0];
 			bounds = new Bounds();
 		}
 
@@ -39,10 +36,6 @@ namespace UnityEngine
 			foreach( Vector3 v in meshVertices )
 				b.Encapsulate( v );
 			bounds = b;
-		}
-
-		public void RecalculateNormals()
-		{
 		}
 	}
 }

@@ -10,11 +10,5 @@ namespace UnityEngine
 			get { return ownMesh ?? ( ownMesh = new Mesh() ); }
 			set { ownMesh = value; }
 		}
-
-		public Mesh sharedMesh
-		{
-			get { return mesh; }
-			set { mesh = value; }
-		}
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 		internal bool startCalled;
 		internal bool enableCalled;
 
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine( IEnumerator routine )
 		{
 			return Engine.StartCoroutine( this, routine );
@@ -40,11 +38,6 @@ namespace UnityEngine
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines( this, c => true );
-		}
-
-		public static void print( object message )
-		{
-			Debug.Log( message );
 		}
 	}
 }

@@ -94,11 +94,6 @@ namespace UnityEngine
 			return (T)Instantiate( (Object)original );
 		}
 
-		public static T Instantiate<T>( T original, Transform parent ) where T : Object
-		{
-			return (T)Instantiate( (Object)original, parent, false );
-		}
-
 		public static T Instantiate<T>( T original, Vector3 position, Quaternion rotation ) where T : Object
 		{
 			return (T)Instantiate( (Object)original, position, rotation );

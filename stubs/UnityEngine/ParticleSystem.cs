@@ -5,27 +5,17 @@ namespace UnityEngine
 	{
 		public float playbackSpeed = 1f;
 
-		public bool isPlaying { get; private set; }
 		public bool isPaused { get; private set; }
 		public float time { get; private set; }
 
 		public void Play( bool withChildren = true )
 		{
-			isPlaying = true;
 			isPaused = false;
 		}
 
 		public void Pause()
 		{
 			isPaused = true;
-			isPlaying = false;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
-			isPaused = false;
-			time = 0f;
 		}
 
 		public void Simulate( float t, bool withChildren = true, bool restart = true )

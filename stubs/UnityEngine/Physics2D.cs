@@ -18,7 +18,7 @@ namespace UnityEngine
 				foreach( Collider2D c in colliders )
 				{
 					if( c.enabled && ( layerMask & ( 1 << c.gameObject.layer ) ) != 0 && c.OverlapPoint( point ) )
-						return new RaycastHit2D { collider = c, point = point, distance = d };
+						return new RaycastHit2D { point = point };
 				}
 			}
 			return new RaycastHit2D();

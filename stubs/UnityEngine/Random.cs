@@ -10,23 +10,6 @@ namespace UnityEngine
 
 		private static readonly object sync = new object();
 		private static System.Random generator = new System.Random(DefaultSeed);
-		private static int currentSeed = DefaultSeed;
-
-		/// <summary>Restarts the sequence from seed.</summary>
-		public static void InitState(int seed)
-		{
-			lock (sync)
-			{
-				currentSeed = seed;
-				generator = new System.Random(seed);
-			}
-		}
-
-		public static int seed
-		{
-			get { return currentSeed; }
-			set { InitState(value); }
-		}
 
 		/// <summary>A number in 0..1, both ends included.</summary>
 		public static float value
@@ -62,17 +45,6 @@ namespace UnityEngine
 		public static float Range(float min, float max)
 		{
 			return min + (max - min) * value;
-		}
-
-		/// <summary>A point inside the circle of radius 1, evenly spread.</summary>
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				float angle = value * 2f * Mathf.PI;
-				float radius = (float)Math.Sqrt(value);
-				return new Vector2((float)Math.Cos(angle) * radius, (float)Math.Sin(angle) * radius);
-			}
 		}
 
 		/// <summary>A point on the sphere of radius 1, evenly spread.</summary>

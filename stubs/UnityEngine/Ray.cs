@@ -16,14 +16,12 @@ namespace UnityEngine
 		public Vector3 origin
 		{
 			get { return m_Origin; }
-			set { m_Origin = value; }
 		}
 
 		/// <summary>The direction, always of length 1 (or zero).</summary>
 		public Vector3 direction
 		{
 			get { return m_Direction; }
-			set { m_Direction = value.normalized; }
 		}
 
 		public Vector3 GetPoint(float distance)

@@ -19,47 +19,19 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
-		public Rect(Rect source)
-		{
-			m_XMin = source.m_XMin;
-			m_YMin = source.m_YMin;
-			m_Width = source.m_Width;
-			m_Height = source.m_Height;
-		}
-
-		public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
 		{
 			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
 		}
 
-		public void Set(float x, float y, float width, float height)
-		{
-			m_XMin = x;
-			m_YMin = y;
-			m_Width = width;
-			m_Height = height;
-		}
-
 		public float x
 		{
 			get { return m_XMin; }
-			set { m_XMin = value; }
 		}
 
 		public float y
 		{
 			get { return m_YMin; }
-			set { m_YMin = value; }
 		}
 
 		public float width
@@ -72,16 +44,6 @@ namespace UnityEngine
 		{
 			get { return m_Height; }
 			set { m_Height = value; }
-		}
-
-		public Vector2 position
-		{
-			get { return new Vector2(m_XMin, m_YMin); }
-			set
-			{
-				m_XMin = value.x;
-				m_YMin = value.y;
-			}
 		}
 
 		public Vector2 size
@@ -104,60 +66,24 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Moving the minimum keeps the maximum where it is.</summary>
-		public Vector2 min
-		{
-			get { return new Vector2(xMin, yMin); }
-			set
-			{
-				xMin = value.x;
-				yMin = value.y;
-			}
-		}
-
-		/// <summary>Moving the maximum keeps the minimum where it is.</summary>
-		public Vector2 max
-		{
-			get { return new Vector2(xMax, yMax); }
-			set
-			{
-				xMax = value.x;
-				yMax = value.y;
-			}
-		}
-
 		public float xMin
 		{
 			get { return Math.Min(m_XMin, m_XMin + m_Width); }
-			set
-			{
-				float oldXMax = xMax;
-				m_XMin = value;
-				m_Width = oldXMax - m_XMin;
-			}
 		}
 
 		public float yMin
 		{
 			get { return Math.Min(m_YMin, m_YMin + m_Height); }
-			set
-			{
-				float oldYMax = yMax;
-				m_YMin = value;
-				m_Height = oldYMax - m_YMin;
-			}
 		}
 
 		public float xMax
 		{
 			get { return Math.Max(m_XMin, m_XMin + m_Width); }
-			set { m_Width = value - m_XMin; }
 		}
 
 		public float yMax
 		{
 			get { return Math.Max(m_YMin, m_YMin + m_Height); }
-			set { m_Height = value - m_YMin; }
 		}
 
 		/// <summary>True when the point is inside: min edges included, max edges excluded.</summary>
@@ -166,24 +92,9 @@ namespace UnityEngine
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 		}
 
-		public bool Contains(Vector3 point)
-		{
-			return Contains(new Vector2(point.x, point.y));
-		}
-
-		public bool Contains(Vector3 point, bool allowInverse)
-		{
-			return Contains(point);
-		}
-
 		public bool Overlaps(Rect other)
 		{
 			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-		}
-
-		public bool Overlaps(Rect other, bool allowInverse)
-		{
-			return Overlaps(other);
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)

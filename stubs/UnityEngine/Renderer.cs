@@ -5,9 +5,6 @@ namespace UnityEngine
 	{
 		Material[] materialList = { new Material( (Shader)null ) };
 
-		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 		public bool useLightProbes;
 		public bool castShadows = true;
 		public bool receiveShadows = true;
@@ -27,23 +24,11 @@ namespace UnityEngine
 		public Material[] materials
 		{
 			get { return materialList; }
-			set { materialList = value; }
 		}
 
 		public Material[] sharedMaterials
 		{
 			get { return materialList; }
-			set { materialList = value; }
-		}
-
-		public Bounds bounds
-		{
-			get { return new Bounds( transform.position, transform.lossyScale ); }
-		}
-
-		public bool isVisible
-		{
-			get { return enabled && gameObject.activeInHierarchy; }
 		}
 	}
 }

@@ -3,6 +3,5 @@ namespace UnityEngine
 {
 	public class RuntimeAnimatorController : Object
 	{
-		public AnimationClip[] animationClips = new AnimationClip[0];
 	}
 }

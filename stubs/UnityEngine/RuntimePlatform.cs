@@ -3,12 +3,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
-		WindowsEditor,
 		IPhonePlayer,
-		Android,
-		LinuxPlayer
+		Android
 	}
 }

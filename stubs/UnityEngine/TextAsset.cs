@@ -10,12 +10,7 @@ namespace UnityEngine
 			bytes = new byte[0];
 		}
 
-		public TextAsset( string text )
-		{
-			bytes = Encoding.UTF8.GetBytes( text ?? "" );
-		}
-
-		public byte[] bytes { get; internal set; }
+		public byte[] bytes { get; }
 
 		public string text
 		{

@@ -11,10 +11,6 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		public Texture2D( int width, int height, TextureFormat format, bool mipmap ) : this( width, height )
-		{
-		}
-
 		public bool LoadImage( byte[] bytes )
 		{
 			data = bytes ?? new byte[0];

@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static float scale = 1f;
-
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
@@ -14,17 +12,11 @@ namespace UnityEngine
 		public static int frameCount { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 
-		public static float timeScale
-		{
-			get { return scale; }
-			set { scale = value < 0f ? 0f : value; }
-		}
-
 		internal static void Advance()
 		{
 			frameCount++;
 			unscaledDeltaTime = Engine.FrameTime;
-			deltaTime = Engine.FrameTime * scale;
+			deltaTime = Engine.FrameTime;
 			time += deltaTime;
 			timeSinceLevelLoad += deltaTime;
 			unscaledTime += unscaledDeltaTime;
@@ -35,7 +27,6 @@ namespace UnityEngine
 		{
 			frameCount = 0;
 			time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0f;
-			scale = 1f;
 		}
 	}
 }

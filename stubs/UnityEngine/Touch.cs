@@ -1,12 +1,10 @@
-// Stand-in for UnityEngine.Touch (Unity engine API): one finger on the screen, as a test sets it.
+// Stand-in for UnityEngine.Touch (Unity engine API): one finger on the screen.
 namespace UnityEngine
 {
 	public struct Touch
 	{
-		public int fingerId { get; set; }
+		public int fingerId { get; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
+		public TouchPhase phase { get; }
 	}
 }

@@ -38,42 +38,9 @@ namespace UnityEngine
 			return children[index];
 		}
 
-		public int GetSiblingIndex()
-		{
-			return parentTransform == null ? 0 : parentTransform.children.IndexOf( this );
-		}
-
-		public void SetSiblingIndex( int index )
-		{
-			if( parentTransform == null )
-				return;
-			parentTransform.children.Remove( this );
-			parentTransform.children.Insert( Mathf.Clamp( index, 0, parentTransform.children.Count ), this );
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex( int.MaxValue );
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex( 0 );
-		}
-
 		public IEnumerator GetEnumerator()
 		{
 			return children.ToArray().GetEnumerator();
-		}
-
-		public bool IsChildOf( Transform other )
-		{
-			for( Transform t = this; t != null; t = t.parentTransform )
-			{
-				if( t == other )
-					return true;
-			}
-			return false;
 		}
 
 		/// <summary>
@@ -118,12 +85,6 @@ namespace UnityEngine
 			newParent.children.Add( this );
 		}
 
-		public void DetachChildren()
-		{
-			foreach( Transform child in children.ToArray() )
-				child.SetParent( null, true );
-		}
-
 		public Vector3 position
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint( localPosition ); }
@@ -156,19 +117,11 @@ namespace UnityEngine
 		public Vector3 forward
 		{
 			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation( value ); }
 		}
 
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation( Vector3.up, value ); }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation( Vector3.right, value ); }
 		}
 
 		public Vector3 TransformPoint( Vector3 point )
@@ -187,31 +140,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection( Vector3 direction )
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection( Vector3 direction )
-		{
-			return Quaternion.Inverse( rotation ) * direction;
-		}
-
-		public void Translate( Vector3 translation )
-		{
-			localPosition += parentTransform == null ? rotation * translation : Quaternion.Inverse( parentTransform.rotation ) * ( rotation * translation );
-		}
-
-		public void Rotate( Vector3 eulers )
-		{
-			localRotation = localRotation * Quaternion.Euler( eulers );
-		}
-
-		public void Rotate( float x, float y, float z )
-		{
-			Rotate( new Vector3( x, y, z ) );
-		}
-
-		public void LookAt( Transform target )
-		{
-			LookAt( target.position );
 		}
 
 		public void LookAt( Vector3 worldPosition )

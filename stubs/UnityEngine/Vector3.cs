@@ -7,7 +7,6 @@ namespace UnityEngine
 	public struct Vector3 : IEquatable<Vector3>
 	{
 		public const float kEpsilon = 0.00001f;
-		public const float kEpsilonNormalSqrt = 1e-15f;
 
 		public float x;
 		public float y;
@@ -75,23 +74,11 @@ namespace UnityEngine
 			get { return Normalize(this); }
 		}
 
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
 		public void Set(float newX, float newY, float newZ)
 		{
 			x = newX;
 			y = newY;
 			z = newZ;
-		}
-
-		public void Scale(Vector3 scale)
-		{
-			x *= scale.x;
-			y *= scale.y;
-			z *= scale.z;
 		}
 
 		public static Vector3 Scale(Vector3 a, Vector3 b)
@@ -110,16 +97,6 @@ namespace UnityEngine
 			return zero;
 		}
 
-		public static float Magnitude(Vector3 vector)
-		{
-			return vector.magnitude;
-		}
-
-		public static float SqrMagnitude(Vector3 vector)
-		{
-			return vector.sqrMagnitude;
-		}
-
 		public static float Dot(Vector3 lhs, Vector3 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
@@ -133,40 +110,9 @@ namespace UnityEngine
 				lhs.x * rhs.y - lhs.y * rhs.x);
 		}
 
-		/// <summary>The unsigned angle in degrees between from and to (0..180).</summary>
-		public static float Angle(Vector3 from, Vector3 to)
-		{
-			float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-			if (denominator < kEpsilonNormalSqrt)
-			{
-				return 0f;
-			}
-			float dot = Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f);
-			return (float)Math.Acos(dot) * Mathf.Rad2Deg;
-		}
-
-		/// <summary>The angle in degrees from from to to, signed by the side of axis the turn goes.</summary>
-		public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
-		{
-			float unsigned = Angle(from, to);
-			Vector3 cross = Cross(from, to);
-			float sign = Mathf.Sign(axis.x * cross.x + axis.y * cross.y + axis.z * cross.z);
-			return unsigned * sign;
-		}
-
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-		{
-			float sqr = vector.sqrMagnitude;
-			if (sqr > maxLength * maxLength)
-			{
-				return vector / (float)Math.Sqrt(sqr) * maxLength;
-			}
-			return vector;
 		}
 
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -177,38 +123,6 @@ namespace UnityEngine
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
 		{
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
-		}
-
-		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-		{
-			Vector3 delta = target - current;
-			float sqr = delta.sqrMagnitude;
-			if (sqr == 0f || (maxDistanceDelta >= 0f && sqr <= maxDistanceDelta * maxDistanceDelta))
-			{
-				return target;
-			}
-			float dist = (float)Math.Sqrt(sqr);
-			return current + delta / dist * maxDistanceDelta;
-		}
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sqr = Dot(onNormal, onNormal);
-			if (sqr < Mathf.Epsilon)
-			{
-				return zero;
-			}
-			return onNormal * (Dot(vector, onNormal) / sqr);
-		}
-
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
-		{
-			return vector - Project(vector, planeNormal);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return -2f * Dot(inNormal, inDirection) * inNormal + inDirection;
 		}
 
 		public static Vector3 Min(Vector3 lhs, Vector3 rhs)

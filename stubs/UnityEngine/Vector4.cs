@@ -21,51 +21,6 @@ namespace UnityEngine
 			this.w = w;
 		}
 
-		public Vector4(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = 0f;
-		}
-
-		public Vector4(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = 0f;
-			this.w = 0f;
-		}
-
-		public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-		public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
-
-		public float this[int index]
-		{
-			get
-			{
-				switch (index)
-				{
-					case 0: return x;
-					case 1: return y;
-					case 2: return z;
-					case 3: return w;
-					default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-				}
-			}
-			set
-			{
-				switch (index)
-				{
-					case 0: x = value; break;
-					case 1: y = value; break;
-					case 2: z = value; break;
-					case 3: w = value; break;
-					default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-				}
-			}
-		}
-
 		public float magnitude
 		{
 			get { return (float)Math.Sqrt(Dot(this, this)); }
@@ -76,52 +31,9 @@ namespace UnityEngine
 			get { return Dot(this, this); }
 		}
 
-		public Vector4 normalized
-		{
-			get { return Normalize(this); }
-		}
-
-		public void Normalize()
-		{
-			this = Normalize(this);
-		}
-
-		public void Set(float newX, float newY, float newZ, float newW)
-		{
-			x = newX;
-			y = newY;
-			z = newZ;
-			w = newW;
-		}
-
-		public static Vector4 Normalize(Vector4 a)
-		{
-			float mag = a.magnitude;
-			if (mag > kEpsilon)
-			{
-				return a / mag;
-			}
-			return zero;
-		}
-
 		public static float Dot(Vector4 a, Vector4 b)
 		{
 			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		}
-
-		public static Vector4 Scale(Vector4 a, Vector4 b)
-		{
-			return new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w);
-		}
-
-		public static float Distance(Vector4 a, Vector4 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public static Vector4 Lerp(Vector4 a, Vector4 b, float t)
-		{
-			return LerpUnclamped(a, b, Mathf.Clamp01(t));
 		}
 
 		public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t)
@@ -137,26 +49,6 @@ namespace UnityEngine
 		public static Vector4 operator -(Vector4 a, Vector4 b)
 		{
 			return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-		}
-
-		public static Vector4 operator -(Vector4 a)
-		{
-			return new Vector4(-a.x, -a.y, -a.z, -a.w);
-		}
-
-		public static Vector4 operator *(Vector4 a, float d)
-		{
-			return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-		}
-
-		public static Vector4 operator *(float d, Vector4 a)
-		{
-			return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
-		}
-
-		public static Vector4 operator /(Vector4 a, float d)
-		{
-			return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d);
 		}
 
 		/// <summary>True when the two vectors are closer than 1e-5.</summary>

@@ -25,10 +25,6 @@ namespace UnityEngine
 		{
 		}
 
-		public WWW( string url, byte[] postData ) : this( url, postData, null )
-		{
-		}
-
 		public WWW( string url, byte[] postData, Dictionary<string, string> headers )
 		{
 			this.url = url;
@@ -88,11 +84,6 @@ namespace UnityEngine
 			get { return !isDone; }
 		}
 
-		public float progress
-		{
-			get { return isDone ? 1f : 0f; }
-		}
-
 		public byte[] bytes
 		{
 			get { return isDone ? body : new byte[0]; }
@@ -127,11 +118,6 @@ namespace UnityEngine
 				nonReadable.LoadImage( bytes );
 				return nonReadable;
 			}
-		}
-
-		public static string EscapeURL( string s )
-		{
-			return Uri.EscapeDataString( s );
 		}
 
 		public static string UnEscapeURL( string s )

@@ -6,11 +6,8 @@ namespace UnityEngine.Serialization
 	[AttributeUsage( AttributeTargets.Field, AllowMultiple = true )]
 	public sealed class FormerlySerializedAsAttribute : Attribute
 	{
-		public readonly string oldName;
-
 		public FormerlySerializedAsAttribute( string oldName )
 		{
-			this.oldName = oldName;
 		}
 	}
 }
