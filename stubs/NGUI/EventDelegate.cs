@@ -34,16 +34,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target
-	{
-		get { return mTarget; }
-	}
-
-	public string methodName
-	{
-		get { return mMethodName; }
-	}
-
 	public bool isValid
 	{
 		get { return mCallback != null || ( mTarget != null && !string.IsNullOrEmpty( mMethodName ) ); }
@@ -96,23 +86,5 @@ public class EventDelegate
 			if( del.oneShot )
 				list.Remove( del );
 		}
-	}
-
-	public static bool IsValid( List<EventDelegate> list )
-	{
-		return list != null && list.Exists( d => d != null && d.isValid );
-	}
-
-	public static EventDelegate Add( List<EventDelegate> list, Callback callback, bool oneShot = false )
-	{
-		EventDelegate del = new EventDelegate( callback ) { oneShot = oneShot };
-		list.Add( del );
-		return del;
-	}
-
-	public static void Add( List<EventDelegate> list, EventDelegate del )
-	{
-		if( del != null && !list.Contains( del ) )
-			list.Add( del );
 	}
 }

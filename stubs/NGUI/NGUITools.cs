@@ -3,11 +3,6 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	/// <summary>
-	/// The volume of UI sounds; 0 mutes them.
-	/// </summary>
-	public static float soundVolume = 1f;
-
 	static AudioSource soundSource;
 
 	/// <summary>
@@ -49,7 +44,6 @@ public static class NGUITools
 	/// </summary>
 	public static AudioSource PlaySound( AudioClip clip, float volume = 1f, float pitch = 1f )
 	{
-		volume *= soundVolume;
 		if( clip == null || volume <= 0.01f )
 			return null;
 		if( soundSource == null )

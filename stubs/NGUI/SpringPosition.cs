@@ -5,11 +5,6 @@ public class SpringPosition : MonoBehaviour
 {
 	public delegate void OnFinished();
 
-	/// <summary>
-	/// The spring that is calling its onFinished.
-	/// </summary>
-	public static SpringPosition current;
-
 	public Vector3 target = Vector3.zero;
 
 	/// <summary>
@@ -56,16 +51,6 @@ public class SpringPosition : MonoBehaviour
 			return;
 		enabled = false;
 		if( onFinished != null )
-		{
-			current = this;
-			try
-			{
-				onFinished();
-			}
-			finally
-			{
-				current = null;
-			}
-		}
+			onFinished();
 	}
 }

@@ -1,16 +1,10 @@
-// Stand-in for NGUI's UIAtlas (Tasharen NGUI): a texture atlas, its material and the sprites it holds by name.
+// Stand-in for NGUI's UIAtlas (Tasharen NGUI): a texture atlas and the sprites it holds by name.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
 {
-	public Material spriteMaterial;
 	public List<UISpriteData> spriteList = new List<UISpriteData>();
-
-	public Texture texture
-	{
-		get { return spriteMaterial != null ? spriteMaterial.mainTexture : null; }
-	}
 
 	/// <summary>
 	/// The sprite of that name, or null.

@@ -130,12 +130,6 @@ public class UIButton : MonoBehaviour
 			SetColor( pressed );
 	}
 
-	protected virtual void OnDragOut()
-	{
-		if( isEnabled )
-			SetColor( defaultColor );
-	}
-
 	/// <summary>
 	/// Runs the onClick delegates, with this button as current, if it is enabled and input is not blocked.
 	/// </summary>

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIDragCamera (Tasharen NGUI): passes the UI's press, drag and scroll messages on its object to a draggable camera.
+// Stand-in for NGUI's UIDragCamera (Tasharen NGUI): passes the UI's press and drag messages on its object to a draggable camera.
 using UnityEngine;
 
 public class UIDragCamera : MonoBehaviour
@@ -29,11 +29,5 @@ public class UIDragCamera : MonoBehaviour
 	{
 		if( CanDrag )
 			draggableCamera.Drag( delta );
-	}
-
-	void OnScroll( float delta )
-	{
-		if( CanDrag )
-			draggableCamera.Scroll( delta );
 	}
 }

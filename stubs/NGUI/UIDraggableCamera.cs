@@ -13,12 +13,6 @@ public class UIDraggableCamera : MonoBehaviour
 	/// How a drag moves the camera along each axis; (0, 1) drags vertically only.
 	/// </summary>
 	public Vector2 scale = Vector2.one;
-	public float scrollWheelFactor;
-
-	/// <summary>
-	/// The first drag event of a press only starts the drag, so the content does not jump.
-	/// </summary>
-	public bool smoothDragStart = true;
 
 	/// <summary>
 	/// How far the content's bounds reach beyond its widgets: to the right (x) and downwards (y).
@@ -36,7 +30,6 @@ public class UIDraggableCamera : MonoBehaviour
 	protected Vector2 currentMomentum;
 	protected bool mPressed;
 	protected bool mDragStarted;
-	protected float mScroll;
 	protected UIRoot mRoot;
 
 	public bool isVertical
@@ -104,7 +97,6 @@ public class UIDraggableCamera : MonoBehaviour
 		{
 			mDragStarted = false;
 			mMomentum = Vector2.zero;
-			mScroll = 0f;
 			SpringPosition sp = GetComponent<SpringPosition>();
 			if( sp != null )
 				sp.enabled = false;
@@ -115,11 +107,12 @@ public class UIDraggableCamera : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Moves the camera against a drag of delta screen pixels, so the content follows the finger.
+	/// Moves the camera against a drag of delta screen pixels, so the content follows the finger; the first drag event
+	/// of a press only starts the drag, so the content does not jump.
 	/// </summary>
 	public virtual void Drag( Vector2 delta )
 	{
-		if( smoothDragStart && !mDragStarted )
+		if( !mDragStarted )
 		{
 			mDragStarted = true;
 			return;
@@ -132,15 +125,6 @@ public class UIDraggableCamera : MonoBehaviour
 		mMomentum = Vector2.Lerp( mMomentum, offset, 0.67f );
 	}
 
-	public virtual void Scroll( float delta )
-	{
-		if( !enabled || !gameObject.activeInHierarchy )
-			return;
-		if( Mathf.Sign( mScroll ) != Mathf.Sign( delta ) )
-			mScroll = 0f;
-		mScroll += delta * scrollWheelFactor;
-	}
-
 	/// <summary>
 	/// After release, moves the camera by its momentum, slowing it down, and springs it back when it leaves the bounds.
 	/// </summary>
@@ -151,11 +135,8 @@ public class UIDraggableCamera : MonoBehaviour
 			SpringPosition sp = GetComponent<SpringPosition>();
 			if( sp != null )
 				sp.enabled = false;
-			mScroll = 0f;
 			return;
 		}
-		mMomentum += scale * mScroll;
-		mScroll = 0f;
 		if( mMomentum.magnitude <= 0.01f )
 		{
 			mMomentum = Vector2.zero;

@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class UIFont : MonoBehaviour
 {
-	public int defaultSize = 16;
 }

@@ -58,18 +58,7 @@ public class UILabel : UIWidget
 	public UIFont bitmapFont
 	{
 		get { return mFont; }
-		set
-		{
-			mFont = value;
-			if( value != null && mFontSize <= 0 )
-				mFontSize = value.defaultSize;
-		}
-	}
-
-	public int fontSize
-	{
-		get { return mFontSize; }
-		set { mFontSize = Mathf.Max( 0, value ); }
+		set { mFont = value; }
 	}
 
 	/// <summary>

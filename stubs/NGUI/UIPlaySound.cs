@@ -6,11 +6,8 @@ public class UIPlaySound : MonoBehaviour
 	public enum Trigger
 	{
 		OnClick,
-		OnMouseOver,
-		OnMouseOut,
 		OnPress,
 		OnRelease,
-		Custom,
 		OnEnable,
 		OnDisable,
 	}
@@ -40,11 +37,6 @@ public class UIPlaySound : MonoBehaviour
 	{
 		if( trigger == Trigger.OnDisable && enabled )
 			Play();
-	}
-
-	void OnHover( bool isOver )
-	{
-		PlayOn( isOver ? Trigger.OnMouseOver : Trigger.OnMouseOut );
 	}
 
 	void OnPress( bool isPressed )

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIProgressBar (Tasharen NGUI): a value from 0 to 1 shown by its foreground widget (the fill of a filled sprite, else its width), running onChange when it changes.
+// Stand-in for NGUI's UIProgressBar (Tasharen NGUI): a value from 0 to 1 shown by its foreground widget's width, running onChange when it changes.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,19 +57,13 @@ public class UIProgressBar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the value on the foreground: a filled sprite's fill amount, else the widget's width out of its full width.
+	/// Shows the value on the foreground: the widget's width out of its full width.
 	/// </summary>
 	public void ForceUpdate()
 	{
 		UIWidget widget = Foreground();
 		if( widget == null )
 			return;
-		UIBasicSprite sprite = widget as UIBasicSprite;
-		if( sprite != null && sprite.type == UIBasicSprite.Type.Filled )
-		{
-			sprite.fillAmount = mValue;
-			return;
-		}
 		if( fullWidth < 0 )
 			fullWidth = widget.width;
 		widget.width = Mathf.RoundToInt( fullWidth * mValue );

@@ -4,31 +4,16 @@ using UnityEngine;
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling
-	{
-		PixelPerfect,
-		FixedSize,
-		FixedSizeOnMobiles,
-	}
-
 	public static readonly List<UIRoot> list = new List<UIRoot>();
 
-	public Scaling scalingStyle = Scaling.FixedSize;
 	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
 
 	/// <summary>
-	/// The UI's height in UI units: the fixed height, or the screen's within the limits when pixel perfect.
+	/// The UI's height in UI units: the fixed height.
 	/// </summary>
 	public int activeHeight
 	{
-		get
-		{
-			if( scalingStyle == Scaling.PixelPerfect )
-				return Mathf.Clamp( Screen.height, minimumHeight, maximumHeight );
-			return Mathf.Max( 2, manualHeight );
-		}
+		get { return Mathf.Max( 2, manualHeight ); }
 	}
 
 	/// <summary>

@@ -27,12 +27,12 @@ public class UISprite : UIBasicSprite
 	}
 
 	/// <summary>
-	/// Takes the sprite's own size from the atlas (simple and filled sprites) and puts it on whole pixels.
+	/// Takes the sprite's own size from the atlas and puts it on whole pixels.
 	/// </summary>
 	public override void MakePixelPerfect()
 	{
 		UISpriteData sprite = GetAtlasSprite();
-		if( sprite != null && ( mType == Type.Simple || mType == Type.Filled ) )
+		if( sprite != null )
 		{
 			width = sprite.width;
 			height = sprite.height;

@@ -24,18 +24,13 @@ public class UIToggle : MonoBehaviour
 	/// </summary>
 	public UIWidget activeSprite;
 	public bool startsActive;
-
-	/// <summary>
-	/// Whether a grouped toggle can be turned off, leaving its group with none on.
-	/// </summary>
-	public bool optionCanBeNone;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	bool mIsActive;
 	bool mStarted;
 
 	/// <summary>
-	/// The toggle's state. Before Start it sets the starting state; after it, a grouped toggle only turns off if optionCanBeNone.
+	/// The toggle's state. Before Start it sets the starting state; after it, a grouped toggle is only turned off by another of its group.
 	/// </summary>
 	public bool value
 	{
@@ -44,7 +39,7 @@ public class UIToggle : MonoBehaviour
 		{
 			if( !mStarted )
 				startsActive = value;
-			else if( group == 0 || value || optionCanBeNone )
+			else if( group == 0 || value )
 				Set( value );
 		}
 	}

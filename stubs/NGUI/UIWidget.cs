@@ -51,11 +51,6 @@ public class UIWidget : UIRect
 		set { mDepth = value; }
 	}
 
-	public Vector2 localSize
-	{
-		get { return new Vector2( mWidth, mHeight ); }
-	}
-
 	/// <summary>
 	/// Shown: active, enabled and not faded out.
 	/// </summary>
