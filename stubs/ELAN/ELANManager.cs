@@ -10,7 +10,6 @@ namespace GARVEVIK
 		public class ScheduledNotification
 		{
 			public int ID;
-			public string title;
 			public string message;
 			public DateTime showAtUtc;
 		}
@@ -35,7 +34,6 @@ namespace GARVEVIK
 			scheduled[notification.ID] = new ScheduledNotification
 			{
 				ID = notification.ID,
-				title = notification.title,
 				message = notification.message,
 				showAtUtc = DateTime.UtcNow + Delay( notification.delay, notification.delayTypeTime )
 			};

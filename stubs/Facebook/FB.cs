@@ -1,51 +1,24 @@
-// Stand-in for the Facebook SDK's FB (Facebook SDK for Unity, 6.x API): initialises, and stays logged out unless a test's own call logs it in; with no network, its dialogs and Graph calls answer with an error.
+// Stand-in for the Facebook SDK's FB (Facebook SDK for Unity, 6.x API): initialises and stays logged out (no one can sign in through its dialog); with no network, its app events go nowhere and its dialogs and Graph calls answer with an error.
 using System.Collections.Generic;
 using Facebook;
 
 public static class FB
 {
 	/// <summary>
-	/// What the app events wait for: with no network they stay here.
+	/// The app events: with no network none is sent, and nothing keeps them.
 	/// </summary>
 	public static class AppEvents
 	{
-		public class PendingEvent
-		{
-			public string name;
-			public float? valueToSum;
-			public Dictionary<string, object> parameters;
-		}
-
-		/// <summary>
-		/// The oldest pending events are dropped past this many.
-		/// </summary>
-		const int MaxPendingEvents = 1000;
-
-		static readonly List<PendingEvent> pendingEvents = new List<PendingEvent>();
-
-		public static IList<PendingEvent> PendingEvents
-		{
-			get { return pendingEvents.AsReadOnly(); }
-		}
-
 		public static void LogEvent( string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null )
 		{
-			if( pendingEvents.Count >= MaxPendingEvents )
-				pendingEvents.RemoveAt( 0 );
-			pendingEvents.Add( new PendingEvent { name = logEvent, valueToSum = valueToSum, parameters = parameters } );
 		}
 
 		public static void LogPurchase( float logPurchase, string currency = "USD", Dictionary<string, object> parameters = null )
 		{
-			Dictionary<string, object> purchaseParameters = parameters != null ? new Dictionary<string, object>( parameters ) : new Dictionary<string, object>();
-			purchaseParameters["fb_currency"] = currency;
-			LogEvent( "fb_mobile_purchase", logPurchase, purchaseParameters );
 		}
 	}
 
 	static bool initialized;
-	static string userId = "";
-	static string accessToken = "";
 
 	public static bool IsInitialized
 	{
@@ -54,23 +27,23 @@ public static class FB
 
 	public static bool IsLoggedIn
 	{
-		get { return !string.IsNullOrEmpty( accessToken ); }
+		get { return false; }
 	}
 
 	/// <summary>
-	/// The logged-in user's id; empty while logged out.
+	/// The logged-in user's id: empty, as no one logs in.
 	/// </summary>
 	public static string UserId
 	{
-		get { return userId; }
+		get { return ""; }
 	}
 
 	/// <summary>
-	/// The logged-in user's access token; empty while logged out.
+	/// The logged-in user's access token: empty, as no one logs in.
 	/// </summary>
 	public static string AccessToken
 	{
-		get { return accessToken; }
+		get { return ""; }
 	}
 
 	public static void Init( InitDelegate onInitComplete )
@@ -81,23 +54,15 @@ public static class FB
 	}
 
 	/// <summary>
-	/// No one can sign in through a dialog here, so the login is cancelled while logged out; once a test has
-	/// logged in, the login answers its session.
+	/// No one can sign in through a dialog here, so the login is cancelled.
 	/// </summary>
 	public static void Login( string scope = "", FacebookDelegate callback = null )
 	{
-		FBResult result;
-		if( IsLoggedIn )
-			result = new FBResult( string.Format( "{{\"is_logged_in\":true,\"user_id\":\"{0}\",\"access_token\":\"{1}\"}}", userId, accessToken ) );
-		else
-			result = new FBResult( "{\"is_logged_in\":false,\"cancelled\":true}", "Login cancelled: no Facebook account can sign in" );
-		Answer( callback, result );
+		Answer( callback, new FBResult( "{\"is_logged_in\":false,\"cancelled\":true}", "Login cancelled: no Facebook account can sign in" ) );
 	}
 
 	public static void Logout()
 	{
-		userId = "";
-		accessToken = "";
 	}
 
 	public static void API( string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null )
@@ -126,21 +91,11 @@ public static class FB
 	}
 
 	/// <summary>
-	/// Test hook, for tests only: logs this user in, as a completed login would.
-	/// </summary>
-	public static void TestHook_LogIn( string testUserId, string testAccessToken )
-	{
-		userId = testUserId ?? "";
-		accessToken = testAccessToken ?? "";
-	}
-
-	/// <summary>
-	/// The answer of a call that needs Facebook's servers: an error while logged out, and with no network once
-	/// logged in. The text is an empty JSON object.
+	/// The answer of a call that needs Facebook's servers: an error, as no one is logged in. The text is an empty JSON object.
 	/// </summary>
 	static FBResult Unreachable( string call )
 	{
-		return new FBResult( "{}", IsLoggedIn ? call + ": Facebook cannot be reached" : call + ": not logged in" );
+		return new FBResult( "{}", call + ": not logged in" );
 	}
 
 	static void Answer( FacebookDelegate callback, FBResult result )

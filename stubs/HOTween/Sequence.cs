@@ -42,7 +42,7 @@ namespace Holoville.HOTween
 			if( destroyed )
 				return;
 			position = time < 0f ? 0f : time > duration ? duration : time;
-			elapsed = fullElapsed = position;
+			elapsed = position;
 			foreach( KeyValuePair<float, ABSTweenComponent> item in items )
 			{
 				if( position >= item.Key )
@@ -62,7 +62,7 @@ namespace Holoville.HOTween
 		{
 			for( int i = items.Count - 1; i >= 0; i-- )
 				items[i].Value.Rewind();
-			position = elapsed = fullElapsed = 0f;
+			position = elapsed = 0f;
 			isComplete = false;
 		}
 

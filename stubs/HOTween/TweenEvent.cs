@@ -8,13 +8,9 @@ namespace Holoville.HOTween
 		/// <summary>The tween or sequence that raised the callback.</summary>
 		public ABSTweenComponent tween { get; private set; }
 
-		/// <summary>The extra parameters given when the callback was set.</summary>
-		public object[] parms { get; private set; }
-
-		internal TweenEvent( ABSTweenComponent tween, object[] parms )
+		internal TweenEvent( ABSTweenComponent tween )
 		{
 			this.tween = tween;
-			this.parms = parms;
 		}
 	}
 }

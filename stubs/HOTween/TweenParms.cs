@@ -17,7 +17,6 @@ namespace Holoville.HOTween
 
 		internal TweenDelegate.TweenCallback onUpdate, onStepComplete, onComplete;
 		internal TweenDelegate.TweenCallbackWParms onUpdateWParms;
-		internal object[] onUpdateParms;
 
 		/// <summary>
 		/// A field or property of the target to tween, by name, and its end value: a plain value of the property's type, or
@@ -78,10 +77,12 @@ namespace Holoville.HOTween
 			return this;
 		}
 
+		/// <summary>
+		/// The parameters are not handed on: nothing reads them from the TweenEvent.
+		/// </summary>
 		public TweenParms OnUpdate( TweenDelegate.TweenCallbackWParms p_function, params object[] p_funcParms )
 		{
 			onUpdateWParms = p_function;
-			onUpdateParms = p_funcParms;
 			return this;
 		}
 

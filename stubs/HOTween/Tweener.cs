@@ -85,14 +85,13 @@ namespace Holoville.HOTween
 				loop = (int)( t / duration );
 				inLoop = t - loop * duration;
 			}
-			fullElapsed = t;
 			elapsed = inLoop;
 			Render( loop, duration <= 0f ? 1f : inLoop / duration );
 
 			if( parms.onUpdate != null )
 				parms.onUpdate();
 			if( parms.onUpdateWParms != null )
-				parms.onUpdateWParms( new TweenEvent( this, parms.onUpdateParms ) );
+				parms.onUpdateWParms( new TweenEvent( this ) );
 			int finished = done ? loop + 1 : loop;
 			while( completedLoops < finished && !destroyed )
 			{
@@ -112,7 +111,7 @@ namespace Holoville.HOTween
 		internal override void Rewind()
 		{
 			position = 0f;
-			elapsed = fullElapsed = 0f;
+			elapsed = 0f;
 			completedLoops = 0;
 			isComplete = false;
 			if( started )

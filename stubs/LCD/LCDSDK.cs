@@ -9,13 +9,10 @@ namespace LCD
 	public static class LCDSDK
 	{
 		/// <summary>
-		/// What the SDK tells the game: session updates and errors, its web view's steps and remote messages.
+		/// What the SDK tells the game: session updates.
 		/// </summary>
 		public interface EventHandler
 		{
-			void OnRemoteMessage( string message, string extra );
-			void OnSDKWebViewProcess( SDKWebViewProcess process );
-			void OnSessionError( LCDError error );
 			void OnSessionUpdate( string accessToken, User.User user );
 		}
 
@@ -26,15 +23,11 @@ namespace LCD
 		}
 
 		/// <summary>
-		/// An event reported while no network is reachable: it waits here to be sent.
+		/// An event reported while no network is reachable: it waits here to be sent. Only its id is kept, the rest is read by nothing.
 		/// </summary>
 		public class PendingEvent
 		{
-			public string eventClass;
 			public string eventId;
-			public string label;
-			public string payload;
-			public string attributes;
 		}
 
 		/// <summary>
@@ -50,17 +43,11 @@ namespace LCD
 		static EventHandler handler;
 		static User.User currentUser;
 		static string accessToken;
-		static bool paused;
 		static readonly List<PendingEvent> pendingEvents = new List<PendingEvent>();
 
 		public static IList<PendingEvent> PendingEvents
 		{
 			get { return pendingEvents.AsReadOnly(); }
-		}
-
-		public static bool IsPaused
-		{
-			get { return paused; }
 		}
 
 		/// <summary>
@@ -72,7 +59,6 @@ namespace LCD
 			handler = eventHandler;
 			if( currentUser == null )
 				currentUser = new User.User( "guest-" + SystemInfo.deviceUniqueIdentifier );
-			paused = false;
 			RenewSession();
 		}
 
@@ -91,7 +77,6 @@ namespace LCD
 
 		public static void Pause()
 		{
-			paused = true;
 		}
 
 		/// <summary>
@@ -99,7 +84,6 @@ namespace LCD
 		/// </summary>
 		public static void Resume()
 		{
-			paused = false;
 			if( currentUser != null )
 				RenewSession();
 		}
@@ -108,14 +92,7 @@ namespace LCD
 		{
 			if( pendingEvents.Count >= MaxPendingEvents )
 				pendingEvents.RemoveAt( 0 );
-			pendingEvents.Add( new PendingEvent
-			{
-				eventClass = eventClass,
-				eventId = eventId,
-				label = label,
-				payload = payload,
-				attributes = attributes
-			} );
+			pendingEvents.Add( new PendingEvent { eventId = eventId } );
 		}
 
 		static void RenewSession()

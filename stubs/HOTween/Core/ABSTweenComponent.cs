@@ -25,11 +25,6 @@ namespace Holoville.HOTween.Core
 		/// </summary>
 		public float elapsed { get; protected set; }
 
-		/// <summary>
-		/// Time since the start, all loops included (delay excluded).
-		/// </summary>
-		public float fullElapsed { get; protected set; }
-
 		public bool isComplete { get; protected set; }
 
 		public bool isPaused { get; internal set; }

@@ -12,8 +12,6 @@ namespace Holoville.HOTween.Core
 		readonly PropertyInfo property;
 		readonly FieldInfo fieldInfo;
 
-		internal string name { get; private set; }
-
 		internal Type valueType
 		{
 			get { return property != null ? property.PropertyType : fieldInfo.FieldType; }
@@ -22,7 +20,6 @@ namespace Holoville.HOTween.Core
 		internal PropertyAccessor( object target, string name )
 		{
 			this.target = target;
-			this.name = name;
 			for( Type t = target.GetType(); t != null && property == null && fieldInfo == null; t = t.BaseType )
 			{
 				property = t.GetProperty( name, Flags | BindingFlags.DeclaredOnly );

@@ -28,7 +28,6 @@ namespace Holoville.HOTween.Plugins
 
 		internal override void Bind( object target, string propertyName )
 		{
-			this.target = target;
 			material = target as Material;
 			if( material == null )
 				throw new System.ArgumentException( "HOTween: PlugSetColor tweens a Material, not a " + target.GetType().Name );

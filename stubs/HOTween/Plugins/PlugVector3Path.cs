@@ -20,10 +20,6 @@ namespace Holoville.HOTween.Plugins
 			given = p_path;
 		}
 
-		public PlugVector3Path( Vector3[] p_path, EaseType p_easeType ) : this( p_path, p_easeType, false )
-		{
-		}
-
 		public PlugVector3Path( Vector3[] p_path, EaseType p_easeType, bool p_isRelative ) : base( p_easeType, p_isRelative )
 		{
 			given = p_path;

@@ -7,6 +7,7 @@ namespace Thrift.Protocol
 {
 	/// <summary>
 	/// Turns Thrift values into bytes on a transport and back. Generated Read/Write code calls these in the order of the struct's fields.
+	/// The binary protocol does them all; the compact and JSON ones, which only helpers nothing calls reach, do none.
 	/// </summary>
 	public abstract class TProtocol
 	{
@@ -17,29 +18,100 @@ namespace Thrift.Protocol
 			this.trans = trans;
 		}
 
-		public TTransport Transport
+		static NotSupportedException Unsupported()
 		{
-			get { return trans; }
+			return new NotSupportedException("This Thrift protocol is not stood in: only the binary protocol reads and writes.");
 		}
 
-		public abstract void WriteStructBegin(TStruct struc);
-		public abstract void WriteStructEnd();
-		public abstract void WriteFieldBegin(TField field);
-		public abstract void WriteFieldEnd();
-		public abstract void WriteFieldStop();
-		public abstract void WriteMapBegin(TMap map);
-		public abstract void WriteMapEnd();
-		public abstract void WriteListBegin(TList list);
-		public abstract void WriteListEnd();
-		public abstract void WriteSetBegin(TSet set);
-		public abstract void WriteSetEnd();
-		public abstract void WriteBool(bool b);
-		public abstract void WriteByte(sbyte b);
-		public abstract void WriteI16(short i16);
-		public abstract void WriteI32(int i32);
-		public abstract void WriteI64(long i64);
-		public abstract void WriteDouble(double d);
-		public abstract void WriteBinary(byte[] b);
+		public virtual void WriteStructBegin(TStruct struc)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteStructEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteFieldBegin(TField field)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteFieldEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteFieldStop()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteMapBegin(TMap map)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteMapEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteListBegin(TList list)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteListEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteSetBegin(TSet set)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteSetEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteBool(bool b)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteByte(sbyte b)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteI16(short i16)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteI32(int i32)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteI64(long i64)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteDouble(double d)
+		{
+			throw Unsupported();
+		}
+
+		public virtual void WriteBinary(byte[] b)
+		{
+			throw Unsupported();
+		}
 
 		/// <summary>
 		/// Strings go on the wire as their UTF-8 bytes; a null string is written as an empty one.
@@ -49,23 +121,90 @@ namespace Thrift.Protocol
 			WriteBinary(Encoding.UTF8.GetBytes(s ?? string.Empty));
 		}
 
-		public abstract TStruct ReadStructBegin();
-		public abstract void ReadStructEnd();
-		public abstract TField ReadFieldBegin();
-		public abstract void ReadFieldEnd();
-		public abstract TMap ReadMapBegin();
-		public abstract void ReadMapEnd();
-		public abstract TList ReadListBegin();
-		public abstract void ReadListEnd();
-		public abstract TSet ReadSetBegin();
-		public abstract void ReadSetEnd();
-		public abstract bool ReadBool();
-		public abstract sbyte ReadByte();
-		public abstract short ReadI16();
-		public abstract int ReadI32();
-		public abstract long ReadI64();
-		public abstract double ReadDouble();
-		public abstract byte[] ReadBinary();
+		public virtual TStruct ReadStructBegin()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void ReadStructEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual TField ReadFieldBegin()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void ReadFieldEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual TMap ReadMapBegin()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void ReadMapEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual TList ReadListBegin()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void ReadListEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual TSet ReadSetBegin()
+		{
+			throw Unsupported();
+		}
+
+		public virtual void ReadSetEnd()
+		{
+			throw Unsupported();
+		}
+
+		public virtual bool ReadBool()
+		{
+			throw Unsupported();
+		}
+
+		public virtual sbyte ReadByte()
+		{
+			throw Unsupported();
+		}
+
+		public virtual short ReadI16()
+		{
+			throw Unsupported();
+		}
+
+		public virtual int ReadI32()
+		{
+			throw Unsupported();
+		}
+
+		public virtual long ReadI64()
+		{
+			throw Unsupported();
+		}
+
+		public virtual double ReadDouble()
+		{
+			throw Unsupported();
+		}
+
+		public virtual byte[] ReadBinary()
+		{
+			throw Unsupported();
+		}
 
 		public virtual string ReadString()
 		{

@@ -32,16 +32,7 @@ namespace Thrift.Transport
 			return got;
 		}
 
-		public void Write(byte[] buf)
-		{
-			Write(buf, 0, buf.Length);
-		}
-
 		public abstract void Write(byte[] buf, int off, int len);
-
-		public virtual void Flush()
-		{
-		}
 
 		/// <summary>
 		/// How many bytes are left to read, or -1 when the transport cannot tell; lets a protocol refuse a size the data cannot hold.

@@ -18,8 +18,6 @@ namespace Holoville.HOTween.Plugins.Core
 
 		internal PropertyAccessor accessor;
 
-		internal object target;
-
 		protected ABSTweenPlugin()
 		{
 		}
@@ -35,7 +33,6 @@ namespace Holoville.HOTween.Plugins.Core
 		/// </summary>
 		internal virtual void Bind( object target, string propertyName )
 		{
-			this.target = target;
 			accessor = new PropertyAccessor( target, propertyName );
 		}
 
