@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Component (Unity engine API): a part of a GameObject.
-using System;
 
 namespace UnityEngine
 {
