@@ -154,6 +154,27 @@ public class ChampionJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void TheChampionsBadgesHowToGetLeadsToTheStoreOfferThatGivesThem()
+	{
+		StartGame();
+		OpenTheCollection();
+		TapTheChampion().OnHowToGetButton();
+		SlidIn<HowToGetItemPopupController>();
+		HowToGetItemPopupListItemController row = null;
+		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<HowToGetItemPopupListItemController>().FirstOrDefault(r => r.store.gameObject.activeSelf)) != null, 120));
+
+		// The store's row, tapped: the store, on that offer's tab, to open the offer.
+		row.SendMessage("OnClick");
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StoreScene), 600));
+		StoreController.Model store = Assert.IsType<StoreController.Model>(SceneTransitionManager.CurrentSceneDM);
+		StoreOfferDM offer = ClientDataModel.current.storeDM[store.openOfferId];
+		Assert.Contains(ClientDataModel.current.storeRewardsDM[offer.rewardSetId].rewardItems, r => r.rewardId == Badges);
+		Assert.Equal(offer.offerCategory, store.category);
+		Assert.Null(UnityEngine.Object.FindObjectOfType<HowToGetItemPopupController>());
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TheCollectionsSortButtonGoesThroughItsSortsAndBackToTheFirst()
 	{
 		StartGame();
