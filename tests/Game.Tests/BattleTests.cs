@@ -13,7 +13,7 @@ public class BattleTests : StartedGame
 	{
 		StartGame();
 		// The player has won the tutorial's world, on the server: the first world is open.
-		GameServer.profile.missions["TUTORIA01"] = new MissionProgress { id = "TUTORIA01", difficulty = 1, forceSide = ForceSide.LIGHT_SIDE };
+		WinOnTheServer("TUTORIA01");
 		RestartGame();
 		UserProfile profile = UserProfileManager.instance.userProfile;
 		string energy = KnownCurrency.playingEnergy.ToString();

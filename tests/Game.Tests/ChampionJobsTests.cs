@@ -16,11 +16,6 @@ public class ChampionJobsTests : StartedGame
 	const string Badges = "HL0001_BADGE";
 	const string XpItem = "XP_SMALL";
 
-	static UserProfile profile
-	{
-		get { return UserProfileManager.instance.userProfile; }
-	}
-
 	/// <summary>
 	/// The game logs in again (as when its session has expired): the login brings the player as the
 	/// server holds it.
@@ -68,16 +63,6 @@ public class ChampionJobsTests : StartedGame
 			.FirstOrDefault(s => s.championInfo != null && s.championInfo.championDM.id == ChampionId)) != null, 60));
 		slot.heroClickButton.SendMessage("OnClick");
 		return SlidIn<ChampionCollectionDetailsPopUpController>();
-	}
-
-	/// <summary>
-	/// A popup once it has slid in, ready for taps.
-	/// </summary>
-	static T SlidIn<T>() where T : PopupController
-	{
-		T popup = Find<T>();
-		Assert.True(RunUntil(() => popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition, 120));
-		return popup;
 	}
 
 	/// <summary>

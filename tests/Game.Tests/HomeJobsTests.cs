@@ -17,11 +17,7 @@ public class HomeJobsTests : StartedGame
 	void StartGameWithTheTutorialsWorldWon()
 	{
 		StartGame();
-		MissionProgress won = new MissionProgress();
-		won.id = "TUTORIA01";
-		won.difficulty = 1;
-		won.forceSide = ForceSide.LIGHT_SIDE;
-		GameServer.profile.missions[won.id] = won;
+		WinOnTheServer("TUTORIA01");
 		RestartGame();
 	}
 
@@ -55,13 +51,6 @@ public class HomeJobsTests : StartedGame
 		StageSelectionListItemController row = Find<StageSelectionListItemController>();
 		row.lightSlot.OnClickAction();
 		return Find<PreBattlePopupController>();
-	}
-
-	internal static PopupController GenericPopup()
-	{
-		PopupController popup = null;
-		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<PopupController>().FirstOrDefault(p => p.GetType() == typeof(PopupController))) != null, 120));
-		return popup;
 	}
 
 	[Fact]

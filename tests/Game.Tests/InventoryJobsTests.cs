@@ -12,11 +12,6 @@ public class InventoryJobsTests : StartedGame
 	const string XpItem = "XP_SMALL";
 	const string RankXpItem = "RANKXP_SMALL";
 
-	static UserProfile profile
-	{
-		get { return UserProfileManager.instance.userProfile; }
-	}
-
 	[Fact]
 	public void ARelicChosenForATowerIsEquippedWhenTheTowerPopupCloses()
 	{
@@ -99,11 +94,7 @@ public class InventoryJobsTests : StartedGame
 	{
 		// The tutorial's world won: the home's first world is open.
 		StartGame();
-		MissionProgress won = new MissionProgress();
-		won.id = "TUTORIA01";
-		won.difficulty = 1;
-		won.forceSide = ForceSide.LIGHT_SIDE;
-		GameServer.profile.missions[won.id] = won;
+		WinOnTheServer("TUTORIA01");
 		GameServer.profile.currencies[XpItem] = 1;
 		RestartGame();
 

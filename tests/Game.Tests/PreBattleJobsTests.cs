@@ -14,14 +14,7 @@ public class PreBattleJobsTests : StartedGame
 	/// </summary>
 	static void WinTheFirstMission()
 	{
-		foreach (string id in new[] { "TUTORIA01", "C01W01M01" })
-		{
-			MissionProgress won = new MissionProgress();
-			won.id = id;
-			won.difficulty = 1;
-			won.forceSide = ForceSide.LIGHT_SIDE;
-			GameServer.profile.missions[won.id] = won;
-		}
+		WinOnTheServer("TUTORIA01", "C01W01M01");
 	}
 
 	/// <summary>
@@ -129,7 +122,7 @@ public class PreBattleJobsTests : StartedGame
 		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.PurchaseConfirmationBigPopupScene, 60));
 		confirm = Find<PurchaseConfirmationPopupController>();
 		Press(confirm, p => p.OnRightButton());
-		PopupController notEnough = HomeJobsTests.GenericPopup();
+		PopupController notEnough = GenericPopup();
 		Assert.Equal(string.Format(AppLocalization.instance.Get("Popup_NotEnoughHardCurrency_title"), AppLocalization.instance.localizedHardCurrency), PopupManager.CurrentPopupDM.title);
 		Assert.Equal(2, GameServer.profile.basicUserData.championSlots);
 		Assert.Equal(50, UserProfileManager.instance.userProfile.hardCurrentyAmount);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using GARVEVIK;
 using UnityEngine;
@@ -75,6 +76,51 @@ public abstract class StartedGame : IDisposable
 	{
 		SceneModel shown = SceneTransitionManager.CurrentSceneDM;
 		return shown != null && shown._scene == scene && !SceneTransitionManager.isInTransition;
+	}
+
+	/// <summary>
+	/// The player as the game holds it.
+	/// </summary>
+	protected static UserProfile profile
+	{
+		get { return UserProfileManager.instance.userProfile; }
+	}
+
+	/// <summary>
+	/// On the server, the player has won these missions, on their light side at the first difficulty.
+	/// </summary>
+	protected static void WinOnTheServer(params string[] missionIds)
+	{
+		foreach (string id in missionIds)
+		{
+			MissionProgress won = new MissionProgress();
+			won.id = id;
+			won.difficulty = 1;
+			won.forceSide = ForceSide.LIGHT_SIDE;
+			GameServer.profile.missions[won.id] = won;
+		}
+	}
+
+	/// <summary>
+	/// Waits for a popup of the type (not of a type derived from it) to be shown and ready for taps.
+	/// </summary>
+	internal static T SlidIn<T>() where T : PopupController
+	{
+		T popup = null;
+		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetType() == typeof(T))) != null
+			&& (popup.mainPopUpSlider == null || popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition), 120));
+		return popup;
+	}
+
+	/// <summary>
+	/// The generic popup on top (an ok, a yes-or-no).
+	/// </summary>
+	internal static PopupController GenericPopup()
+	{
+		PopupController found = null;
+		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene
+			&& (found = UnityEngine.Object.FindObjectsOfType<PopupController>().LastOrDefault(p => p.GetType() == typeof(PopupController))) != null, 120));
+		return found;
 	}
 
 	internal static T Find<T>() where T : Component

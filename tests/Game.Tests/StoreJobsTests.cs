@@ -71,8 +71,8 @@ public class StoreJobsTests : StartedGame
 
 		// The player taps the pack, its popup's main price (the hard currency) and the confirmation.
 		Items(store.specialTable)[0].OnClickAction();
-		Shown<StorePopupController>().OnRightButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<StorePopupController>().OnRightButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
 
 		Assert.True(RunUntil(() => SceneTransitionManager.CurrentSceneDM is GachaAnimationController.Model, 600));
 		GachaAnimationController.Model pods = (GachaAnimationController.Model)SceneTransitionManager.CurrentSceneDM;
@@ -100,10 +100,10 @@ public class StoreJobsTests : StartedGame
 
 		// The pack's popup lists its reward; its second price is the soft currency's.
 		Items(store.specialTable)[0].OnClickAction();
-		StorePopupController popup = Shown<StorePopupController>();
+		StorePopupController popup = SlidIn<StorePopupController>();
 		Assert.EndsWith("x" + Badges, Assert.Single(popup.GetComponentsInChildren<StorePopupListItemController>()).rewardLabel.text);
 		popup.OnLeftButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
 		Assert.Single(Results<GachaResultsListItemController>());
 		Assert.Equal(soft - SoftPrice, profile.softCurrencyAmount);
 		Assert.Equal(Badges, profile.currencies[Badge]);
@@ -114,16 +114,16 @@ public class StoreJobsTests : StartedGame
 		profile.softCurrencyAmount = SoftPrice - 1;
 		store = ShownStore();
 		Items(store.specialTable)[0].OnClickAction();
-		Shown<StorePopupController>().OnLeftButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
-		Shown<PopupController>().OnRightButton();
-		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
+		SlidIn<StorePopupController>().OnLeftButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<PopupController>().OnRightButton();
+		CurrencyPurchasePopupController purchase = SlidIn<CurrencyPurchasePopupController>();
 		Assert.Equal(OfferCategory.SOFT_CURRENCY, ((CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM).offerCategory);
 		Assert.Equal(soft - SoftPrice, GameServer.profile.currencies[Soft]);
 		Assert.Equal(Badges, GameServer.profile.currencies[Badge]);
 		CurrencyPurchasePopupListItemController scraps = Row<CurrencyPurchasePopupSoftCurrencyController>(purchase);
 		scraps.OnClickAction();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
 		Assert.True(RunUntil(() => UnityEngine.Object.FindObjectOfType<CurrencyPurchasePopupController>() == null, 600));
 		// The profile comes back as the server holds it.
 		Assert.Equal(soft - SoftPrice + ScrapsPack, profile.softCurrencyAmount);
@@ -138,18 +138,18 @@ public class StoreJobsTests : StartedGame
 		StoreController store = OpenStore();
 		// The free offer taken: it cools down for a day.
 		Items(store.specialTable)[1].OnClickAction();
-		Shown<StorePopupController>().OnRightButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<StorePopupController>().OnRightButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
 		Assert.Single(Results<GachaResultsListItemController>());
 		int soft = profile.softCurrencyAmount;
 
 		store = ShownStore();
 		Items(store.specialTable)[1].OnClickAction();
-		StorePopupController popup = Shown<StorePopupController>();
+		StorePopupController popup = SlidIn<StorePopupController>();
 		Assert.True(popup.timerContainer.activeSelf);
 		Assert.False(popup.rightButton.activeSelf);
 		popup.OnTimerButton();
-		PurchaseConfirmationPopupController confirm = Shown<PurchaseConfirmationPopupController>();
+		PurchaseConfirmationPopupController confirm = SlidIn<PurchaseConfirmationPopupController>();
 		Assert.Equal(Soft, ((PurchaseConfirmationPopupController.Model)PopupManager.CurrentPopupDM).currencyId);
 		Assert.Equal(SkipPrice, ((PurchaseConfirmationPopupController.Model)PopupManager.CurrentPopupDM).amount);
 		confirm.OnRightButton();
@@ -203,8 +203,8 @@ public class StoreJobsTests : StartedGame
 		// The not-enough notice leads to the hard currency's packs, one for each of the bank's bundles.
 		OpenStore();
 		BuyChampion();
-		Shown<PopupController>().OnRightButton();
-		CurrencyPurchasePopupController purchase = Shown<CurrencyPurchasePopupController>();
+		SlidIn<PopupController>().OnRightButton();
+		CurrencyPurchasePopupController purchase = SlidIn<CurrencyPurchasePopupController>();
 		Assert.True(RunUntil(() => purchase.table.GetListItemInstances().Count == 2, 24));
 		CurrencyPurchasePopupHardCurrencyController pack = purchase.table.GetListItemInstances()[0].GetComponent<CurrencyPurchasePopupHardCurrencyController>();
 		Assert.Equal("$0.99", pack.priceLabels[0].text);
@@ -215,7 +215,7 @@ public class StoreJobsTests : StartedGame
 		Assert.Equal(held, profile.hardCurrentyAmount);
 		Assert.Equal(reports, CreditReports());
 		Assert.False(LoadingPopupManager.ShouldBlockInput);
-		Assert.Same(purchase, Shown<CurrencyPurchasePopupController>());
+		Assert.Same(purchase, SlidIn<CurrencyPurchasePopupController>());
 
 		// Paid, the wallet's balance is the player's, and the popup closes.
 		VCBundle.TestHook_CompleteNextPurchase(paid);
@@ -234,7 +234,7 @@ public class StoreJobsTests : StartedGame
 		Banner(1).SendMessage("OnClick");
 		CurrencyPurchasePopupController.Model purchase = Assert.IsType<CurrencyPurchasePopupController.Model>(PopupManager.CurrentPopupDM);
 		Assert.Equal(OfferCategory.HARD_CURRENCY, purchase.offerCategory);
-		Shown<CurrencyPurchasePopupController>().OnDismissButton();
+		SlidIn<CurrencyPurchasePopupController>().OnDismissButton();
 		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 600));
 
 		Banner(2).SendMessage("OnClick");
@@ -259,7 +259,7 @@ public class StoreJobsTests : StartedGame
 
 		// As the rule book calls it once the lives have run out.
 		MiniGameManager.instance.GameFinished(MissionResult.LOSE);
-		Shown<RevivePopupController>().OnRightButton();
+		SlidIn<RevivePopupController>().OnRightButton();
 
 		Assert.True(RunUntil(() => rules.currentLives == ReviveLives, 600));
 		Assert.True(RunUntil(() => !MiniGameRealTime.instance.isInPause, 600));
@@ -278,15 +278,15 @@ public class StoreJobsTests : StartedGame
 		StartBattle();
 
 		MiniGameManager.instance.GameFinished(MissionResult.LOSE);
-		Shown<RevivePopupController>().OnRightButton();
+		SlidIn<RevivePopupController>().OnRightButton();
 		// The not-enough notice first, then the purchase popup for the shortfall.
-		Shown<PopupController>().OnRightButton();
+		SlidIn<PopupController>().OnRightButton();
 
 		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM is CurrencyPurchasePopupController.Model, 600));
 		CurrencyPurchasePopupController.Model purchase = (CurrencyPurchasePopupController.Model)PopupManager.CurrentPopupDM;
 		Assert.Equal(OfferCategory.HARD_CURRENCY, purchase.offerCategory);
 		Assert.Equal(lacking, purchase.minAmount);
-		Shown<CurrencyPurchasePopupController>();
+		SlidIn<CurrencyPurchasePopupController>();
 		Assert.Equal(RevivePrice - lacking, profile.hardCurrentyAmount);
 		Assert.Equal(Player.StartingHardCurrency, GameServer.profile.currencies[Asc]);
 		Assert.Empty(Engine.Exceptions);
@@ -335,17 +335,6 @@ public class StoreJobsTests : StartedGame
 	}
 
 	/// <summary>
-	/// Waits for a popup of the type (not of a type derived from it) to be shown and ready for taps.
-	/// </summary>
-	static T Shown<T>() where T : PopupController
-	{
-		T popup = null;
-		Assert.True(RunUntil(() => (popup = UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(p => p.GetType() == typeof(T))) != null
-			&& (popup.mainPopUpSlider == null || popup.mainPopUpSlider.currentState == AnimatedSlideWithOffset.CurrentState.End && !popup.mainPopUpSlider.onTransition), 60));
-		return popup;
-	}
-
-	/// <summary>
 	/// Opens the store from the home screen's button.
 	/// </summary>
 	static StoreController OpenStore()
@@ -374,8 +363,8 @@ public class StoreJobsTests : StartedGame
 		StoreController store = ShownStore();
 		store.OnHeroButton();
 		Items(store.heroTable)[0].OnClickAction();
-		Shown<StorePopupController>().OnRightButton();
-		Shown<PurchaseConfirmationPopupController>().OnRightButton();
+		SlidIn<StorePopupController>().OnRightButton();
+		SlidIn<PurchaseConfirmationPopupController>().OnRightButton();
 	}
 
 	/// <summary>
@@ -399,7 +388,7 @@ public class StoreJobsTests : StartedGame
 	/// </summary>
 	static T[] Results<T>() where T : Component
 	{
-		GachaResultsPopupController results = Shown<GachaResultsPopupController>();
+		GachaResultsPopupController results = SlidIn<GachaResultsPopupController>();
 		Assert.IsType<StoreController.Model>(SceneTransitionManager.CurrentSceneDM);
 		T[] rows = results.GetComponentsInChildren<T>();
 		results.OnRightButton();

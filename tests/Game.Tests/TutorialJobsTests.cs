@@ -19,17 +19,6 @@ public class TutorialJobsTests : StartedGame
 		Assert.True(RunUntil(() => Shown(scene), 6000));
 	}
 
-	/// <summary>
-	/// The generic popup on top (an ok, a yes-or-no).
-	/// </summary>
-	static PopupController Generic()
-	{
-		PopupController found = null;
-		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene
-			&& (found = UnityEngine.Object.FindObjectsOfType<PopupController>().LastOrDefault(p => p.GetType() == typeof(PopupController))) != null, 120));
-		return found;
-	}
-
 	[Fact]
 	public void AMigratedPlayerInTheTutorialGetsTheMigrationTutorialAndSkippingItEndsTheTutorialAtHome()
 	{
@@ -41,7 +30,7 @@ public class TutorialJobsTests : StartedGame
 		// Past its one page: play or skip; skip.
 		tutorial.OnRightButton();
 		Assert.True(RunUntil(() => PopupManager.CurrentPopupDM != null && PopupManager.CurrentPopupDM.scene == SceneRegistry.GenericPopUpScene, 120));
-		Press(Generic(), p => p.OnLeftButton());
+		Press(GenericPopup(), p => p.OnLeftButton());
 
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 3000));
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
@@ -63,14 +52,14 @@ public class TutorialJobsTests : StartedGame
 		// An empty name: the game says so and sends nothing.
 		popup.nameLabel.text = " ";
 		Press(popup, p => p.OnRightButton());
-		Press(Generic(), p => p.OnRightButton());
+		Press(GenericPopup(), p => p.OnRightButton());
 		Assert.True(RunUntil(() => popup.okButton.activeSelf && PopupManager.CurrentPopupDM.scene == SceneRegistry.ChangeNamePopUpScene, 120));
 		Assert.Equal(string.Empty, GameServer.profile.basicUserData.name);
 
 		popup.nameLabel.text = "Kira";
 		popup.OnRightButton();
 		// The welcome, with the name the server took; its ok ends the tutorial.
-		Press(Generic(), p => p.OnRightButton());
+		Press(GenericPopup(), p => p.OnRightButton());
 		Assert.True(RunUntil(() => GameServer.profile.basicUserData.tutorialEnded && PopupManager.PopupCount == 0, 600));
 		Assert.Equal("Kira", GameServer.profile.basicUserData.name);
 		Assert.Equal("Kira", UserProfileManager.instance.userProfile.basicUserData.name);
@@ -135,7 +124,7 @@ public class TutorialJobsTests : StartedGame
 
 		// The load, after its warning: not loaded, so no restart and the settings stay.
 		settings.OnLoadGameData();
-		Press(Generic(), p => p.OnRightButton());
+		Press(GenericPopup(), p => p.OnRightButton());
 		Assert.True(RunUntil(() => PopupManager.PopupCount == 1, 300));
 		Engine.RunFrames(60);
 		Assert.Equal(SceneRegistry.SettingsPopUpScene, PopupManager.CurrentPopupDM.scene);
