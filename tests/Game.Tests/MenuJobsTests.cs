@@ -337,12 +337,7 @@ public class MenuJobsTests : StartedGame
 		GameServer.profile.basicUserData.playerRankPoints = 100000;
 		GameServer.profile.tutorialsViewed = new[] { "DT_Task" };
 		GameServer.profile.champions = new Dictionary<string, ChampionInstance> { { champion.id, champion } };
-		Engine.Reset();
-		ClientDataModel.current = null;
-		GameHost.Start(player);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
-		Find<PromotionSceneController>().OnNextButton();
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 300));
+		RestartPastThePromotion();
 	}
 
 	/// <summary>

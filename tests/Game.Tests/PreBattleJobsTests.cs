@@ -18,20 +18,6 @@ public class PreBattleJobsTests : StartedGame
 	}
 
 	/// <summary>
-	/// The game started again for a player who now holds a champion: the day's promotion shows
-	/// first, and its next button goes home.
-	/// </summary>
-	void RestartPastThePromotion()
-	{
-		Engine.Reset();
-		ClientDataModel.current = null;
-		GameHost.Start(player);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
-		Find<PromotionSceneController>().OnNextButton();
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
-	}
-
-	/// <summary>
 	/// On the server, the player holds the first champion, on the light side's deck.
 	/// </summary>
 	static ChampionInstance HoldTheChampionOnTheDeck()

@@ -60,6 +60,20 @@ public abstract class StartedGame : IDisposable
 	}
 
 	/// <summary>
+	/// The game started again for a player who now holds a champion: the day's promotion shows
+	/// first, and its next button goes home.
+	/// </summary>
+	protected void RestartPastThePromotion()
+	{
+		Engine.Reset();
+		ClientDataModel.current = null;
+		GameHost.Start(player);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PromotionScene), 3000));
+		Find<PromotionSceneController>().OnNextButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
+	}
+
+	/// <summary>
 	/// Runs frames at about Unity's pace, so the server and the worker threads keep up with them; a busy
 	/// machine gets five times the frames to answer in.
 	/// </summary>
