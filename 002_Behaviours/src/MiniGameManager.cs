@@ -1401,7 +1401,11 @@ public class MiniGameManager : DisposableSingleton<MiniGameManager>
 			var modelPopup = new MiniGameEndingPopUpController.Model();
 			modelPopup.title = Singleton<AppLocalization>.instance.Get(mResult == MissionResult.WIN ? "WinLose_Win" : "WinLose_Lose");
 			modelPopup.missionResult = mResult;
-			modelPopup.missionType = MiniGameEndingPopUpController.MissionType.NORMAL;
+			modelPopup.missionType = IsPlayingEventOfType(SWTDEventType.CHALLENGE) ? MiniGameEndingPopUpController.MissionType.CHALLENGE
+				: IsPlayingEventOfType(SWTDEventType.ARENA) ? MiniGameEndingPopUpController.MissionType.ARENA : MiniGameEndingPopUpController.MissionType.NORMAL;
+			// An event's battle goes back to its board (a lost arena's to its help first).
+			Action goToNextScene = IsPlayingEventOfType(SWTDEventType.ARENA) ? () => GoToNextArenaScene(mResult)
+				: IsPlayingEventOfType(SWTDEventType.CHALLENGE) ? SWTDEventManager.instance.ReturnToBoard : (Action)GoToNextScene;
 			modelPopup.difficulty = this.model.difficulty;
 			modelPopup.oldRank = userProfile.playerRank;
 			modelPopup.oldRankXp = userProfile.basicUserData.playerRankPoints;
@@ -1456,11 +1460,11 @@ public class MiniGameManager : DisposableSingleton<MiniGameManager>
 						}
 					}
 				}
-				modelPopup.rightAction = GoToNextScene;
+				modelPopup.rightAction = goToNextScene;
 			}
 			else
 			{
-				modelPopup.leftAction = GoToNextScene;
+				modelPopup.leftAction = goToNextScene;
 				modelPopup.rightAction = this.model.retryAction;
 				if (missionInfoObject != null)
 				{
@@ -1602,7 +1606,15 @@ public class MiniGameManager : DisposableSingleton<MiniGameManager>
 
 				// The request is sent only outside the editor and after the tutorial.
 				// isMissionEndRequestCompleted is set at the end either way.
-				AsyncResult<MissionCompletePayload> result = ruleBook.EndMission(
+				// An event's battle reports its end as the event's.
+				AsyncResult<MissionCompletePayload> result = new AsyncResult<MissionCompletePayload> { isDone = true };
+				if (IsPlayingEventOfType(SWTDEventType.CHALLENGE))
+					yield return StartCoroutine(ruleBook.EndEventChallenge(_currentEventId, model.challengeDm.id, mResult, heroKills, towerKills, seenEnemies, towerPlacements, towerSales,
+						spawnedEnemies, specialWaveManager.wasSpecialWaveCreated && !specialWaveManager.didSpecialWaveEscaped).WaitForCompletition());
+				else if (IsPlayingEventOfType(SWTDEventType.ARENA))
+					yield return StartCoroutine(ruleBook.EndEventArena(new ArenaCompleteRequest()).WaitForCompletition());
+				else
+					result = ruleBook.EndMission(
 					DisposableSingleton<MissionController>.instance.missionDM.id,
 					mResult,
 					this.heroKills,
@@ -1733,7 +1745,7 @@ public class MiniGameManager : DisposableSingleton<MiniGameManager>
 			{
 				Singleton<AchievementUtils>.instance.currentPopup = AchievementUtils.AchievementUtilsPopUp.NORMAL;
 				UICamera.StopBlockingInput();
-				GoToNextScene();
+				goToNextScene();
 			}
 
 			isMissionEndRequestCompleted = true;

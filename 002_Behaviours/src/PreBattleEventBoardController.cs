@@ -264,5 +264,8 @@ public class PreBattleEventBoardController : SceneController
 			else
 				towerLevel = Mathf.Max(1, towerLevel - ClientDataModel.current.eventControlVarsDM.easyChallengeTowerLevelDiff);
 		}
+		string missionId = currentSlot.challenge.missionId;
+		SceneTransitionManager.PushToScene(SceneRegistry.MiniGameScene, new MiniGameSceneController.Model { missionId = missionId, difficulty = currentSlot.difficulty, towerLevel = towerLevel,
+			missionUid = UserProfileManager.instance.userProfile.basicUserData._id + missionId + UnityEngine.Random.value, challengeDm = currentSlot.challenge, challengeLevel = currentSlot.level });
 	}
 }

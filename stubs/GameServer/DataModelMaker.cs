@@ -629,6 +629,9 @@ public static class DataModelMaker
 			});
 		}
 		Add(dm.challengesDM, "EV01_C1", new ChallengeDM { id = "EV01_C1", missionId = "C01W01M01", points = 100, ticketCost = 1, boostCost = 2 });
+		// The challenge's rule: its battle starts with its own scraps.
+		Add(dm.initialScrapsChallengeTypesDM, "EV01_C1_SCRAPS", new InitialScrapsChallengeTypeDM { id = "EV01_C1_SCRAPS", initialScraps = 300 });
+		dm.challengesDM["EV01_C1"].challengeTypeReferencesDM = new[] { new ChallengeTypeReferenceDM { challengeTypeId = "EV01_C1_SCRAPS", challengeType = ChallengeType.INITIAL_SCRAPS } };
 	}
 
 	/// <summary>

@@ -205,6 +205,34 @@ public class EventJobsTests : StartedGame
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	[Fact]
+	public void TheBoardsNextStartsTheChallengesBattleWithItsRulesAndItsWinAddsItsPointsOnTheServer()
+	{
+		StartGame();
+		GoToTheCentre().GotToEvent();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleEventBoardScene), 600));
+		PreBattleEventBoardController board = Find<PreBattleEventBoardController>();
+		Assert.True(RunUntil(() => board.boardContainer.activeSelf, 600));
+		board.boardContainer.GetComponentInChildren<ChallengeSlotController>().SendMessage("OnClick");
+		board.OnNextButton();
+
+		// The challenge's battle, on its mission, starting with the scraps its rule gives.
+		Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
+		Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.CHALLENGE));
+		Assert.Equal("C01W01M01", MissionController.instance.missionDM.id);
+		Assert.Equal(ClientDataModel.current.initialScrapsChallengeTypesDM["EV01_C1_SCRAPS"].initialScraps, Wallet.instance.coins);
+
+		// Won: the server adds the challenge's points to the day's, and continue goes back to the board.
+		MiniGameManager.instance.GameFinished(MissionResult.WIN);
+		Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, 600));
+		Assert.Equal(ClientDataModel.current.challengesDM[ChallengeId].points, GameServer.Player.eventPoints[CurrentDayId]);
+		MiniGameEndingPopUpController results = Find<MiniGameEndingPopUpController>();
+		results.OnLeftButton();
+		results.OnRightButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleEventBoardScene), 600));
+		Assert.Empty(Engine.Exceptions);
+	}
+
 	/// <summary>
 	/// Wins the event's gate mission, as a battle's end reports it, and taps the home's event row.
 	/// </summary>
