@@ -48,6 +48,9 @@ public static partial class GameHost
 		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
 		ui.normalUISpecificStuff.heroIconSelectorUIManager = Part<HeroIconSelectorUIManager>(ui.transform);
 		ui.normalUISpecificStuff.heroIconSelectorUIManager.heroIconSelectorPrefab = Button<HeroIconSelector>(prefabs).gameObject;
+		// The arena's HUD: its select-all button and its champions' icons, as the normal HUD's.
+		ui.arenaEventStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
+		ui.arenaEventStuff.heroIconSelectorUIManager = ui.normalUISpecificStuff.heroIconSelectorUIManager;
 		// A button for each enemy met for the first time.
 		ui.newEnemyUIManager = Part<NewEnemyUIManager>(ui.transform);
 		NewEnemyUIItem newEnemy = Button<NewEnemyUIItem>(prefabs);
@@ -140,6 +143,11 @@ public static partial class GameHost
 		{
 			return MissionMap(mission, dm);
 		}
+		ArenaDM arena = dm.arenasDM.Values.FirstOrDefault(a => LoadPath(a.assetName) == path);
+		if (arena != null)
+		{
+			return ArenaMap(arena, dm);
+		}
 		if (dm.enemiesDM.Values.Any(e => LoadPath(e.assetName) == path) || dm.championsDM.Values.Any(c => LoadPath(c.assetName) == path))
 		{
 			// A character's model: its asset controller, which plays its animator.
@@ -191,7 +199,7 @@ public static partial class GameHost
 			spline.name = spline.uniSplineId = paths[i];
 			spline.controlPoints = new List<Vector3> { new Vector3(0, y, 0), new Vector3(MapWidth / 2, y, 0), new Vector3(MapWidth, y, 0) };
 		}
-		float pathY = MapHeight / (paths.Count + 1);
+		float pathY = MapHeight / (Math.Max(paths.Count, 1) + 1);
 		for (int i = 0; i < TowerSpots; i++)
 		{
 			BuildableSpot spot = Part<BuildableSpot>(map.transform);
@@ -212,6 +220,21 @@ public static partial class GameHost
 		PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour navMesh = Part<PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour>(map.transform);
 		navMesh.GenerationInformation.CalculationGridSize = 50;
 		Part<PolygonCollider2D>(navMesh.transform).points = new[] { new Vector2(0, 0), new Vector2(MapWidth, 0), new Vector2(MapWidth, MapHeight), new Vector2(0, MapHeight) };
+		return map;
+	}
+
+	/// <summary>
+	/// An arena's map: a mission's map with no path, as its enemies find their way to the champions;
+	/// the enemies' spawn points along its left edge; and the arena's controller.
+	/// </summary>
+	static GameObject ArenaMap(ArenaDM arena, ClientDataModel dm)
+	{
+		GameObject map = MissionMap(new MissionDM { id = arena.id, waveIds = new string[0] }, dm);
+		for (int i = 0; i < 2; i++)
+		{
+			Part<SpawnEnemyObject>(map.transform).transform.position = new Vector3(0, MapHeight * (i + 1) / 3, 0);
+		}
+		map.AddComponent<EventArenaMissionController>();
 		return map;
 	}
 }

@@ -15,7 +15,7 @@ public class ArenaPostBattleHelpController : SceneController {
         string championId = SWTDEventManager.instance.heroOfferId;
         ChampionDM championDM = null;
         // An unknown hero id logs an error and stops, leaving the hero hidden.
-        if (ClientDataModel.current.championsDM.TryGetValue(championId, out championDM))
+        if ((championDM = ClientDataModel.current.championsDM.TryGetValue(championId)) != null)
         {
             yield return StartCoroutine(heroProxy.ChangeAssetCoroutine(championDM.metaGameAsset, championDM.metaGameBundleId, heroProxy.gameObject.layer, false));
         }

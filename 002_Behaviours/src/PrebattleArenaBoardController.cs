@@ -190,6 +190,11 @@ public class PrebattleArenaBoardController : SceneController
 
   private void GoToNextScene()
   {
+    // The arena's waves: each arena wave of the data, with each arena enemy group.
+    List<ArenaWave> waves = ClientDataModel.current.arenaWaveConfigsDM.Keys.Select(id => new ArenaWave { waveId = id,
+      enemyGroupList = ClientDataModel.current.arenaEnemyGroupsDM.Select(g => new ArenaWave.EnemyGroup { enemyGroupId = g.Key, spawnDelay = g.Value.spawnDelay }).ToArray() }).ToList();
+    SceneTransitionManager.PushToScene(SceneRegistry.MiniGameScene, new MiniGameSceneController.Model { missionId = arenaDM.id, difficulty = 1, towerLevel = 1,
+      missionUid = profile.basicUserData._id + arenaDM.id + Random.value, arenaDm = arenaDM, arenaWaves = waves, epBoostUsed = epBoostUsed });
   }
 
   private void OnDestroy()

@@ -69,6 +69,7 @@ public static class DataModelMaker
 		Revives(dm);
 		PromoBanners(dm);
 		Battles(dm);
+		Arena(dm);
 		return dm;
 	}
 
@@ -780,6 +781,45 @@ public static class DataModelMaker
 		lost.defensePoints = 3;
 		lost.twoStarsRatingCondition = 1;
 		lost.threeStarsRatingCondition = 2;
+	}
+
+	/// <summary>
+	/// An arena event, switched on by its feature on the App Store's devices, where the challenge's is
+	/// off (the event manager prefers a challenge wherever one is on): one day of a hundred years from
+	/// 2024-01-01, as the challenge's current day; its arena, on the light side, with one wave of the
+	/// bronze bracket and one enemy group.
+	/// </summary>
+	static void Arena(ClientDataModel dm)
+	{
+		long dayDurationSeconds = 100L * 365 * 24 * 3600;
+		dm.featuresDM["EV01"].enablediOS = false;
+		Add(dm.featuresDM, "AR01", new FeatureDM { id = "AR01", featureType = FeatureType.ARENA, minimumBinaryVersion = "1.0", enablediOS = true });
+		Add(dm.arenaEventsDM, "AR01", new SWTDEventDM
+		{
+			id = "AR01",
+			sWTDEventType = SWTDEventType.ARENA,
+			startTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds(),
+			endTimeTs = new DateTimeOffset(2024, 1, 1, 0, 0, 0, TimeSpan.Zero).ToUnixTimeMilliseconds() + dayDurationSeconds * 1000,
+			dayDurationSeconds = dayDurationSeconds,
+			free_CurrencyId = KnownCurrency.softCurrency.ToString(),
+			paid_CurrencyId = KnownCurrency.asc.ToString()
+		});
+		Add(dm.arenaEventDaysDM, "AR01_D1", new EventDayDM { id = "AR01_D1", eventId = "AR01", order = 1 });
+		Add(dm.arenasDM, "AR01_ARENA", new ArenaDM
+		{
+			id = "AR01_ARENA",
+			forceSide = ForceSide.LIGHT_SIDE,
+			faction = Faction.REBELS,
+			currentBracket = Bracket.BRONZE,
+			worldId = "C01W01",
+			assetName = "Maps/AR01_ARENA.prefab",
+			previewAssetName = "Maps/AR01_ARENA_preview"
+		});
+		Add(dm.arenaWaveConfigsDM, "AR01_W1", new ArenaWaveDM { bracket = Bracket.BRONZE, enemyLevel = 1, specialWaveEnemyLevel = 1 });
+		Add(dm.arenaEnemyGroupsDM, "AR01_G1", new ArenaEnemyGroupDM { spawnDelay = 1, arenaEnemyChunks = new[] { new EnemyChunkDM { enemyId = "E_TROOPER", enemyAmount = 3 } } });
+		// The arena's towers: a ranged one, built on the first spot, for a while at a time.
+		Add(dm.towerSetupsDM, "AR01_TOWERS", new TowerSetupDM { id = "AR01_TOWERS", weight = 1, towerSetupDetails = new[] { new ArenaTowerSetupDetail { towerId = "T_RANGE1", towerCost = 50, activeTime = 30, towerSpotId = "towerPoint0" } } });
+		Add(dm.arenaEventScreensDM, "planetSelection", new AssetScreen2DM { id = "planetSelection", assetName = "Events/AR01_planetSelection.prefab" });
 	}
 
 	static RewardItem Reward(string currencyId, int amount)

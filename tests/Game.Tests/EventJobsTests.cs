@@ -5,9 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The live event (the shipped data model's challenge, in its second day) as a player meets it: the
-/// game started as the program starts it, the event's gate mission won, then from the home's event
-/// row the screens' own buttons, on the host's scenes.
+/// The live event (the shipped data model's challenge, in its second day, or on an iPhone its arena) as
+/// a player meets it: the game started as the program starts it, the event's gate mission won, then
+/// from the home's event row the screens' own buttons, on the host's scenes.
 /// </summary>
 public class EventJobsTests : StartedGame
 {
@@ -231,6 +231,46 @@ public class EventJobsTests : StartedGame
 		results.OnRightButton();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleEventBoardScene), 600));
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void OnAnIPhoneTheArenasBoardStartsItsBattleAndALostOnesHelpGoesBackToTheBoard()
+	{
+		// The shipped data's arena is on where the challenge is off: on the App Store's devices.
+		AppConfig.clientOS = ClientOS.apple.ToString();
+		try
+		{
+			StartGame();
+			Assert.Equal("AR01", SWTDEventManager.instance.currentEvent.id);
+			WinTheGateAndTapTheEventsRow();
+			Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
+			CloseTheFirstTimeHelp();
+			Find<EventCenterController>().GotToEvent();
+			Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
+			PrebattleArenaBoardController board = Find<PrebattleArenaBoardController>();
+			Assert.True(RunUntil(() => board.detailContainer.activeSelf, 600));
+			board.NextScene();
+
+			// The arena's battle: its rules, its wave, and its tower built on its spot.
+			Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
+			Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.ARENA));
+			Assert.IsType<ArenaRuleBook>(MiniGameManager.instance.ruleBook);
+			Assert.Equal("AR01_W1", Assert.Single(MissionController.instance.waves).waveDM.id);
+			Assert.True(RunUntil(() => MissionController.instance.map.GetBuildableSpot("towerPoint0").isOccupied, 60));
+
+			// Lost: the results, then the arena's help, whose back goes to the board.
+			MiniGameManager.instance.GameFinished(MissionResult.LOSE);
+			Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, 600));
+			Find<MiniGameEndingPopUpController>().OnLeftButton();
+			Assert.True(RunUntil(() => Shown(SceneRegistry.ArenaPostBattleHelpScene), 600));
+			Find<ArenaPostBattleHelpController>().OnBackButton();
+			Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
+			Assert.Empty(Engine.Exceptions);
+		}
+		finally
+		{
+			AppConfig.clientOS = ClientOS.google.ToString();
+		}
 	}
 
 	/// <summary>
