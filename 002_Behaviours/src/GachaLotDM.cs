@@ -1,55 +1,16 @@
 using System;
-using System.Collections.Generic;
 using Thrift.Protocol;
 
 /// <summary>
-/// Server-side gacha lot: lots that share a key form one draw table, a lot's weight being its chance
-/// against the others.
+/// A server-side gacha lot. The client never reads it, so it carries no fields.
 /// </summary>
 [Serializable]
 public class GachaLotDM : TAbstractBase, TBase
 {
-	private string _key;
-	private string _rewardSetId;
-
-	public int weight;
-
-	public GachaLotDM.Isset __isset;
-
 	public GachaLotDM()
 	{
 	}
 
-	public string key
-	{
-		get
-		{
-			return _key;
-		}
-		set
-		{
-			__isset.key = true;
-			_key = value;
-		}
-	}
-
-	public string rewardSetId
-	{
-		get
-		{
-			return _rewardSetId;
-		}
-		set
-		{
-			__isset.rewardSetId = true;
-			_rewardSetId = value;
-		}
-	}
-
-	/// <summary>
-	/// Reads fields until the Stop marker. An unknown id, or a known id that arrives with another wire
-	/// type, is skipped and leaves the member as it was.
-	/// </summary>
 	public void Read(TProtocol iprot)
 	{
 		iprot.ReadStructBegin();
@@ -60,87 +21,17 @@ public class GachaLotDM : TAbstractBase, TBase
 			{
 				break;
 			}
-			switch (field.ID)
-			{
-				case 1:
-					if (field.Type == TType.String)
-					{
-						key = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 2:
-					if (field.Type == TType.String)
-					{
-						rewardSetId = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 3:
-					if (field.Type == TType.I32)
-					{
-						weight = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				default:
-					TProtocolUtil.Skip(iprot, field.Type);
-					break;
-			}
+			TProtocolUtil.Skip(iprot, field.Type);
 			iprot.ReadFieldEnd();
 		}
 		iprot.ReadStructEnd();
 	}
 
-	/// <summary>
-	/// Plain fields are always written; a flagged member only when it holds a value and was set.
-	/// </summary>
 	public void Write(TProtocol oprot)
 	{
 		TStruct struc = new TStruct("GachaLotDM");
 		oprot.WriteStructBegin(struc);
-		TField field = new TField();
-		if (key != null && __isset.key)
-		{
-			field.Name = "key";
-			field.Type = TType.String;
-			field.ID = 1;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(key);
-			oprot.WriteFieldEnd();
-		}
-		if (rewardSetId != null && __isset.rewardSetId)
-		{
-			field.Name = "rewardSetId";
-			field.Type = TType.String;
-			field.ID = 2;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(rewardSetId);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "weight";
-		field.Type = TType.I32;
-		field.ID = 3;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(weight);
-		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
-	}
-
-	[Serializable]
-	public struct Isset
-	{
-		public bool key;
-		public bool rewardSetId;
 	}
 }

@@ -1,24 +1,16 @@
 using System;
-using System.Collections.Generic;
 using Thrift.Protocol;
 
 /// <summary>
-/// The points multiplier for finishing a mission with at least a share of its lives left.
+/// The points multiplier for finishing a mission with at least a share of its lives left. The client never reads it, so it carries no fields.
 /// </summary>
 [Serializable]
 public class MissionLivesPointsMultipliersDM : TAbstractBase, TBase
 {
-	public float livesPercentage;
-	public float multiplier;
-
 	public MissionLivesPointsMultipliersDM()
 	{
 	}
 
-	/// <summary>
-	/// Reads fields until the Stop marker. An unknown id, or a known id that arrives with another wire
-	/// type, is skipped and leaves the member as it was.
-	/// </summary>
 	public void Read(TProtocol iprot)
 	{
 		iprot.ReadStructBegin();
@@ -29,32 +21,7 @@ public class MissionLivesPointsMultipliersDM : TAbstractBase, TBase
 			{
 				break;
 			}
-			switch (field.ID)
-			{
-				case 1:
-					if (field.Type == TType.Double)
-					{
-						livesPercentage = (float)iprot.ReadDouble();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 2:
-					if (field.Type == TType.Double)
-					{
-						multiplier = (float)iprot.ReadDouble();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				default:
-					TProtocolUtil.Skip(iprot, field.Type);
-					break;
-			}
+			TProtocolUtil.Skip(iprot, field.Type);
 			iprot.ReadFieldEnd();
 		}
 		iprot.ReadStructEnd();
@@ -64,19 +31,6 @@ public class MissionLivesPointsMultipliersDM : TAbstractBase, TBase
 	{
 		TStruct struc = new TStruct("MissionLivesPointsMultipliersDM");
 		oprot.WriteStructBegin(struc);
-		TField field = new TField();
-		field.Name = "livesPercentage";
-		field.Type = TType.Double;
-		field.ID = 1;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteDouble(livesPercentage);
-		oprot.WriteFieldEnd();
-		field.Name = "multiplier";
-		field.Type = TType.Double;
-		field.ID = 2;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteDouble(multiplier);
-		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}

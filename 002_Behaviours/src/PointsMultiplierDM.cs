@@ -1,53 +1,16 @@
 using System;
-using System.Collections.Generic;
 using Thrift.Protocol;
 
 /// <summary>
-/// The points multiplier of each difficulty (index difficulty - 1).
+/// The points multiplier of each difficulty. The client never reads it, so it carries no fields.
 /// </summary>
 [Serializable]
 public class PointsMultiplierDM : TAbstractBase, TBase
 {
-	private string _id;
-	private float[] _difficultyLevels;
-
-
-	public PointsMultiplierDM.Isset __isset;
-
 	public PointsMultiplierDM()
 	{
 	}
 
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
-	}
-
-	public float[] difficultyLevels
-	{
-		get
-		{
-			return _difficultyLevels;
-		}
-		set
-		{
-			__isset.difficultyLevels = true;
-			_difficultyLevels = value;
-		}
-	}
-
-	/// <summary>
-	/// Reads fields until the Stop marker. An unknown id, or a known id that arrives with another wire
-	/// type, is skipped and leaves the member as it was.
-	/// </summary>
 	public void Read(TProtocol iprot)
 	{
 		iprot.ReadStructBegin();
@@ -58,84 +21,17 @@ public class PointsMultiplierDM : TAbstractBase, TBase
 			{
 				break;
 			}
-			switch (field.ID)
-			{
-				case 1:
-					if (field.Type == TType.String)
-					{
-						id = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 2:
-					if (field.Type == TType.List)
-					{
-						TList _list2 = iprot.ReadListBegin();
-						float[] _v1 = new float[_list2.Count];
-						for (int _i3 = 0; _i3 < _list2.Count; ++_i3)
-						{
-							float _elem4 = (float)iprot.ReadDouble();
-							_v1[_i3] = _elem4;
-						}
-						iprot.ReadListEnd();
-						difficultyLevels = _v1;
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				default:
-					TProtocolUtil.Skip(iprot, field.Type);
-					break;
-			}
+			TProtocolUtil.Skip(iprot, field.Type);
 			iprot.ReadFieldEnd();
 		}
 		iprot.ReadStructEnd();
 	}
 
-	/// <summary>
-	/// Plain fields are always written; a flagged member only when it holds a value and was set.
-	/// </summary>
 	public void Write(TProtocol oprot)
 	{
 		TStruct struc = new TStruct("PointsMultiplierDM");
 		oprot.WriteStructBegin(struc);
-		TField field = new TField();
-		if (id != null && __isset.id)
-		{
-			field.Name = "id";
-			field.Type = TType.String;
-			field.ID = 1;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(id);
-			oprot.WriteFieldEnd();
-		}
-		if (difficultyLevels != null && __isset.difficultyLevels)
-		{
-			field.Name = "difficultyLevels";
-			field.Type = TType.List;
-			field.ID = 2;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteListBegin(new TList(TType.Double, difficultyLevels.Length));
-			foreach (float _iter5 in difficultyLevels)
-			{
-				oprot.WriteDouble(_iter5);
-			}
-			oprot.WriteListEnd();
-			oprot.WriteFieldEnd();
-		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
-	}
-
-	[Serializable]
-	public struct Isset
-	{
-		public bool id;
-		public bool difficultyLevels;
 	}
 }
