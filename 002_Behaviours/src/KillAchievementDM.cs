@@ -4,7 +4,7 @@ using Thrift.Protocol;
 
 /// <summary>
 /// Achievement for killing an amount of enemies (of one enemy id, or any when empty).
-/// The fields every achievement table shares (id, category, trophy, reward set, asset, active and
+/// The fields every achievement table shares (id, category, trophy, reward set, active and
 /// collection flags) come first; AchievementDM is built from them.
 /// </summary>
 [Serializable]
@@ -13,14 +13,10 @@ public class KillAchievementDM : TAbstractBase, TBase
 	private string _id;
 	private string _category;
 	private string _rewardSetId;
-	private string _assetName;
-	private string _enemyId;
 
 	public TrophyType trophyType;
-	public int bundleId;
 	public bool active;
 	public bool isVisibleInCollection;
-	public int amount;
 
 	/// <summary>
 	/// The achievement built from this entry; set by ClientDataModel.AchievementPostProcess, not serialized.
@@ -69,32 +65,6 @@ public class KillAchievementDM : TAbstractBase, TBase
 		{
 			__isset.rewardSetId = true;
 			_rewardSetId = value;
-		}
-	}
-
-	public string assetName
-	{
-		get
-		{
-			return _assetName;
-		}
-		set
-		{
-			__isset.assetName = true;
-			_assetName = value;
-		}
-	}
-
-	public string enemyId
-	{
-		get
-		{
-			return _enemyId;
-		}
-		set
-		{
-			__isset.enemyId = true;
-			_enemyId = value;
 		}
 	}
 
@@ -154,26 +124,6 @@ public class KillAchievementDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 5:
-					if (field.Type == TType.String)
-					{
-						assetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 6:
-					if (field.Type == TType.I32)
-					{
-						bundleId = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 7:
 					if (field.Type == TType.Bool)
 					{
@@ -188,26 +138,6 @@ public class KillAchievementDM : TAbstractBase, TBase
 					if (field.Type == TType.Bool)
 					{
 						isVisibleInCollection = iprot.ReadBool();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 9:
-					if (field.Type == TType.String)
-					{
-						enemyId = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 10:
-					if (field.Type == TType.I32)
-					{
-						amount = iprot.ReadI32();
 					}
 					else
 					{
@@ -264,21 +194,6 @@ public class KillAchievementDM : TAbstractBase, TBase
 			oprot.WriteString(rewardSetId);
 			oprot.WriteFieldEnd();
 		}
-		if (assetName != null && __isset.assetName)
-		{
-			field.Name = "assetName";
-			field.Type = TType.String;
-			field.ID = 5;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(assetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "bundleId";
-		field.Type = TType.I32;
-		field.ID = 6;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(bundleId);
-		oprot.WriteFieldEnd();
 		field.Name = "active";
 		field.Type = TType.Bool;
 		field.ID = 7;
@@ -291,21 +206,6 @@ public class KillAchievementDM : TAbstractBase, TBase
 		oprot.WriteFieldBegin(field);
 		oprot.WriteBool(isVisibleInCollection);
 		oprot.WriteFieldEnd();
-		if (enemyId != null && __isset.enemyId)
-		{
-			field.Name = "enemyId";
-			field.Type = TType.String;
-			field.ID = 9;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(enemyId);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "amount";
-		field.Type = TType.I32;
-		field.ID = 10;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(amount);
-		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -316,7 +216,5 @@ public class KillAchievementDM : TAbstractBase, TBase
 		public bool id;
 		public bool category;
 		public bool rewardSetId;
-		public bool assetName;
-		public bool enemyId;
 	}
 }

@@ -4,7 +4,7 @@ using Thrift.Protocol;
 
 /// <summary>
 /// Achievement for getting every star of a world (planet) at a difficulty.
-/// The fields every achievement table shares (id, category, trophy, reward set, asset, active and
+/// The fields every achievement table shares (id, category, trophy, reward set, active and
 /// collection flags) come first; AchievementDM is built from them.
 /// </summary>
 [Serializable]
@@ -13,11 +13,9 @@ public class PlanetaryStarsAchievementDM : TAbstractBase, TBase
 	private string _id;
 	private string _category;
 	private string _rewardSetId;
-	private string _assetName;
 	private string _worldId;
 
 	public TrophyType trophyType;
-	public int bundleId;
 	public bool active;
 	public bool isVisibleInCollection;
 	public int difficulty;
@@ -69,19 +67,6 @@ public class PlanetaryStarsAchievementDM : TAbstractBase, TBase
 		{
 			__isset.rewardSetId = true;
 			_rewardSetId = value;
-		}
-	}
-
-	public string assetName
-	{
-		get
-		{
-			return _assetName;
-		}
-		set
-		{
-			__isset.assetName = true;
-			_assetName = value;
 		}
 	}
 
@@ -148,26 +133,6 @@ public class PlanetaryStarsAchievementDM : TAbstractBase, TBase
 					if (field.Type == TType.String)
 					{
 						rewardSetId = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 5:
-					if (field.Type == TType.String)
-					{
-						assetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 6:
-					if (field.Type == TType.I32)
-					{
-						bundleId = iprot.ReadI32();
 					}
 					else
 					{
@@ -264,21 +229,6 @@ public class PlanetaryStarsAchievementDM : TAbstractBase, TBase
 			oprot.WriteString(rewardSetId);
 			oprot.WriteFieldEnd();
 		}
-		if (assetName != null && __isset.assetName)
-		{
-			field.Name = "assetName";
-			field.Type = TType.String;
-			field.ID = 5;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(assetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "bundleId";
-		field.Type = TType.I32;
-		field.ID = 6;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(bundleId);
-		oprot.WriteFieldEnd();
 		field.Name = "active";
 		field.Type = TType.Bool;
 		field.ID = 7;
@@ -316,7 +266,6 @@ public class PlanetaryStarsAchievementDM : TAbstractBase, TBase
 		public bool id;
 		public bool category;
 		public bool rewardSetId;
-		public bool assetName;
 		public bool worldId;
 	}
 }

@@ -4,7 +4,7 @@ using Thrift.Protocol;
 
 /// <summary>
 /// Achievement for reaching a player rank.
-/// The fields every achievement table shares (id, category, trophy, reward set, asset, active and
+/// The fields every achievement table shares (id, category, trophy, reward set, active and
 /// collection flags) come first; AchievementDM is built from them.
 /// </summary>
 [Serializable]
@@ -13,10 +13,8 @@ public class PlayerRankAchievementDM : TAbstractBase, TBase
 	private string _id;
 	private string _category;
 	private string _rewardSetId;
-	private string _assetName;
 
 	public TrophyType trophyType;
-	public int bundleId;
 	public bool active;
 	public bool isVisibleInCollection;
 	public int playerRank;
@@ -77,19 +75,6 @@ public class PlayerRankAchievementDM : TAbstractBase, TBase
 		}
 	}
 
-	public string assetName
-	{
-		get
-		{
-			return _assetName;
-		}
-		set
-		{
-			__isset.assetName = true;
-			_assetName = value;
-		}
-	}
-
 	/// <summary>
 	/// Reads fields until the Stop marker. An unknown id, or a known id that arrives with another wire
 	/// type, is skipped and leaves the member as it was.
@@ -140,26 +125,6 @@ public class PlayerRankAchievementDM : TAbstractBase, TBase
 					if (field.Type == TType.String)
 					{
 						rewardSetId = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 5:
-					if (field.Type == TType.String)
-					{
-						assetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 6:
-					if (field.Type == TType.I32)
-					{
-						bundleId = iprot.ReadI32();
 					}
 					else
 					{
@@ -246,21 +211,6 @@ public class PlayerRankAchievementDM : TAbstractBase, TBase
 			oprot.WriteString(rewardSetId);
 			oprot.WriteFieldEnd();
 		}
-		if (assetName != null && __isset.assetName)
-		{
-			field.Name = "assetName";
-			field.Type = TType.String;
-			field.ID = 5;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(assetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "bundleId";
-		field.Type = TType.I32;
-		field.ID = 6;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(bundleId);
-		oprot.WriteFieldEnd();
 		field.Name = "active";
 		field.Type = TType.Bool;
 		field.ID = 7;
@@ -289,6 +239,5 @@ public class PlayerRankAchievementDM : TAbstractBase, TBase
 		public bool id;
 		public bool category;
 		public bool rewardSetId;
-		public bool assetName;
 	}
 }

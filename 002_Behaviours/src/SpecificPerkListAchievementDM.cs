@@ -4,7 +4,7 @@ using Thrift.Protocol;
 
 /// <summary>
 /// Achievement for unlocking every perk of a list.
-/// The fields every achievement table shares (id, category, trophy, reward set, asset, active and
+/// The fields every achievement table shares (id, category, trophy, reward set, active and
 /// collection flags) come first; AchievementDM is built from them.
 /// </summary>
 [Serializable]
@@ -13,11 +13,8 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 	private string _id;
 	private string _category;
 	private string _rewardSetId;
-	private string _assetName;
-	private string[] _perkIds;
 
 	public TrophyType trophyType;
-	public int bundleId;
 	public bool active;
 	public bool isVisibleInCollection;
 
@@ -68,32 +65,6 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 		{
 			__isset.rewardSetId = true;
 			_rewardSetId = value;
-		}
-	}
-
-	public string assetName
-	{
-		get
-		{
-			return _assetName;
-		}
-		set
-		{
-			__isset.assetName = true;
-			_assetName = value;
-		}
-	}
-
-	public string[] perkIds
-	{
-		get
-		{
-			return _perkIds;
-		}
-		set
-		{
-			__isset.perkIds = true;
-			_perkIds = value;
 		}
 	}
 
@@ -153,26 +124,6 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 5:
-					if (field.Type == TType.String)
-					{
-						assetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 6:
-					if (field.Type == TType.I32)
-					{
-						bundleId = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 7:
 					if (field.Type == TType.Bool)
 					{
@@ -187,24 +138,6 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 					if (field.Type == TType.Bool)
 					{
 						isVisibleInCollection = iprot.ReadBool();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 9:
-					if (field.Type == TType.List)
-					{
-						TList _list2 = iprot.ReadListBegin();
-						string[] _v1 = new string[_list2.Count];
-						for (int _i3 = 0; _i3 < _list2.Count; ++_i3)
-						{
-							string _elem4 = iprot.ReadString();
-							_v1[_i3] = _elem4;
-						}
-						iprot.ReadListEnd();
-						perkIds = _v1;
 					}
 					else
 					{
@@ -261,21 +194,6 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 			oprot.WriteString(rewardSetId);
 			oprot.WriteFieldEnd();
 		}
-		if (assetName != null && __isset.assetName)
-		{
-			field.Name = "assetName";
-			field.Type = TType.String;
-			field.ID = 5;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(assetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "bundleId";
-		field.Type = TType.I32;
-		field.ID = 6;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(bundleId);
-		oprot.WriteFieldEnd();
 		field.Name = "active";
 		field.Type = TType.Bool;
 		field.ID = 7;
@@ -288,20 +206,6 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 		oprot.WriteFieldBegin(field);
 		oprot.WriteBool(isVisibleInCollection);
 		oprot.WriteFieldEnd();
-		if (perkIds != null && __isset.perkIds)
-		{
-			field.Name = "perkIds";
-			field.Type = TType.List;
-			field.ID = 9;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteListBegin(new TList(TType.String, perkIds.Length));
-			foreach (string _iter5 in perkIds)
-			{
-				oprot.WriteString(_iter5);
-			}
-			oprot.WriteListEnd();
-			oprot.WriteFieldEnd();
-		}
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}
@@ -312,7 +216,5 @@ public class SpecificPerkListAchievementDM : TAbstractBase, TBase
 		public bool id;
 		public bool category;
 		public bool rewardSetId;
-		public bool assetName;
-		public bool perkIds;
 	}
 }
