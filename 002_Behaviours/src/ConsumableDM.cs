@@ -3,7 +3,7 @@ using Thrift.Protocol;
 
 /// <summary>
 /// A booster the player owns quantity of and fires in battle: firing it casts skillId. Boosters
-/// are listed in storeIndex order, with an on and an off sprite.
+/// have an on and an off sprite.
 /// </summary>
 [Serializable]
 public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
@@ -11,7 +11,6 @@ public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
 	private string _id;
 	private string _skillId;
 	private int _quantity;
-	private int _storeIndex;
 	private string _asset2dOn;
 	private string _asset2dOff;
 
@@ -57,19 +56,6 @@ public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
 		{
 			__isset.quantity = true;
 			_quantity = value;
-		}
-	}
-
-	public int storeIndex
-	{
-		get
-		{
-			return _storeIndex;
-		}
-		set
-		{
-			__isset.storeIndex = true;
-			_storeIndex = value;
 		}
 	}
 
@@ -175,16 +161,6 @@ public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 4:
-					if (field.Type == TType.I32)
-					{
-						storeIndex = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 5:
 					if (field.Type == TType.String)
 					{
@@ -246,15 +222,6 @@ public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
 			oprot.WriteI32(quantity);
 			oprot.WriteFieldEnd();
 		}
-		if (__isset.storeIndex)
-		{
-			field.Name = "storeIndex";
-			field.Type = TType.I32;
-			field.ID = 4;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteI32(storeIndex);
-			oprot.WriteFieldEnd();
-		}
 		if (asset2dOn != null && __isset.asset2dOn)
 		{
 			field.Name = "asset2dOn";
@@ -283,7 +250,6 @@ public class ConsumableDM : TAbstractBase, TBase, IInteracterDM
 		public bool id;
 		public bool skillId;
 		public bool quantity;
-		public bool storeIndex;
 		public bool asset2dOn;
 		public bool asset2dOff;
 	}

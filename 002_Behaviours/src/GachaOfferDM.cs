@@ -9,10 +9,8 @@ using Thrift.Protocol;
 [Serializable]
 public class GachaOfferDM : StoreOfferDM, TAbstractBase, TBase
 {
-	private string _sKU;
 	private string _fullInfoAssetName;
 
-	public GachaType gachaType;
 	public int infoBundle;
 	public int softCurrencySaleCost;
 
@@ -20,19 +18,6 @@ public class GachaOfferDM : StoreOfferDM, TAbstractBase, TBase
 
 	public GachaOfferDM()
 	{
-	}
-
-	public string sKU
-	{
-		get
-		{
-			return _sKU;
-		}
-		set
-		{
-			__isset.sKU = true;
-			_sKU = value;
-		}
 	}
 
 	public string fullInfoAssetName
@@ -182,26 +167,6 @@ public class GachaOfferDM : StoreOfferDM, TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 8:
-					if (field.Type == TType.String)
-					{
-						sKU = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 9:
-					if (field.Type == TType.I32)
-					{
-						gachaType = (GachaType)iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 10:
 					if (field.Type == TType.String)
 					{
@@ -305,21 +270,6 @@ public class GachaOfferDM : StoreOfferDM, TAbstractBase, TBase
 		oprot.WriteFieldBegin(field);
 		oprot.WriteI32(limitPerUser);
 		oprot.WriteFieldEnd();
-		if (sKU != null && __isset.sKU)
-		{
-			field.Name = "sKU";
-			field.Type = TType.String;
-			field.ID = 8;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(sKU);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "gachaType";
-		field.Type = TType.I32;
-		field.ID = 9;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32((int)gachaType);
-		oprot.WriteFieldEnd();
 		if (fullInfoAssetName != null && __isset.fullInfoAssetName)
 		{
 			field.Name = "fullInfoAssetName";
@@ -348,7 +298,6 @@ public class GachaOfferDM : StoreOfferDM, TAbstractBase, TBase
 	[Serializable]
 	public struct Isset
 	{
-		public bool sKU;
 		public bool fullInfoAssetName;
 	}
 }

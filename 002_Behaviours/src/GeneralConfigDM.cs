@@ -11,8 +11,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 {
 	private string _blockedTowerSpotAssetName;
 	private string _firstTaskTutorial_RewardSetId;
-	private string _ftupBannerAssetName;
-	private string _ftupIconAssetName;
 	private string _iosStoreUrl;
 	private string _androidStoreUrl;
 	private string _amazonStoreUrl;
@@ -48,10 +46,7 @@ public class GeneralConfigDM : TAbstractBase, TBase
 	public long facebookResendDelayTime;
 	public long energyAndReinforcementsFbObjectId;
 	public bool enableGameCredits;
-	public bool enableAndroidMonetization;
 	public int ftupDurationInHours;
-	public int ftupBannerBundleId;
-	public int ftupIconBundleId;
 
 	public GeneralConfigDM.Isset __isset;
 
@@ -82,32 +77,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 		{
 			__isset.firstTaskTutorial_RewardSetId = true;
 			_firstTaskTutorial_RewardSetId = value;
-		}
-	}
-
-	public string ftupBannerAssetName
-	{
-		get
-		{
-			return _ftupBannerAssetName;
-		}
-		set
-		{
-			__isset.ftupBannerAssetName = true;
-			_ftupBannerAssetName = value;
-		}
-	}
-
-	public string ftupIconAssetName
-	{
-		get
-		{
-			return _ftupIconAssetName;
-		}
-		set
-		{
-			__isset.ftupIconAssetName = true;
-			_ftupIconAssetName = value;
 		}
 	}
 
@@ -435,16 +404,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 24:
-					if (field.Type == TType.Bool)
-					{
-						enableAndroidMonetization = iprot.ReadBool();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 25:
 					if (field.Type == TType.String)
 					{
@@ -459,46 +418,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 					if (field.Type == TType.I32)
 					{
 						ftupDurationInHours = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 27:
-					if (field.Type == TType.String)
-					{
-						ftupBannerAssetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 28:
-					if (field.Type == TType.I32)
-					{
-						ftupBannerBundleId = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 29:
-					if (field.Type == TType.String)
-					{
-						ftupIconAssetName = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 30:
-					if (field.Type == TType.I32)
-					{
-						ftupIconBundleId = iprot.ReadI32();
 					}
 					else
 					{
@@ -723,12 +642,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 		oprot.WriteFieldBegin(field);
 		oprot.WriteBool(enableGameCredits);
 		oprot.WriteFieldEnd();
-		field.Name = "enableAndroidMonetization";
-		field.Type = TType.Bool;
-		field.ID = 24;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteBool(enableAndroidMonetization);
-		oprot.WriteFieldEnd();
 		if (firstTaskTutorial_RewardSetId != null && __isset.firstTaskTutorial_RewardSetId)
 		{
 			field.Name = "firstTaskTutorial_RewardSetId";
@@ -743,36 +656,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 		field.ID = 26;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteI32(ftupDurationInHours);
-		oprot.WriteFieldEnd();
-		if (ftupBannerAssetName != null && __isset.ftupBannerAssetName)
-		{
-			field.Name = "ftupBannerAssetName";
-			field.Type = TType.String;
-			field.ID = 27;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(ftupBannerAssetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "ftupBannerBundleId";
-		field.Type = TType.I32;
-		field.ID = 28;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(ftupBannerBundleId);
-		oprot.WriteFieldEnd();
-		if (ftupIconAssetName != null && __isset.ftupIconAssetName)
-		{
-			field.Name = "ftupIconAssetName";
-			field.Type = TType.String;
-			field.ID = 29;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(ftupIconAssetName);
-			oprot.WriteFieldEnd();
-		}
-		field.Name = "ftupIconBundleId";
-		field.Type = TType.I32;
-		field.ID = 30;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(ftupIconBundleId);
 		oprot.WriteFieldEnd();
 		if (iosStoreUrl != null && __isset.iosStoreUrl)
 		{
@@ -837,8 +720,6 @@ public class GeneralConfigDM : TAbstractBase, TBase
 	{
 		public bool blockedTowerSpotAssetName;
 		public bool firstTaskTutorial_RewardSetId;
-		public bool ftupBannerAssetName;
-		public bool ftupIconAssetName;
 		public bool iosStoreUrl;
 		public bool androidStoreUrl;
 		public bool amazonStoreUrl;

@@ -8,7 +8,6 @@ using Thrift.Protocol;
 [Serializable]
 public class GeneralSoundDM : TAbstractBase, TBase
 {
-	private string _id;
 	private string _assetName;
 
 	public int bundleId;
@@ -17,19 +16,6 @@ public class GeneralSoundDM : TAbstractBase, TBase
 
 	public GeneralSoundDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	public string assetName
@@ -61,16 +47,6 @@ public class GeneralSoundDM : TAbstractBase, TBase
 			}
 			switch (field.ID)
 			{
-				case 1:
-					if (field.Type == TType.String)
-					{
-						id = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 2:
 					if (field.Type == TType.String)
 					{
@@ -108,15 +84,6 @@ public class GeneralSoundDM : TAbstractBase, TBase
 		TStruct struc = new TStruct("GeneralSoundDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
-		{
-			field.Name = "id";
-			field.Type = TType.String;
-			field.ID = 1;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(id);
-			oprot.WriteFieldEnd();
-		}
 		if (assetName != null && __isset.assetName)
 		{
 			field.Name = "assetName";
@@ -139,7 +106,6 @@ public class GeneralSoundDM : TAbstractBase, TBase
 	[Serializable]
 	public struct Isset
 	{
-		public bool id;
 		public bool assetName;
 	}
 }

@@ -8,7 +8,6 @@ using Thrift.Protocol;
 [Serializable]
 public class HPStatMultiplierDM : TAbstractBase, TBase
 {
-	public int level;
 	public float multiplier;
 
 	public HPStatMultiplierDM()
@@ -31,16 +30,6 @@ public class HPStatMultiplierDM : TAbstractBase, TBase
 			}
 			switch (field.ID)
 			{
-				case 1:
-					if (field.Type == TType.I32)
-					{
-						level = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 2:
 					if (field.Type == TType.Double)
 					{
@@ -65,12 +54,6 @@ public class HPStatMultiplierDM : TAbstractBase, TBase
 		TStruct struc = new TStruct("HPStatMultiplierDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		field.Name = "level";
-		field.Type = TType.I32;
-		field.ID = 1;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(level);
-		oprot.WriteFieldEnd();
 		field.Name = "multiplier";
 		field.Type = TType.Double;
 		field.ID = 2;

@@ -9,10 +9,6 @@ using Thrift.Protocol;
 [Serializable]
 public class MissionsControlVarsDM : TAbstractBase, TBase
 {
-	private string _lightSideSecondSlotUnlock;
-	private string _lightSideThirdSlotUnlock;
-	private string _darkSideSecondSlotUnlock;
-	private string _darkSideThirdSlotUnlock;
 	private string _missionRaid_CurrencyId;
 	private string _missionRaidRefresh_CurrencyId;
 
@@ -30,58 +26,6 @@ public class MissionsControlVarsDM : TAbstractBase, TBase
 
 	public MissionsControlVarsDM()
 	{
-	}
-
-	public string lightSideSecondSlotUnlock
-	{
-		get
-		{
-			return _lightSideSecondSlotUnlock;
-		}
-		set
-		{
-			__isset.lightSideSecondSlotUnlock = true;
-			_lightSideSecondSlotUnlock = value;
-		}
-	}
-
-	public string lightSideThirdSlotUnlock
-	{
-		get
-		{
-			return _lightSideThirdSlotUnlock;
-		}
-		set
-		{
-			__isset.lightSideThirdSlotUnlock = true;
-			_lightSideThirdSlotUnlock = value;
-		}
-	}
-
-	public string darkSideSecondSlotUnlock
-	{
-		get
-		{
-			return _darkSideSecondSlotUnlock;
-		}
-		set
-		{
-			__isset.darkSideSecondSlotUnlock = true;
-			_darkSideSecondSlotUnlock = value;
-		}
-	}
-
-	public string darkSideThirdSlotUnlock
-	{
-		get
-		{
-			return _darkSideThirdSlotUnlock;
-		}
-		set
-		{
-			__isset.darkSideThirdSlotUnlock = true;
-			_darkSideThirdSlotUnlock = value;
-		}
 	}
 
 	public string missionRaid_CurrencyId
@@ -130,46 +74,6 @@ public class MissionsControlVarsDM : TAbstractBase, TBase
 					if (field.Type == TType.I32)
 					{
 						maxDifficultyLevel = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 2:
-					if (field.Type == TType.String)
-					{
-						lightSideSecondSlotUnlock = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 3:
-					if (field.Type == TType.String)
-					{
-						lightSideThirdSlotUnlock = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 4:
-					if (field.Type == TType.String)
-					{
-						darkSideSecondSlotUnlock = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 5:
-					if (field.Type == TType.String)
-					{
-						darkSideThirdSlotUnlock = iprot.ReadString();
 					}
 					else
 					{
@@ -299,42 +203,6 @@ public class MissionsControlVarsDM : TAbstractBase, TBase
 		oprot.WriteFieldBegin(field);
 		oprot.WriteI32(maxDifficultyLevel);
 		oprot.WriteFieldEnd();
-		if (lightSideSecondSlotUnlock != null && __isset.lightSideSecondSlotUnlock)
-		{
-			field.Name = "lightSideSecondSlotUnlock";
-			field.Type = TType.String;
-			field.ID = 2;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(lightSideSecondSlotUnlock);
-			oprot.WriteFieldEnd();
-		}
-		if (lightSideThirdSlotUnlock != null && __isset.lightSideThirdSlotUnlock)
-		{
-			field.Name = "lightSideThirdSlotUnlock";
-			field.Type = TType.String;
-			field.ID = 3;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(lightSideThirdSlotUnlock);
-			oprot.WriteFieldEnd();
-		}
-		if (darkSideSecondSlotUnlock != null && __isset.darkSideSecondSlotUnlock)
-		{
-			field.Name = "darkSideSecondSlotUnlock";
-			field.Type = TType.String;
-			field.ID = 4;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(darkSideSecondSlotUnlock);
-			oprot.WriteFieldEnd();
-		}
-		if (darkSideThirdSlotUnlock != null && __isset.darkSideThirdSlotUnlock)
-		{
-			field.Name = "darkSideThirdSlotUnlock";
-			field.Type = TType.String;
-			field.ID = 5;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(darkSideThirdSlotUnlock);
-			oprot.WriteFieldEnd();
-		}
 		field.Name = "maxCoinsPerEarlyWave";
 		field.Type = TType.I32;
 		field.ID = 6;
@@ -408,10 +276,6 @@ public class MissionsControlVarsDM : TAbstractBase, TBase
 	[Serializable]
 	public struct Isset
 	{
-		public bool lightSideSecondSlotUnlock;
-		public bool lightSideThirdSlotUnlock;
-		public bool darkSideSecondSlotUnlock;
-		public bool darkSideThirdSlotUnlock;
 		public bool missionRaid_CurrencyId;
 		public bool missionRaidRefresh_CurrencyId;
 	}

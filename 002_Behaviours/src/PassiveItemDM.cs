@@ -11,9 +11,6 @@ public class PassiveItemDM : TAbstractBase, TBase
 	private string _id;
 	private string _skillId;
 
-	public int cost;
-	public int storeIndex;
-
 	public PassiveItemDM.Isset __isset;
 
 	public PassiveItemDM()
@@ -98,26 +95,6 @@ public class PassiveItemDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 3:
-					if (field.Type == TType.I32)
-					{
-						cost = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
-				case 4:
-					if (field.Type == TType.I32)
-					{
-						storeIndex = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -153,18 +130,6 @@ public class PassiveItemDM : TAbstractBase, TBase
 			oprot.WriteString(skillId);
 			oprot.WriteFieldEnd();
 		}
-		field.Name = "cost";
-		field.Type = TType.I32;
-		field.ID = 3;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(cost);
-		oprot.WriteFieldEnd();
-		field.Name = "storeIndex";
-		field.Type = TType.I32;
-		field.ID = 4;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(storeIndex);
-		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();
 	}

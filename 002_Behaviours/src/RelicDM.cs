@@ -15,7 +15,6 @@ public class RelicDM : TAbstractBase, TBase
 
 	public RelicType relicType;
 	public RelicRarity relicRarity;
-	public int levelRequirement;
 	public int playerRankRequirement;
 	public int bundleId;
 
@@ -145,16 +144,6 @@ public class RelicDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 5:
-					if (field.Type == TType.I32)
-					{
-						levelRequirement = iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 6:
 					if (field.Type == TType.I32)
 					{
@@ -237,12 +226,6 @@ public class RelicDM : TAbstractBase, TBase
 			oprot.WriteListEnd();
 			oprot.WriteFieldEnd();
 		}
-		field.Name = "levelRequirement";
-		field.Type = TType.I32;
-		field.ID = 5;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32(levelRequirement);
-		oprot.WriteFieldEnd();
 		field.Name = "playerRankRequirement";
 		field.Type = TType.I32;
 		field.ID = 6;

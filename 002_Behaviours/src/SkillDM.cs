@@ -18,7 +18,6 @@ public class SkillDM : TAbstractBase, TBase
 	public SkillApplyMethod skillApplyMethod;
 	public bool useAnimation;
 	public float cooldown;
-	public bool readyOnStart;
 
 	public List<EffectDM> effectList;
 	public SkillTriggerDM trigger;
@@ -192,16 +191,6 @@ public class SkillDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 8:
-					if (field.Type == TType.Bool)
-					{
-						readyOnStart = iprot.ReadBool();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				default:
 					TProtocolUtil.Skip(iprot, field.Type);
 					break;
@@ -277,12 +266,6 @@ public class SkillDM : TAbstractBase, TBase
 		field.ID = 7;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteDouble(cooldown);
-		oprot.WriteFieldEnd();
-		field.Name = "readyOnStart";
-		field.Type = TType.Bool;
-		field.ID = 8;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteBool(readyOnStart);
 		oprot.WriteFieldEnd();
 		oprot.WriteFieldStop();
 		oprot.WriteStructEnd();

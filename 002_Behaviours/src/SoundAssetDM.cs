@@ -9,7 +9,6 @@ using Thrift.Protocol;
 [Serializable]
 public class SoundAssetDM : TAbstractBase, TBase
 {
-	private string _id;
 	private string _soundAssetName;
 
 	public int soundAssetBundleId;
@@ -21,19 +20,6 @@ public class SoundAssetDM : TAbstractBase, TBase
 
 	public SoundAssetDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	public string soundAssetName
@@ -65,16 +51,6 @@ public class SoundAssetDM : TAbstractBase, TBase
 			}
 			switch (field.ID)
 			{
-				case 1:
-					if (field.Type == TType.String)
-					{
-						id = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 2:
 					if (field.Type == TType.String)
 					{
@@ -142,15 +118,6 @@ public class SoundAssetDM : TAbstractBase, TBase
 		TStruct struc = new TStruct("SoundAssetDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
-		{
-			field.Name = "id";
-			field.Type = TType.String;
-			field.ID = 1;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(id);
-			oprot.WriteFieldEnd();
-		}
 		if (soundAssetName != null && __isset.soundAssetName)
 		{
 			field.Name = "soundAssetName";
@@ -191,7 +158,6 @@ public class SoundAssetDM : TAbstractBase, TBase
 	[Serializable]
 	public struct Isset
 	{
-		public bool id;
 		public bool soundAssetName;
 	}
 }

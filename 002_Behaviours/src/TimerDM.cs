@@ -9,27 +9,12 @@ using Thrift.Protocol;
 [Serializable]
 public class TimerDM : TAbstractBase, TBase
 {
-	private string _id;
 	private string _endDate;
-
 
 	public TimerDM.Isset __isset;
 
 	public TimerDM()
 	{
-	}
-
-	public string id
-	{
-		get
-		{
-			return _id;
-		}
-		set
-		{
-			__isset.id = true;
-			_id = value;
-		}
 	}
 
 	public string endDate
@@ -61,16 +46,6 @@ public class TimerDM : TAbstractBase, TBase
 			}
 			switch (field.ID)
 			{
-				case 1:
-					if (field.Type == TType.String)
-					{
-						id = iprot.ReadString();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 2:
 					if (field.Type == TType.String)
 					{
@@ -98,15 +73,6 @@ public class TimerDM : TAbstractBase, TBase
 		TStruct struc = new TStruct("TimerDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		if (id != null && __isset.id)
-		{
-			field.Name = "id";
-			field.Type = TType.String;
-			field.ID = 1;
-			oprot.WriteFieldBegin(field);
-			oprot.WriteString(id);
-			oprot.WriteFieldEnd();
-		}
 		if (endDate != null && __isset.endDate)
 		{
 			field.Name = "endDate";
@@ -123,7 +89,6 @@ public class TimerDM : TAbstractBase, TBase
 	[Serializable]
 	public struct Isset
 	{
-		public bool id;
 		public bool endDate;
 	}
 }

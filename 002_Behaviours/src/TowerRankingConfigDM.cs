@@ -9,7 +9,6 @@ using Thrift.Protocol;
 [Serializable]
 public class TowerRankingConfigDM : TAbstractBase, TBase
 {
-	public TowerClass towerClass;
 	public float damage;
 	public float attackSpeed;
 	public float baseDps;
@@ -35,16 +34,6 @@ public class TowerRankingConfigDM : TAbstractBase, TBase
 			}
 			switch (field.ID)
 			{
-				case 1:
-					if (field.Type == TType.I32)
-					{
-						towerClass = (TowerClass)iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 2:
 					if (field.Type == TType.Double)
 					{
@@ -99,12 +88,6 @@ public class TowerRankingConfigDM : TAbstractBase, TBase
 		TStruct struc = new TStruct("TowerRankingConfigDM");
 		oprot.WriteStructBegin(struc);
 		TField field = new TField();
-		field.Name = "towerClass";
-		field.Type = TType.I32;
-		field.ID = 1;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32((int)towerClass);
-		oprot.WriteFieldEnd();
 		field.Name = "damage";
 		field.Type = TType.Double;
 		field.ID = 2;

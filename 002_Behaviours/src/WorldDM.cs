@@ -24,7 +24,6 @@ public class WorldDM : TAbstractBase, TBase
 
 	public int planetOrder;
 	public ForceSide forceSide;
-	public Faction faction;
 	public Faction lightSide_Faction;
 	public Faction darkSide_Faction;
 	public bool playable;
@@ -284,16 +283,6 @@ public class WorldDM : TAbstractBase, TBase
 						TProtocolUtil.Skip(iprot, field.Type);
 					}
 					break;
-				case 5:
-					if (field.Type == TType.I32)
-					{
-						faction = (Faction)iprot.ReadI32();
-					}
-					else
-					{
-						TProtocolUtil.Skip(iprot, field.Type);
-					}
-					break;
 				case 6:
 					if (field.Type == TType.I32)
 					{
@@ -519,12 +508,6 @@ public class WorldDM : TAbstractBase, TBase
 		field.ID = 4;
 		oprot.WriteFieldBegin(field);
 		oprot.WriteI32((int)forceSide);
-		oprot.WriteFieldEnd();
-		field.Name = "faction";
-		field.Type = TType.I32;
-		field.ID = 5;
-		oprot.WriteFieldBegin(field);
-		oprot.WriteI32((int)faction);
 		oprot.WriteFieldEnd();
 		field.Name = "lightSide_Faction";
 		field.Type = TType.I32;
