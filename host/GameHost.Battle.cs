@@ -43,7 +43,7 @@ public static partial class GameHost
 	/// </summary>
 	static void BuildMiniGame(GameObject root, UIManager ui)
 	{
-		Transform prefabs = ScenePrefabs(root);
+		Transform prefabs = Asleep(root);
 		// The champions' buttons: select them all, and an icon for each with its skill's bar.
 		ui.normalUISpecificStuff.selectAllHeroesButton = Button<SelectAllHeroesButtonBehaviour>(ui.transform);
 		ui.normalUISpecificStuff.heroIconSelectorUIManager = Part<HeroIconSelectorUIManager>(ui.transform);
@@ -111,20 +111,9 @@ public static partial class GameHost
 		ending.extraPopups = Part<MiniGameEndingExtraPopupsController>(ending.transform);
 		ending.experience = Part<MiniGameEndingExperienceController>(ending.transform);
 		MiniGameEndingRewardsController rewards = Part<MiniGameEndingRewardsController>(ending.transform);
-		rewards.rewardPrefab = Part<MiniGameEndingRewardsListItemController>(ScenePrefabs(root));
+		rewards.rewardPrefab = Part<MiniGameEndingRewardsListItemController>(Asleep(root));
 		rewards.maxRowItems = 5;
 		ending.rewards = rewards;
-	}
-
-	/// <summary>
-	/// An inactive object of a scene for the prefabs its scripts instantiate, as assets outside the scene.
-	/// </summary>
-	static Transform ScenePrefabs(GameObject root)
-	{
-		GameObject prefabs = new GameObject("Prefabs");
-		prefabs.SetActive(false);
-		prefabs.transform.SetParent(root.transform);
-		return prefabs.transform;
 	}
 
 	/// <summary>
