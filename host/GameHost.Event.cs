@@ -1,5 +1,7 @@
 // The host's part for the live event's screens: the rows, slots and prefabs their art holds.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class GameHost
@@ -110,5 +112,19 @@ public static partial class GameHost
 		{
 			slots.Add(Button<RewardDisplayController>(parent));
 		}
+	}
+
+	/// <summary>
+	/// The live event's entry on the home's list, as the worlds' list loads it by the event's screen asset: a
+	/// prefab with its script.
+	/// </summary>
+	static UnityEngine.Object EventScreenAsset(string path, Type type)
+	{
+		ClientDataModel dm = ClientDataModel.current;
+		if (dm == null || !dm.eventScreensDM.Values.Concat(dm.arenaEventScreensDM.Values).Any(a => LoadPath(a.assetName) == path))
+		{
+			return null;
+		}
+		return Prefab(path).AddComponent<EventSelectionListItemController>().gameObject;
 	}
 }

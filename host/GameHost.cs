@@ -287,6 +287,7 @@ public static partial class GameHost
 		Engine.RegisterAssetMaker(StoreItem);
 		Engine.RegisterAssetMaker(PortraitAsset);
 		Engine.RegisterAssetMaker(BattleAsset);
+		Engine.RegisterAssetMaker(EventScreenAsset);
 		foreach (SceneRegistry scene in Scenes.Keys)
 		{
 			Engine.RegisterScene(scene.ToString(), root => Build(scene, root));

@@ -130,11 +130,6 @@ public class DataModelTests
 			durationSeconds = 3600, coolDownSeconds = 3600, expirationSeconds = 7200, championReqs = new[] { new TaskChampionRequirementDM() }
 		};
 		dm.tasksDM["task2"] = new TaskDM { id = "task2", taskType = TaskType.PLANETARY, reqWorldId = "w2", championReqs = new TaskChampionRequirementDM[0] };
-
-		dm.eventsDM = new Dictionary<string, SWTDEventDM>
-		{
-			{ "ev1", new SWTDEventDM { id = "ev1", sWTDEventType = SWTDEventType.CHALLENGE, startTimeTs = 1000, endTimeTs = 2000, dayDurationSeconds = 86400 } },
-		};
 		return dm;
 	}
 
@@ -363,33 +358,6 @@ public class DataModelTests
 			Assert.Equal(c.firstOnSale, first.IsAvailable);
 			Assert.Equal(!c.firstOnSale, second.IsAvailable);
 		}
-	}
-
-	[Fact]
-	public void AnEventShowsComingSoonActiveOrEndedByItsTimeWindow()
-	{
-		ClientDataModel dm = Load(SmallDataModel());
-		SetProfile();
-		SWTDEventManager.instance.managerController = new GameObject("EventManager").AddComponent<EventManagerChallengeController>();
-		Engine.RegisterScene("EventItem", root => root.AddComponent<EventSelectionListItemController>());
-		EventSelectionListItemController item = Engine.BuildScene("EventItem").GetComponent<EventSelectionListItemController>();
-		SWTDEventDM ev = dm.eventsDM["ev1"];
-		long now = TimeUtility.ServerTs;
-
-		ev.startTimeTs = now + Hour;
-		ev.endTimeTs = now + 2 * Hour;
-		item.Configure(ev);
-		Assert.Equal(new[] { true, false, false }, new[] { item.comingSoonContainer.activeSelf, item.activeContainer.activeSelf, item.endedContainer.activeSelf });
-
-		ev.startTimeTs = now - Hour;
-		ev.endTimeTs = now + Hour;
-		item.Configure(ev);
-		Assert.Equal(new[] { false, true, false }, new[] { item.comingSoonContainer.activeSelf, item.activeContainer.activeSelf, item.endedContainer.activeSelf });
-
-		ev.startTimeTs = now - 2 * Hour;
-		ev.endTimeTs = now - Hour;
-		item.Configure(ev);
-		Assert.Equal(new[] { false, false, true }, new[] { item.comingSoonContainer.activeSelf, item.activeContainer.activeSelf, item.endedContainer.activeSelf });
 	}
 
 	[Fact]

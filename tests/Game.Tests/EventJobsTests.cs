@@ -10,10 +10,37 @@ using Xunit;
 public class EventJobsTests : StartedGame
 {
 	const string EventId = "EV01";
+	const long Hour = 3600000L;
 	const string PreviousDayId = "EV01_D1";
 	const string CurrentDayId = "EV01_D2";
 	const string ChallengeId = "EV01_C1";
 	const int DayReward = 100;
+
+	[Fact]
+	public void TheHomesEventRowShowsTheEventComingSoonActiveOrEndedByItsTimeWindow()
+	{
+		// The event in its second day: the home's row shows it running.
+		StartGame();
+		PlanetSelectionListItemController row = null;
+		EventSelectionListItemController item = null;
+		Assert.True(RunUntil(() => (row = UnityEngine.Object.FindObjectsOfType<PlanetSelectionListItemController>().FirstOrDefault(r => r.eventProxy.gameObject.activeSelf)) != null
+			&& row.eventProxy.Prefab != null && (item = row.eventProxy.Prefab.GetComponent<EventSelectionListItemController>()) != null && item.activeContainer.activeSelf, 600));
+		Assert.False(item.comingSoonContainer.activeSelf);
+		Assert.False(item.endedContainer.activeSelf);
+
+		// Its window moved ahead, then past: coming soon, then ended.
+		SWTDEventDM ev = SWTDEventManager.instance.currentEvent;
+		long now = TimeUtility.ServerTs;
+		ev.startTimeTs = now + Hour;
+		ev.endTimeTs = now + 2 * Hour;
+		item.Configure(ev);
+		Assert.Equal(new[] { true, false, false }, new[] { item.comingSoonContainer.activeSelf, item.activeContainer.activeSelf, item.endedContainer.activeSelf });
+		ev.startTimeTs = now - 2 * Hour;
+		ev.endTimeTs = now - Hour;
+		item.Configure(ev);
+		Assert.Equal(new[] { false, false, true }, new[] { item.comingSoonContainer.activeSelf, item.activeContainer.activeSelf, item.endedContainer.activeSelf });
+		Assert.Empty(Engine.Exceptions);
+	}
 
 	[Fact]
 	public void EnteringTheEventFromHomeLandsThePlayerCollectsThePreviousDaysRewardsAndGoesOnToTheCentre()

@@ -140,9 +140,6 @@ public class HomeJobsTests : StartedGame
 	public void TheStartButtonGoesToTheBattleWithTheMissionWhenTheEnergyIsThereElseToTheInventory()
 	{
 		StartGameWithTheTutorialsWorldWon();
-		// The inventory's screen is job 52's (its lists' rows beyond this job): its scene stays empty
-		// here, the push is what this job hands on.
-		Engine.RegisterScene(SceneRegistry.InventoryScene.ToString(), root => { });
 		UserProfile profile = UserProfileManager.instance.userProfile;
 
 		// Short of the mission's energy: the player is told, and the OK opens the inventory.

@@ -221,13 +221,12 @@ public class ProgramJobsTests : StartedGame
 		Assert.True(Find<MainMenuController>().storeNotification.activeSelf);
 		Assert.False(UserProfileUtils.instance.AnyChampionNotification());
 
-		// The store opens its hero tab: the tab's new tag shows, and the offers are stored as seen.
-		StoreNewTagController heroTag = new GameObject("HeroNewTag").AddComponent<StoreNewTagController>();
-		heroTag.offerCategory = OfferCategory.HERO;
-		List<BaseOfferDM> offers = new List<BaseOfferDM> { ClientDataModel.current.storeDM["SO_HL0001"] };
-		heroTag.Configure(offers);
-		Assert.True(heroTag.gameObject.activeSelf);
-		heroTag.UpdateStorage(offers);
+		// The store, from its button: its hero tab's new tag shows; the tab's button stores its offers as seen.
+		Find<MainMenuController>().OnStoreButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.StoreScene), 600));
+		StoreController store = Find<StoreController>();
+		Assert.True(RunUntil(() => store.heroTable.newTag.gameObject.activeSelf, 60));
+		store.OnHeroButton();
 		// (The free daily offer, while it can be taken, keeps the store's button badge on.)
 		Assert.False(UserProfileUtils.instance.storeNotifications["SO_HL0001"].hasAnyNotification);
 
