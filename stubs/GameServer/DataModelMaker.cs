@@ -459,38 +459,8 @@ public static class DataModelMaker
 	/// </summary>
 	static void Store(ClientDataModel dm)
 	{
-		Add(dm.storeRewardsDM, "SO_SCRAPS_RS", new RewardSetDM { id = "SO_SCRAPS_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 500) } });
-		Add(dm.storeDM, "SO_SCRAPS", new StoreOfferDM
-		{
-			id = "SO_SCRAPS",
-			rewardSetId = "SO_SCRAPS_RS",
-			offerCategory = OfferCategory.SOFT_CURRENCY,
-			forceSide = ForceSide.NONE,
-			sortIndex = 1,
-			limitPerUser = 0,
-			minPlayerRank = 0,
-			maxPlayerRank = MaxRank,
-			assetName = "Store/PackGeneric.prefab",
-			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 20 } }
-		});
-		Add(dm.storeRewardsDM, "SO_BADGES_RS", new RewardSetDM { id = "SO_BADGES_RS", rewardItems = new[] { Reward("HL0001_BADGE", 10) } });
-		Add(dm.storeDM, "SO_BADGES", new StoreOfferDM
-		{
-			id = "SO_BADGES",
-			rewardSetId = "SO_BADGES_RS",
-			offerCategory = OfferCategory.SPECIAL,
-			forceSide = ForceSide.NONE,
-			sortIndex = 2,
-			limitPerUser = 0,
-			minPlayerRank = 0,
-			maxPlayerRank = MaxRank,
-			assetName = "Store/PackSpecial.prefab",
-			currencyAlternatives = new[]
-			{
-				new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 30 },
-				new CurrencyAlternativeDM { currencyId = KnownCurrency.softCurrency.ToString(), amount = 300 }
-			}
-		});
+		StoreOffer(dm, "SO_SCRAPS", OfferCategory.SOFT_CURRENCY, 1, "Store/PackGeneric.prefab", Reward(KnownCurrency.softCurrency.ToString(), 500), Price(KnownCurrency.asc.ToString(), 20));
+		StoreOffer(dm, "SO_BADGES", OfferCategory.SPECIAL, 2, "Store/PackSpecial.prefab", Reward("HL0001_BADGE", 10), Price(KnownCurrency.asc.ToString(), 30), Price(KnownCurrency.softCurrency.ToString(), 300));
 		Add(dm.storeRewardsDM, "DO_DAILY_RS", new RewardSetDM { id = "DO_DAILY_RS", rewardItems = new[] { Reward(KnownCurrency.softCurrency.ToString(), 100) } });
 		Add(dm.dailyStoreDM, "DO_DAILY", new DailyStoreOfferDM
 		{
@@ -515,20 +485,7 @@ public static class DataModelMaker
 	/// </summary>
 	static void ChampionOffer(ClientDataModel dm)
 	{
-		Add(dm.storeRewardsDM, "SO_HIRE_HL0001_RS", new RewardSetDM { id = "SO_HIRE_HL0001_RS", rewardItems = new[] { new RewardItem { rewardId = "HL0001", rewardType = RewardType.CHAMPION, rewardAmount = 1 } } });
-		Add(dm.storeDM, "SO_HIRE_HL0001", new StoreOfferDM
-		{
-			id = "SO_HIRE_HL0001",
-			rewardSetId = "SO_HIRE_HL0001_RS",
-			offerCategory = OfferCategory.HERO,
-			forceSide = ForceSide.NONE,
-			sortIndex = 1,
-			limitPerUser = 0,
-			minPlayerRank = 0,
-			maxPlayerRank = MaxRank,
-			assetName = "Store/PackHire.prefab",
-			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 40 } }
-		});
+		StoreOffer(dm, "SO_HIRE_HL0001", OfferCategory.HERO, 1, "Store/PackHire.prefab", new RewardItem { rewardId = "HL0001", rewardType = RewardType.CHAMPION, rewardAmount = 1 }, Price(KnownCurrency.asc.ToString(), 40));
 	}
 
 	/// <summary>
@@ -550,20 +507,7 @@ public static class DataModelMaker
 	/// </summary>
 	static void HeroOffer(ClientDataModel dm)
 	{
-		Add(dm.storeRewardsDM, "SO_HL0001_RS", new RewardSetDM { id = "SO_HL0001_RS", rewardItems = new[] { Reward("HL0001_BADGE", 10) } });
-		Add(dm.storeDM, "SO_HL0001", new StoreOfferDM
-		{
-			id = "SO_HL0001",
-			rewardSetId = "SO_HL0001_RS",
-			offerCategory = OfferCategory.HERO,
-			forceSide = ForceSide.NONE,
-			sortIndex = 2,
-			limitPerUser = 0,
-			minPlayerRank = 0,
-			maxPlayerRank = MaxRank,
-			assetName = "Store/PackHero.prefab",
-			currencyAlternatives = new[] { new CurrencyAlternativeDM { currencyId = KnownCurrency.asc.ToString(), amount = 50 } }
-		});
+		StoreOffer(dm, "SO_HL0001", OfferCategory.HERO, 2, "Store/PackHero.prefab", Reward("HL0001_BADGE", 10), Price(KnownCurrency.asc.ToString(), 50));
 	}
 
 	/// <summary>
@@ -820,6 +764,32 @@ public static class DataModelMaker
 		// The arena's towers: a ranged one, built on the first spot, for a while at a time.
 		Add(dm.towerSetupsDM, "AR01_TOWERS", new TowerSetupDM { id = "AR01_TOWERS", weight = 1, towerSetupDetails = new[] { new ArenaTowerSetupDetail { towerId = "T_RANGE1", towerCost = 50, activeTime = 30, towerSpotId = "towerPoint0" } } });
 		Add(dm.arenaEventScreensDM, "planetSelection", new AssetScreen2DM { id = "planetSelection", assetName = "Events/AR01_planetSelection.prefab" });
+	}
+
+	/// <summary>
+	/// A store offer of the tab, in its place there, for its prices, and its reward set of the one reward.
+	/// </summary>
+	static void StoreOffer(ClientDataModel dm, string id, OfferCategory category, int sortIndex, string assetName, RewardItem reward, params CurrencyAlternativeDM[] prices)
+	{
+		Add(dm.storeRewardsDM, id + "_RS", new RewardSetDM { id = id + "_RS", rewardItems = new[] { reward } });
+		Add(dm.storeDM, id, new StoreOfferDM
+		{
+			id = id,
+			rewardSetId = id + "_RS",
+			offerCategory = category,
+			forceSide = ForceSide.NONE,
+			sortIndex = sortIndex,
+			limitPerUser = 0,
+			minPlayerRank = 0,
+			maxPlayerRank = MaxRank,
+			assetName = assetName,
+			currencyAlternatives = prices
+		});
+	}
+
+	static CurrencyAlternativeDM Price(string currencyId, int amount)
+	{
+		return new CurrencyAlternativeDM { currencyId = currencyId, amount = amount };
 	}
 
 	static RewardItem Reward(string currencyId, int amount)
