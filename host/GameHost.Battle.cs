@@ -57,8 +57,13 @@ public static partial class GameHost
 		newEnemy.gameObject.AddComponent<UIPanel>();
 		newEnemy.button = newEnemy.GetComponent<UIButton>();
 		ui.newEnemyUIManager.newEnemyUIItemPrefab = newEnemy.gameObject;
-		// A wave's marker, a button; a character's hp bar and its retreat timer.
-		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = Button<WaveMarkerDisplay>(prefabs).transform;
+		// A wave's marker, a button on its touch area, whose size its preview is placed by; a character's hp bar
+		// and its retreat timer.
+		WaveMarkerDisplay marker = Button<WaveMarkerDisplay>(prefabs);
+		marker.myCollider = marker.gameObject.AddComponent<BoxCollider>();
+		root.GetComponentInChildren<WaveMarkerUI>(true).waveMarkerDisplayPrefab = marker.transform;
+		// The cross shown on the ground where a champion can't be sent, its mesh fading out.
+		ui.groundCrossPrefab = Part<MeshRenderer>(prefabs).gameObject;
 		CharacterDisplayFactory displays = root.GetComponentInChildren<CharacterDisplayFactory>(true);
 		HpCharacterDisplayItem hpBar = Part<HpCharacterDisplayItem>(prefabs);
 		hpBar.foreground = Part<MeshRenderer>(hpBar.transform).transform;
@@ -74,24 +79,14 @@ public static partial class GameHost
 		factory.rangeIndicatorPrefab.AddComponent<RangeDetectorPrefabComponent>();
 		factory.BuildableMark.AddComponent<PrefabProxy>();
 		// The mission's status, shown once the mission starts (UIManager hides it until then), holds the
-		// tutorial missions' scripts and a trigger for each step they handle, which calls their handler.
+		// tutorial missions' scripts and their steps' controllers.
 		ui.missionStatusContainer = new GameObject("MissionStatus");
 		ui.missionStatusContainer.SetActive(false);
 		ui.missionStatusContainer.transform.SetParent(ui.transform);
 		GameObject tutorial = new GameObject("Tutorial", typeof(TutorialMissionAController), typeof(TutorialMissionBController));
 		tutorial.transform.SetParent(ui.missionStatusContainer.transform);
-		foreach (TutorialState.Step step in Enum.GetValues(typeof(TutorialState.Step)))
-		{
-			string name = step.ToString();
-			MonoBehaviour script = name.StartsWith("MissionB_") ? tutorial.GetComponent<TutorialMissionBController>() : (MonoBehaviour)tutorial.GetComponent<TutorialMissionAController>();
-			string handler = "On" + name.Replace("MissionA_", "").Replace("MissionB_", "");
-			if (script.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-			{
-				TutorialUIController trigger = Part<TutorialUIController>(tutorial.transform);
-				trigger.step = step;
-				trigger.onStep.Add(new EventDelegate(script, handler));
-			}
-		}
+		BuildTutorial(SceneRegistry.MiniGameScene, tutorial.transform, step => step.ToString().StartsWith("MissionB_")
+			? tutorial.GetComponent<TutorialMissionBController>() : (MonoBehaviour)tutorial.GetComponent<TutorialMissionAController>());
 	}
 
 	/// <summary>
@@ -142,7 +137,7 @@ public static partial class GameHost
 			// A character's model: its asset controller, which plays its animator.
 			GameObject character = Prefab(path);
 			character.AddComponent<Character3DAssetController>();
-			Part<Animator>(character.transform);
+			Part<Animator>(character.transform).runtimeAnimatorController = CharacterAnimations();
 			return character;
 		}
 		if (dm.towersDM.Values.Any(t => new[] { t.republicAssetName, t.separatistsAssetName, t.rebelsAssetName, t.empireAssetName }.Any(a => LoadPath(a) == path)))
@@ -159,6 +154,20 @@ public static partial class GameHost
 			return element;
 		}
 		return null;
+	}
+
+	/// <summary>
+	/// A character model's animations: each action's bool plays the action's state on the action layer, then idle.
+	/// </summary>
+	static RuntimeAnimatorController CharacterAnimations()
+	{
+		RuntimeAnimatorController animations = new RuntimeAnimatorController();
+		foreach (string action in new[] { "attack", "death", "run", "idle", "skill" })
+		{
+			animations.boolStates[Animator.StringToHash(action + "Bool")] = Animator.StringToHash(Character3DAssetController.ACTION_LAYER_NAME + "." + action + "_state");
+		}
+		animations.defaultState = Animator.StringToHash(Character3DAssetController.ACTION_LAYER_NAME + ".idle_state");
+		return animations;
 	}
 
 	/// <summary>
@@ -208,7 +217,10 @@ public static partial class GameHost
 		}
 		PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour navMesh = Part<PigeonCoopToolkit.Navmesh2D.NavMesh2DBehaviour>(map.transform);
 		navMesh.GenerationInformation.CalculationGridSize = 50;
-		Part<PolygonCollider2D>(navMesh.transform).points = new[] { new Vector2(0, 0), new Vector2(MapWidth, 0), new Vector2(MapWidth, MapHeight), new Vector2(0, MapHeight) };
+		PolygonCollider2D walkable = Part<PolygonCollider2D>(navMesh.transform);
+		walkable.points = new[] { new Vector2(0, 0), new Vector2(MapWidth, 0), new Vector2(MapWidth, MapHeight), new Vector2(0, MapHeight) };
+		// The area a champion can be sent to.
+		map.GetComponent<MapObject>().polygons2D = new List<PolygonCollider2D> { walkable };
 		return map;
 	}
 

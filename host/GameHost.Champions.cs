@@ -67,6 +67,12 @@ public static partial class GameHost
 				new SortConfig { name = "heroCollectionSort_side", sortOptions = new[] { SortType.ForceSide, SortType.Faction, SortType.Class, SortType.Alphabet } }
 			};
 		}
+		ChampionCollectionDetailsPopUpController details = controller.GetComponent<ChampionCollectionDetailsPopUpController>();
+		if (details != null)
+		{
+			// The overlay behind the popup's slide, a button.
+			details.mainPopUpSlider.overlay = Button<UIWidget>(controller.transform);
+		}
 		ChampionPerksController perks = controller.GetComponent<ChampionPerksController>();
 		if (perks != null)
 		{

@@ -96,7 +96,7 @@ public static partial class GameHost
 		if (accelerators != null)
 		{
 			// The accelerators' list and its row, a button whose icon dims while none is held.
-			accelerators.table = List<ScrollableList>(root, controller, typeof(TaskAcceleratorListItemController));
+			accelerators.table = List<ScrollableList>(root, controller, typeof(UIButton), typeof(TaskAcceleratorListItemController));
 			TaskAcceleratorListItemController row = accelerators.table.listItemPrefab.GetComponent<TaskAcceleratorListItemController>();
 			row.acceleratorProxy = Part<CurrencyProxy>(row.transform);
 			row.acceleratorProxy.gameObject.AddComponent<AnimatedColor>();

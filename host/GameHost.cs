@@ -23,7 +23,7 @@ public static partial class GameHost
 		{ SceneRegistry.PromotionScene, new[] { typeof(PromotionSceneController) } },
 		{ SceneRegistry.CrawlIntroScene, new[] { typeof(CrawlIntroSceneController) } },
 		{ SceneRegistry.PlanetSelectionScene, new[] { typeof(PlanetSelectionController), typeof(MainMenuController) } },
-		{ SceneRegistry.StageSelectionScene, new[] { typeof(StageSelectionController) } },
+		{ SceneRegistry.StageSelectionScene, new[] { typeof(StageSelectionController), typeof(MainMenuController) } },
 		{ SceneRegistry.MiniGameScene, new[] { typeof(MiniGameSceneController) } },
 		{ SceneRegistry.TowersScene, new[] { typeof(TowersSceneController) } },
 		{ SceneRegistry.TowerDetailScene, new[] { typeof(TowerDetailController) } },
@@ -259,6 +259,12 @@ public static partial class GameHost
 		BuildHome(root, controller);
 		BuildChampions(root, controller);
 		BuildBattle(root, controller);
+		if (scene != SceneRegistry.MiniGameScene)
+		{
+			// The battle's tutorial controllers are in its HUD.
+			MonoBehaviour script = (MonoBehaviour)controller.GetComponent(components[0]);
+			BuildTutorial(scene, controller.transform, step => script);
+		}
 		UIManager ui = root.GetComponentInChildren<UIManager>(true);
 		if (ui != null)
 		{

@@ -415,13 +415,14 @@ public static class Calls
 	}
 
 	/// <summary>
-	/// The task tutorial's end gives the tutorial's reward set.
+	/// The task tutorial's end gives the tutorial's reward set and records the tutorial as seen.
 	/// </summary>
 	static TBase EndTaskTutorial(Player player, byte[] body)
 	{
 		Read<TaskEndTutorialRequest>(body);
 		ClientDataModel model = Model(player);
 		player.Reward(model.taskRewardSetsDM, model.generalConfigDM.firstTaskTutorial_RewardSetId);
+		player.profile.tutorialsViewed = player.profile.tutorialsViewed.Union(new[] { TaskTutorialHardcodeManager.tutorialTaskId }).ToArray();
 		return Profile<DefaultResponse>(player);
 	}
 

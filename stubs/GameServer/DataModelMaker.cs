@@ -19,7 +19,7 @@ public static class DataModelMaker
 	/// <summary>
 	/// The data model's version; raise it when the content changes, so that installed games unbundle it again.
 	/// </summary>
-	public const int Version = 8;
+	public const int Version = 9;
 
 	/// <summary>
 	/// Writes datamodel.bytes and datamodel.config into folder.
@@ -330,7 +330,10 @@ public static class DataModelMaker
 	static void World(ClientDataModel dm)
 	{
 		World(dm, "TUTW01", 0, "TUTORIA01", "TUTORIA02", null);
-		World(dm, "C01W01", 1, "C01W01M01", "C01W01M02", "TUTW01");
+		// The tutorial's dark-side mission has a tower standing on its first spot, which its tutorial upgrades.
+		Add(dm.preBuiltEntitiesDM, "PB_TUTORIA02", new PreBuiltEntityDM("PB_TUTORIA02", "TUTORIA02", "towerPoint0", "T_RANGE1", false, 0, true, 1));
+		// The first world is open from the start: the tutorial's battles send no end, so its world is never won.
+		World(dm, "C01W01", 1, "C01W01M01", "C01W01M02", null);
 		World(dm, "C01W02", 2, "C01W02M01", "C01W02M02", "C01W01");
 	}
 
@@ -356,7 +359,8 @@ public static class DataModelMaker
 		}
 		Add(dm.worldsDM, worldId, world);
 		Mission(dm, lightMissionId, 2 * order + 1, ForceSide.LIGHT_SIDE, "E_TROOPER", null);
-		Mission(dm, darkMissionId, 2 * order + 2, ForceSide.DARK_SIDE, "E_REBEL", lightMissionId);
+		// The tutorial plays its dark side's mission while its light side's is not won (its battles send no end).
+		Mission(dm, darkMissionId, 2 * order + 2, ForceSide.DARK_SIDE, "E_REBEL", order == 0 ? null : lightMissionId);
 	}
 
 	static void Mission(ClientDataModel dm, string id, int index, ForceSide side, string enemyId, string prerequisite)
@@ -368,7 +372,8 @@ public static class DataModelMaker
 			string group = waves[i] + "_G1";
 			Add(dm.enemyGroupsDM, group, new EnemyGroupDM { id = group, enemyChunks = new[] { new EnemyChunkDM { enemyId = enemyId, deltaEnemyLevel = 0, enemyAmount = 3 + i } } });
 			Add(dm.subWavesDM, subwave, new SubwaveDM { id = subwave, pathName = "path0", delay = 0, spawnDelay = 1, enemyGroupId = group });
-			Add(dm.wavesDM, waves[i], new WaveDM { id = waves[i], delay = 10 * i, subwaveIds = new[] { subwave } });
+			// The tutorial's first mission spawns its second wave itself, long before its timer.
+			Add(dm.wavesDM, waves[i], new WaveDM { id = waves[i], delay = (id == "TUTORIA01" ? 3600 : 10) * i, subwaveIds = new[] { subwave } });
 		}
 		MissionDM mission = new MissionDM
 		{

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Animator (Unity engine API): keeps its float parameters and the state it was told to play, which
-// plays for one second of game time; with no controller there is no state machine, so triggers and bools change nothing.
+// plays for one second of game time; with no controller there is no state machine, so triggers and bools change nothing,
+// and with one, a bool set true plays its state, after which the controller's default state plays.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -50,6 +51,8 @@ namespace UnityEngine
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo( int layerIndex )
 		{
+			if( runtimeAnimatorController != null && stateHash != runtimeAnimatorController.defaultState && ( Time.time - stateStart ) * speed >= StateLength )
+				Play( runtimeAnimatorController.defaultState );
 			return new AnimatorStateInfo { hash = stateHash, name = stateName, length = StateLength, normalizedTime = ( Time.time - stateStart ) * speed / StateLength };
 		}
 
@@ -64,10 +67,14 @@ namespace UnityEngine
 
 		public void SetBool( string name, bool value )
 		{
+			SetBool( StringToHash( name ), value );
 		}
 
 		public void SetBool( int id, bool value )
 		{
+			int state;
+			if( value && runtimeAnimatorController != null && runtimeAnimatorController.boolStates.TryGetValue( id, out state ) && state != stateHash )
+				Play( state );
 		}
 
 		public void SetFloat( int id, float value )

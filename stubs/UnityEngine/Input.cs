@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity engine API): no touches; no keys or buttons unless a test sets them.
+// Stand-in for UnityEngine.Input (Unity engine API): no touches; no keys, buttons or pointer position unless a test sets them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,7 +11,7 @@ namespace UnityEngine
 		public static readonly bool[] mouseButtonsDown = new bool[3];
 		public static readonly bool[] mouseButtonsUp = new bool[3];
 
-		public static Vector3 mousePosition { get; }
+		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get; } = new Touch[0];
 		public static bool multiTouchEnabled { get; set; }
 

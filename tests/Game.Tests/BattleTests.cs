@@ -12,9 +12,6 @@ public class BattleTests : StartedGame
 	public void AMissionStartedFromTheHomeWithATowerBuiltBesideItsPathIsPlayedToItsResults()
 	{
 		StartGame();
-		// The player has won the tutorial's world, on the server: the first world is open.
-		WinOnTheServer("TUTORIA01");
-		RestartGame();
 		UserProfile profile = UserProfileManager.instance.userProfile;
 		string energy = KnownCurrency.playingEnergy.ToString();
 		int energyBefore = GameServer.profile.currencies[energy];

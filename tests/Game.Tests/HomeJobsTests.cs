@@ -11,17 +11,6 @@ using Xunit;
 public class HomeJobsTests : StartedGame
 {
 	/// <summary>
-	/// The game started for a player who, on the server, has won the tutorial's world: the first
-	/// world is open.
-	/// </summary>
-	void StartGameWithTheTutorialsWorldWon()
-	{
-		StartGame();
-		WinOnTheServer("TUTORIA01");
-		RestartGame();
-	}
-
-	/// <summary>
 	/// The first world's row in the home's list (below the live event's).
 	/// </summary>
 	static PlanetSelectionListItemController FirstWorldsRow()
@@ -56,7 +45,7 @@ public class HomeJobsTests : StartedGame
 	[Fact]
 	public void TheHomeListsTheWorldsAndAnOpenWorldsRowLandsOnItsMissionsWhereAnOpenOneOpensItsPreBattleALockedOneWhatItWaitsForAndAWonOneItsLeaderboard()
 	{
-		StartGameWithTheTutorialsWorldWon();
+		StartGame();
 
 		// The tutorial's world is not listed: the live event's row, then the first world's, open, with
 		// its stars, then the second world's, locked until the first is won.
@@ -139,7 +128,7 @@ public class HomeJobsTests : StartedGame
 	[Fact]
 	public void TheStartButtonGoesToTheBattleWithTheMissionWhenTheEnergyIsThereElseToTheInventory()
 	{
-		StartGameWithTheTutorialsWorldWon();
+		StartGame();
 		UserProfile profile = UserProfileManager.instance.userProfile;
 
 		// Short of the mission's energy: the player is told, and the OK opens the inventory.

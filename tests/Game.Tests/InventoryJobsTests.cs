@@ -92,9 +92,7 @@ public class InventoryJobsTests : StartedGame
 	[Fact]
 	public void HowToGetAnItemLeadsToTheMissionThatGivesItWithItsPreBattle()
 	{
-		// The tutorial's world won: the home's first world is open.
 		StartGame();
-		WinOnTheServer("TUTORIA01");
 		GameServer.profile.currencies[XpItem] = 1;
 		RestartGame();
 

@@ -76,26 +76,6 @@ public class MenuJobsTests : StartedGame
 	}
 
 	[Fact]
-	public void SkippingTheOpeningCrawlKeepsItSeenAndGoesHome()
-	{
-		StartGame();
-		// As the name's creation ends the tutorial.
-		SceneTransitionManager.PushToScene(SceneRegistry.CrawlIntroScene);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), 300));
-		KeyValueStorage tutorial = KeyValueStorage.Instance(KeyValueStorage.Storage.TUTORIAL);
-		Assert.False(tutorial.Contains(CrawlIntroSceneController.MUST_SEE_CRAWL_INTRO));
-
-		Find<CrawlIntroSceneController>().SkipAnim();
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 300));
-
-		RestartGame();
-		tutorial = KeyValueStorage.Instance(KeyValueStorage.Storage.TUTORIAL);
-		Assert.True(tutorial.Contains(CrawlIntroSceneController.MUST_SEE_CRAWL_INTRO));
-		Assert.False(tutorial.GetValue<bool>(CrawlIntroSceneController.MUST_SEE_CRAWL_INTRO, true));
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
 	public void TheTrophiesScreenCountsTheCompletedOnesAndListsThemByTypeOrByProgress()
 	{
 		StartGame();

@@ -10,11 +10,11 @@ using Xunit;
 public class PreBattleJobsTests : StartedGame
 {
 	/// <summary>
-	/// On the server, the player has won the tutorial's world and the first world's first mission.
+	/// On the server, the player has won the first world's first mission.
 	/// </summary>
 	static void WinTheFirstMission()
 	{
-		WinOnTheServer("TUTORIA01", "C01W01M01");
+		WinOnTheServer("C01W01M01");
 	}
 
 	/// <summary>
