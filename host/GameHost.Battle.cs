@@ -22,6 +22,11 @@ public static partial class GameHost
 	const int HeroSpots = 3;
 
 	/// <summary>
+	/// The power-ups' spots an arena's map holds, as many as may be up at once.
+	/// </summary>
+	const int BoosterSpots = 3;
+
+	/// <summary>
 	/// Builds what the battle's scene and its results popup hold beyond blank references.
 	/// </summary>
 	static void BuildBattle(GameObject root, GameObject controller)
@@ -214,7 +219,9 @@ public static partial class GameHost
 
 	/// <summary>
 	/// An arena's map: a mission's map with no path, as its enemies find their way to the champions;
-	/// the enemies' spawn points along its left edge; and the arena's controller.
+	/// the enemies' spawn points along its left edge; the power-ups' spots across its middle; and
+	/// the arena's controller with the controllers it starts beside it: the timer, the power-ups,
+	/// the mortar (its mark a prefab with its script), the death mark and the crowd's audio.
 	/// </summary>
 	static GameObject ArenaMap(ArenaDM arena, ClientDataModel dm)
 	{
@@ -223,7 +230,18 @@ public static partial class GameHost
 		{
 			Part<SpawnEnemyObject>(map.transform).transform.position = new Vector3(0, MapHeight * (i + 1) / 3, 0);
 		}
+		for (int i = 0; i < BoosterSpots; i++)
+		{
+			BoosterSpawnPoint booster = Part<BoosterSpawnPoint>(map.transform);
+			booster.radius = 40;
+			booster.transform.position = new Vector3(MapWidth * (i + 1) / (BoosterSpots + 1), MapHeight / 2, 0);
+		}
 		map.AddComponent<EventArenaMissionController>();
+		map.AddComponent<EventArenaTimerController>();
+		map.AddComponent<EventArenaPowerUpsController>();
+		map.AddComponent<EventArenaMortarController>().mortarMarkPrefab = Part<EventArenaMortarMarkController>(Asleep(map)).gameObject;
+		map.AddComponent<EventArenaDeathMarkController>();
+		map.AddComponent<EventArenaCrowdAudioController>();
 		return map;
 	}
 }

@@ -221,7 +221,7 @@ public class MiniGameEndingPopUpController : PopupController
 	
 	/// <summary>
 	/// The first call skips or finishes everything and sets finished. Later calls only close the
-	/// popup after a loss, once the you-lose panel is up.
+	/// popup after a loss or time's up, once the you-lose panel is up.
 	/// </summary>
 	public override void OnLeftButton()
 	{
@@ -229,7 +229,7 @@ public class MiniGameEndingPopUpController : PopupController
 		if (finished)
 		{
 			// Dismissing the youlose
-			if (popupModel.missionResult == MissionResult.LOSE)
+			if (popupModel.missionResult != MissionResult.WIN)
 			{
 				base.OnLeftButton();
 			}

@@ -259,7 +259,7 @@ public class EventJobsTests : StartedGame
 	}
 
 	[Fact]
-	public void OnAnIPhoneTheArenasBoardStartsItsBattleAndALostOnesHelpGoesBackToTheBoard()
+	public void OnAnIPhoneTheArenasBoardStartsItsBattleWhichEndsByItsTimerAndItsResultsGoBackToTheBoard()
 	{
 		// The shipped data's arena is on where the challenge is off: on the App Store's devices.
 		AppConfig.clientOS = ClientOS.apple.ToString();
@@ -276,19 +276,20 @@ public class EventJobsTests : StartedGame
 			Assert.True(RunUntil(() => board.detailContainer.activeSelf, 600));
 			board.NextScene();
 
-			// The arena's battle: its rules, its wave, and its tower built on its spot.
+			// The arena's battle: its rules, its wave, its tower built on its spot, and its timer from its data.
 			Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
 			Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.ARENA));
 			Assert.IsType<ArenaRuleBook>(MiniGameManager.instance.ruleBook);
 			Assert.Equal("AR01_W1", Assert.Single(MissionController.instance.waves).waveDM.id);
 			Assert.True(RunUntil(() => MissionController.instance.map.GetBuildableSpot("towerPoint0").isOccupied, 60));
+			Assert.Equal(ClientDataModel.current.arenaControlVarsDM.arenaInitialTimeLimit, EventArenaTimerController.instance.timeLeft);
 
-			// Lost: the results, then the arena's help, whose back goes to the board.
-			MiniGameManager.instance.GameFinished(MissionResult.LOSE);
-			Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, 600));
-			Find<MiniGameEndingPopUpController>().OnLeftButton();
-			Assert.True(RunUntil(() => Shown(SceneRegistry.ArenaPostBattleHelpScene), 600));
-			Find<ArenaPostBattleHelpController>().OnBackButton();
+			// Its time runs out, with no special wave in the data: time's up, and the results' next goes to the board.
+			Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, 200 * 60));
+			Assert.Equal(MissionResult.TIMES_UP, MiniGameManager.instance.reportGatherer.mResult);
+			MiniGameEndingPopUpController results = Find<MiniGameEndingPopUpController>();
+			Assert.True(RunUntil(() => results.leftButtonSlider.currentState == AnimatedSlideWithOffset.CurrentState.End, 600));
+			results.OnLeftButton();
 			Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
 			Assert.Empty(Engine.Exceptions);
 		}
