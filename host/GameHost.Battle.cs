@@ -231,7 +231,7 @@ public static partial class GameHost
 
 	/// <summary>
 	/// An arena's map: a mission's map with no path, as its enemies find their way to the champions;
-	/// the enemies' spawn points along its left edge; the power-ups' spots across its middle; and
+	/// the enemies' spawn points along its left edge, inside the margin where enemies take targets; the power-ups' spots across its middle; and
 	/// the arena's controller with the controllers it starts beside it: the timer, the power-ups,
 	/// the mortar (its mark a prefab with its script), the death mark and the crowd's audio.
 	/// </summary>
@@ -240,7 +240,7 @@ public static partial class GameHost
 		GameObject map = MissionMap(new MissionDM { id = arena.id, waveIds = new string[0] }, dm);
 		for (int i = 0; i < 2; i++)
 		{
-			Part<SpawnEnemyObject>(map.transform).transform.position = new Vector3(0, MapHeight * (i + 1) / 3, 0);
+			Part<SpawnEnemyObject>(map.transform).transform.position = new Vector3(50, MapHeight * (i + 1) / 3, 0);
 		}
 		for (int i = 0; i < BoosterSpots; i++)
 		{

@@ -1827,9 +1827,9 @@ public class UserProfile : TAbstractBase, TBase
 			ChampionInstance instance = champions.TryGetValue(champId);
 			if( instance != null )
 			{
-				// Add throws on a duplicate id, so an id listed twice, or a second call without
-				// clearing the instance maps, fails here.
-				arenaEventUserData.decks.lightSideDeckInstances.Add(champId, champions[champId]);
+				// Set by id, so a later call (each stats refresh caches the decks again) finds the
+				// instance already there.
+				arenaEventUserData.decks.lightSideDeckInstances[champId] = champions[champId];
 			}
 			else
 			{
@@ -1841,7 +1841,7 @@ public class UserProfile : TAbstractBase, TBase
 			ChampionInstance instance = champions.TryGetValue(champId);
 			if( instance != null )
 			{
-				arenaEventUserData.decks.darkSideDeckInstances.Add(champId, champions[champId]);
+				arenaEventUserData.decks.darkSideDeckInstances[champId] = champions[champId];
 			}
 			else
 			{

@@ -66,7 +66,7 @@ public static class Calls
 
 		// Events
 		{ "EventLand", EventLand },
-		{ "ArenaLand", delegate(Player p, byte[] b) { ArenaLandResponse r = Profile<ArenaLandResponse>(p); r.payload = new ArenaEventBasicData(); return r; } },
+		{ "ArenaLand", delegate(Player p, byte[] b) { ArenaLandResponse r = Profile<ArenaLandResponse>(p); r.payload = new ArenaEventBasicData { decks = p.profile.decks }; return r; } },
 		{ "EventGetDailyLeaderboard", EventGetDailyLeaderboard },
 		{ "EventGetFriendsLeaderboard", delegate(Player p, byte[] b) { EventGetFriendsLeaderboardResponse r = Profile<EventGetFriendsLeaderboardResponse>(p); r.payload = new UserScore[0]; return r; } },
 		{ "ArenaGetDailyLeaderboard", delegate(Player p, byte[] b) { ArenaGetDailyLeaderboardResponse r = Profile<ArenaGetDailyLeaderboardResponse>(p); r.payload = new ArenaUserScore[0]; return r; } },

@@ -258,45 +258,74 @@ public class EventJobsTests : StartedGame
 		Assert.Empty(Engine.Exceptions);
 	}
 
+	/// <summary>
+	/// On an iPhone: the gate won, the home's event row, the centre, the arena's board, whose next starts
+	/// the arena's battle: its rules, its wave, its tower built on its spot, and its timer from its data.
+	/// </summary>
+	static void StartTheArenasBattle()
+	{
+		Assert.Equal("AR01", SWTDEventManager.instance.currentEvent.id);
+		WinTheGateAndTapTheEventsRow();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
+		CloseTheFirstTimeHelp();
+		Find<EventCenterController>().GotToEvent();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
+		PrebattleArenaBoardController board = Find<PrebattleArenaBoardController>();
+		Assert.True(RunUntil(() => board.detailContainer.activeSelf, 600));
+		board.NextScene();
+
+		Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
+		Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.ARENA));
+		Assert.IsType<ArenaRuleBook>(MiniGameManager.instance.ruleBook);
+		Assert.Equal("AR01_W1", Assert.Single(MissionController.instance.waves).waveDM.id);
+		Assert.True(RunUntil(() => MissionController.instance.map.GetBuildableSpot("towerPoint0").isOccupied, 60));
+		Assert.Equal(ClientDataModel.current.arenaControlVarsDM.arenaInitialTimeLimit, EventArenaTimerController.instance.timeLeft);
+	}
+
+	/// <summary>
+	/// Waits for the arena's results, once its end is reported, and taps their left button when it shows.
+	/// </summary>
+	static MissionResult LeaveTheArenasResults(int seconds)
+	{
+		Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, seconds * 60));
+		MissionResult result = MiniGameManager.instance.reportGatherer.mResult;
+		MiniGameEndingPopUpController results = Find<MiniGameEndingPopUpController>();
+		Assert.True(RunUntil(() => results.leftButtonSlider.currentState == AnimatedSlideWithOffset.CurrentState.End, 600));
+		results.OnLeftButton();
+		return result;
+	}
+
 	[Fact]
 	public void OnAnIPhoneTheArenasBoardStartsItsBattleWhichEndsByItsTimerAndItsResultsGoBackToTheBoard()
 	{
 		// The shipped data's arena is on where the challenge is off: on the App Store's devices.
 		AppConfig.clientOS = ClientOS.apple.ToString();
-		try
-		{
-			StartGame();
-			Assert.Equal("AR01", SWTDEventManager.instance.currentEvent.id);
-			WinTheGateAndTapTheEventsRow();
-			Assert.True(RunUntil(() => Shown(SceneRegistry.EventCenterScene), 600));
-			CloseTheFirstTimeHelp();
-			Find<EventCenterController>().GotToEvent();
-			Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
-			PrebattleArenaBoardController board = Find<PrebattleArenaBoardController>();
-			Assert.True(RunUntil(() => board.detailContainer.activeSelf, 600));
-			board.NextScene();
+		StartGame();
+		// No champion to send: its time runs out, with no special wave in the data.
+		StartTheArenasBattle();
+		Assert.Equal(MissionResult.TIMES_UP, LeaveTheArenasResults(200));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
+		Assert.Empty(Engine.Exceptions);
+	}
 
-			// The arena's battle: its rules, its wave, its tower built on its spot, and its timer from its data.
-			Assert.True(RunUntil(() => Shown(SceneRegistry.MiniGameScene), 600));
-			Assert.True(MiniGameManager.instance.IsPlayingEventOfType(SWTDEventType.ARENA));
-			Assert.IsType<ArenaRuleBook>(MiniGameManager.instance.ruleBook);
-			Assert.Equal("AR01_W1", Assert.Single(MissionController.instance.waves).waveDM.id);
-			Assert.True(RunUntil(() => MissionController.instance.map.GetBuildableSpot("towerPoint0").isOccupied, 60));
-			Assert.Equal(ClientDataModel.current.arenaControlVarsDM.arenaInitialTimeLimit, EventArenaTimerController.instance.timeLeft);
+	[Fact]
+	public void AnArenaLostWithItsChampionDownGoesToTheArenasHelpWhoseBackGoesToTheBoard()
+	{
+		// On an iPhone, the player's champion on the deck, which the server gives the arena.
+		AppConfig.clientOS = ClientOS.apple.ToString();
+		StartGame();
+		ChampionJobsTests.HoldTheChampion();
+		GameServer.profile.decks.lightSide = new[] { "CI_" + ChampionJobsTests.ChampionId };
+		RestartPastThePromotion();
+		StartTheArenasBattle();
+		Assert.Equal("CI_" + ChampionJobsTests.ChampionId, EntityFactory.instance.entities.OfType<HeroEntity>().Single().championInstance.id);
 
-			// Its time runs out, with no special wave in the data: time's up, and the results' next goes to the board.
-			Assert.True(RunUntil(() => MiniGameManager.instance.isMissionEndRequestCompleted, 200 * 60));
-			Assert.Equal(MissionResult.TIMES_UP, MiniGameManager.instance.reportGatherer.mResult);
-			MiniGameEndingPopUpController results = Find<MiniGameEndingPopUpController>();
-			Assert.True(RunUntil(() => results.leftButtonSlider.currentState == AnimatedSlideWithOffset.CurrentState.End, 600));
-			results.OnLeftButton();
-			Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
-			Assert.Empty(Engine.Exceptions);
-		}
-		finally
-		{
-			AppConfig.clientOS = ClientOS.google.ToString();
-		}
+		// The arena's enemies take it down: lost, and the results lead to the arena's help.
+		Assert.Equal(MissionResult.LOSE, LeaveTheArenasResults(180));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.ArenaPostBattleHelpScene), 600));
+		Find<ArenaPostBattleHelpController>().OnBackButton();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PreBattleArenaBoardScene), 600));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	/// <summary>

@@ -16,6 +16,7 @@ public abstract class StartedGame : IDisposable
 {
 	readonly string serverUrl = AppConfig.serverUrl;
 	readonly bool skipTutorial = AppConfig.skipTutorial;
+	readonly string clientOS = AppConfig.clientOS;
 	protected readonly string player = Path.Combine(Path.GetTempPath(), "started-game-" + Guid.NewGuid().ToString("N"));
 	protected readonly int port;
 
@@ -34,6 +35,7 @@ public abstract class StartedGame : IDisposable
 		GameServer.Stop();
 		AppConfig.serverUrl = serverUrl;
 		AppConfig.skipTutorial = skipTutorial;
+		AppConfig.clientOS = clientOS;
 		ELANManager.CancelAllNotifications();
 		Engine.Reset();
 		Directory.Delete(player, true);
