@@ -251,13 +251,7 @@ public class MenuJobsTests : StartedGame
 		TaskDM task = ClientDataModel.current.tasksDM["TASK_01"];
 		Assert.False(detail.beginButton.isEnabled);
 
-		// The empty slot opens the champions of the task's side; the one tapped fills it.
-		Press(detail, p => p.championController.championSlots[0].OnClickHero());
-		ChampionSelectorPopupController selector = Find<ChampionSelectorPopupController>();
-		ChampionListItemController cell = null;
-		Assert.True(RunUntil(() => (cell = selector.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
-		Press(selector, p => cell.OnChampClicked());
-		Assert.True(RunUntil(() => detail.beginButton.isEnabled && UnityEngine.Object.FindObjectOfType<ChampionSelectorPopupController>() == null, 300));
+		FillTheTasksSlot(detail);
 
 		// Begun on the server, which takes its price: the task runs.
 		int softCurrency = GameServer.profile.currencies[task.currencyId];
@@ -318,6 +312,19 @@ public class MenuJobsTests : StartedGame
 		GameServer.profile.tutorialsViewed = new[] { "DT_Task" };
 		GameServer.profile.champions = new Dictionary<string, ChampionInstance> { { champion.id, champion } };
 		RestartPastThePromotion();
+	}
+
+	/// <summary>
+	/// The task's empty slot opens the champions of the task's side; the one tapped fills it.
+	/// </summary>
+	internal static void FillTheTasksSlot(TaskDetailPopupController detail)
+	{
+		Press(detail, p => p.championController.championSlots[0].OnClickHero());
+		ChampionSelectorPopupController selector = Find<ChampionSelectorPopupController>();
+		ChampionListItemController cell = null;
+		Assert.True(RunUntil(() => (cell = selector.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
+		Press(selector, p => cell.OnChampClicked());
+		Assert.True(RunUntil(() => detail.beginButton.isEnabled && UnityEngine.Object.FindObjectOfType<ChampionSelectorPopupController>() == null, 300));
 	}
 
 	/// <summary>

@@ -244,12 +244,7 @@ public class TutorialJobsTests : StartedGame
 		Continue(TutorialState.Step.TaskPopupDetail);
 
 		// The champion's slot, the champion, the begin; the tutorial's accelerator ends the task at once.
-		Press(detail, p => p.championController.championSlots[0].OnClickHero());
-		ChampionSelectorPopupController selector = Find<ChampionSelectorPopupController>();
-		ChampionListItemController cell = null;
-		Assert.True(RunUntil(() => (cell = selector.GetComponentsInChildren<ChampionListItemController>().FirstOrDefault(c => c.container.activeSelf)) != null, 120));
-		Press(selector, p => cell.OnChampClicked());
-		Assert.True(RunUntil(() => detail.beginButton.isEnabled && UnityEngine.Object.FindObjectOfType<ChampionSelectorPopupController>() == null, 300));
+		MenuJobsTests.FillTheTasksSlot(detail);
 		detail.OnBeginTask();
 		Assert.True(RunUntil(() => TutorialState.currentStep == TutorialState.Step.TaskAcceleratorOpen, 600));
 		detail.OpenAcceleratorPopup();
