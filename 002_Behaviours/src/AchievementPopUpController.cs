@@ -61,9 +61,9 @@ public class AchievementPopUpController : BaseAchievementPopUpController
         }
         else
         {
-            // Assumes no more reward items than rewardContainers; a third item with two containers
-            // throws IndexOutOfRangeException.
-            for (int i = 0; i < popupModel.achievement.rewards.rewardItems.Length; i++)
+            // Fills one rewardContainer per reward item; items beyond the number of containers
+            // are not shown.
+            for (int i = 0; i < popupModel.achievement.rewards.rewardItems.Length && i < rewardContainers.Length; i++)
             {
                 RewardItem rewardItem = popupModel.achievement.rewards.rewardItems[i];
                 rewardContainers[i].transform.parent.gameObject.SetActive(true);
