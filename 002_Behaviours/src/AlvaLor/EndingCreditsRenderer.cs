@@ -155,19 +155,36 @@ public class EndingCreditsRenderer : SceneController {
 
 	public void ReplayEndingCredits()
 	{
-		StartCoroutine(StopAndPlayCoroutine(ShowEachSimpleEntry()));
+		StopAllCoroutines();
+		StartCoroutine(StopAndPlayCoroutine(ShowEachSimpleEntry(), ShowEachScrollDownEntry()));
 	}
 
 	public void ReplayScrollDownEntries()
 	{
+		StopAllCoroutines();
 		StartCoroutine(StopAndPlayCoroutine(ShowEachScrollDownEntry()));
 	}
 
-	private IEnumerator StopAndPlayCoroutine(IEnumerator coroutine)
+	/// <summary>
+	/// The running sequence was stopped with Start's, so the replay hides every entry, plays its
+	/// parts in order and then closes the credits as Start would have.
+	/// </summary>
+	private IEnumerator StopAndPlayCoroutine(params IEnumerator[] coroutines)
 	{
-		StopCoroutine(coroutine);
+		for (int i = 0; i < maxEntries; ++i)
+		{
+			entries[i].entryContainer.gameObject.SetActive(false);
+		}
+		for (int i = 0; i < scrollDownEntries.Length; ++i)
+		{
+			scrollDownEntries[i].entryContainer.gameObject.SetActive(false);
+		}
 		yield return 0;
-		StartCoroutine(coroutine);
+		foreach (IEnumerator coroutine in coroutines)
+		{
+			yield return StartCoroutine(coroutine);
+		}
+		SkipEndingCredits();
 	}
 
 	private IEnumerator ShowEachSimpleEntry()
@@ -253,8 +270,12 @@ public class EndingCreditsRenderer : SceneController {
 		// Duration is total height over speed. For example, 500 at speed 10 gives 50 seconds,
 		// during which the parent rises 500 units, exactly one stack height.
 		float duration = Mathf.Abs(nextYPosition) / velocity;
-		// Requires at least one scroll entry. The shared parent is reset to the origin before
-		// tweening.
+		// With no scroll entries there is nothing to scroll. The shared parent is reset to the
+		// origin before tweening.
+		if (max == 0)
+		{
+			yield break;
+		}
 		var parent = scrollDownEntries[0].entryContainer.transform.parent;
 		parent.localPosition = Vector3.zero;
 		var finalPosition = parent.transform.localPosition + Vector3.up * velocity * duration;
