@@ -427,6 +427,9 @@ public class AnimatedSlideWithOffset : MonoBehaviour {
         // waits a frame so the move applies before the tween reads it.
         if (currentState != CurrentState.Start) {
             MoveObjectToStartPosition();
+            if (overlay != null) {
+                overlay.gameObject.SetActive(true);
+            }
             yield return null;
         }
 
