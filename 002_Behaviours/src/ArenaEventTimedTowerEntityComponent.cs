@@ -100,7 +100,12 @@ public class ArenaEventTimedTowerEntityComponent : MonoBehaviour
         MiniGameManager.instance.reportGatherer.AddTowerActivation(towerEntity.towerDM.id);
         
         towerEntity.OnUnTap();
-        // A second Activate while one is running starts another coroutine with its own timer.
+        // A second Activate while one is running extends the running timer by another period.
+        if (isActive)
+        {
+            timeToTurnOff += towerDetails.activeTime;
+            return;
+        }
         StartCoroutine(StartActivationState());
     }
 
@@ -125,7 +130,7 @@ public class ArenaEventTimedTowerEntityComponent : MonoBehaviour
             if (elapsedTime >= currentSeconds)
             {
                 currentSeconds = elapsedTime.CeilToInt();
-                float percent = currentSeconds/towerDetails.activeTime;
+                float percent = currentSeconds/timeToTurnOff;
                 characterDisplay.items[CharacterDisplayItem.ItemType.OTHER].UpdateFillRate(1f - percent);
             }
         }
