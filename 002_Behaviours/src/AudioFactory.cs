@@ -199,6 +199,10 @@ public class AudioFactory : BridaFen.Common.Singleton.Singleton<AudioFactory>
         else
         {
             Log.Warning("WARNING: assetName or bundleId not set! ({0},{1})", p.soundName, p.bundleId);
+            if (p.soundProxyInstance == null)
+            {
+                Recycle(soundProxy);
+            }
             asyncResult.error = true;
             asyncResult.isDone = true;
         }
