@@ -166,7 +166,7 @@ namespace Behaviours.TargetBehaviour
             else if (a == null && b == null)
                 return 0;
             else
-                return (int)(a.currentHp - b.currentHp);
+                return (int)(b.currentHp - a.currentHp);
         }
 
         private int OrderTargetsLessHpIsFirst(CharacterEntity a, CharacterEntity b)
