@@ -152,14 +152,18 @@ public class CameraMove : MonoBehaviour
     public void PlayAndBack(float movementDuration = -1.0f, // Total movement duration, use -1.0f to let default time be used
                             float pauseDuration = 0.3f) // Total duration of the pause state between back and forth
     {
-        // The same duration is used both ways. The pause starts when the outward move starts, so a
-        // pause shorter than the move reverses it mid-way.
+        // The same duration is used both ways. The pause starts once the outward move has finished.
         StartCoroutine(PlayAndBackCoroutine(movementDuration, movementDuration, pauseDuration));
     }
 
     IEnumerator PlayAndBackCoroutine(float inDuration = -1.0f, float outDuration = -1.0f, float pauseDuration = 0.3f)
     {
         PlayMove(inDuration, POSITION.END);
+        Tweener outward = _tweener;
+        while (!outward.isComplete && !outward.destroyed)
+        {
+            yield return null;
+        }
         // WaitForSeconds uses scaled time, unlike the tween, so a time scale of 0 stalls the
         // return.
         yield return new WaitForSeconds(pauseDuration);

@@ -8,7 +8,6 @@ namespace Holoville.HOTween.Core
 	{
 		internal UpdateType updateType = UpdateType.Update;
 		internal bool inSequence;
-		internal bool destroyed;
 
 		/// <summary>
 		/// Time from the start, delay included.
@@ -28,6 +27,8 @@ namespace Holoville.HOTween.Core
 		public bool isComplete { get; protected set; }
 
 		public bool isPaused { get; internal set; }
+
+		public bool destroyed { get; internal set; }
 
 		/// <summary>
 		/// When true (the default) the tween is killed once complete; a kept one can be restarted.
