@@ -157,15 +157,19 @@ public class CenteredScrollableList : ScrollableList
     {
         targetIndex = index;
 
-        // Uses a fixed 0.5 and always writes y, whatever the orientation or traslation setting.
+        // Uses a fixed 0.5 whatever the traslation setting, and writes the axis of the orientation.
         float constrained = -1 * (targetIndex + 0.5f) * listItemSize;
 
-        transform.localPosition = new Vector3(transform.localPosition.x, constrained, transform.localPosition.z);
+        if (orientation == Orientation.Vertical)
+            transform.localPosition = new Vector3(transform.localPosition.x, constrained, transform.localPosition.z);
+        else
+            transform.localPosition = new Vector3(-constrained, transform.localPosition.y, transform.localPosition.z);
     }
 
     public int GetPage()
     {
-        return Mathf.RoundToInt(transform.localPosition.x / listItemSize + traslation) - 1;
+        float pos = orientation == Orientation.Vertical ? -transform.localPosition.y : transform.localPosition.x;
+        return Mathf.RoundToInt(pos / listItemSize + traslation) - 1;
     }    
 
     public bool IsReadyCenterPosition()
