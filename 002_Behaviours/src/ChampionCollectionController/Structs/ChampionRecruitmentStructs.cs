@@ -366,7 +366,7 @@ namespace ChampionCollectionController.Structs
         {
             this.collectAllToHireLabel.gameObject.SetActive(heroRecruitInfo.state == CurrentState.NotHired);
             this.collectAllToPromoteLabel.gameObject.SetActive(heroRecruitInfo.state == CurrentState.Normal || heroRecruitInfo.state == CurrentState.ReadyToPromote);
-            this.promotionReadyLabel.gameObject.SetActive(heroRecruitInfo.state == CurrentState.Normal || heroRecruitInfo.state == CurrentState.ReadyToPromote);
+            this.promotionReadyLabel.gameObject.SetActive(heroRecruitInfo.state == CurrentState.ReadyToPromote);
             this.promoteNowButton.gameObject.SetActive(heroRecruitInfo.state == CurrentState.ReadyToPromote);
 
             this.badgesCounter.SetLocalizationParameters(heroRecruitInfo.currentBadges, heroRecruitInfo.requiredBadges);
