@@ -75,14 +75,14 @@ public class ChampionCollectionSceneController : SceneController
         model = SceneTransitionManager.CurrentSceneDM as Model;
 
         var heroCount = 0;
-        // If the profile has no champions the dictionary stays empty, and the later IsOwned
-        // lookups during sorting would throw on a missing key.
+        // If the profile has no champions the dictionary stays empty, and IsOwned then
+        // reads every hero as unowned.
         if ( userInfo.champions != null )
         {
             for (var i = 0; i < heroList.Count; ++i)
             {
-                // Unowned champions are stored as null on purpose: IsOwned and the sorts index
-                // this dictionary directly and rely on every listed id having an entry.
+                // Unowned champions are stored as null on purpose: the sorts index this
+                // dictionary directly only once IsOwned has found an entry.
                 var userChampion = userInfo.champions.Select(s=>s.Value).FirstOrDefault(w=>w.championDM != null && w.championDM.id == heroList[i].id);
                 if ( userChampion != null ) {
                     heroCount++;
@@ -110,6 +110,10 @@ public class ChampionCollectionSceneController : SceneController
             if ( sort != null ) {
                 sortConfigs.Remove(sort);    
             }
+        }
+
+        if ( currentSort >= sortConfigs.Count ) {
+            currentSort = 0;
         }
 
         // Must follow the sort-config pruning, since ConfigureTable reads sortConfigs[currentSort]
@@ -325,8 +329,8 @@ public class ChampionCollectionSceneController : SceneController
     }
 
     private bool IsOwned ( ChampionDM champion ) {
-        // Throws for ids absent from ownedHeroesInfo; true only for owned heroes.
-        return ownedHeroesInfo[ champion.id ] != null;
+        // Ids absent from ownedHeroesInfo count as unowned; true only for owned heroes.
+        return ownedHeroesInfo.TryGetValue( champion.id ) != null;
     }
     
     #region Order functions
@@ -433,9 +437,8 @@ public class ChampionCollectionSceneController : SceneController
         var towerDMA = ClientDataModel.current.towersDM.Values.FirstOrDefault(w=>w.towerClass == a.affinity_TowerClass);
         var heroFactorA = IsOwned( a ) ? towerDMA.GetIncreaseDelta( ownedHeroesInfo[ a.id ]) : 0f;
         var heroFactorB = IsOwned( b ) ? towerDMA.GetIncreaseDelta( ownedHeroesInfo[ b.id ]) : 0f;
-        // Higher increase delta sorts first; Mathf.Sign returns 1 for a zero difference, so equal
-        // deltas still compare as 1 instead of 0.
-        return (int)Mathf.Sign( heroFactorB - heroFactorA );
+        // Higher increase delta sorts first; equal deltas compare as 0.
+        return heroFactorB.CompareTo( heroFactorA );
     }
 
     private int SortByBadgesToRecruit ( ChampionDM a, ChampionDM b ) {
