@@ -494,10 +494,11 @@ using Thrift.Transport;
 					entry.Value.effectList.Add(tmpEffect);
 				}
 				
-				// The trigger id must exist. Trigger amounts are appended to the existing
-				// amountDMs list, and amount ids that are not found are skipped without a log.
+				// The trigger id must exist. The amountDMs list is rebuilt from the trigger's
+				// amount ids, and amount ids that are not found are skipped without a log.
 				SkillTriggerDM tmpTrigger = skillTriggersDM[entry.Value.skillTriggerId];
 				if(tmpTrigger.amountIds.Length > 0) {
+					tmpTrigger.amountDMs.Clear();
 					foreach(string amount in tmpTrigger.amountIds) {
 						if(ammountsDM.ContainsKey(amount))
 							tmpTrigger.amountDMs.Add(ammountsDM[amount]);
