@@ -107,6 +107,7 @@ public partial class ClientDataModel : TAbstractBase, TBase
                     availableAchievements[AchievementType.DIFFERENT_MISSIONS_ACHIEVEMENT] = true;
             }
         }
+        if (actionsAchievementsDM != null)
         foreach (var itm in actionsAchievementsDM)
         {
             AchievementDM tmp;
