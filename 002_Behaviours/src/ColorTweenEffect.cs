@@ -41,9 +41,8 @@ public class ColorTweenEffect : MonoBehaviour
             foreach(Material myMaterial in smr.renderer.materials) {
                 // search shader for only affected materials
                 if (!myMaterial.HasProperty("_AdditiveColor")) {
-                    // The first material without the property stops the whole scan, so materials
-                    // after it on any mesh are left alone.
-                    return;
+                    // Materials without the property are skipped; the scan goes on to the rest.
+                    continue;
                 }
                 // Loops forever as a yoyo every 0.3 s toward a third of targetColor; the tweens
                 // last until OnDestroy kills them.
@@ -60,14 +59,17 @@ public class ColorTweenEffect : MonoBehaviour
         }
         tweenerList.Clear();
 
-        // Unlike Start, this is not null-checked, so a non-3D asset controller will throw here.
+        // As in Start, a non-3D asset controller leaves nothing to reset.
         Character3DAssetController chAssetController = characterEntity.assetController as Character3DAssetController;
+        if (chAssetController == null) {
+            return;
+        }
         foreach(SkinnedMeshRenderer smr in chAssetController.meshes) {
             // process materials in modelo render
             foreach(Material myMaterial in smr.renderer.materials) {
                 // search shader for only affected materials
                 if (!myMaterial.HasProperty("_AdditiveColor")) {
-                    return;
+                    continue;
                 }
                 // Black is the neutral value for an additive colour, which removes the tint.
                 myMaterial.SetColor("_AdditiveColor", Color.black);
