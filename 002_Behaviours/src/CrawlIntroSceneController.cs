@@ -73,8 +73,8 @@ public class CrawlIntroSceneController : SceneController
 
 	public static bool MustSeeCrawlIntro()
 	{
-		// Returns false when the key is absent.
-		bool mustSeeMainIntro = KeyValueStorage.Instance(KeyValueStorage.Storage.TUTORIAL).GetValue<bool>(MUST_SEE_CRAWL_INTRO, false);
+		// Returns true when the key is absent.
+		bool mustSeeMainIntro = KeyValueStorage.Instance(KeyValueStorage.Storage.TUTORIAL).GetValue<bool>(MUST_SEE_CRAWL_INTRO, true);
 		return mustSeeMainIntro;
 	}
 

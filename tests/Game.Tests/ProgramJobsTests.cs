@@ -42,23 +42,27 @@ public abstract class StartedGame : IDisposable
 	}
 
 	/// <summary>
-	/// Starts the game as the host does and runs it until it shows the home screen, settled.
+	/// Starts the game as the host does and runs it until it shows the home screen, settled: a player
+	/// who has not seen the intro crawl yet is shown it first and skips it.
 	/// </summary>
 	protected void StartGame()
 	{
 		GameHost.Start(player);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 3000));
+		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), 3000));
+		Find<CrawlIntroSceneController>().SkipAnim();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 	}
 
 	/// <summary>
 	/// The game closed and started again on this device: what the program held is gone, the player's
-	/// files and the server's player stay.
+	/// files and the server's player stay, so the crawl already seen is not shown again.
 	/// </summary>
 	protected void RestartGame()
 	{
 		Engine.Reset();
 		ClientDataModel.current = null;
-		StartGame();
+		GameHost.Start(player);
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 3000));
 	}
 
 	/// <summary>

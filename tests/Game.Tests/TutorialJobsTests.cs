@@ -38,7 +38,10 @@ public class TutorialJobsTests : StartedGame
 		StartTheMigrationTutorial();
 		Press(GenericPopup(), p => p.OnLeftButton());
 
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 3000));
+		// The intro crawl, not seen yet; its skip goes home.
+		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), 3000));
+		Find<CrawlIntroSceneController>().SkipAnim();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
 		Assert.True(TutorialState.IsDone);
 		Assert.Empty(Engine.Exceptions);
@@ -74,9 +77,12 @@ public class TutorialJobsTests : StartedGame
 		Continue(TutorialState.Step.MigrationInboxB_Detail);
 		Continue(TutorialState.Step.MigrationInboxB_MenuButton);
 
-		// Its end: the popup's ok ends the tutorial on the server and goes home.
+		// Its end: the popup's ok ends the tutorial on the server and shows the intro crawl, whose skip
+		// goes home.
 		Press(GenericPopup(), p => p.OnRightButton());
-		Assert.True(RunUntil(() => TutorialState.IsDone && Shown(SceneRegistry.PlanetSelectionScene), 600));
+		Assert.True(RunUntil(() => TutorialState.IsDone && Shown(SceneRegistry.CrawlIntroScene), 600));
+		Find<CrawlIntroSceneController>().SkipAnim();
+		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
 		Assert.Empty(Engine.Exceptions);
 	}
