@@ -135,13 +135,13 @@ public class DailyStoreOfferDM : AssetDM, Thrift.Protocol.TAbstractBase, Thrift.
   }
 
   /// <summary>
-  /// Any active event selects eventBundleId; eventAssetName is not consulted here.
+  /// Selects eventBundleId under the same condition as baseAssetName, so asset and bundle match.
   /// </summary>
   public int baseBundleId
   {
     get
     {
-      if (BridaFen.Common.Singleton.Singleton<SWTDEventManager>.instance.IsAnyEventActive())
+      if (BridaFen.Common.Singleton.Singleton<SWTDEventManager>.instance.IsAnyEventActive() && !string.IsNullOrEmpty(this.eventAssetName))
         return this.eventBundleId;
       else
         return this.bundleId;
