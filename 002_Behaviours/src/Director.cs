@@ -403,6 +403,8 @@ public class Director : DisposableSingleton<Director>
 
 		Vector3 realFinalPos = GetCameraFinalPosition(finalPos, targetOrthographicSize);
 
+		currentZoom = zoomLevel;
+
 		Vector3 initialPos = miniGameCameraTripod.position;
 		
 		isAnimating = true;
