@@ -362,8 +362,8 @@ public class EnemyEntity : CharacterEntity
         {
             if(_enemyFrenzyPointsDM != null)
             {
-                // Timed frenzy is chosen only when enemyTimer is positive; nothing in this file
-                // sets it.
+                // Timed frenzy is chosen only when enemyTimer is positive; SetRetreatTimer sets
+                // it.
                 return enemyTimer > 0 ? _enemyFrenzyPointsDM.timedFrenzy : _enemyFrenzyPointsDM.normalFrenzy;
             }
             else
@@ -625,6 +625,7 @@ public class EnemyEntity : CharacterEntity
             _cachedArenaEventPoints = Mathf.CeilToInt(_cachedArenaEventPoints * enemyPointsDM.timedMultiplier);
         }
         myBehaviour.SetRetreatTimer(retreatTimer);
+        enemyTimer = Mathf.CeilToInt(retreatTimer);
 
         // The timer display is created even if the timer value is zero or less, which starts no
         // escape.
