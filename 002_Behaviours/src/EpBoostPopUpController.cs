@@ -41,6 +41,7 @@ public class EpBoostPopUpController : PopupController
   private List<UILabel> _numberLabels;
 
   private int lastHighlightedLabelIndex;
+  private Color? lastHighlightedLabelColor;
   private int userEpBoostAmount;
 
   private List<EventPointsBoostDM> _eventPointsBoostDMList;
@@ -143,9 +144,8 @@ public class EpBoostPopUpController : PopupController
     if (userEpBoostAmount <= 0) {
       slider.enabled = false;
     }
-    // Maps the previous choice to a slider position, e.g. 10 used with a max of 40 gives 0.25. A
-    // max of 0 or -1 gives a division with no sensible position.
-    float sliderValue = (float)datamodel.modelParams.epBoostUsed / (float)maxEPBoostNumber;
+    // Maps the previous choice to the slider position of its matching stop.
+    float sliderValue = GetPercentageByNumberValue(datamodel.modelParams.epBoostUsed);
     slider.value = sliderValue;
     HighlightNumberByPercentage(sliderValue);
   }
@@ -173,8 +173,17 @@ public class EpBoostPopUpController : PopupController
     HighlightNumberByPercentage(slider.value);
     if(userEpBoostAmount < GetNumberValueByPercentage(slider.value))
     {
-      // If the owned amount matches no label, this returns 0 and the slider drops to the left end.
-      slider.value = GetPercentageByNumberValue(userEpBoostAmount);
+      // Snap to the highest stop the owned amount covers.
+      int affordableIndex = 0;
+      for(int i = 0; i < numberLabels.Count; i++)
+      {
+        int labelValue;
+        if(int.TryParse(numberLabels[i].text, out labelValue) && labelValue <= userEpBoostAmount)
+        {
+          affordableIndex = i;
+        }
+      }
+      slider.value = GetPercentageByNumberIndex(affordableIndex);
     }
     float epBoostMultiplier = GetEPBonusMultiplier(GetNumberValueByPercentage(slider.value));
     // Multiplier shown as a bonus percent, e.g. 1.25 becomes "+25%".
@@ -210,6 +219,11 @@ public class EpBoostPopUpController : PopupController
     if(numberLabels != null)
     {
       currentLabelIndex = GetNumberIndexByPercentage(value);
+      if(lastHighlightedLabelColor.HasValue)
+      {
+        numberLabels[lastHighlightedLabelIndex].color = lastHighlightedLabelColor.Value;
+      }
+      lastHighlightedLabelColor = numberLabels[currentLabelIndex].color;
       numberLabels[currentLabelIndex].color = numberHighlightColor;
     }
 
