@@ -25,6 +25,7 @@ public class EventArenaMortarController : DisposableSingleton<EventArenaMortarCo
 
     bool mortarEnabled = true;
     bool mortarPaused;
+    int  mortarLoopId;
 
     public void Initialize()
     {
@@ -156,10 +157,16 @@ public class EventArenaMortarController : DisposableSingleton<EventArenaMortarCo
     IEnumerator StartMortar()
     {
         bool markAssetLoaded;
+        int loopId = ++mortarLoopId;
 
-        while (mortarEnabled)
+        while (mortarEnabled && loopId == mortarLoopId)
         {
             yield return StartCoroutine(MiniGameRealTime.instance.Wait(currentMortarCoolDown));
+
+            if (loopId != mortarLoopId)
+            {
+                yield break;
+            }
 
             HeroEntity markedEntity = EntityFactory.instance.heroes.GetRandomElement();
 
