@@ -109,9 +109,9 @@ public class EventDailyLeaderboardController : SceneController
 
         if (n > 0)
         {
-            // The static index is only reset when negative; a value from a larger earlier list is
-            // kept as is.
-            if (currentResult < 0)
+            // The static index is reset to the latest day when negative or beyond the current
+            // list.
+            if (currentResult < 0 || currentResult >= n)
             {
                 currentResult = n - 1;
             }
