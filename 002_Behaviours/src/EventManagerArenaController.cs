@@ -181,9 +181,9 @@ public class EventManagerArenaController : EventManagerController
 			yield break;
 
 		Log.Debug("SWTDEventController.ArenaRefreshLeaderboards()");
-		// Boards are requested only while the event is ACTIVE. In any other state the method ends
+		// Boards are requested only while the event is ACTIVE or ENDED. In any other state the method ends
 		// without touching the stored boards or the timestamp.
-		if(currentEvent == null || currentEvent.state != SWTDEventState.ACTIVE)
+		if(currentEvent == null || (currentEvent.state != SWTDEventState.ACTIVE && currentEvent.state != SWTDEventState.ENDED))
 		{
 			bool currentEventIsNull = currentEvent == null;
 			string currentEventState = (!currentEventIsNull) ? currentEvent.state.ToString() : "current event is null";
