@@ -230,17 +230,18 @@ public class FacebookManager : Singleton<FacebookManager>
 		{
 			return string.Empty;
 		}
-		int beginIndex = string.IsNullOrEmpty(beginFilter) ? 0 : (baseTxt.IndexOf(beginFilter) + ((!fromFirstCharacter) ? beginFilter.Length : 0));
+		int beginIndex = string.IsNullOrEmpty(beginFilter) ? 0 : baseTxt.IndexOf(beginFilter);
 		if (beginIndex == -1)
 		{
 			return string.Empty;
 		}
-		int endIndex = baseTxt.Substring(beginIndex).IndexOf(endFilter) + beginIndex;
+		beginIndex += (!string.IsNullOrEmpty(beginFilter) && !fromFirstCharacter) ? beginFilter.Length : 0;
+		int endIndex = baseTxt.Substring(beginIndex).IndexOf(endFilter);
 		if (endIndex == -1)
 		{
 			return string.Empty;
 		}
-		return baseTxt.Substring(beginIndex, endIndex - beginIndex);
+		return baseTxt.Substring(beginIndex, endIndex);
 	}
 
 	public void SyncSocialAccount(bool showMoreInfoPopUp, Action<bool> callback)
@@ -279,6 +280,7 @@ public class FacebookManager : Singleton<FacebookManager>
 		// The coroutine writes to the shared currentAsyncResult field, not a captured copy, so a
 		// newer sync call redirects what it completes.
 		currentAsyncResult.Initialize();
+		AsyncResult<string> ownResult = currentAsyncResult;
 		// An already linked account finishes at once with no error set.
 		bool isLogged = UserProfileManager.instance.userProfile != null && UserProfileManager.instance.userProfile.IsLoggedWithFacebook;
 		if (isLogged)
@@ -336,6 +338,13 @@ public class FacebookManager : Singleton<FacebookManager>
 		while (!simpleFacebookLoginDone)
 		{
 			yield return null;
+		}
+		if (ownResult != currentAsyncResult)
+		{
+			ownResult.error = true;
+			ownResult.value = string.Empty;
+			ownResult.isDone = true;
+			yield break;
 		}
 		// A login that failed or was cancelled ends with an error, and the session is logged out.
 		if (!FB.IsLoggedIn)
@@ -595,7 +604,7 @@ public class FacebookManager : Singleton<FacebookManager>
 						}
 					}
 					// Falls back to a layout where the first entry maps the permission name to 1.
-					if (!granted && jsonData.Count > 0)
+					if (!granted && jsonData.Count > 0 && jsonData[0].Contains(userFriendsPermission))
 					{
 						granted = ((int)jsonData[0][userFriendsPermission] == 1);
 					}
