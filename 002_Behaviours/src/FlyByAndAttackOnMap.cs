@@ -337,7 +337,8 @@ public class FlyByAndAttackOnMap : MonoBehaviour {
             yield return StartCoroutine(MiniGameRealTime.instance.Wait(bulletFireRate));
         }
 
-        if (enemyHitComponent.effectData != null && enemyHitComponent.effectData.amountList != null && enemyHitComponent.effectData.amountList.Count > 0) {
+        if (enemyHitComponent.effectData != null && enemyHitComponent.effectData.amountList != null && enemyHitComponent.effectData.amountList.Count > 0
+            && bulletsToFire > 0 && enemyHitComponent.effectData.effectType == EffectType.TRIGGERED_TYPE_ATTACK) {
                 // Restores the total amount that SetPreferences divided per bullet, once every
                 // shot has been fired.
                 enemyHitComponent.effectData.amountList[0].value *= bulletsToFire;
