@@ -48,7 +48,7 @@ public class FlyByAndAttackOnMapUsingAnimation : FlyByAndAttackOnMap {
             yield return null;
             objectToMoveCenterPivot.position = centerPositionToLookUpForTargets.position;
             if (use2DLookUp) {
-                objectToMove.transform.LookAt2D(objectToMoveEndPosition);
+                objectToMoveCenterPivot.LookAt2D(objectToMoveEndPosition);
             } else {
                 objectToMoveCenterPivot.LookAt(((Vector2)objectToMoveEndPosition).GetEntityPosition3D());
             }
