@@ -265,7 +265,7 @@ public class ForceSideUIController : MonoBehaviour
 		default:
 			break;
 		}
-		button.UpdateColor(button.enabled, true);
+		button.UpdateColor(button.isEnabled, true);
 	}
 
 	virtual protected void ConfigureSpriteRenderer(SpriteRenderer spriterRenderer)
