@@ -98,6 +98,7 @@ public class GachaAnimationController : SceneController
 	}
 
 	Model model;
+	bool leaving;
 
 	IEnumerator Start()
 	{
@@ -158,6 +159,10 @@ public class GachaAnimationController : SceneController
 
 	public override void OnBackButton()
 	{
+		if (model == null)
+		{
+			return;
+		}
 		GoToNextScene();
 	}
 
@@ -167,6 +172,12 @@ public class GachaAnimationController : SceneController
 	/// </summary>
 	void GoToNextScene()
 	{
+		// Leaves once, whether the back button or the end of the animations comes first.
+		if (leaving)
+		{
+			return;
+		}
+		leaving = true;
 		SceneTransitionManager.nextTransitionDuration = 1f;
 		if (!TutorialState.IsDone && TutorialState.currentStep == TutorialState.Step.Store_Results)
 		{
