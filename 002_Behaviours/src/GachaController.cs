@@ -616,6 +616,7 @@ public class GachaController : SceneController {
 		
 		var owned = model.heroOwned;
 		HeroInstance selected = owned.heroInstance;
+		if(selected == null) return;
 		PopupManager.ShowPopup(
 			PopupDataModel.RelicSelectionModel(selected.heroId, selected.level, index, RelicType.HERO, currentRelics,
 			                                   (List<RelicEquipSlot> relics) => {
