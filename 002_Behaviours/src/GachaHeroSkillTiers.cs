@@ -52,6 +52,7 @@ public class GachaHeroSkillTiers : MonoBehaviour {
 		List<Animator> iconsToUse = heroQuality == Quality.Basic ? basicIcons : premiumIcons;
 		
 		int minIndex = Mathf.Min(iconsToUse.Count, heroInstance.upgradeLevel);
+		if(minIndex <= 0) isAnimating = false;
 		for(int i = 0; i < minIndex; i++) {
 			// With animate set, only the last lit icon animates after delay; isAnimating clears
 			// when that animation ends.
