@@ -127,13 +127,13 @@ public class HardCurrencyOfferDM : AssetDM, Thrift.Protocol.TAbstractBase, Thrif
   }
 
   /// <summary>
-  /// Any active event selects eventBundleId; eventAssetName is not consulted here.
+  /// eventBundleId is used only during an active event and when eventAssetName is non-empty.
   /// </summary>
   public int baseBundleId
   {
     get
     {
-      if (BridaFen.Common.Singleton.Singleton<SWTDEventManager>.instance.IsAnyEventActive())
+      if (BridaFen.Common.Singleton.Singleton<SWTDEventManager>.instance.IsAnyEventActive() && !string.IsNullOrEmpty(this.eventAssetName))
         return this.eventBundleId;
       else
         return this.bundleId;
