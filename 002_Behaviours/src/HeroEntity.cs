@@ -563,7 +563,7 @@ public class HeroEntity : CharacterEntity
 			lastTimeTargetUpdated = 0f;
 		}
 
-		if (!isAbleToTarget && targetCharacter != null)
+		if (!isAbleToTarget)
 		{
 			targetCharacter = null;
 			return;
