@@ -98,7 +98,7 @@ public class HowToPlayFirstTimeHelpPopUpController : PopupController {
 		if (this.currentPage + 1 == this.pageCount && this.continueButton != null) {
 			this.continueButton.SetActive(true);
 			this.nextButton.SetActive(false);
-		} else if (this.continueButton.activeSelf) {
+		} else if (this.continueButton != null && this.continueButton.activeSelf) {
 			this.continueButton.SetActive(false);
 			this.nextButton.SetActive(true);
 		}
