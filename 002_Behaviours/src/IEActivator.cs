@@ -110,12 +110,12 @@ public class IEActivator : Entity {
 
 		switch ( interactiveElementData.interactiveElementTrigger ) {
 
-			// For TIME elements, amount is a limit on how many activations happen; when it is 0 or
+			// For TIME elements, loopTimes is a limit on how many activations happen; when it is 0 or
 			// less they loop forever. Other triggers wait for a tap.
 			case InteractiveElementTrigger.TIME:
 
 				// if times param has a value != 0, then check to finish it
-				if ( interactiveElementData.amount > 0 && times >= interactiveElementData.amount ) {
+				if ( interactiveElementData.loopTimes > 0 && times >= interactiveElementData.loopTimes ) {
 
 					return;
 				}
