@@ -506,12 +506,12 @@ public abstract class InteracterEntity : Entity
 	{
         // Heroes always, and enemies only when shouldChangeDirection is set, turn to face down the
         // screen (one unit toward negative y) before playing the skill animation.
-        if ((this is HeroEntity) && animationId == BaseAssetController.AnimationId.skill)
+        if ((this is HeroEntity) && animationId == BaseAssetController.AnimationId.skill && assetController != null)
         {
             assetController.FaceTowards(position2D - Vector2.up, position2D);
         }
         else if ((this is EnemyEntity) && animationId == BaseAssetController.AnimationId.skill 
-            && (this as EnemyEntity).shouldChangeDirection)
+            && (this as EnemyEntity).shouldChangeDirection && assetController != null)
         {
             assetController.FaceTowards(position2D - Vector2.up, position2D);
         }
