@@ -159,10 +159,15 @@ namespace LeaderBoards
 			
 			if (data != null) {
 					
-				if (data.texture != null	&& !IsBogus(data.texture) ) { 
+				Texture2D readable = data.texture;
+				bool usable = readable != null && !IsBogus(readable);
+				if (readable != null) UnityEngine.Object.Destroy(readable);
+				Texture picture = usable ? data.textureNonReadable : null;
+				data.Dispose();
+				if (picture != null) { 
                     // Checks the readable texture against the reference, but stores the
                     // non-readable copy.
-                    SetUserInfo(userId, fbId, null, data.textureNonReadable);
+                    SetUserInfo(userId, fbId, null, picture);
 				} 
 			}			
 		}
