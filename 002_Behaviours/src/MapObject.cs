@@ -123,7 +123,12 @@ public class MapObject : MonoBehaviour {
       PathList = pathsEntities[0].transform.parent.gameObject;
     }
 
-    string name = "path" + PathList.transform.childCount;
+    int index = PathList.transform.childCount;
+    string name = "path" + index;
+    while (Array.Exists(pathsEntities, p => p.uniSplineId == name)) {
+      index++;
+      name = "path" + index;
+    }
     PathElement = new GameObject (name);
     PathElement.transform.parent = PathList.transform;
     UniSplineComponent spline = PathElement.AddComponent<UniSplineComponent>();
