@@ -13,6 +13,8 @@ public class MiniGameAssetsPreloader : MonoBehaviour
   /* VARS */
   private List<AssetBundleInfo> assetsInfo = new List<AssetBundleInfo>();
   private List<SkillDM> skillsToPreload = new List<SkillDM>();
+  private HashSet<SpawnEntityDM> cachedSpawns = new HashSet<SpawnEntityDM>();
+  private HashSet<EnemyDM> cachedEnemySpawns = new HashSet<EnemyDM>();
 
   /* FUNCTIONS */
 
@@ -23,6 +25,8 @@ public class MiniGameAssetsPreloader : MonoBehaviour
     StopAllCoroutines();
     assetsInfo = new List<AssetBundleInfo>();
     skillsToPreload = new List<SkillDM>();
+    cachedSpawns = new HashSet<SpawnEntityDM>();
+    cachedEnemySpawns = new HashSet<EnemyDM>();
     _manager = MiniGameManager.instance;
   }
 
@@ -651,8 +655,8 @@ public class MiniGameAssetsPreloader : MonoBehaviour
         yield return StartCoroutine(CreateAssetForCacheCoroutine(effectDM.asset.initAssetName, effectDM.asset.initBundleId));
       }
 
-      // This recursion has no visited set, unlike the extraction pass. A skill whose spawn
-      // references that skill again would loop without end.
+      // Each spawned entity is cached at most once per battle, so a skill whose spawn
+      // references that skill again does not loop.
       yield return StartCoroutine(PreloadSpawnEntitiesFromSkillEffect(effectDM, casterEntityType));
     }
   }
@@ -681,6 +685,11 @@ public class MiniGameAssetsPreloader : MonoBehaviour
         yield break;
       }
 
+      if (!cachedSpawns.Add(spawnDM))
+      {
+        yield break;
+      }
+
       AssetBundleInfo assetInfo = spawnDM.GetAssetInfo(_manager.missionDM.faction);
       yield return StartCoroutine(CreateAssetForCacheCoroutine(assetInfo.assetName, assetInfo.bundleId));
       SkillDM spawnSkillDM;
@@ -698,6 +707,11 @@ public class MiniGameAssetsPreloader : MonoBehaviour
     {
       EnemyDM enemyDM;
       if (string.IsNullOrEmpty(effectDM.spawnId) || !ClientDataModel.current.enemiesDM.TryGetValue(effectDM.spawnId, out enemyDM))
+      {
+        yield break;
+      }
+
+      if (!cachedEnemySpawns.Add(enemyDM))
       {
         yield break;
       }
