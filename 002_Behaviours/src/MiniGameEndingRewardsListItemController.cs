@@ -26,6 +26,7 @@ public class MiniGameEndingRewardsListItemController : MonoBehaviour
 	private RewardItem rewardItem;
 	private int bonusAmount;
 	private bool isShowingBonus;
+	private Coroutine delayRoutine;
 	
 	private Action<RewardItem> onClick;
 	
@@ -75,7 +76,7 @@ public class MiniGameEndingRewardsListItemController : MonoBehaviour
 		}
 		else
 		{
-			StartCoroutine(WaitForDelay(delay));
+			delayRoutine = StartCoroutine(WaitForDelay(delay));
 		}
 	}
 	
@@ -102,7 +103,8 @@ public class MiniGameEndingRewardsListItemController : MonoBehaviour
 	{
 		// Skipping shows the item at once and shows the amount with the bonus, which is unchanged
 		// when the bonus is zero.
-		StopAllCoroutines();
+		if (delayRoutine != null)
+			StopCoroutine(delayRoutine);
 		
 		if (!isShowingBonus)
 			ShowBonus();
