@@ -47,9 +47,9 @@ public class NewEnemyPopupController : PopupController
 
 	private void Resize()
 	{
-		// Integer pixel sizes divide as integers, e.g. 1920/1080 gives 1 rather than about 1.78.
-		float aspectRatioMultiplier = Mathf.Max( UIcamera.pixelWidth/UIcamera.pixelHeight , 1f );
-		float inverseAspectRatioMultiplier = Mathf.Max( UIcamera.pixelHeight/UIcamera.pixelWidth , 1f );
+		// Integer pixel sizes are divided as floats, e.g. 1920/1080 gives about 1.78 rather than 1.
+		float aspectRatioMultiplier = Mathf.Max( (float)UIcamera.pixelWidth/UIcamera.pixelHeight , 1f );
+		float inverseAspectRatioMultiplier = Mathf.Max( (float)UIcamera.pixelHeight/UIcamera.pixelWidth , 1f );
 		this.overlayTexture.transform.localScale = new Vector3( aspectRatioMultiplier , inverseAspectRatioMultiplier , 1);
 	}
 
