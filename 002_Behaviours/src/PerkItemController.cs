@@ -55,6 +55,7 @@ public class PerkItemController : MonoBehaviour
 		{
 			StopCoroutine(unlockPerkEffectCoroutine);
 			this.perkItemUnlockInstance.gameObject.SetActive(false);
+			unlockPerkEffectCoroutine = null;
 		}
 		//Check if this item is not running the animation but was recentlyAdguired
 		else if(perkItemWasRecentlyAddquiered && unlockPerkEffectCoroutine == null)
