@@ -81,5 +81,6 @@ public class PostTutorialState {
 	
 	public static void Reset() {
 		postTutorialKVS.SetValue<string>(COMPLETED_STEPS, String.Empty);
+		completedSteps.Clear();
 	}
 }
