@@ -42,6 +42,7 @@ public class PreBattleLeaderboardListItemController : MonoBehaviour
 		// Avatar
 		FriendDataSmall userAvatar = UserAvatarsManager.GetUserAvatar(scoreUserId);
 		string name = string.Empty;
+		userPicture.mainTexture = defaultPicture;
 		if (userAvatar != null)
 		{
 			StartCoroutine(DownloadUserPicture(userAvatar));
