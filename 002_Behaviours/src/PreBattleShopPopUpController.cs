@@ -69,6 +69,10 @@ public class PreBattleShopPopUpController : PopupController
 		// would throw for an unknown id.
 		offersDM = new StoreOfferDM[0];
 		ClientDataModel.current.consumablesStoreItems.TryGetValue(consumableToBuyId, out offersDM);
+		if (offersDM == null)
+		{
+			offersDM = new StoreOfferDM[0];
+		}
 		List<StoreOfferDM> displayedOffers = new List<StoreOfferDM>(offersDM);
 		// Offers with a per-user limit drop out once the player has no purchases left; a limit of
 		// zero or less means unlimited.
