@@ -378,6 +378,8 @@ public class PreBattleThirdController : SceneController
 		if(currentSWTDEvent == null)
 		{
 			Log.Error("Event is not available!!!");
+			UICamera.StopBlockingInput();
+			startingMission = false;
 			yield break;
 		}
 		
@@ -386,6 +388,8 @@ public class PreBattleThirdController : SceneController
 		if(currentSWTDEvent.state == SWTDEventState.NONE)
 		{
 			Log.Error("event hasn't started yet");
+			UICamera.StopBlockingInput();
+			startingMission = false;
 			yield break;
 		}
 		else if(Singleton<SWTDEventManager>.instance.currentEventDay != dayModel || currentSWTDEvent.state == SWTDEventState.ENDED)
@@ -404,6 +408,8 @@ public class PreBattleThirdController : SceneController
 			if(string.IsNullOrEmpty(dayId))
 			{
 				Log.Error("dayId is null");
+				UICamera.StopBlockingInput();
+				startingMission = false;
 				yield break;
 			}
 			
@@ -485,6 +491,14 @@ public class PreBattleThirdController : SceneController
 			difficulty,
 			(Error err, EventChallengeBeginResponse resp) =>
 			{
+				if(err != null)
+				{
+					Log.Error("EventChallengeBegin failed: " + err);
+					startingMission = false;
+					SceneTransitionManager.PopToScene(SceneRegistry.PreBattleEventBoardScene);
+					return;
+				}
+
 				Reporting.EventChallengeStart(
 					model.mission, 
 					missionUid, 
