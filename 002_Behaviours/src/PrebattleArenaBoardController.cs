@@ -140,7 +140,8 @@ public class PrebattleArenaBoardController : SceneController
   /// </summary>
   private void UpdateEpBoosterValue(int amount)
   {
-    epBoosterButtonLabel.text = Singleton<AppLocalization>.instance.Get("PreBattle_ArenaBoard_EPBooster_Amount");
+    if (_currentEpBoostAmount != amount)
+      epBoosterButtonLabel.text = Singleton<AppLocalization>.instance.Get("PreBattle_ArenaBoard_EPBooster_Amount");
     if (_currentEpBoostAmount < 0)
     {
       epBoosterButtonLabel.SetLocalizationParameters(new object[]{amount});
