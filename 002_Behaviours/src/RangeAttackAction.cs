@@ -160,7 +160,7 @@ public class RangeAttackAction : AttackAction
 		});
 
 		// The bullet is placed and activated only after loading completes.
-		yield return StartCoroutine(bulletAsyncResult.WaitForCompletition());
+		yield return MissionController.instance.StartCoroutine(bulletAsyncResult.WaitForCompletition());
 		GameObject bulletParticle = bulletAsyncResult.value.gameObject;
 		bulletParticle.transform.position = this.attackSpawnPoint;
 		bulletAsyncResult.value.Prefab.SetActive(true);
@@ -174,7 +174,7 @@ public class RangeAttackAction : AttackAction
 				activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
 				parent = MissionController.instance.particlesContainer
 			});
-			yield return StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
+			yield return MissionController.instance.StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
 			flashParticle = flashParticleAsyncResult.value.gameObject;
 			flashParticle.transform.position = bulletParticle.transform.position;
 			flashParticleAsyncResult.value.Prefab.SetActive(true);
@@ -218,7 +218,7 @@ public class RangeAttackAction : AttackAction
 				activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
 				parent = MissionController.instance.particlesContainer
 			});
-			yield return StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
+			yield return MissionController.instance.StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
 			GameObject hitParticles = hitParticlesAsyncResult.value.gameObject;
 			if (hitParticles.particleSystem == null)
 			{
