@@ -72,6 +72,7 @@ public class RayAttackAction : RangeAttackAction
 		{
 			Log.Error("Entity {0} is trying to use a Ray Attack but doesn't have bullet projectile", this.gameObject.name);
 			bulletParticle = null;
+			yield break;
 		}
 		else
 		{
