@@ -26,10 +26,13 @@ public class RelicInventoryItem : MonoBehaviour
 	public Action<RelicInstance> onClickAction;
 
 	private RelicInstance[] relics;
+	private Coroutine[] portraitLoads;
+	private Coroutine startedPortraitLoad;
 	
 	void Awake ()
 	{
 		relics = new RelicInstance[items.Length];
+		portraitLoads = new Coroutine[items.Length];
 	}
 
 	public void Configure(int instanceId, RelicInstance relic, bool selected)
@@ -38,7 +41,15 @@ public class RelicInventoryItem : MonoBehaviour
 		if (instanceId < items.Length)
 		{
 			relics[instanceId] = relic;
+			if (portraitLoads[instanceId] != null)
+			{
+				StopCoroutine(portraitLoads[instanceId]);
+				portraitLoads[instanceId] = null;
+			}
+			startedPortraitLoad = null;
 			Configure(items[instanceId], relic, selected);
+			portraitLoads[instanceId] = startedPortraitLoad;
+			startedPortraitLoad = null;
 		}
 	}
 
@@ -81,10 +92,9 @@ public class RelicInventoryItem : MonoBehaviour
           HeroDM hero;
           if (ClientDataModel.current.heroesDM.TryGetValue(relic.owner, out hero))
           {
-            // Stops any earlier portrait load on this row so a reused row cannot end up with a
-            // stale portrait; this also stops loads for the row's other slot.
-            StopAllCoroutines();
-            StartCoroutine(item.heroProxy.ChangeAssetCoroutine(hero.portraitAssetName, hero.metaGameBundleId, -1, true));
+            // Any earlier portrait load for this slot was stopped by the caller so a reused row
+            // cannot end up with a stale portrait; the row's other slot is not affected.
+            startedPortraitLoad = StartCoroutine(item.heroProxy.ChangeAssetCoroutine(hero.portraitAssetName, hero.metaGameBundleId, -1, true));
           }
         }
         else
