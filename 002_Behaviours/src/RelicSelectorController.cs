@@ -217,10 +217,10 @@ public class RelicSelectorController : MonoBehaviour
 		++PopupManager.popupIdCounter;
 
 		// Configure runs once the client is online; it may run before or after the rest of this
-		// method, since nothing shown waits for it.
+		// method, so the level it sorts by is set first.
+        currentLevel = profile.playerRank;
 		InitializationManager.instance.ExecuteOnState(InitializationManager.State.OnlineReady, Configure);
 
-        currentLevel = profile.playerRank;
         onRelicClickedCallback = _onRelicClicked;
         onRelicSelected = _onSelectAction;
 		
@@ -366,6 +366,14 @@ public class RelicSelectorController : MonoBehaviour
 	{
 		// Slots are rebuilt in selection order, and each position is the slot's index at the
 		// moment it is added.
+		foreach(RelicEquipSlot slot in relicSlots)
+		{
+			RelicInstance old;
+			if (profile.relics.TryGetValue(slot.relicId, out old) && !selectedRelics.Contains(old))
+			{
+				old.equipped = false;
+			}
+		}
 		relicSlots.Clear();
 		foreach(RelicInstance r in selectedRelics)
 		{
