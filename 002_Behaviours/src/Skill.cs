@@ -41,7 +41,7 @@ public sealed class Skill : MonoBehaviour {
 	{
         if(manualTrigger == null) {
 			Log.Warning("THERE IS NOT A MANUAL TRIGGER IN THIS SKILL, CAN NOT EXCECUTE. SkillId: {0}, scopeId: {1}, scopeType", 
-				datamodel.id, datamodel.skillScopeId, datamodel.scope.skillScopeType);
+				datamodel.id, datamodel.skillScopeId, datamodel.scope != null ? (object)datamodel.scope.skillScopeType : null);
             return;
         }
 		manualTrigger.Execute();
