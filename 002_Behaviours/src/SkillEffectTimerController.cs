@@ -33,9 +33,14 @@ public class SkillEffectTimerController : MonoBehaviour
 
     public void Configure(float timeOut = 0, SkillEffectTimerController.ConfigureType configureType = ConfigureType.Stack)
     {        
-        // A zero timeout does nothing; negative values still start a timer.
-        if (timeOut == 0)
+        // A zero or negative timeout adds no time; a counter that never started has nothing left
+        // to count down when the time is already past, so it removes itself.
+        if (timeOut <= 0)
         {
+            if (timeOut < 0 && !started)
+            {
+                Destroy(gameObject);
+            }
             return;
         }
 
@@ -54,6 +59,7 @@ public class SkillEffectTimerController : MonoBehaviour
             {
                 // updates the latest endTime to the latest call time...
                 timerStack[timerStack.Count - 1].endTime = timerStack[timerStack.Count - 1].endTime + timeOut;
+                timerStack[timerStack.Count - 1].timeOut = timerStack[timerStack.Count - 1].timeOut + timeOut;
                 return;
             }
             else if (configureType == ConfigureType.Stack)
