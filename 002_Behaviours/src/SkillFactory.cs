@@ -140,9 +140,9 @@ public class SkillFactory : DisposableSingleton<SkillFactory>
         RemoveSkill(c,oldSkill);
 
         Skill skill = ConfigureSkill(c, newSkill.id);
-        // Init is called without newSkill, so this path does not pass the new data model to the
+        // Init is given newSkill, so this path passes the new data model to the
         // skill.
-        skill.Init();
+        skill.Init(newSkill);
         
         return skill;
     }
