@@ -74,7 +74,7 @@ public class SlidingModalsManager : MonoBehaviour
         if (activeModals != null && activeModals.Count > 0)
         {
             // Hides one shown panel at a time and waits until each is fully back before the next.
-            foreach (AnimatedSlideWithOffset modal in activeModals)
+            foreach (AnimatedSlideWithOffset modal in new List<AnimatedSlideWithOffset>(activeModals))
             {
                 if (modal.currentState == AnimatedSlideWithOffset.CurrentState.End)
                 {
