@@ -92,11 +92,26 @@ public class SortChampionsUtility
             break;
 		}
 
-		// This layering only holds if each sort keeps earlier order on ties; List.Sort is not a
-		// stable sort, so ties among later keys may be reordered.
+		// This layering only holds if each sort keeps earlier order on ties, so a stable sort is
+		// used for each pass.
 		while (sortStack.Count > 0)
 		{
-			champions.Sort(sortStack.Pop());
+			StableSort(champions, sortStack.Pop());
+		}
+	}
+
+	protected static void StableSort(List<ChampionInstance> list, System.Comparison<ChampionInstance> comparison)
+	{
+		for (int i = 1; i < list.Count; i++)
+		{
+			var item = list[i];
+			int j = i - 1;
+			while (j >= 0 && comparison(list[j], item) > 0)
+			{
+				list[j + 1] = list[j];
+				j--;
+			}
+			list[j + 1] = item;
 		}
 	}
 

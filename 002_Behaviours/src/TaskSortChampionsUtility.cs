@@ -32,9 +32,9 @@ public class TaskSortChampionsUtility : SortChampionsPopupUtility
 		{
 			// Other criteria are applied first, then luck.
 			Sort(champions, TaskSortChampionsUtility.SortCriterion.ALL);
-			// Luck is applied last, so it is the primary key; ties may still be reordered by
-			// List.Sort.
-			champions.Sort(SortByLuck); 
+			// Luck is applied last, so it is the primary key; a stable sort keeps the order above
+			// among ties.
+			StableSort(champions, SortByLuck); 
 			GetNextCriterion();
 		}
 		else
