@@ -31,7 +31,7 @@ public class Spawner3DAssetController : BaseAssetController
 			// and resume stays paused.
 			prevAnimationSpeed = _animationSpeed;
 			_animationSpeed = value;
-			RefreshAnimatorSpeed(_animationSpeed);
+			RefreshAnimatorSpeed(MiniGameRealTime.instance.timeScale);
 		}
 	}
 
@@ -125,6 +125,12 @@ public class Spawner3DAssetController : BaseAssetController
 
 				while (animator.GetCurrentAnimatorStateInfo(0).nameHash != animationHash)
 				{
+					if (currentAnimationId != animationId)
+					{
+						if (animationFinishedCb != null)
+							animationFinishedCb(false);
+						yield break;
+					}
 					yield return null;
 				}
 
@@ -146,7 +152,7 @@ public class Spawner3DAssetController : BaseAssetController
 				// divides by zero.
 				float endTime = MiniGameRealTime.instance.time + animationDuration / animator.speed;
 				
-				// Checked only once; a later replacement during the wait still reports success.
+				// Checked here and during the wait; a replacement reports failure.
 				if (currentAnimationId != animationId)
 				{
 					if (animationFinishedCb != null)
@@ -156,6 +162,12 @@ public class Spawner3DAssetController : BaseAssetController
 				
 				while (endTime >= MiniGameRealTime.instance.time)
 				{
+					if (currentAnimationId != animationId)
+					{
+						if (animationFinishedCb != null)
+							animationFinishedCb(false);
+						yield break;
+					}
 					yield return null;
 				}
 			
