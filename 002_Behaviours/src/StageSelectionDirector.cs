@@ -36,6 +36,12 @@ public class StageSelectionDirector : DisposableSingleton<StageSelectionDirector
 
     public void ChangeStage(STAGES stage)
     {
+        // Saved so that going back to planet selection can return the camera to where it was when
+        // the planet was tapped.
+        if (this.actualStage == STAGES.PLANET_SELECTION && stage == STAGES.STAGE_SELECTION)
+        {
+            originalCameraPos = planetCamera.transform.localPosition;
+        }
         this.actualStage = stage;
         switch (this.actualStage)
         {
@@ -66,9 +72,6 @@ public class StageSelectionDirector : DisposableSingleton<StageSelectionDirector
         actualCameraMove.targetCameraBox = mainCameraBox;
         actualCameraMove.PlayMove(ANIM_TIME, CameraMove.POSITION.END);
 
-        // Saved so that going back to planet selection can return the camera to where it was when
-        // the planet was tapped.
-        originalCameraPos = planetCamera.transform.localPosition;
         HOTween.To(
             planetCamera.transform,
             ANIM_TIME,
