@@ -63,6 +63,8 @@ public class StatusInstance : MonoBehaviour
 
     private void HandleonEntityExit(Entity e)
     {
+        CharacterEntity character = e as CharacterEntity;
+        if (character != null && entitiesOutsideMap.Remove(character)) return;
         UnapplyStatus(e);
     }
 
