@@ -48,6 +48,7 @@ public class StoreController : SceneController
 	private Dictionary<OfferCategory, OfferTable> offersTableRef;
 	private Dictionary<OfferCategory, List<BaseOfferDM>> offersDict;
 	private OfferCategory currentCategory;
+	private bool tableShown;
 	private bool assetsLoaded;
 	private float tableInitialPos;
 
@@ -315,7 +316,7 @@ public class StoreController : SceneController
 	{
 		// Detaching each child before Destroy keeps UITable.Reposition below from counting
 		// children whose destruction is deferred to the end of the frame.
-		foreach (Transform childTransform in table.container.transform)
+		foreach (Transform childTransform in table.container.transform.Cast<Transform>().ToList())
 		{
 			GameObject childGO = childTransform.gameObject;
 			
@@ -498,7 +499,8 @@ public class StoreController : SceneController
 	private void ShowTable(OfferCategory category)
 	{
 		// Reselecting the active tab does nothing, so the new-tag storage is not rewritten.
-		if (currentCategory == category) return;
+		if (tableShown && currentCategory == category) return;
+		tableShown = true;
 		currentCategory = category;
 		foreach (OfferCategory key in offersTableRef.Keys)
 		{
