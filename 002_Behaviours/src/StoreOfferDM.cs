@@ -176,9 +176,10 @@ public class StoreOfferDM : AssetDM, Thrift.Protocol.TAbstractBase, Thrift.Proto
     {
         get
         {
-            // There is no emptiness check here. During any active event, eventBundleId is returned
-            // even if it was never set (0). Outside events, event-only offers give -1.
-            if (SWTDEventManager.instance.IsAnyEventActive())
+            // The event bundle is used under the same rule as the event asset in baseAssetName.
+            // Otherwise event-only offers give -1.
+            if (SWTDEventManager.instance.IsAnyEventActive() &&
+                !string.IsNullOrEmpty(this.eventAssetName))
             {
                 return this.eventBundleId;
             } else {
