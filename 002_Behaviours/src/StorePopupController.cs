@@ -404,6 +404,7 @@ public class StorePopupController : PopupController
         // Only the current step-up step, or a plain offer, gets a buy button. Past and future
         // steps are view-only.
         bool isAvailable = offer.stepUpStoreOffer == null || offer.stepUpStoreOffer.currentStepUpOfferIndex == offer.stepUpOffer.index;
+        guaranteedGacha = new KeyValuePair<string, AssetBundleInfo>();
         if (isAvailable)
         {
             rightButton.SetActive(true);
@@ -451,6 +452,7 @@ public class StorePopupController : PopupController
         else
         {
             rightButton.SetActive(false);
+            leftButton.SetActive(false);
         }
 
         ConfigureTables(offer.regular_GachaId, offer.rewardSetId);
@@ -569,16 +571,20 @@ public class StorePopupController : PopupController
 
     void ConfigureTables(string gachaSetId, string rewardSetId)
     {
+        if(rewardsScrollTween != null)
+        {
+            HOTween.Kill(rewardsScrollTween);
+            rewardsScrollTween = null;
+        }
+
         bool shouldShowGacha    = !string.IsNullOrEmpty(gachaSetId);
         // A guaranteed gacha alone is enough to show the rewards list, as one extra item.
         bool shouldShowRewards  = !string.IsNullOrEmpty(rewardSetId) || !string.IsNullOrEmpty(guaranteedGacha.Key);
 
         // Scale x=1 with y,z=0 collapses a hidden list, likely so it takes no vertical space.
-        if(!shouldShowGacha)
-            gachaPackList.container.transform.localScale    = Vector3.right;
+        gachaPackList.container.transform.localScale    = shouldShowGacha ? Vector3.one : Vector3.right;
 
-        if(!shouldShowRewards)
-            rewardPackList.container.transform.localScale   = Vector3.right;
+        rewardPackList.container.transform.localScale   = shouldShowRewards ? Vector3.one : Vector3.right;
 
         gachaPackList.container.SetActive(shouldShowGacha);
         rewardPackList.container.SetActive(shouldShowRewards);
