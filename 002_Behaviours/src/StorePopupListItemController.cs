@@ -29,7 +29,8 @@ public class StorePopupListItemController : MonoBehaviour {
 		rewardIcon.gameObject.SetActive(false);
 		rewardLabel.text = AppLocalization.instance.Get(guaranteeGachaId + "_name");
 
-		StartCoroutine(guaranteeGachaProxy.ChangeAssetCoroutine(asset.assetName, asset.bundleId));
+		if (guaranteeGachaProxy != null)
+			StartCoroutine(guaranteeGachaProxy.ChangeAssetCoroutine(asset.assetName, asset.bundleId));
 	}
 	
 	/// <summary>
