@@ -85,6 +85,11 @@ public class Subwave
 					yield break;
 				}
 
+				if (mustBeCanceled)
+				{
+					yield break;
+				}
+
 				EnemyDM enemyDM = ClientDataModel.current.enemiesDM[enemyChunk.enemyId];
 
 				EntityFactory.CreateEnemyParams enemyParams = new EntityFactory.CreateEnemyParams();
