@@ -45,7 +45,7 @@ public class SupportTowerEntity : RangeTowerEntity
     /// </summary>
     private int CountStatusApplied(CharacterEntity character)
     {
-		if (activeSkill.effectList == null) return 0;
+		if (activeSkill == null || activeSkill.effectList == null) return 0;
         return character.statusList.FindAll((Status s) => { return statusIds.Contains(s.datamodel.id); }).Count;
     }
 
