@@ -91,12 +91,12 @@ public class TaskProgress
             {
                 RewardSetDM rewardSet =
                     ClientDataModel.current.boxGachaRewardsDM.TryGetValue(boxRewardAmount.Key);
-                if (rewardSet != null && rewardSet.rewardItems != null)
+                if (rewardSet != null && rewardSet.rewardItems != null && boxRewardAmount.Value > 0)
                 {
                     foreach (var rewardItem in rewardSet.rewardItems)
                     {
-                        // Each item's amount is multiplied by the remaining box count, so zero
-                        // remaining boxes still adds items with amount zero.
+                        // Each item's amount is multiplied by the remaining box count; sets with
+                        // zero remaining boxes add no items.
                         boxRewards.Add(new RewardItem(){
                             rewardId = rewardItem.rewardId,
                             rewardAmount = rewardItem.rewardAmount * boxRewardAmount.Value,
