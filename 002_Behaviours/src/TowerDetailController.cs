@@ -110,9 +110,8 @@ public class TowerDetailController : PopupController {
 
     public void OnClickNextLevel() {
         currentTowerLevel++;
-        // Wraps round to level 1 after the last icon. The bound is the icon count, so there must
-        // be at least as many levels as icons.
-        if (towerIcons.Length < currentTowerLevel) {
+        // Wraps round to level 1 after the last level that has both an icon and a level entry.
+        if (Mathf.Min(towerIcons.Length, towersDM.Count) < currentTowerLevel) {
             currentTowerLevel = 1;
         }
 
