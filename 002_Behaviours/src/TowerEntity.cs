@@ -216,7 +216,7 @@ public class TowerEntity : InteracterEntity, IBuilding
     {
         get
         {
-            // Cached after the first successful lookup. This value is not cleared when the tower
+            // Cached after the first successful lookup. This value is cleared when the tower
             // upgrades to another TowerDM.
             if (_allSkillsDM != null)
             {
@@ -397,6 +397,7 @@ public class TowerEntity : InteracterEntity, IBuilding
         // while the effect is playing.
         isUpgrading = true;
         _towerDM = upgradeDM;
+        _allSkillsDM = null;
         GetUpgrades();
         Log.Debug("isUpgrading true: " + BridaFen.Common.Singleton.Singleton<MiniGameRealTime>.instance.time + "   " + _towerDM.id);
         occupiedSpot.isBusy = true;
