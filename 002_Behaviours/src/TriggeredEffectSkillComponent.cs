@@ -15,8 +15,10 @@ public class TriggeredEffectSkillComponent : EffectSkillComponent
 			if (prefabProxy == null)
 			{
 				Log.Error("LocationPrefab is null.. This effect type (TriggeredEffect) needs a location prefab. Is this correct?. EffectId {0}, assetId: {1}", effectDatamodel.id, effectDatamodel.assetDefId);
+				NotifyExecutionCompleted();
+				return;
 			}
-			// Runs even after the null log above, so a missing location prefab throws here.
+			// Only reached when the location prefab was loaded.
 			prefabProxy.transform.position = Vector3.zero;
 			enemyHitComponent = prefabProxy.Prefab.GetComponent<EnemyHitComponent>();
 			// Completion is reported before the hit events are wired, so listeners must not expect
