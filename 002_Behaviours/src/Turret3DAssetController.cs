@@ -171,6 +171,10 @@ public class Turret3DAssetController : BaseAssetController
 
 			if(canRotateOnIdle)
 			{
+				if(currentRotateOnIdleCoroutine != null)
+				{
+					StopCoroutine(currentRotateOnIdleCoroutine);
+				}
 				currentRotateOnIdleCoroutine = RotateOnIdle();
 				StartCoroutine(currentRotateOnIdleCoroutine);
 			}
