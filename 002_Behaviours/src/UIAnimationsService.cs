@@ -39,8 +39,9 @@ public class UIAnimationsService : Singleton<UIAnimationsService> {
                     break;
             }
         }
-        activeAnimations[label] = StartCoroutine(
+        var coroutine = StartCoroutine(
             AnimateLabelFromToIntCoroutine(label, from, to, time, extraParams, toReturn));
+        if (!toReturn.isDone) activeAnimations[label] = coroutine;
         return toReturn;
     }
 
