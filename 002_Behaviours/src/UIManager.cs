@@ -468,8 +468,22 @@ public class UIManager : DisposableSingleton<UIManager>
     /// </summary>
     public void ShowGroundFlag(Vector2 targetPosition, bool removeAuto)
     {
-        StartCoroutine(ShowGroundFlagCoroutine(targetPosition, removeAuto));
+        if (showGroundFlagCoroutine != null)
+        {
+            StopCoroutine(showGroundFlagCoroutine);
+        }
+        if (showGroundFlagTweener != null && !showGroundFlagTweener.isComplete)
+        {
+            showGroundFlagTweener.Kill();
+        }
+        showGroundFlagCoroutine = ShowGroundFlagCoroutine(targetPosition, removeAuto);
+        StartCoroutine(showGroundFlagCoroutine);
     }
+
+    private IEnumerator showGroundFlagCoroutine = null;
+    private Tweener showGroundFlagTweener = null;
+    private Color groundFlagOriginalColor;
+    private bool isGroundFlagOriginalColorSet;
 
     public void HideGroundFlag()
     {
@@ -489,13 +503,21 @@ public class UIManager : DisposableSingleton<UIManager>
             yield break;
         flag.UpdateSide(CharacterDisplayFactory.instance.playerForceSide);
         
+        MeshRenderer meshRenderer = flag.GetComponent<MeshRenderer>();
+        if (meshRenderer != null && isGroundFlagOriginalColorSet)
+            meshRenderer.material.color = groundFlagOriginalColor;
+
         if (!removeAuto)
             yield break;
 
         // Else autoremove cross from ground
 
-        MeshRenderer meshRenderer = flag.GetComponent<MeshRenderer>();
-        Color originalColor = meshRenderer.material.color;
+        if (!isGroundFlagOriginalColorSet)
+        {
+            groundFlagOriginalColor = meshRenderer.material.color;
+            isGroundFlagOriginalColorSet = true;
+        }
+        Color originalColor = groundFlagOriginalColor;
         Color finalColor = originalColor;
         finalColor.a = 0f;
 
@@ -506,6 +528,7 @@ public class UIManager : DisposableSingleton<UIManager>
            .Delay(1.0f)
            .UpdateType(UpdateType.TimeScaleIndependentUpdate)
         );
+        showGroundFlagTweener = showGroundCrossTweener;
         
         while (!showGroundCrossTweener.isComplete)
         {
@@ -883,7 +906,7 @@ public class UIManager : DisposableSingleton<UIManager>
     {
         AssetBundleInfo assetInfo = towerDM.GetAssetInfo(MiniGameManager.instance.missionDM.faction);
         // Waits for the asset to load before tinting and orienting it.
-        yield return StartCoroutine(buildPreviewProxy.ChangeAssetCoroutine(assetInfo.assetName, assetInfo.bundleId, -1, true));
+        yield return buildPreviewProxy.StartCoroutine(buildPreviewProxy.ChangeAssetCoroutine(assetInfo.assetName, assetInfo.bundleId, -1, true));
 
         // Color preview
         if (buildPreviewProxy.Prefab != null)
