@@ -302,9 +302,9 @@ public class WarriorHeroEntity : HeroEntity
 				candidates.Add(enemyEntity);
 			}
 		}
-		// Sorts by descending score; Sign reduces the float difference to -1, 0 or 1, so casting
-		// to int loses no order.
-		candidates.Sort((CharacterEntity a, CharacterEntity b) => (int)Mathf.Sign(scores[b] - scores[a]));
+		// Sorts by descending score; CompareTo gives a negative, zero or positive result, with zero
+		// for equal scores.
+		candidates.Sort((CharacterEntity a, CharacterEntity b) => scores[b].CompareTo(scores[a]));
 		for (int i = 0; i < candidates.Count; i++)
 		{
 			if (targetCharacters.Count >= attackerSlots)
