@@ -168,7 +168,7 @@ public class WarriorHeroEntity : HeroEntity
 			return;
 		}
 		lastTimeTargetUpdated = MiniGameRealTime.instance.time;
-		if (!isAbleToTarget && targetCharacter != null)
+		if (!isAbleToTarget)
 		{
 			targetCharacter = null;
 			return;
