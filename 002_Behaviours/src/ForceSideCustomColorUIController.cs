@@ -92,7 +92,7 @@ public class ForceSideCustomColorUIController : ForceSideUIController
 		}
 		// Reapplies the colour immediately so the new default shows without waiting for a state
 		// change.
-		button.UpdateColor(button.enabled, true);
+		button.UpdateColor(button.isEnabled, true);
 	}
 	
 	override protected void ConfigureSpriteRenderer(SpriteRenderer spriterRenderer)
