@@ -599,6 +599,7 @@ public class SpawnEntity : CharacterEntity {
     BaseAssetController.AnimationId currentAnimationId = assetController.currentAnimationId;
 
     spawnDM = upgradeDM;
+    _allSkills = null;
 
     SetVars();
 
