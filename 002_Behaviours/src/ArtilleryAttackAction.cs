@@ -85,7 +85,7 @@ public class ArtilleryAttackAction : RangeAttackAction {
             parent = MissionController.instance.particlesContainer,
             timeForSelfDestruct = -1
         });
-        yield return StartCoroutine(bulletAsyncResult.WaitForCompletition());
+        yield return MissionController.instance.StartCoroutine(bulletAsyncResult.WaitForCompletition());
         if(bulletAsyncResult.value == null || bulletAsyncResult.value.gameObject == null || (bulletAsyncResult.value.gameObject as GameObject) == null)
         {
             Log.Error("ArtilleryAttackAction.ThrowParticle null reference (2)");
@@ -105,7 +105,7 @@ public class ArtilleryAttackAction : RangeAttackAction {
                 activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
                 parent = MissionController.instance.particlesContainer,
             });
-            yield return StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
+            yield return MissionController.instance.StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
             if (flashParticleAsyncResult.value == null || flashParticleAsyncResult.value.gameObject == null || (flashParticleAsyncResult.value.gameObject as GameObject) == null) {
                 Log.Error("ArtilleryAttackAction.ThrowParticle null reference (3)");
                 yield break;
@@ -222,7 +222,7 @@ public class ArtilleryAttackAction : RangeAttackAction {
                 parent = MissionController.instance.particlesContainer,
             });
 
-            yield return StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
+            yield return MissionController.instance.StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
             var hitParticles = hitParticlesAsyncResult.value.gameObject;
 			// Offset along -Z so the hit flash draws in front of the landing point.
 			hitParticles.gameObject.transform.position = bulletParticle.transform.position - Vector3.forward * 0.5f;
