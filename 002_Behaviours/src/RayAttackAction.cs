@@ -84,7 +84,7 @@ public class RayAttackAction : RangeAttackAction
 				timeForSelfDestruct = -1, 
 			});
 
-			yield return StartCoroutine(bulletAsyncResult.WaitForCompletition());
+			yield return MissionController.instance.StartCoroutine(bulletAsyncResult.WaitForCompletition());
 			bulletParticle = bulletAsyncResult.value.gameObject;
 			// Spawn point comes from the attacker itself, not the cached field.
 			bulletParticle.transform.position = this.executioner.GetRangeAttackSpawnPoint();
@@ -100,7 +100,7 @@ public class RayAttackAction : RangeAttackAction
 				activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
 				parent = MissionController.instance.particlesContainer
 			});
-			yield return StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
+			yield return MissionController.instance.StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
 
 			flashParticle = flashParticleAsyncResult.value.gameObject;
 			flashParticle.transform.position = bulletParticle.transform.position;
@@ -157,7 +157,7 @@ public class RayAttackAction : RangeAttackAction
 				activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
 				parent = MissionController.instance.particlesContainer
 			});
-			yield return StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
+			yield return MissionController.instance.StartCoroutine(hitParticlesAsyncResult.WaitForCompletition());
 			GameObject hitParticles = hitParticlesAsyncResult.value.gameObject;
 			if (hitParticles.particleSystem == null)
 			{
