@@ -24,7 +24,7 @@ public class PulseAttackAction : RangeAttackAction {
                 parent = executioner.transform,
                 timeForSelfDestruct = -1,
             });
-            yield return StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
+            yield return MissionController.instance.StartCoroutine(flashParticleAsyncResult.WaitForCompletition());
             var flashParticle = flashParticleAsyncResult.value.gameObject;
             // Offset by 100 along -Z so the flash draws in front of the sprites.
             flashParticle.transform.position = executioner.characterParticles.pulseAsset.transform.position - Vector3.forward * 100;
@@ -37,7 +37,7 @@ public class PulseAttackAction : RangeAttackAction {
                 activeState = AssetFactory.AssetFactoryParams.ActiveState.Innactive,
                 parent = MissionController.instance.particlesContainer,
             });
-            yield return StartCoroutine(hitParticleAsyncResult.WaitForCompletition());
+            yield return MissionController.instance.StartCoroutine(hitParticleAsyncResult.WaitForCompletition());
             var hitParticle = hitParticleAsyncResult.value.gameObject;
             // If the target can no longer be interacted with, the hit flash uses the position
             // saved at start.
