@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class SlidingModalsManager : MonoBehaviour 
 {
-    private Coroutine hideCoroutine = null;
+    private bool hidingEverything = false;
     private bool hidingPopUp = false;
 
 	protected List<AnimatedSlideWithOffset> activeModals = new List<AnimatedSlideWithOffset>();
@@ -65,8 +65,13 @@ public class SlidingModalsManager : MonoBehaviour
 
     public void HideEverythingWithDelay(System.Action callback = null)
     {
-        if (hideCoroutine == null)
-            hideCoroutine = StartCoroutine(HideEverythingWithDelayCoroutine(callback));
+        if (!hidingEverything)
+        {
+            // Set before the start: with no panel shown, the coroutine ends within StartCoroutine.
+            hidingEverything = true;
+            if (StartCoroutine(HideEverythingWithDelayCoroutine(callback)) == null)
+                hidingEverything = false;
+        }
     }
 
     IEnumerator HideEverythingWithDelayCoroutine(System.Action callback)
@@ -91,7 +96,7 @@ public class SlidingModalsManager : MonoBehaviour
         }
 
         // Reset last, so a second call while hiding runs is ignored and its callback never fires.
-        hideCoroutine = null;
+        hidingEverything = false;
     }
 
     IEnumerator HideModalWithDelayCoroutine(AnimatedSlideWithOffset modal, float delay = 0)
