@@ -180,6 +180,43 @@ public class ChampionJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void ASortChosenWhileAChampionAwaitsItsPromotionGivesWayToTheFirstOnceThePromotionEndsTheNotifications()
+	{
+		StartGame();
+		// The champion can be promoted, with too little soft currency for a perk: its only notification.
+		HoldTheChampion();
+		GameServer.profile.currencies[Badges] = 20;
+		GameServer.profile.currencies[KnownCurrency.softCurrency.ToString()] = 99;
+		LogInAgain();
+		// The sort by notifications is there; the player goes on to the last sort.
+		ChampionCollectionSceneController collection = OpenTheCollection();
+		Assert.Equal(3, collection.sortConfigs.Count);
+		collection.OnSortButton();
+		collection.OnSortButton();
+
+		ChampionCollectionDetailsPopUpController details = TapTheChampion();
+		details.OnPromoteButton();
+		Assert.True(RunUntil(() => details.currentState == CurrentState.Full && !UICamera.IsBlockingInput(), 600));
+		Assert.DoesNotContain(collection.sortConfigs, c => c.name == "heroCollectionSort_notification");
+		Assert.Equal(AppLocalization.instance.Get(collection.sortConfigs[0].name), collection.sortLabel.text);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheDetailsBadgesInfoOpenedOverNoOtherPanelLeavesTheCloseButtonClosingThePopup()
+	{
+		StartGame();
+		OpenTheCollection();
+		ChampionCollectionDetailsPopUpController details = TapTheChampion();
+		details.OpenChampionBadgesInfo();
+		Assert.True(RunUntil(() => details.championBadgesContent.modal.currentState == AnimatedSlideWithOffset.CurrentState.End, 120));
+
+		details.CloseEverything();
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 0, 300));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void APerkIsBoughtForItsPriceAndTheTreeShowsItUnlocked()
 	{
 		StartGame();

@@ -55,7 +55,10 @@ public class StoreJobsTests : StartedGame
 		Assert.Equal(new[] { ChampionOffer, "SO_HL0001" }, Items(store.heroTable).Select(i => i.offerDM.baseId));
 		Assert.Empty(Items(store.itemTable));
 
-		// The hero tab's button shows its table alone.
+		// The special tab's button, on the tab the store opens with, shows its table; the hero tab's
+		// button shows its table alone.
+		store.OnSpecialButton();
+		Assert.True(store.specialTable.camera.gameObject.activeSelf);
 		store.OnHeroButton();
 		Assert.True(store.heroTable.camera.gameObject.activeSelf);
 		Assert.False(store.specialTable.camera.gameObject.activeSelf);
