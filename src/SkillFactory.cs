@@ -32,8 +32,7 @@ public class SkillFactory : DisposableSingleton<SkillFactory>
 
         float startTime = Singleton<MiniGameRealTime>.instance.time;
 
-        SkillEffectTimerController timerController = null;
-        timerController = entity.entityPrefabBehaviour.particlesContainer.GetComponentInChildren<SkillEffectTimerController>();
+        SkillEffectTimerController timerController = entity.entityPrefabBehaviour.particlesContainer.GetComponentInChildren<SkillEffectTimerController>();
     
         if(timerController != null)
         {
@@ -42,7 +41,7 @@ public class SkillFactory : DisposableSingleton<SkillFactory>
 
             // For UpdateLatest the counter is configured twice, first with UpdateLatest and then
             // always with Stack.
-            if((int) configureType == (int) SkillEffectTimerController.ConfigureType.UpdateLatest)
+            if(configureType == SkillEffectTimerController.ConfigureType.UpdateLatest)
             {
                 timerController.Configure(counterTimeOut - elapsedTime, SkillEffectTimerController.ConfigureType.UpdateLatest);
             }
