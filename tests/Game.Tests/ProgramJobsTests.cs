@@ -48,7 +48,15 @@ public abstract class StartedGame : IDisposable
 	protected void StartGame()
 	{
 		GameHost.Start(player);
-		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), 3000));
+		SkipTheCrawl(3000);
+	}
+
+	/// <summary>
+	/// Waits for the intro crawl, shown to a player who has not seen it yet; its skip goes home.
+	/// </summary>
+	protected static void SkipTheCrawl(int maxFrames)
+	{
+		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), maxFrames));
 		Find<CrawlIntroSceneController>().SkipAnim();
 		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
 	}

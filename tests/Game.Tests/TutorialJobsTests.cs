@@ -38,10 +38,7 @@ public class TutorialJobsTests : StartedGame
 		StartTheMigrationTutorial();
 		Press(GenericPopup(), p => p.OnLeftButton());
 
-		// The intro crawl, not seen yet; its skip goes home.
-		Assert.True(RunUntil(() => Shown(SceneRegistry.CrawlIntroScene), 3000));
-		Find<CrawlIntroSceneController>().SkipAnim();
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
+		SkipTheCrawl(3000);
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
 		Assert.True(TutorialState.IsDone);
 		Assert.Empty(Engine.Exceptions);
@@ -80,9 +77,8 @@ public class TutorialJobsTests : StartedGame
 		// Its end: the popup's ok ends the tutorial on the server and shows the intro crawl, whose skip
 		// goes home.
 		Press(GenericPopup(), p => p.OnRightButton());
-		Assert.True(RunUntil(() => TutorialState.IsDone && Shown(SceneRegistry.CrawlIntroScene), 600));
-		Find<CrawlIntroSceneController>().SkipAnim();
-		Assert.True(RunUntil(() => Shown(SceneRegistry.PlanetSelectionScene), 600));
+		SkipTheCrawl(600);
+		Assert.True(TutorialState.IsDone);
 		Assert.True(GameServer.profile.basicUserData.tutorialEnded);
 		Assert.Empty(Engine.Exceptions);
 	}
