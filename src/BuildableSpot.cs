@@ -458,11 +458,12 @@ public class BuildableSpot : MonoBehaviour
 
         yield return StartCoroutine(asyncResult.WaitForCompletition());
 
-        // On a null result the coins are already spent and isBusy stays true, so the spot ignores
-        // taps from then on.
+        // On a null result the coins are given back and the spot takes taps again.
         if(asyncResult.value == null)
         {
             Log.Error("BuildableSpot. Build tower is null");
+            Wallet.instance.Deposit(buildCost);
+            this.isBusy = false;
             yield break;
         }
 
