@@ -13,17 +13,17 @@ public class ConnectWithFacebookPopUpController : PopupController
 	protected Model popupModel;
 
 	/// <summary>
-	/// The model is cast only after the content-root check. A missing asset definition leaves the
-	/// popup without dynamic content.
+	/// The model is cast before the content-root check, so the buttons can report without a content
+	/// root. A missing asset definition leaves the popup without dynamic content.
 	/// </summary>
 	protected override void Start()
 	{
+		popupModel = model as Model;
+
 		if (dynamicContentRoot == null)
 		{
 			return;
 		}
-
-		popupModel = model as Model;
 
 		AssetScreenDM assetDef = ClientDataModel.current.generalAssetsDM.TryGetValue(generalAssetId);
 
