@@ -310,6 +310,7 @@ public class InventoryDetailPopUpController : PopupController
 			var hardCurrencyAmount = isHardCurrency ? inventoryModel.inventoryItem.sellAmount : 0;
 			
 			var ready = false;
+			var cancelled = false;
 			Action onItemSellCB = delegate
 			{
 				if (inventoryModel.onItemSell != null)
@@ -350,9 +351,9 @@ public class InventoryDetailPopUpController : PopupController
 						var title = Singleton<AppLocalization>.instance.Get("RelicAlreadyEquippedWarning_Title");
 						var msg = Singleton<AppLocalization>.instance.Get("RelicAlreadyEquippedWarning_Msg");
 
-						// Selling an equipped relic needs confirmation; if the user cancels, ready
-						// never becomes true and the loading popup stays.
-						PopupManager.ShowPopup(PopupDataModel.CancelOk(title, msg, relicCB));
+						// Selling an equipped relic needs confirmation; a cancel sells nothing and
+						// goes back to the item's details.
+						PopupManager.ShowPopup(PopupDataModel.CancelOk(title, msg, relicCB, delegate { cancelled = true; }));
 					}
 					else
 					{
@@ -361,10 +362,17 @@ public class InventoryDetailPopUpController : PopupController
 					break;
 			}
 			
-			// Polls each frame until the matching server callback sets ready.
-			while (!ready)
+			// Polls each frame until the matching server callback sets ready, or the sale is cancelled.
+			while (!ready && !cancelled)
 			{
 				yield return 0;
+			}
+
+			if (cancelled)
+			{
+				LoadingPopupManager.ClearLoadingPopup(loadingPopUpId);
+				slidingManager.HideActiveModal();
+				yield break;
 			}
 			
 			if (isHardCurrency)

@@ -68,6 +68,33 @@ public class InventoryJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void AnEquippedRelicsSaleCancelledAtItsWarningSellsNothingAndGoesBackToItsDetails()
+	{
+		StartGame();
+		RelicInstance held = new RelicInstance("RL_DAMAGE", 1, 0);
+		held.id = "RI_1";
+		GameServer.profile.relics[held.id] = held;
+		GameServer.profile.towers[ForceSide.LIGHT_SIDE].towers.Single(t => t.id == TowerClass.RANGE).relics = new[] { new RelicEquipSlot { relicId = held.id } };
+		RestartGame();
+		int softCurrency = profile.softCurrencyAmount;
+
+		// The relic's details, sell, and the equipped relic's warning cancelled.
+		OpenInventory("RL_DAMAGE").OnItemClicked();
+		InventoryDetailPopUpController detail = Find<InventoryDetailPopUpController>();
+		Press(detail, d => d.OnSellItem());
+		detail.sellDialog.GetComponent<InventorySellController>().OnSellButton();
+		Press(GenericPopup(), p => p.OnLeftButton());
+
+		Assert.True(RunUntil(() => PopupManager.PopupCount == 1 && !LoadingPopupManager.ShouldBlockInput, 600));
+		Assert.True(RunUntil(() => detail.sellDialog.currentState == AnimatedSlideWithOffset.CurrentState.Start && !detail.sellDialog.onTransition, 120));
+		Assert.Same(detail, UnityEngine.Object.FindObjectOfType<InventoryDetailPopUpController>());
+		Assert.True(profile.relics[held.id].equipped);
+		Assert.True(GameServer.profile.relics.ContainsKey(held.id));
+		Assert.Equal(softCurrency, profile.softCurrencyAmount);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void RankXpItemsUsedFromTheInventoryRaiseThePlayersRank()
 	{
 		StartGame();
@@ -128,11 +155,11 @@ public class InventoryJobsTests : StartedGame
 	}
 
 	/// <summary>
-	/// The inventory's cell that shows the item, if any.
+	/// The inventory's cell that shows the item (a currency, or a relic by its definition), if any.
 	/// </summary>
 	static InventoryItemController Cell(string itemId)
 	{
-		string name = ClientDataModel.current.currenciesDM[itemId].name;
+		string name = ClientDataModel.current.currenciesDM.ContainsKey(itemId) ? ClientDataModel.current.currenciesDM[itemId].name : ClientDataModel.current.relicsDM[itemId].name;
 		return UnityEngine.Object.FindObjectsOfType<InventoryItemController>().FirstOrDefault(c => c.nameLabel.text == name);
 	}
 }
