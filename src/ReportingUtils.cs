@@ -580,13 +580,14 @@ public class ReportingUtils {
         }
 
         string towerLevels = string.Empty;
-		// The loop only adds separators and never adds a level, so the result is always empty.
+		// Each side adds side_level_xp, after a separator from the side before.
 		towersDict.Keys.ToList().ForEach(forceSide => 
 		{ 
 			if(!string.IsNullOrEmpty(towerLevels))
 			{
 				towerLevels += ",";
 			}
+			towerLevels += string.Format("{0}_{1}_{2}", (int)forceSide, towersDict[forceSide].level, towersDict[forceSide].xp);
 		});
 
         return RemoveLastChar(towerLevels);

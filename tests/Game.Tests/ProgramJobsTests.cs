@@ -257,6 +257,20 @@ public class ProgramJobsTests : StartedGame
 	}
 
 	[Fact]
+	public void ThePlayerStateReportedWithEachEventCarriesEachSidesTowerLevelAndXp()
+	{
+		StartGame();
+		GameServer.profile.towers[ForceSide.LIGHT_SIDE].level = 3;
+		GameServer.profile.towers[ForceSide.LIGHT_SIDE].xp = 40;
+		RestartGame();
+
+		string[] sides = ReportingUtils.GetTowerLevels(UserProfileManager.instance.userProfile.towers).Split(',');
+		Assert.Equal(2, sides.Length);
+		Assert.Contains((int)ForceSide.LIGHT_SIDE + "_3_40", sides);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void GoingToTheBackgroundSchedulesTheRetentionAndEnergyNotificationsAndComingBackClearsThem()
 	{
 		StartGame();
