@@ -11,14 +11,13 @@ public class InventoryJobsTests : StartedGame
 {
 	const string XpItem = "XP_SMALL";
 	const string RankXpItem = "RANKXP_SMALL";
+	const string Relic = "RL_DAMAGE";
 
 	[Fact]
 	public void ARelicChosenForATowerIsEquippedWhenTheTowerPopupCloses()
 	{
 		StartGame();
-		RelicInstance held = new RelicInstance("RL_DAMAGE", 1, 0);
-		held.id = "RI_1";
-		GameServer.profile.relics[held.id] = held;
+		RelicInstance held = HeldOnTheServer();
 		RestartGame();
 
 		// The towers screen's light-side ranged tower; its relic slot opens the relic list.
@@ -71,15 +70,13 @@ public class InventoryJobsTests : StartedGame
 	public void AnEquippedRelicsSaleCancelledAtItsWarningSellsNothingAndGoesBackToItsDetails()
 	{
 		StartGame();
-		RelicInstance held = new RelicInstance("RL_DAMAGE", 1, 0);
-		held.id = "RI_1";
-		GameServer.profile.relics[held.id] = held;
+		RelicInstance held = HeldOnTheServer();
 		GameServer.profile.towers[ForceSide.LIGHT_SIDE].towers.Single(t => t.id == TowerClass.RANGE).relics = new[] { new RelicEquipSlot { relicId = held.id } };
 		RestartGame();
 		int softCurrency = profile.softCurrencyAmount;
 
 		// The relic's details, sell, and the equipped relic's warning cancelled.
-		OpenInventory("RL_DAMAGE").OnItemClicked();
+		OpenInventory(Relic).OnItemClicked();
 		InventoryDetailPopUpController detail = Find<InventoryDetailPopUpController>();
 		Press(detail, d => d.OnSellItem());
 		detail.sellDialog.GetComponent<InventorySellController>().OnSellButton();
@@ -140,6 +137,17 @@ public class InventoryJobsTests : StartedGame
 		Assert.Null(UnityEngine.Object.FindObjectOfType<HowToGetItemPopupController>());
 		Assert.Null(UnityEngine.Object.FindObjectOfType<InventoryDetailPopUpController>());
 		Assert.Empty(Engine.Exceptions);
+	}
+
+	/// <summary>
+	/// On the server, the player holds a relic, on no tower yet.
+	/// </summary>
+	static RelicInstance HeldOnTheServer()
+	{
+		RelicInstance held = new RelicInstance(Relic, 1, 0);
+		held.id = "RI_1";
+		GameServer.profile.relics[held.id] = held;
+		return held;
 	}
 
 	/// <summary>
